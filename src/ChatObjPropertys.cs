@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a chat object with its channel type. It holds data only.
+/// </summary>
+public class ChatObjPropertys : MonoBehaviour
+{
+    public ChatChannelType chatType;
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace MelroLix.ARpg.Lib
+{
+    /// <summary>
+    /// Adds nothing to the base, so every calc method returns the base defaults.
+    /// </summary>
+    public class TCameraModeFree : TCameraModeBase
+    {
+        public TCameraModeFree(
+            ILogicCameraInterface logicHost)
+            : base(logicHost)
+        {
+        }
+    }
+}
