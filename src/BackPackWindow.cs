@@ -2,7 +2,6 @@ using MelroLix.ARpg.Game;
 using UnityEngine;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.Data;
 public class BackPackWindow : UIWindow
 {
     public MelroLix.ARpg.Game.Actor m_Photo;//人物背景头像

@@ -1,4 +1,3 @@
-using ProtoBuf;
 using System.Net.Sockets;
 using MelroLix.ARpg.Net;
 using UnityEngine;

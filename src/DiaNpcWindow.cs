@@ -3,7 +3,6 @@ using UnityEngine;
 using ZyGames.Framework.Game.Context;
 using System.Text.RegularExpressions;
 using ZyGames.Framework.RPC.Sockets;
-using MelroLix.ARpg.Protocol;
 using ZyGames.Framework.Game.Lang;
 using ZyGames.Framework.Common.Threading;
 using ZyGames.Framework.Common;

@@ -5,7 +5,6 @@ using MelroLix.ARpg.Lib;
 using ZLib;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
-using ErrorCode;
 
 public class Dialog {
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ZEngine;
-using ZProtocol;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Engine.DelayInfo;
 using MelroLix.ARpg.Game;

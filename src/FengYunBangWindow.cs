@@ -1,6 +1,5 @@
 using UnityEngine;
 using MelroLix.ARpg.Engine;
-using ZEngine;
 
 public class FengYunBangWindow : UIWindow
 {

@@ -1,10 +1,8 @@
-using TableObject;
 using MelroLix;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Net;
-using MelroLix.ARpg.Resource;
 using UnityEngine;
 
 /// <summary>

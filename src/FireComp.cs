@@ -1,10 +1,7 @@
 using UnityEngine;
-using MelroLix.ARpg.Data;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Engine.Base;
-using MelroLix.ARpg.Static;
 /// <summary>
 /// 点火效果
 /// </summary>

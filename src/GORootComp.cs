@@ -1,7 +1,6 @@
 using UnityEngine;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Engine.Base;
 
 public class GORootComp:MonoBehaviour
 {

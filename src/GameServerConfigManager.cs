@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using MelroLix.ARpg.Net;
-using MelroLix.ARpg.DB;
-using MelroLix.ARpg.Engine.Message;
 using SimpleFramework.Manager;
 using MelroLix.ARpg.Config;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using MelroLix.ARpg.Engine;
 using System.Collections.Generic;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.Proto;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.GameInfo;
 

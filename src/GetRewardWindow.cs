@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MelroLix.ARpg.Game;
-using Client;
 using MelroLix.ARpg.GameInfo;
 using UnityEngine;
 

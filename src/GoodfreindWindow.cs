@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZhuDongShenGe;
-using Cfg;
 using UnityEngine;
-using ZhuDongShenGeProtoBuf;
-using LitJson;
-using ProtoBuf;
 using MelroLix.ARpg.Game;
 using Calbenor.Msdk;
 

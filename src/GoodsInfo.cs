@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using MelroLix.ARpg.Util;
 using MelroLix.ARpg.GameInfo.Table;
 using UnityEngine;
 using MelroLix.ARpg.GameInfo;

@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.Static;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Lib;
-using MelroLix.ARpg.Engine.Base;
 
 public class HeadBarComp : BaseComp
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.GameInfo.Data;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Game;
 

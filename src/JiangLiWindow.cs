@@ -4,7 +4,6 @@ using ZLib;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Engine;
-using Client;
 
 
 /// <summary>

@@ -3,7 +3,6 @@ using MelroLix.ARpg.Engine;
 using System.Collections.Generic;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.Game;
-using Client;
 using ZLib;
 
 public class JiangLiWindowManager : BaseUIWindowManager

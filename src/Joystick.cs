@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Engine.GameObjectPool;
 
 /// <summary>
 /// Loads an EasyJoystick, places it over a marker in the interface and turns its input into player

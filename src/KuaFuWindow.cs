@@ -1,12 +1,9 @@
 using System;
 using UnityEngine;
-using Ghost;
 using Ghost.Utils;
 using Ghost.Collision;
 using Ghost.Utils.XY3;
-using Engine;
 using Engine.Utility;
-using GameInfo;
 using GameInfo.Table;
 using ZLib;
 using System.Text;

@@ -1,5 +1,4 @@
 using System;
-using GameConter;
 using UnityEngine;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;

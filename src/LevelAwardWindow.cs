@@ -1,6 +1,4 @@
 using System;
-using G2;
-using GameConter;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using GameConter;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

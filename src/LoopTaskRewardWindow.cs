@@ -1,7 +1,6 @@
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Config;
 using UnityEngine;
-using MelroLix.ARpg.Log;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
 public class LoopTaskRewardWindow : UIWindow

@@ -9,7 +9,6 @@ using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Lib;
 using ZLib;
 using Object = UnityEngine.Object;
-using MelroLix.ARpg.UIWindows;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Net;
 

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using MelroLix.ARpg.Static;
-using MelroLix.ARpg.Data;
-using MelroLix.ARpg.Engine.Base;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;

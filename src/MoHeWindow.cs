@@ -6,8 +6,6 @@ using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.Attribute;
-using MelroLix.ARpg.Core;
 using MelroLix.ARpg.Engine;
 
 

@@ -7,8 +7,6 @@ using UnityEngine;
 using NET_Base_Info = MelroLix.ARpg.GameInfo.NET_Base_Info;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Net;
-using MelroLix.ARpg.Attribute;
-using MelroLix.ARpg.Core;
 
 
 /// <summary>

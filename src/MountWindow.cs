@@ -4,15 +4,10 @@ using System.Linq;
 using ZLib;
 using UnityEngine;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.GameInfo.Util;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Game;
-using MelroLix.ARpg.Network;
-using Network;
-using ZEngine;
 using ZEngine.Script;
-using Entity;
 
 /// <summary>
 /// Mount screen with three modes: culture (four stat rings), advance (blessing bar and crit

@@ -7,7 +7,6 @@ using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.Tools;
 
 public class NaJieWindow : UIWindow {
     // 是否点击“显示 未显示”按钮

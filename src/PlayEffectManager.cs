@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.UI;
 using MelroLix.ARpg.Engine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.ClientCore;
 
 /// <summary>
 /// Plays one overlay effect at a time. PlayType 0 means nothing is playing.

@@ -7,7 +7,6 @@ using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Network.Script;
-using MelroLix.ARpg.Network;
 using MelroLix.ARpg.Config;
 using MelroLix.Game.Net.VO;
 using MelroLix.Game.Net;

@@ -2,14 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using MelroLix.ARpg.Game;
-using ZEngineLib;
-using MelroLix.ARpg.Mission;
 using MelroLix.ARpg.Config;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Network;
 using MelroLix;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.Sound;
 using MelroLix.ARpg.GameInfo.Table;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using MelroLix.ARpg.Game;
-using MelroLix.ARpg.Kernal;
 
 public class ProgressBarWindow : UIWindow
 {

@@ -1,14 +1,9 @@
 using UnityEngine;
 using System;
-using iGUI;
 using ZLib;
-using ZEngine;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Game;
-using MelroLix.ARpg.Game.AnimationDefine;
-using MelroLix.ARpg.Game.XMLData;
-using Wing;
 using Wing.Asset;
 using Wing.Json;
 using Wing.Utilities;

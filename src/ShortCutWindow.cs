@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.Exceptions;
 using MelroLix.ARpg.Engine;
 
 

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.Exceptions;
 using MelroLix.ARpg.Engine;
 
 public class ShowBuffWindow : UIWindow

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Game;
-using DataCommon;
 
 public class WuPinWindow : MonoBehaviour
 {

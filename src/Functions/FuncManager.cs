@@ -3,10 +3,8 @@ using System.IO;
 using System.Text;
 using UnityEngine;
 using MelroLix.ARpg.Net;
-using MelroLix.ARpg.GameMessage;
 using System.Reflection;
 using System.Collections.Generic;
-using DemoGame;
 
 namespace Functions
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using MelroLix.ARpg.Net;
-using MelroLix.ARpg.GameMessage;
-using DemoGame;
 
 namespace Functions
 {

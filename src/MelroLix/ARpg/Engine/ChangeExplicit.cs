@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ZEngine;
-using MelroLix.ARpg.Engine.Base;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Lib;

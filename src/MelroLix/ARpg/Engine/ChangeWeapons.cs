@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MelroLix.ARpg.Engine.Base;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Game;
-using MelroLix.ARpg.Static;
-using MelroLix.ARpg.Data;
 using MelroLix.ARpg.Lib;
 
 namespace MelroLix.ARpg.Engine

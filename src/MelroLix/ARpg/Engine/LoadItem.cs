@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using LuaInterface;
 
 namespace MelroLix.ARpg.Engine
 {

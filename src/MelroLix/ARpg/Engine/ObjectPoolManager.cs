@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PathologicalGames;
 using MelroLix.ARpg.GameInfo.Table;
 namespace MelroLix.ARpg.Engine
 {

@@ -1,4 +1,3 @@
-using ZEngineLib;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Lib;
 

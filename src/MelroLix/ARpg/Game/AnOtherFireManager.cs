@@ -1,12 +1,10 @@
 using System;
 using UnityEngine;
-using ZEngine;
 using ZLib;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Lib;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;
-using Game;
 
 namespace MelroLix.ARpg.Game
 {

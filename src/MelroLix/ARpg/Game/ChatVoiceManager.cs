@@ -1,12 +1,10 @@
 using Assets.SourceCode.Game.Speech;
 using System.Collections.Generic;
-using MelroLix.ARpg.Common;
 using MelroLix.ARpg.Config;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Net;
 using UnityEngine;
 using ZLib;
-using ZUI;
 
 namespace MelroLix.ARpg.Game
 {

@@ -1,12 +1,8 @@
 using UnityEngine;
-using ZEngine;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
-using EngineUtility;
 using MelroLix.ARpg.Game;
-using Utils;
-using ProtobufPacket;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Net;

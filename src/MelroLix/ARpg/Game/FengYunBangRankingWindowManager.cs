@@ -5,7 +5,6 @@ using MelroLix.ARpg.Net;
 using UnityEngine;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
-using ZEngine;
 
 namespace MelroLix.ARpg.Game
 {

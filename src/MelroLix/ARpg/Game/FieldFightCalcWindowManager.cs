@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.Resource;
 
 namespace MelroLix.ARpg.Game
 {

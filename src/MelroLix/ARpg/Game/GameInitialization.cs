@@ -1,6 +1,5 @@
 using MelroLix.ARpg.Config;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Engine.Sound;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Net;
 using UnityEngine;

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using MelroLix.ARpg.ConfigInfo;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Net;
 using UnityEngine;
-using ZEngine;
 
 namespace MelroLix.ARpg.Game
 {

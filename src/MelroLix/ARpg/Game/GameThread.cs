@@ -2,7 +2,6 @@ using UnityEngine;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.UI;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Config;
 using MelroLix.ARpg.Lib;

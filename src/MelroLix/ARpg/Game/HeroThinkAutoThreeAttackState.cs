@@ -2,7 +2,6 @@ using UnityEngine;
 using PCode.Flatbuffers;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
-using MelroLix.ARpg.Protocol;
 using MelroLix.ARpg.GameInfo;
 
 namespace MelroLix.ARpg.Game

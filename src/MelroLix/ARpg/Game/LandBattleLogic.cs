@@ -8,7 +8,6 @@ using MelroLix.ARpg.Config;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.Log;
 
 namespace MelroLix.ARpg.Game
 {

@@ -3,7 +3,6 @@ namespace MelroLix.ARpg.Game
     using MelroLix.ARpg.Config;
     using MelroLix.ARpg.Engine;
     using MelroLix.ARpg.GameInfo;
-    using MelroLix.ARpg.GameInfo.ActorInfo;
     using MelroLix.ARpg.GameInfo.Table;
     using UnityEngine;
     using ZLib;

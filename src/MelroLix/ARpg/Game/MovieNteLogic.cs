@@ -1,5 +1,4 @@
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Debug;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Lib;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using MelroLix.ARpg.Lib;
-using MelroLix.ARpg.Log;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.Config;
 using MelroLix.ARpg.Engine;

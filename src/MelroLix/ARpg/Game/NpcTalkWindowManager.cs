@@ -7,7 +7,6 @@ using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Game;
-using ZEngineLib;
 
 namespace MelroLix.ARpg.Game
 {

@@ -2,13 +2,9 @@ using System;
 using UnityEngine;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.Lib;
-using MelroLix.ARpg.Log;
-using VMap;
-using MelroLix.ARpg.NetData;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.DataInfo;
 
 
 namespace MelroLix.ARpg.Game

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.ClientCore;
-using MelroLix.ARpg.Kernal;
-using MelroLix.ARpg.UI;
 
 namespace MelroLix.ARpg.Game
 {

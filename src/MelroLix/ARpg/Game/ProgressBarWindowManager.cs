@@ -1,6 +1,5 @@
 using UnityEngine;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Kernal;
 
 namespace MelroLix.ARpg.Game
 {

@@ -1,7 +1,5 @@
-using GameCmd;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.GameCore;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Lib;

@@ -1,6 +1,5 @@
 using System;
 using MelroLix;
-using MelroLix.Exceptions;
 
 
 namespace MelroLix.ARpg.Game

@@ -1,7 +1,6 @@
 using MelroLix;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.Exceptions;
 using UnityEngine;
 
 namespace MelroLix.ARpg.Game

@@ -5,7 +5,6 @@ using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.UI;
 
 namespace MelroLix.ARpg.Game
 {

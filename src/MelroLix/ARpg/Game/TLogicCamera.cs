@@ -6,7 +6,6 @@ namespace MelroLix.ARpg.Game
     using Lib;
     using Camera = UnityEngine.Camera;
     using Ionic.Zlib;
-    using GameInfo;
 
     public class TLogicCamera : TLogicBase, ILogicCameraInterface
     {

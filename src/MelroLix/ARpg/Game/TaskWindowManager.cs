@@ -1,6 +1,4 @@
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Game.Command;
-using MelroLix.ARpg.Game.Tools;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using UnityEngine;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.Lib;
-using MelroLix.ARpg.Log;
-using VMap;
 using MelroLix.ARpg.Engine;
 
 namespace MelroLix.ARpg.Game

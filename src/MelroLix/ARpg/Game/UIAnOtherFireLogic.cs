@@ -1,9 +1,7 @@
 using UnityEngine;
-using MelroLix.ARpg.DataInfo;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Lib;
-using MelroLix.ARpg.Log;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
 

@@ -1,4 +1,3 @@
-using ProtoMsg;
 using System;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;

@@ -4,7 +4,6 @@ using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Net;
 using UnityEngine;
-using ProtoMsg;
 
 namespace MelroLix.ARpg.Game
 {

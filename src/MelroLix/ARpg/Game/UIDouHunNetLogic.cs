@@ -1,6 +1,5 @@
 namespace MelroLix.ARpg.Game
 {
-    using Engine;
     using Lib;
     using Net;
     using System.Runtime.CompilerServices;

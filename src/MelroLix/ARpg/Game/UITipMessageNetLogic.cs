@@ -2,9 +2,7 @@ using System.Linq;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Net;
-using MelroLix.ARpg.UI;
 using MelroLix.ARpg.Game;
-using MelroLix.ARpg.Css;
 using MelroLix.ARpg.GameInfo.Table;
 
 namespace MelroLix.ARpg.Game

@@ -1,6 +1,5 @@
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Net;
-using MelroLix.ARpg.UI;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
 

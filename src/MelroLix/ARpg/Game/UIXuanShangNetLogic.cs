@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Net;
-using MelroLix.ARpg.UI;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
 

@@ -1,4 +1,3 @@
-using DataCommon;
 using SF.Utility;
 using System;
 using System.Collections.Generic;

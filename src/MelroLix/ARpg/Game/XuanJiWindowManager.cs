@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
-using MelroLix.ARpg.GameTool;
 using MelroLix.ARpg.Net;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZEngine;
 using System;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;

@@ -1,5 +1,4 @@
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.Utility;
 
 namespace MelroLix.ARpg.GameInfo
 {

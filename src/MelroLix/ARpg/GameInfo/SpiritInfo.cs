@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo.Table;
-using ZSerialize;
 using MelroLix.ARpg.Game;
 
 

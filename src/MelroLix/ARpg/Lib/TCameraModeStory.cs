@@ -1,9 +1,6 @@
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Net;
 using UnityEngine;
-using MelroLix.ARpg.Game.TimePiece;
-using MelroLix.Systems;
-using TEngine;
 
 namespace MelroLix.ARpg.Lib
 {

@@ -3,7 +3,6 @@ using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using UnityEngine;
-using ZEngineLib;
 
 namespace MelroLix.ARpg.Net
 {

@@ -1,6 +1,5 @@
 using MelroLix.ARpg.GameInfo;
 using UnityEngine;
-using ZEngineLib;
 
 namespace MelroLix.ARpg.Net
 {

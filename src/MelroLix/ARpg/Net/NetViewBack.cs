@@ -8,7 +8,6 @@ using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Game;
 using PureMVC.External;
 using Ionic.Zlib;
-using GameDefine;
 namespace MelroLix.ARpg.Net
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MelroLix.ARpg.Net.Protocol;
 using MelroLix.ARpg.Game;
 using System.Net.Sockets;
 

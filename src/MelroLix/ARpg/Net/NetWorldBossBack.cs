@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.Reward;
 
 namespace MelroLix.ARpg.Net
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.IO;
 
-using MelroLix.ARpg.Functions;
 using MelroLix.ARpg.Net;
 
 using System.Reflection;

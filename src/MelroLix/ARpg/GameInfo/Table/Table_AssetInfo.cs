@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using LocalVersion;
 using MelroLix.ARpg.GameInfo.Table;
-using ResManager;
 using MelroLix.ARpg.Config;
 
 namespace MelroLix.ARpg.GameInfo.Table

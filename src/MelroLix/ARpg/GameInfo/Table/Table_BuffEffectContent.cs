@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Logic;
-using MelroLix.ARpg.Resource;
 using MelroLix.ARpg.GameInfo.Table;
 namespace MelroLix.ARpg.GameInfo.Table
 {

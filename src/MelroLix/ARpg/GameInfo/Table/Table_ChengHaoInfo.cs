@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Logic;
-using MelroLix.ARpg.Resource;
 using MelroLix.ARpg.GameInfo.Table;
 namespace MelroLix.ARpg.GameInfo.Table
 {

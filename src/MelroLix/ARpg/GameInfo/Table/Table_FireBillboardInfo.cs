@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Logic;
-using MelroLix.ARpg.Resource;
 using MelroLix.ARpg.GameInfo.Table;
 namespace MelroLix.ARpg.GameInfo.Table
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MelroLix.ARpg.Common;
 using MelroLix.ARpg.Common.Util;
 using UnityEngine;
 
