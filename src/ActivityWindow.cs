@@ -5,7 +5,7 @@ using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
 using System.Collections.Generic;
-using MelroLix.ARpg.Engine.DelayInfo;
+using static MelroLix.ARpg.Engine.DelayInfo;
 using ZLib;
 
 public class ActivityWindow : UIWindow

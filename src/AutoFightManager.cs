@@ -256,7 +256,7 @@ public class AutoFightManager : MelroLix.ARpg.Game.TBaseClass
         // Starting auto-fight always switches PK mode to Peace.
         if (IsAutoFight)
         {
-            MelroLix.ARpg.Game.BattleModeManager.GetInstance.PKModel = MelroLix.ARpg.Game.PKModelEnum.Peace;
+            BattleModeManager.GetInstance.PKModel = PKModelEnum.Peace;
         }
     }
    

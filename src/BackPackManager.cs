@@ -267,7 +267,7 @@ public class BackPackManager : BaseUIWindowManager
             List<string> list = new List<string>(this.effIndex.Values);
             for (int j = 0; j < list.Count; j++)
             {
-                ResourceLoad.UnLoadAssetBundle(list[j]);
+                ResourceLoad.UnLoadAssetBundle(list[j], null);
             }
             this.effIndex.Clear();
         }
@@ -533,6 +533,6 @@ public class BackPackManager : BaseUIWindowManager
     }
     public void CloseLotItemSelect(bool isCloseWindow = false)
     {
-        NBackPackWindowManager.GetInstance().OpenOrCloseLotSelect( false );
+        NBackPackWindowManager.GetInstance().OpenOrCloseLotSelect( false, null );
     }
 }

@@ -121,7 +121,7 @@ public class BackPackWindow : UIWindow
         backBackWindwoData.shopButtons.SetActive(true);
         backBackWindwoData.backpackButtons.SetActive(false);
         backBackWindwoData.shuXingPanel.gameObject.SetActive(false);
-        this.transform.FindChild("Anchor/Offset/ page").gameObject.SetActive(false);
+        backBackWindwoData.transform.FindChild("Anchor/Offset/ page").gameObject.SetActive(false);
         ItemTipsWindowManager.GetInstance.CloseAllTips();
     }
 
@@ -157,7 +157,7 @@ public class BackPackWindow : UIWindow
         backBackWindwoData.playerPageTable.gameObject.SetActive(true);
         backBackWindwoData.shuXingPanel.gameObject.SetActive(false);
         backBackWindwoData.characterPlane.SetActive(true);
-        this.transform.FindChild("Anchor/Offset/ page").gameObject.SetActive(true);
+        backBackWindwoData.transform.FindChild("Anchor/Offset/ page").gameObject.SetActive(true);
         BackPackManager.GetInstance().CreatePlayerPhoto();
         SetPlayPageTableToggleValue(1, true);
         // Dropping the attribute window means the next attribute view builds a new one.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MelroLix.ARpg.Game;
 
 /// <summary>
 /// Marks a chat object with its channel type. It holds data only.

@@ -1,8 +1,6 @@
 using System.Net.Sockets;
 using MelroLix.ARpg.Net;
 using UnityEngine;
-using ZEngineLib.Net;
-using ZEngineLib.Net.Package;
 
 public class Command_100029 : CommandSys
 {

@@ -14,7 +14,7 @@ public class Dialog {
     /// </summary>
     public static void ShowPurchaseDiamondToTransDialog(int mapId, int x, int y, object param, WindowSoundSource defaultSource, object myData) {
         int count = 1;
-        Table_RechargeProduct payItemData = ResourcesManager.GetInst().GetProductInfoByProductId(72);
+        ProductInfo payItemData = ResourcesManager.GetInst().GetProductInfoByProductId(72);
         int costDiamond = payItemData.productPrice * count;
         ConfirmWindowManager.GetInstance.Show(StringUtil.GetText("传送"), StringUtil.GetText("您没有足够的传送符，是否花费{0}晶钻直接传送？", costDiamond), (isOk, data) =>
         {

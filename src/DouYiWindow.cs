@@ -7,7 +7,6 @@ using UnityEngine;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.Module.Cartoon;
 
 public class DouYiWindow : UIWindow
 {

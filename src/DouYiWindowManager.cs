@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using SelmeTro.ZyScene.Model;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Net;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Engine.DelayInfo;
+using static MelroLix.ARpg.Engine.DelayInfo;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MelroLix.ARpg.Game;
 
 
 /// <summary>

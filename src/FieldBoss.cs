@@ -182,7 +182,7 @@ public class FieldBoss
 			DiKuangWindowManager.GetInstance().OnClickClose();
 			if (value != null)
 			{
-				ActorsManager.Instance.SelfPawn.AutoGoToPos(-1, value.bossPosX, value.bossPosZ, value.mapId);
+				ActorsManager.Instance.SelfPawn.AutoGoToPos(-1, value.bossPosX, value.bossPosZ, value.mapId, -1);
 			}
 		}
 	}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using MelroLix.ARpg.Game;
-using Calbenor.Msdk;
 
 /// <summary>
 /// Social window with three tabs (friends, enemies, add friend). Its rows are built from the

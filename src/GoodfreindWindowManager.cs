@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MelroLix.ARpg;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Net;
-using ZEngine.UI;
 using ZLib;
 
 

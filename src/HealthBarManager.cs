@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZFrame.Table;
 using UnityEngine;
 using MelroLix.ARpg;
 using MelroLix.ARpg.GameInfo.Table;

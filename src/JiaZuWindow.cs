@@ -13,7 +13,7 @@ public class JiaZuWindow : UIWindow
     {
     }
 
-    public override void Init(ZyGames.Window data)
+    public override void Init(Window data)
     {
         // A data object of another Window type makes this cast throw InvalidCastException.
         jiaZuData = (JiaZuWindowData)data;

@@ -1,16 +1,11 @@
 using System;
 using UnityEngine;
-using Ghost.Utils;
-using Ghost.Collision;
-using Ghost.Utils.XY3;
-using Engine.Utility;
-using GameInfo.Table;
 using ZLib;
 using System.Text;
 using System.Collections.Generic;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Engine.ResourceLoad;
+using static MelroLix.ARpg.Engine.ResourceLoad;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Config;

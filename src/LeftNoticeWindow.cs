@@ -4,7 +4,6 @@ using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Net;
-using MelroLix.ARpg.Logic.AutoTask.KeyTask;
 
 public class LeftNoticeWindow : UIWindow
 {

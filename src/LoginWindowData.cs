@@ -3,7 +3,7 @@ using UnityEngine;
 /// Widget references grouped by page: login, server group, enter game, code redemption and a second
 /// login page.
 /// </summary>
-class LoginWindowData : Window
+public class LoginWindowData : Window
 {
 	// login block
 	public GameObject LoginPage;

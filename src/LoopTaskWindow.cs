@@ -1,10 +1,5 @@
 using UnityEngine ;
-using GameUI.Win32;
-using Games.GlobeDefine;
-using Games.Events ;
-using Module.Log;
 using AppNet = Net;
-using GameLoader.Utils;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Game;

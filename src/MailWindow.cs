@@ -1,15 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
-using Games.UI;
-using GameLoader.Utils;
-using GameLoader.Utils.CustomType;
-using Games.Logic;
-using Games.Events;
-using GameFramework.Global; 
-using Games.FriendShip;
-using GameLoader.IO;
-using GameUI.Win32;
-using GameMessage.Subscriber;
 /// <summary>
 /// Minimal mail window. Every override only forwards to the base class.
 /// </summary>

@@ -4,16 +4,12 @@ using System;
 using System.Collections;
 using System.IO;
 using UnityEngine;
-using ZEngine.Event;
-using ZEngine.Animation;
 using MelroLix.ARpg;
 using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Config;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Engine;
 using ZLib;
-using ZLib.Utils;
-using ZLib.Game;
 
 
 public class Main : MonoBehaviour {

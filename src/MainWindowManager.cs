@@ -1,8 +1,6 @@
 using System;
 using System.Text;
-using Games.ARpg.Module.MMap.DataType;
 using System.Collections.Generic;
-using Ionic.Zlib;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Engine;

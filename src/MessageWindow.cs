@@ -79,7 +79,7 @@ public class MessageWindow : UIWindow
     #endregion
 
     #region 初始化/终结
-    public override void Init(MelroLix.ARpg.Engine.Window dat)
+    public override void Init(Window dat)
     {
         this.data = (MessageWindowData)dat;
         this.hideChildren = data.hideChildren;
@@ -473,7 +473,7 @@ public class MessageWindow : UIWindow
         // 2.2 s.
         if (type == "harm" || type == "AddBlood" || type == "AddMagic")
         {
-            Vector3 pos = newMessage.transform.localPosition;
+            pos = newMessage.transform.localPosition;
             TweenPosition.Begin(newMessage, 2f, new Vector3(pos.x, pos.y + 100, pos.z));
 
             ZLib.Tick.AddDelayCallback(() => {
@@ -485,14 +485,14 @@ public class MessageWindow : UIWindow
         else if (type == "exp" || type == "AddDouqi" || type == "SubDouqi")
         {
 
-            Vector3 pos = newMessage.transform.localPosition;
+            pos = newMessage.transform.localPosition;
             TweenPosition.Begin(newMessage, 2f, new Vector3(pos.x, pos.y + 100, pos.z));
 
             TweenAlpha.Begin(newMessage, 1.5f, 0f);
         }
         else if (CheckIfAttr(type))
         {
-            Vector3 pos = newMessage.transform.localPosition;
+            pos = newMessage.transform.localPosition;
             TweenPosition.Begin(newMessage, 2.5f, new Vector3(pos.x, pos.y + 250, pos.z));
 
             TweenAlpha.Begin(newMessage, 2.5f, 0f);
@@ -500,7 +500,7 @@ public class MessageWindow : UIWindow
         }
         else if (type == "crict")
         {
-            Vector3 pos = newMessage.transform.localPosition;
+            pos = newMessage.transform.localPosition;
             TweenPosition.Begin(newMessage, 2.5f, new Vector3(pos.x, pos.y + 200, pos.z));
 
             ZLib.Tick.AddDelayCallback(() => {
@@ -512,7 +512,7 @@ public class MessageWindow : UIWindow
         }
         else if (type == "buff")
         {
-            Vector3 pos = newMessage.transform.localPosition;
+            pos = newMessage.transform.localPosition;
 
             Table_BuffEffectContent buffInfo = TableManager.GetBuffInfo(int.Parse(Numint));
             // Buff types 0 and 2 drift up-left; any other type, or a missing table row, drifts
@@ -527,7 +527,7 @@ public class MessageWindow : UIWindow
         }
         else
         {
-            Vector3 pos = newMessage.transform.localPosition;
+            pos = newMessage.transform.localPosition;
             TweenPosition.Begin(newMessage, 2.5f, new Vector3(pos.x, pos.y + 200, pos.z));
 
             TweenAlpha.Begin(newMessage, 2.5f, 0f);

@@ -7,7 +7,6 @@ using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Game;
-using ZEngine.Script;
 
 /// <summary>
 /// Mount screen with three modes: culture (four stat rings), advance (blessing bar and crit

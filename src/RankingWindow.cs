@@ -2,11 +2,9 @@ using System;
 using UnityEngine;
 using MelroLix.ARpg.Game;
 using System.Collections.Generic;
-using Hefei.ZEngine.CoreNGUI;
 using MelroLix.ARpg.GameInfo.Table;
 using System.Text.RegularExpressions;
 using MelroLix.ARpg.GameInfo;
-using ZEngine.Other;
 
 /// <summary>
 /// 排行榜窗口

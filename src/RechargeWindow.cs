@@ -4,7 +4,7 @@ using System.Linq;
 
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Engine;
-using MelroLix.ARpg.Engine.ResourceLoad;
+using static MelroLix.ARpg.Engine.ResourceLoad;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using UnityEngine;

@@ -4,9 +4,6 @@ using ZLib;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Game;
-using Wing.Asset;
-using Wing.Json;
-using Wing.Utilities;
 
 public class RoleInfoWindow : UIWindow
 {

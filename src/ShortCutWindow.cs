@@ -317,7 +317,7 @@ public class ShortCutWindow : UIWindow
         if (NaJieWindowManager.GetInstance().IsOpen == false)
         {
             CloseNormalWindow();
-            NaJieWindowManager.GetInstance().Open(MelroLix.ARpg.Game.NaJieWindowManager.FromWindow.ROLE_WINDOW);
+            NaJieWindowManager.GetInstance().Open(FromWindow.ROLE_WINDOW);
         }
         else
         {

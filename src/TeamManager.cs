@@ -149,7 +149,7 @@ public class TeamManager : BaseUIWindowManager
 			int count = list.Count;
 			for (int i = 0; i < count; i++)
 			{
-				ResourceLoad.UnLoadAssetBundle(list[i]);
+				ResourceLoad.UnLoadAssetBundle(list[i], null);
 			}
 			
 			effIndex.Clear();

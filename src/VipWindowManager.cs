@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.Mobile.Game.Notify;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.Game;
 
@@ -102,7 +101,7 @@ public class VipWindowManager:MelroLix.ARpg.Game.BaseUIWindowManager
             _vipWindow = new VipWindow();
             _vipWindow.Init(data);
             AddWindowToList(_vipWindow);
-            MelroLix.ARpg.Game.LockSceneWindowManager.GetInstance().OpenLockScreen(0.5f, null, LockSceneWindowManager.GetInstance().LockSceneOpenCallBack, 100, false);
+            LockSceneWindowManager.GetInstance().OpenLockScreen(0.5f, null, LockSceneWindowManager.GetInstance().LockSceneOpenCallBack, 100, false);
         }
         OnOpenCallBack();
     }
@@ -129,7 +128,7 @@ public class VipWindowManager:MelroLix.ARpg.Game.BaseUIWindowManager
         {
             OpenVipPanel();
         }
-        MelroLix.ARpg.Game.LockSceneWindowManager.GetInstance().OpenLockScreen(0.5f, null, LockSceneWindowManager.GetInstance().LockSceneOpenCallBack, 100, false);
+        LockSceneWindowManager.GetInstance().OpenLockScreen(0.5f, null, LockSceneWindowManager.GetInstance().LockSceneOpenCallBack, 100, false);
     }
 	//提取购钻表
     private void InitDiamondGoodInfo()
@@ -280,7 +279,7 @@ public class VipWindowManager:MelroLix.ARpg.Game.BaseUIWindowManager
         cmd.add(count);
         Net.VSendMessage(cmd);
         // 显示等待协议界面
-        MelroLix.ARpg.Game.LockSceneWindowManager.GetInstance().OpenLockScreen(0.6f, null, null, 100, false);
+        LockSceneWindowManager.GetInstance().OpenLockScreen(0.6f, null, null, 100, false);
 
     }
     //根据vip level获取vip信息

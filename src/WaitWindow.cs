@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using MelroLix.ARpg.Game;
 
 /// <summary>
 /// Spinner overlay. Its rotation is driven by a ZLib.Tick callback, not by an animation.

@@ -3,7 +3,6 @@ using MelroLix.ARpg.Game;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using TEngine.ZEngine;
 using UnityEngine.Rendering;
 
 /// <summary>

@@ -59,7 +59,7 @@ namespace MelroLix.ARpg.Engine
             return m_iCommandFactory.CreateCommand(cmdType);
         }
 
-        public static bool RegisterController(ControllerType cmdType, ControllerCreater creator)
+        public static bool RegisterController(T_ControllerType cmdType, ControllerCreater creator)
         {
             if (ControllerFactory == null)
             {
@@ -69,7 +69,7 @@ namespace MelroLix.ARpg.Engine
             return ControllerFactory.RegisterController(cmdType, creator);
         }
 
-        public static bool RemoveControllerRegister(ControllerType cmdType, ControllerCreater creator)
+        public static bool RemoveControllerRegister(T_ControllerType cmdType, ControllerCreater creator)
         {
             if (ControllerFactory == null)
             {
@@ -78,7 +78,7 @@ namespace MelroLix.ARpg.Engine
             return ControllerFactory.RemoveControllerRegister(cmdType, creator);
         }
 
-        public static BaseController CreateController(ControllerType cmdType)
+        public static BaseController CreateController(T_ControllerType cmdType)
         {
             if (ControllerFactory == null)
             {

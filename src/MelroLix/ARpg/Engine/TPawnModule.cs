@@ -6,7 +6,6 @@ using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Config;
 using MelroLix.ARpg.Lib;
-using ARpg.GameSystem;
 
 //=====================================================
 //ActorModule是Actor的一个模块
@@ -487,10 +486,10 @@ namespace MelroLix.ARpg.Engine
                                     if (com.gameObject != null)
                                     {
                                         com.gameObject.transform.parent = null;
-                                        Destroy(com.gameObject);
+                                        GameObject.Destroy(com.gameObject);
                                     }
                                     com.TargObject = null;
-                                    Destroy(com);
+                                    GameObject.Destroy(com);
 
                                     ResourceLoad.UnLoadAssetBundle(path, LoadEffectResObjOk, false);
                                 }
@@ -641,7 +640,7 @@ namespace MelroLix.ARpg.Engine
                     {
                         GameObject goeffect = m_mapEffect[strAgs][0];
                         m_mapEffect[strAgs].RemoveAt(0);
-                        Destroy(goeffect);
+                        GameObject.Destroy(goeffect);
                     }
                 }
                 if (m_mapEffect[strAgs].Count <= 0)
@@ -1031,7 +1030,7 @@ namespace MelroLix.ARpg.Engine
 
             if (obj != null)
             {
-                tempAnim = obj.GetComponent<AnimNotifyComponent>(true);
+                tempAnim = obj.GetComponentInChildren<AnimNotifyComponent>(true);
             }
 
             // Once the notify component is found, the effect, end-effect and sound callbacks are

@@ -7,9 +7,16 @@ using MelroLix.ARpg.Net;
 
 namespace MelroLix.ARpg.Game
 {
-    public class Actor : TBaseClass
+    public class Actor : TBaseClass, IActor
     {
         public delegate void SpriteLoadOverDelegate(Actor actor, object parameter);
+
+        /// <summary>
+        /// The actor type codes, also reachable as Actor.ActorType.
+        /// </summary>
+        public class ActorType : MelroLix.ARpg.Game.ActorType
+        {
+        }
 
         public const int SimpleModelID = 1088;
         private int m_iControllerId = -1;

@@ -754,6 +754,11 @@ namespace MelroLix.ARpg.Game
             control.transform.localPosition = new Vector3(posX, posY, posZ);
         }
 
+        protected T AddAndCreateConnection<T>(GameObject obj, UIObject uiObject = null) where T : Component
+        {
+            return UIObject.AddAndCreateConnection<T>(obj, uiObject);
+        }
+
         public delegate void CallBackDelegate(object parameter);
     }
 }

@@ -88,7 +88,7 @@ namespace MelroLix.ARpg.Game
                     if (item.p.ActorId == targetActorId)
                     {
                         item.sc.control.transform.parent = null;
-                        Destroy(item.sc.control);
+                        UnityEngine.Object.Destroy(item.sc.control);
                         SCList.RemoveAt(i);
                         return;
                     }
@@ -167,7 +167,7 @@ namespace MelroLix.ARpg.Game
                 SayDep item = SCList[i];
                 if (item.p == p)
                 {
-                    DestroyImmediate(item.sc.control);
+                    UnityEngine.Object.DestroyImmediate(item.sc.control);
                     SCList.Remove(item);
                 }
             }
@@ -188,7 +188,7 @@ namespace MelroLix.ARpg.Game
             for (int i = 0; i < SCList.Count; i++)
             {
                 SayDep item = SCList[i];
-                DestroyImmediate(item.sc.control);
+                UnityEngine.Object.DestroyImmediate(item.sc.control);
                 SCList.Remove(item);
                 i--;
             }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
-using PCode.Flatbuffers;
 
 namespace MelroLix.ARpg.Game
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PCode.Flatbuffers;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;

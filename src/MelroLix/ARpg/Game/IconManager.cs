@@ -3,6 +3,7 @@ namespace MelroLix.ARpg.Game
     using System;
     using MelroLix.ARpg.GameInfo;
     using MelroLix.ARpg.GameInfo.Table;
+    using MelroLix.ARpg.Engine;
     using System.Collections.Generic;
     using System.Globalization;
     using UnityEngine;

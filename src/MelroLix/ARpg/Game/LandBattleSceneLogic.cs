@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Google.ProtocolBuffers;
 using UnityEngine;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Lib;
@@ -593,7 +592,7 @@ namespace MelroLix.ARpg.Game
             {
                 self.Stand(false);
             }
-            self.Create((uint)HumanActionModel.ACTION_IDLE);
+            self.Create((int)HumanActionModel.ACTION_IDLE);
             ActorsManager.Instance.SelfPawn = self;
             GamePlayerController = new PlayerController();
             GamePlayerController.ControllerId = MelroLix.ARpg.GameInfo.PlayerGameInfo.GetInst().Data.IndexID;

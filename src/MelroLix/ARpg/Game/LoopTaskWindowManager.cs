@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameUI.Win32;
 using AppNet = Net;
 using System.Text;
 using MelroLix.ARpg.GameInfo.Table;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ZEngine.FSM;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Lib;
@@ -585,7 +584,7 @@ namespace MelroLix.ARpg.Game
             // match the key used in VInit.
             if (m_iStateStand != null) {
                 if (m_iStateStand is HeroStateStand) {
-                    ScriptsPoolManager.Instance().Store<HeroStateStand>(m_iStateStand, "HeroStateStand");
+                    ScriptsPoolManager.Instance().Store<HeroStateStand>((HeroStateStand)m_iStateStand, "HeroStateStand");
                 } else {
                     ScriptsPoolManager.Instance().Store<StateStand>(m_iStateStand, "StateStand");
                 }

@@ -1,8 +1,6 @@
 using MelroLix.ARpg.GameInfo;
 using UnityEngine;
-using ZEngine.FSM;
 using MelroLix.ARpg.GameInfo.Table;
-using ZNetSerializer.FlatBuffersNet;
 namespace MelroLix.ARpg.Game
 {
     /// <summary>

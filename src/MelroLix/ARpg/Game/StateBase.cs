@@ -1,4 +1,3 @@
-using ZEngineLib.AI;
 using UnityEngine;
 using MelroLix.ARpg.Engine;
 

@@ -14,6 +14,14 @@ namespace MelroLix.ARpg.Game
     public class SystemMessageManager : BaseUIWindowManager
     {
         /// <summary>
+        /// Where a message shows (the pos of Msg): a notice goes to the top banner.
+        /// </summary>
+        public enum MsgChannel
+        {
+            Notice = 4,
+        }
+
+        /// <summary>
         /// Cooldown in seconds for the top banner. A text identical to one queued or shown within
         /// this many seconds is not queued again.
         /// </summary>

@@ -2,10 +2,9 @@ namespace MelroLix.ARpg.Game
 {
     using UnityEngine;
     using ARpg.Engine;
-    using ARpg.Engine.Module;
     using Lib;
     using Camera = UnityEngine.Camera;
-    using Ionic.Zlib;
+    using GameInfo;
 
     public class TLogicCamera : TLogicBase, ILogicCameraInterface
     {

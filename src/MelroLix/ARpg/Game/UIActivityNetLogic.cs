@@ -3,6 +3,7 @@ using UnityEngine;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Engine;
+using MelroLix.ARpg.GameInfo;
 
 namespace MelroLix.ARpg.Game
 {

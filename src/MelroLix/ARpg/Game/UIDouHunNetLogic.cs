@@ -1,5 +1,6 @@
 namespace MelroLix.ARpg.Game
 {
+    using Engine;
     using Lib;
     using Net;
     using System.Runtime.CompilerServices;

@@ -24,7 +24,7 @@ namespace MelroLix.ARpg.Game
         {
             // Fixed layout: entry 0 holds the info list, and entries 1 to 5 are ints passed on
             // below in a reordered sequence.
-            object[] al = ((Command_xuanShangData) cmd).al;
+            object[] al = ((Command_xuanShangData) cmd).al.ToArray();
             List<HongYanServerInfo> list = al[0] as List<HongYanServerInfo>;
             int num = 0;
             while (num < list.Count)

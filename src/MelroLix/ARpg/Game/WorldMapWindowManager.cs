@@ -1,4 +1,3 @@
-using SF.Utility;
 using System;
 using System.Collections.Generic;
 using MelroLix.ARpg.Engine;

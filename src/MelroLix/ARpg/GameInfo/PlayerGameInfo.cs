@@ -37,6 +37,22 @@ namespace MelroLix.ARpg.GameInfo
           public int zhanLi_jiazu;       // 家族战力
           public int ServerPower;
         public int ServerLevel;
+        //任务受理结果的 action
+        public const int Task_Exit = 1;         //接取
+        public const int Task_Give_Up = 2;      //放弃
+        public const int Task_Complete = 3;     //提交
+        //任务状态 taskState
+        public const int TASK_STATE_UNSTART = 0;
+        public const int Task_InPro = 1;
+        public const int TASK_STATE_COMPLETE = 2;
+        //任务类型 actionType，同 TaskType
+        public const int TASK_ACTION_TYPE_SHA_GUAI = TaskType.ShaGuai;
+        public const int TASK_ACTION_TYPE_COLLECT = TaskType.CaiJi;
+        public const int TASK_ACTION_TYPE_COLLECT_THING = TaskType.ShouJi;
+        public const int TASK_ACTION_TYPE_DIAOLUO = TaskType.DiaoLuo;
+        public const int TASK_ACTION_TYPE_TALK = TaskType.TanHua;
+        public const int TASK_ACTION_TYPE_HUSONG = TaskType.HuSong;
+        public const int TASK_ACTION_TYPE_SEARCH_NPC = TaskType.TanSuo;
         private VIPInfo vipInfo = new VIPInfo();
         private SpiritInfo m_iSpiritInfo = null;
         private HeroSkillInfo m_iSkillInfo = new HeroSkillInfo();
@@ -231,7 +247,7 @@ namespace MelroLix.ARpg.GameInfo
             List<Table_TaskContent> taskContentList = new List<Table_TaskContent>(m_THeroTaskList.Values);
             return taskContentList.Find((values) =>
             {
-                return values.questMark == (int)TaskType.JiaZuTask && values.taskState == (byte)TaskState.zhixingzhong;
+                return values.questMark == (int)QuestMark.YongBingTuan && values.taskState == (byte)TaskState.zhixingzhong;
             });
         }
         /// <summary>
@@ -245,7 +261,7 @@ namespace MelroLix.ARpg.GameInfo
             List<Table_TaskContent> taskContentList = new List<Table_TaskContent>(m_THeroTaskList.Values);
             return taskContentList.Find((values) =>
             {
-                return values.questMark == (int)TaskType.XuanShangTask;
+                return values.questMark == (int)QuestMark.XuanShang;
             });
         }
         /// <summary>
@@ -258,7 +274,7 @@ namespace MelroLix.ARpg.GameInfo
             List<Table_TaskContent> taskContentList = new List<Table_TaskContent>(m_THeroTaskList.Values);
             return taskContentList.Find((values) =>
             {
-                return values.questMark == (int)TaskType.PaoHuanTask;
+                return values.questMark == (int)QuestMark.PaoHuan;
             });
         }
         /// <summary>
@@ -272,7 +288,7 @@ namespace MelroLix.ARpg.GameInfo
             List<Table_TaskContent> taskContentList = new List<Table_TaskContent>(m_THeroTaskList.Values);
             return taskContentList.Find((values) =>
             {
-                return values.questMark == (int)TaskType.YunBiaoTask && (values.taskState == (byte)TaskState.zhixingzhong || values.taskState == (byte)TaskState.wancheng);
+                return values.questMark == (int)QuestMark.YunBiao && (values.taskState == (byte)TaskState.zhixingzhong || values.taskState == (byte)TaskState.wancheng);
             });
         }
         /// <summary>
@@ -286,7 +302,7 @@ namespace MelroLix.ARpg.GameInfo
             List<Table_TaskContent> taskContentList = new List<Table_TaskContent>(m_THeroTaskList.Values);
             List<Table_TaskContent> taskList = taskContentList.FindAll((values) =>
             {
-                return values.questMark == (int)TaskType.YunBiaoTask;
+                return values.questMark == (int)QuestMark.YunBiao;
             });
             if (taskList != null && taskList.Count > 0)
             {

@@ -32,6 +32,10 @@ namespace MelroLix.ARpg.GameInfo
         /// </summary>
         public const int Failured      = -1; //失败
         public const int GiveUped      = -2; //已放弃
+        public const int QUEST_RECEIVEABLE = UnAccepted;
+        public const int QUEST_DOING       = UnCompleted;
+        public const int QUEST_FINISH      = CanSubmit;
+        public const int QUEST_FAIL        = Failured;
     } 
 
     //任务类型

@@ -71,9 +71,10 @@ public enum ItemType
     PAGE = 54, //书页
     JD_CARD = 55, //家丁卡
     BOOK = 56, //书籍类道具    
-    /// <summary>
-    /// 57 is the highest value defined.
-    /// </summary>
     TIP_MESSAGE = 57, // 提示类物品
+    EXP_CARD = 58, //经验卡
+    ARMS = OUTFIT, //装备 (another name)
+    EQUIP = OUTFIT, //装备 (another name)
+    ITEM_TYPE_EQUIP = OUTFIT, //装备 (another name)
 }
 }

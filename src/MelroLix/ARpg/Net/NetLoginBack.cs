@@ -5,7 +5,6 @@ using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Config;
 using MelroLix.ARpg.Engine;
-using Ionic.Zlib;
 using UnityEngine;
 using Assets.SourceCode.Game.Speech;
 
@@ -304,7 +303,7 @@ namespace MelroLix.ARpg.Net
                 {
                     if (!CreateAndSelectWindowManager.GetInstance().IsOpen)
                     {
-                        CreateAndSelectWindowManager.GetInstance().Open(intocreatecb);
+                        CreateAndSelectWindowManager.GetInstance().Open(intocreatecb, null);
                     }
                     else
                     {
@@ -324,7 +323,7 @@ namespace MelroLix.ARpg.Net
                     }
                     else if (!CreateAndSelectWindowManager.GetInstance().IsOpen)
                     {
-                        CreateAndSelectWindowManager.GetInstance().Open(intocreatecb);
+                        CreateAndSelectWindowManager.GetInstance().Open(intocreatecb, null);
                     }
                     else if(CreateAndSelectWindowManager.GetInstance().LoadOver)
                     {
@@ -407,7 +406,7 @@ namespace MelroLix.ARpg.Net
                 {
                     if (!CreateAndSelectWindowManager.GetInstance().IsOpen)
                     {
-                        CreateAndSelectWindowManager.GetInstance().Open(intocreatecb);
+                        CreateAndSelectWindowManager.GetInstance().Open(intocreatecb, null);
                     }
                     else
                     {
@@ -421,7 +420,7 @@ namespace MelroLix.ARpg.Net
                 }
                 else if (!CreateAndSelectWindowManager.GetInstance().IsOpen)
                 {
-                    CreateAndSelectWindowManager.GetInstance().Open(intocreatecb);
+                    CreateAndSelectWindowManager.GetInstance().Open(intocreatecb, null);
                 }
                 else if (CreateAndSelectWindowManager.GetInstance().LoadOver)
                 {

@@ -205,6 +205,7 @@ namespace MelroLix.ARpg.Net
     }
     public class Command_GetHeroData : CommandSys
     {
+        public const int CommandID = 10022;
         public SpiritInfo Data;
    
         /// <summary>

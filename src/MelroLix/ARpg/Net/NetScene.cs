@@ -82,6 +82,7 @@ namespace MelroLix.ARpg.Net
 		
 		public class Command_ServerTransSceneBack : CommandSys
 		{
+				public const int CommandID = 11007;
 				public byte type;
 				public int id = 0;
 				public short posx;
@@ -92,6 +93,7 @@ namespace MelroLix.ARpg.Net
 	
 		public class Command_InitRevive : CommandSys
 		{
+				public const int CommandID = 14010;
 				public string killerName;
 				public int modelId;
 				public int needNum = 0;
@@ -101,12 +103,16 @@ namespace MelroLix.ARpg.Net
 	
 		public class Command_ChangeLineBack : CommandSys
 		{
+				public const int CommandID = 10110;
 				public byte success;
 				public byte targetLineId;
 		}
 	
 		public class Command_SecondConfirm : CommandSys
 		{
+				public const int CommandID = 11016;
+				public const byte FieldFightSecondConfirm = 1;	//切线
+				public const byte SceneSecondConfirm = 2;		//场景
 				public byte checkType;
 				public int msgInfo;
 		}

@@ -263,6 +263,10 @@ namespace MelroLix.ARpg.Net
 	
 		public class Command_ActivateSkillBack : CommandSys
 		{
+				/// <summary>
+				/// operationType as Recevie17004 sets it: 1 activate, 3 set a slot, 4 switch panel.
+				/// </summary>
+				public enum Opeartion { EmptyOpeartion = 0, LearnSkill = 1, LevelUpSkill = 2, UpdateSkillPanl = 3, ChangeSkillPanel = 4 }
 				public int skillId;
 				public int skillLevel;
 				public bool activateFlag = false;
@@ -316,6 +320,7 @@ namespace MelroLix.ARpg.Net
 		
 		public class Command_SkillItemCDBack : CommandSys
 		{
+				public static class CdType { public const byte Skill = 0; public const byte Drug = 1; }
 				/**
 				 * 类型 0表示技能 1表示药品
 				 */

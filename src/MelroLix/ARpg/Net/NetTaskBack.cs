@@ -197,7 +197,7 @@ namespace MelroLix.ARpg.Net
                                     SearchInfo info = new SearchInfo();
                                     // Place ids are sent as a single byte, so they range from 0 to
                                     // 255.
-                                    info.placeID = (int)this.ReadByte();
+                                    info.placeID = this.ReadByte();
                                     info.state = true;
                                     taskContent.mFinishCondition.searchList.Add(info);
                                 }
@@ -220,7 +220,7 @@ namespace MelroLix.ARpg.Net
                                 {
                                     QuestionInfo info = new QuestionInfo();
                                     // Question ids are also one byte, in the range 0 to 255.
-                                    info.questionId = (int)this.ReadByte();
+                                    info.questionId = this.ReadByte();
                                     info.state = true;
                                     taskContent.mFinishCondition.questionList.Add(info);
                                 }
@@ -429,7 +429,7 @@ namespace MelroLix.ARpg.Net
                         for (int j = 0; j < searchTotal; j++)
                         {
                             SearchInfo info = new SearchInfo();
-                            info.placeID = (int)this.ReadByte();
+                            info.placeID = this.ReadByte();
                             info.state = true;
                             commandSys.theTask.mFinishCondition.searchList.Add(info);
                         }
@@ -451,7 +451,7 @@ namespace MelroLix.ARpg.Net
                         for (int j = 0; j < questionTotal; j++)
                         {
                             QuestionInfo info = new QuestionInfo();
-                            info.questionId = (int)this.ReadByte();
+                            info.questionId = this.ReadByte();
                             info.state = true;
                             commandSys.theTask.mFinishCondition.questionList.Add(info);
                         }
@@ -489,7 +489,7 @@ namespace MelroLix.ARpg.Net
                 Table_TaskContent curTask = PlayerGameInfo.GetInst().GetMainLineTask();
                 if (curTask != null)
                 {
-                    MainWindowManager.GetInstance().ProcessSmallTaskPanel(curTask, null);
+                    MainWindowManager.GetInstance().ProcessSmallTaskPanel(curTask);
                 }
             }
 
@@ -503,7 +503,7 @@ namespace MelroLix.ARpg.Net
                         {
                             if (commandSys.resultNum == 1)
                             {
-                                JiaZuWindowManager.GetInstance().GoOnTask(commandSys.taskId);
+                                JiaZuWindowManager.GetInstance().GoOnTask(commandSys.taskId, commandSys.resultNum);
                             }
                         }
                         break;

@@ -2,12 +2,8 @@ using System;
 using UnityEngine;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Engine;
-using Archon.Swing;
-using Archon.Swing.Parser;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Game;
-using PureMVC.External;
-using Ionic.Zlib;
 namespace MelroLix.ARpg.Net
 {
     /// <summary>

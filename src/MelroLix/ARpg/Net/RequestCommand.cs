@@ -6,7 +6,7 @@ namespace MelroLix.ARpg.Net{
 	/// <summary>
 	/// 封装向服务器请求接口
 	/// </summary>
-	public class RequestCommand{
+	public partial class RequestCommand{
 
 		/*封包格式
 		 归属功能模组范围	//一级范围

@@ -3,6 +3,7 @@ using UnityEngine;
 using System;
 using System.IO;
 
+using Functions;
 using MelroLix.ARpg.Net;
 
 using System.Reflection;

@@ -30,6 +30,21 @@ namespace MelroLix.ARpg.GameInfo.Table
             SevenDay = 7,//七日大礼
         }
 
+        /// <summary>
+        /// Tip message ids (the tip table's ids) that the tip message handler treats specially.
+        /// eZM_Commm_Msg carries its own text in the message instead of a table row.
+        /// </summary>
+        public enum TipMsg
+        {
+            eZM_Commm_Msg = 0,      //通用消息
+            eZM_salay_12_Msg = 1,   //隐藏boss出现
+            eDL_surcess_MSG = 2,    //带物品名的成功提示
+            eDL_fail_MSG = 3,
+            eGY_surcess_MSG = 4,
+            eGY_fails_MSG = 5,
+            eZM_diamad_Msg = 6,     //晶钻不足
+        }
+
         //活动表
         static Dictionary<int, Table_RewardActivity> RewardActivityTable = new Dictionary<int, Table_RewardActivity>();
         static Dictionary<int, Talbe_RewardActivityItems> RewardActivityItemTable = new Dictionary<int, Talbe_RewardActivityItems>();

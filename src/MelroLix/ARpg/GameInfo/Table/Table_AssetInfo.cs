@@ -57,7 +57,7 @@ public class Table_AssetInfo:TableContent
 		{
 			string tempPath=ConstantConfig.PathSuff+asset;
 
-			ResInfo resInfo=ResmgrNative.Instance.GetResInfo(tempPath);
+			LocalVersion.ResInfo resInfo=ResmgrNative.Instance.GetResInfo(tempPath);
 			if(resInfo!=null)
 			{
 				tempPath=Path.Combine(ResmgrNative.Instance.cachepath,resInfo.group+"/"+tempPath);

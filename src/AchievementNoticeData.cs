@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The achievement notice of the main window.
+/// </summary>
+public class AchievementNoticeData : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Values of SpiritInfo.LifeState (an int).
+/// </summary>
+public class ActorLifeSt
+{
+    public const int DEATH = 1;
+}

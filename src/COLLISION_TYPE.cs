@@ -1,0 +1,6 @@
+/// <summary>
+/// Collision type of a level mechanism (MechanismModel.collision).
+/// </summary>
+public enum COLLISION_TYPE
+{
+}

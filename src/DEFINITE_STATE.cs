@@ -1,0 +1,6 @@
+/// <summary>
+/// Definite state of a level mechanism (MechanismModel.definite).
+/// </summary>
+public enum DEFINITE_STATE
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace MelroLix.ARpg.Engine
+{
+    /// <summary>
+    /// The small loading indicator of the start screen.
+    /// </summary>
+    public class miniLoader : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using MelroLix.ARpg.Engine;
+using MelroLix.ARpg.Lib;
+
+namespace MelroLix.ARpg.Game
+{
+    /// <summary>
+    /// A skill button of the main window was pressed; the hero uses the skill.
+    /// </summary>
+    public class OnClickSkillButtonEvent : BaseComandData
+    {
+        public int skillID;
+
+        public OnClickSkillButtonEvent()
+            : base(0.0f)
+        {
+        }
+
+        public override int VGetCommandType() { return (int)CommandType.eCmdType_EnterSkillButt; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace MelroLix.ARpg.Net{
+	public partial class RequestCommand{
+		/// <summary>
+		/// Request codes of the backpack window (NBackPackWindowManager).
+		/// </summary>
+		public enum ECommand{
+			CMD_EXPANDBACKPACKGRID=ProtoIndexUp.CSendExpandCellBack,	//扩充格子, answered by 16015
+			CMD_BACKGRIDTIDY=16016,		//背包整理, answered by 16011
+		}
+	}
+}

@@ -1,0 +1,219 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Names the data class (targetName) that a window prefab's GameObject carries. AddAndCreateConnection
+/// adds that data class and connects its widget fields to the prefab: each field gets the child of
+/// the same name below the GameObject (a GameObject field the child itself, a Transform or other
+/// component field that child's component). A list or array field gets the children of the child
+/// of its name, in order; a field of a [Serializable] project class gets a new instance whose own
+/// fields are connected below the child of its name. A component of the game's own classes found
+/// this way has its fields connected below its own GameObject. Other fields keep the values the
+/// prefab gives them.
+/// </summary>
+public class UIObject : MonoBehaviour
+{
+    /// <summary>
+    /// Name of the data class this connection is for.
+    /// </summary>
+    public string targetName;
+
+    // Unity stops serializing nested classes at this depth, so the connection does too.
+    private const int MaxDepth = 10;
+
+    /// <summary>
+    /// Adds T to obj (or takes the T it already carries) and connects T's widget fields to obj's
+    /// children, or to uiObject's when the caller picked the UIObject on obj that names T.
+    /// </summary>
+    public static T AddAndCreateConnection<T>(GameObject obj, UIObject uiObject = null) where T : Component
+    {
+        if (obj == null)
+        {
+            return null;
+        }
+        T data = obj.GetComponent<T>();
+        if (data == null)
+        {
+            data = obj.AddComponent<T>();
+        }
+        if (uiObject != null)
+        {
+            uiObject.CreateConnection(data);
+        }
+        else
+        {
+            Connect(data, obj.transform, 0);
+        }
+        return data;
+    }
+
+    /// <summary>
+    /// Connects the widget fields of data to the children of this UIObject's GameObject.
+    /// </summary>
+    public void CreateConnection(Component data)
+    {
+        Connect(data, transform, 0);
+    }
+
+    private static void Connect(object target, Transform root, int depth)
+    {
+        if (depth >= MaxDepth)
+        {
+            return;
+        }
+        FieldInfo[] fields = target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
+        for (int i = 0; i < fields.Length; i++)
+        {
+            FieldInfo field = fields[i];
+            if (field.IsNotSerialized || field.IsInitOnly)
+            {
+                continue;
+            }
+            Type type = field.FieldType;
+            if (IsWidget(type))
+            {
+                Transform child = FindChild(root, field.Name);
+                if (child != null)
+                {
+                    field.SetValue(target, Widget(child, type));
+                }
+            }
+            else if (type.IsArray && IsElement(type.GetElementType()))
+            {
+                Type elementType = type.GetElementType();
+                List<object> items = Elements(root, field.Name, elementType, depth);
+                Array array = Array.CreateInstance(elementType, items.Count);
+                for (int j = 0; j < items.Count; j++)
+                {
+                    array.SetValue(items[j], j);
+                }
+                field.SetValue(target, array);
+            }
+            else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && IsElement(type.GetGenericArguments()[0]))
+            {
+                List<object> items = Elements(root, field.Name, type.GetGenericArguments()[0], depth);
+                IList list = (IList)Activator.CreateInstance(type);
+                for (int j = 0; j < items.Count; j++)
+                {
+                    list.Add(items[j]);
+                }
+                field.SetValue(target, list);
+            }
+            else if (IsProjectClass(type))
+            {
+                object value = field.GetValue(target);
+                if (value == null)
+                {
+                    value = Activator.CreateInstance(type);
+                    field.SetValue(target, value);
+                }
+                Transform child = FindChild(root, field.Name);
+                Connect(value, child != null ? child : root, depth + 1);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The children of the child named name, each as an element of type elementType; none when
+    /// there is no such child.
+    /// </summary>
+    private static List<object> Elements(Transform root, string name, Type elementType, int depth)
+    {
+        List<object> items = new List<object>();
+        Transform container = FindChild(root, name);
+        if (container == null)
+        {
+            return items;
+        }
+        for (int i = 0; i < container.childCount; i++)
+        {
+            Transform child = container.GetChild(i);
+            if (IsWidget(elementType))
+            {
+                items.Add(Widget(child, elementType));
+            }
+            else
+            {
+                object value = Activator.CreateInstance(elementType);
+                Connect(value, child, depth + 1);
+                items.Add(value);
+            }
+        }
+        return items;
+    }
+
+    private static object Widget(Transform child, Type type)
+    {
+        if (type == typeof(GameObject))
+        {
+            return child.gameObject;
+        }
+        if (type == typeof(Transform))
+        {
+            return child;
+        }
+        Component component = child.GetComponent(type);
+        if (component != null && component.GetType().Assembly == typeof(UIObject).Assembly)
+        {
+            // A component of the game's own classes has its widgets set in the prefab as well.
+            Connect(component, child, 0);
+        }
+        return component;
+    }
+
+    private static bool IsWidget(Type type)
+    {
+        return type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+    }
+
+    private static bool IsElement(Type type)
+    {
+        return IsWidget(type) || IsProjectClass(type);
+    }
+
+    /// <summary>
+    /// A [Serializable] class of the game's own code (not a Unity object), as Unity serializes.
+    /// </summary>
+    private static bool IsProjectClass(Type type)
+    {
+        return type.IsClass && type.IsSerializable && type.Assembly == typeof(UIObject).Assembly
+            && !typeof(UnityEngine.Object).IsAssignableFrom(type)
+            && !typeof(Delegate).IsAssignableFrom(type)
+            && type.GetConstructor(Type.EmptyTypes) != null;
+    }
+
+    /// <summary>
+    /// First descendant of root (root itself excluded) with the given name, depth first.
+    /// </summary>
+    private static Transform FindChild(Transform root, string name)
+    {
+        for (int i = 0; i < root.childCount; i++)
+        {
+            Transform child = root.GetChild(i);
+            if (child.name == name)
+            {
+                return child;
+            }
+            Transform found = FindChild(child, name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+}
+
+/// <summary>
+/// AddAndCreateConnection called on the GameObject itself.
+/// </summary>
+public static class UIObjectExtension
+{
+    public static T AddAndCreateConnection<T>(this GameObject obj, UIObject uiObject = null) where T : Component
+    {
+        return UIObject.AddAndCreateConnection<T>(obj, uiObject);
+    }
+}

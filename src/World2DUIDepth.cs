@@ -1,0 +1,7 @@
+/// <summary>
+/// Panel depth offsets (BaseUIWindowManager.nUIdepth) of full-screen windows.
+/// </summary>
+public enum World2DUIDepth
+{
+    YinDao = 3,
+}

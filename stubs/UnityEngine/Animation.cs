@@ -1,0 +1,129 @@
+// Stands in for the Unity engine: UnityEngine.Animation and AnimationState. No clip data exists, so
+// states are made by name as they are asked for; Play marks one playing and nothing moves.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class Animation : Behaviour, IEnumerable
+	{
+		private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		private string playing;
+
+		public WrapMode wrapMode { get; set; }
+		public bool playAutomatically { get; set; } = true;
+		public AnimationClip clip { get; set; }
+
+		public AnimationState this[string name]
+		{
+			get { return State(name); }
+		}
+
+		private AnimationState State(string name)
+		{
+			AnimationState s;
+			if (!states.TryGetValue(name, out s))
+			{
+				var c = new AnimationClip();
+				c.name = name;
+				s = new AnimationState(c, name);
+				states[name] = s;
+			}
+			return s;
+		}
+
+		public bool isPlaying
+		{
+			get { return playing != null; }
+		}
+
+		public bool IsPlaying(string name)
+		{
+			return playing == name;
+		}
+
+		public bool Play()
+		{
+			return clip != null && Play(clip.name);
+		}
+
+		public bool Play(string animation)
+		{
+			if (string.IsNullOrEmpty(animation))
+				return false;
+			playing = animation;
+			AnimationState s = State(animation);
+			s.enabled = true;
+			s.time = 0f;
+			return true;
+		}
+
+		public bool Play(string animation, PlayMode mode)
+		{
+			return Play(animation);
+		}
+
+		public void CrossFade(string animation)
+		{
+			Play(animation);
+		}
+
+		public void CrossFade(string animation, float fadeLength)
+		{
+			Play(animation);
+		}
+
+		public void CrossFade(string animation, float fadeLength, PlayMode mode)
+		{
+			Play(animation);
+		}
+
+		public void Stop()
+		{
+			playing = null;
+		}
+
+		public void Stop(string name)
+		{
+			if (playing == name)
+				playing = null;
+		}
+
+		public AnimationClip GetClip(string name)
+		{
+			AnimationState s;
+			return states.TryGetValue(name, out s) ? s.clip : null;
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return new List<AnimationState>(states.Values).GetEnumerator();
+		}
+	}
+
+	public sealed class AnimationState
+	{
+		internal AnimationState(AnimationClip clip, string name)
+		{
+			this.clip = clip;
+			this.name = name;
+			speed = 1f;
+			weight = 1f;
+		}
+
+		public AnimationClip clip { get; private set; }
+		public string name { get; set; }
+		public bool enabled { get; set; }
+		public float time { get; set; }
+		public float speed { get; set; }
+		public float weight { get; set; }
+		public int layer { get; set; }
+		public WrapMode wrapMode { get; set; }
+		public AnimationBlendMode blendMode { get; set; }
+
+		public float length
+		{
+			get { return clip == null ? 0f : clip.length; }
+		}
+	}
+}

@@ -1,0 +1,30 @@
+// Stands in for the Unity engine: UnityEngine.Color32 (RGBA bytes).
+namespace UnityEngine
+{
+	public struct Color32
+	{
+		public byte r;
+		public byte g;
+		public byte b;
+		public byte a;
+
+		public Color32(byte r, byte g, byte b, byte a)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public static implicit operator Color32(Color c)
+		{
+			return new Color32((byte)Mathf.RoundToInt(Mathf.Clamp01(c.r) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.g) * 255f),
+				(byte)Mathf.RoundToInt(Mathf.Clamp01(c.b) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.a) * 255f));
+		}
+
+		public override string ToString()
+		{
+			return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
+		}
+	}
+}

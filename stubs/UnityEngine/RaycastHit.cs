@@ -1,0 +1,16 @@
+// Stands in for the Unity engine: UnityEngine.RaycastHit. The stand-in's Physics hits nothing, so these stay empty.
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+		public Collider collider { get; set; }
+
+		public Transform transform
+		{
+			get { return collider == null ? null : collider.transform; }
+		}
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for the YunvaIM voice SDK (Yunva IM: voice chat, voice messages, speech recognition).
+// Answer to SendP2PVoiceMessage.
+namespace YunvaIM
+{
+	public class ImChatFriendResp
+	{
+		// 0 is success; anything else is an error code, with msg telling why.
+		public int result;
+		public string msg;
+	}
+}
