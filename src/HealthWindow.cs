@@ -512,7 +512,7 @@ public class HealthWindow : UIWindow
 		return poolItem.gb;
 	}
 
-	public void SetPlayerCorpsName(int index, string corpsName, bool show)
+	public void SetPlayerCorpsName(int index, string corpsName, bool show = false)
 	{
 		HealthBar healthBar = this.GetHealthBar(index);
 		if (healthBar == null || healthBar.sprite == null || healthBar.sprite.Data == null)

@@ -426,12 +426,12 @@ public class KuaFuWindow : UIWindow
 			return;
 		}
 
-		if (type == KuaFuWindowManager.MATCH_TYPE.MATCH_ONESELF)
+		if (type == KuaFuWindowManager.MATCH_TYPE.Personal_Success)
 		{
 			data.mainView.personalMatchLabel.gameObject.SetActive(false);
 			data.mainView.cancelPersonalMatch.gameObject.SetActive(true);
 		}
-		else if (type == KuaFuWindowManager.MATCH_TYPE.MATCH_TEAM)
+		else if (type == KuaFuWindowManager.MATCH_TYPE.Team_Success)
 		{
 			data.mainView.teamMatchLabel.gameObject.SetActive(false);
 			data.mainView.cancelTeamMatch.gameObject.SetActive(true);

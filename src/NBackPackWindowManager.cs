@@ -206,7 +206,7 @@ public class NBackPackWindowManager : BaseUIWindowManager
     /// 显示和关闭批量选择
     /// </summary>
     /// <param name="isOpen"></param>
-    public void OpenOrCloseLotSelect(bool isOpen, List<int> pos)
+    public void OpenOrCloseLotSelect(bool isOpen, List<int> pos = null)
     {
         isOpenLotSelectState = isOpen;
         if (backwindow != null)

@@ -342,7 +342,7 @@ public class TaskWindow : UIWindow
                     if (null != lablemubiao)
                     {
                         lablemubiao.gameObject.SetActive(true);
-                        switch (_taskInfo.actionType)
+                        switch ((sbyte)_taskInfo.actionType)
                         {
                             case (sbyte)QuestActionType.ACTION_SHAGUAI:
                                 {

@@ -32,7 +32,7 @@ public class UIMix : UILabel
         }
     }
 
-    public void SetCombatPowerStr(int combatPower)
+    public void SetCombatPowerStr(long combatPower)
     {
         text = combatPower.ToString();
     }

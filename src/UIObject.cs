@@ -10,8 +10,10 @@ using UnityEngine;
 /// the same name below the GameObject (a GameObject field the child itself, a Transform or other
 /// component field that child's component). A list or array field gets the children of the child
 /// of its name, in order; a field of a [Serializable] project class gets a new instance whose own
-/// fields are connected below the child of its name. A component of the game's own classes found
-/// this way has its fields connected below its own GameObject. Other fields keep the values the
+/// fields are connected below the child of its name. Every other component of the game's own
+/// classes in the prefab has its fields connected the same way below its own GameObject, and an
+/// empty GameObject or component field of any other component (such as UITable.itemTemplate) gets
+/// the child of its name below that component when there is one. Other fields keep the values the
 /// prefab gives them.
 /// </summary>
 public class UIObject : MonoBehaviour
@@ -47,6 +49,7 @@ public class UIObject : MonoBehaviour
         {
             Connect(data, obj.transform, 0);
         }
+        ConnectOthers(obj.transform, data);
         return data;
     }
 
@@ -112,6 +115,66 @@ public class UIObject : MonoBehaviour
                 }
                 Transform child = FindChild(root, field.Name);
                 Connect(value, child != null ? child : root, depth + 1);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Connects the components in the tree below root (root included) other than data: those of
+    /// the game's own classes fully, the others in their empty widget fields only.
+    /// </summary>
+    private static void ConnectOthers(Transform root, Component data)
+    {
+        Component[] components = root.GetComponents<Component>();
+        for (int i = 0; i < components.Length; i++)
+        {
+            Component component = components[i];
+            if (component == null || component == data || component is Transform || component is UIObject)
+            {
+                continue;
+            }
+            if (component.GetType().Assembly == typeof(UIObject).Assembly)
+            {
+                Connect(component, root, 0);
+            }
+            else
+            {
+                ConnectEmptyWidgets(component, root);
+            }
+        }
+        for (int i = 0; i < root.childCount; i++)
+        {
+            ConnectOthers(root.GetChild(i), data);
+        }
+    }
+
+    /// <summary>
+    /// Gives each empty public GameObject or component field of component the child of its name
+    /// below root, when there is one.
+    /// </summary>
+    private static void ConnectEmptyWidgets(Component component, Transform root)
+    {
+        FieldInfo[] fields = component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
+        for (int i = 0; i < fields.Length; i++)
+        {
+            FieldInfo field = fields[i];
+            if (field.IsNotSerialized || field.IsInitOnly || !IsWidget(field.FieldType))
+            {
+                continue;
+            }
+            object value = field.GetValue(component);
+            if (value != null && !(value is UnityEngine.Object && (UnityEngine.Object)value == null))
+            {
+                continue;
+            }
+            Transform child = FindChild(root, field.Name);
+            if (child != null)
+            {
+                object widget = Widget(child, field.FieldType);
+                if (widget != null)
+                {
+                    field.SetValue(component, widget);
+                }
             }
         }
     }

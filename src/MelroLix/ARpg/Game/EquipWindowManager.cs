@@ -470,7 +470,7 @@ namespace MelroLix.ARpg.Game
         /// <summary>
         /// 根据服务器数据初始化窗口数据
         /// </summary>
-        public void SetPanelData(GameInfo.ItemInfo equip, bool isRefresh)
+        public void SetPanelData(GameInfo.ItemInfo equip, bool isRefresh = false)
         {
             if (m_equipWindow == null)
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using AppNet = Net;
 using System.Text;
+using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 namespace MelroLix.ARpg.Game
 {

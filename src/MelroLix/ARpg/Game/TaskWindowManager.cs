@@ -17,6 +17,26 @@ namespace MelroLix.ARpg.Game
             RoleWindow,
         }
 
+        /// <summary>
+        /// A task's mark (questMark: main, branch, side, activity, home) and its state (taskState,
+        /// numbered like TaskState: 0 acceptable, 1 running, 2 goal done, 3 delivered).
+        /// </summary>
+        public enum TaskType
+        {
+            TASKTYPE_MAIN = 1,
+            TASKTYPE_BRANCH = 2,
+            TASKTYPE_CURSE = 3,
+            TASKTYPE_ACTIVE = 4,
+            TASKTYPE_HOME = 5,
+
+            TASK_STATE_ACCEPT = 0,
+            TASK_STATE_CURRENT = 1,
+            TASK_STATE_FINISH = 2,
+            TASK_STATE_DELIVER = 3,
+            TASK_STATE_FAIL = 4,
+            TASK_STATE_CANCEL = 5,
+        }
+
         private TaskWindow m_aTaskWindowCom = null;
         private TaskWindowData data = null;
 
@@ -240,7 +260,7 @@ namespace MelroLix.ARpg.Game
 
                 case (sbyte)QuestState.QUEST_DOING:
                     {
-                        switch (_task.actionType)
+                        switch ((sbyte)_task.actionType)
                         {
                             case(sbyte)QuestActionType.ACTION_SHAGUAI:
                                 {
