@@ -7,7 +7,22 @@ public class ActivityWindowManager : MelroLix.ARpg.Game.BaseUIWindowManager
 	public enum SourceWindow
 	{
 		defaultWindow,
-		otherWindow
+		otherWindow,
+		najieWindow,
+		guanKaInstanceWindow
+	}
+
+	/// <summary>
+	/// Activity ids (above 1000) whose main window button the server switches on and off.
+	/// </summary>
+	public enum ActivityIDbtnIndex
+	{
+		YUNBIAO = 1001,
+		WORLDBOSS,
+		SHIZHUANGBACK,
+		KUAFUYEWAI,
+		SLGYEWAI,
+		FIELDNPC
 	}
 
 	public enum ActivityKinds

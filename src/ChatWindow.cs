@@ -175,11 +175,11 @@ public class ChatWindow : UIWindow
 				itemObj.transform.localScale = Vector3.one;
 				equipItemData = itemObj.GetComponent<EquipItemData>();
 				table_ItemContent = TableManager.GetItemContent(itemInfo.ModelID);
-				IconManager.SetIcon(ResourcesReferenceTypeEnum.Chat, equipItemData.equipIconSpt, (long)table_ItemContent.icon_id, false);
+				IconManager.SetIcon(ResourcesReferenceTypeEnum.Chat, equipItemData.equipIconSpt, (int)table_ItemContent.icon_id, false);
 				if (table_ItemContent.GetEquipQualityIconId(false) > 0)
 				{
 					NGUITools.SetActive(equipItemData.equipQualitySpt.gameObject, true);
-					IconManager.SetIcon(ResourcesReferenceTypeEnum.Chat, equipItemData.equipQualitySpt, (long)table_ItemContent.GetEquipQualityIconId(false), false);
+					IconManager.SetIcon(ResourcesReferenceTypeEnum.Chat, equipItemData.equipQualitySpt, (int)table_ItemContent.GetEquipQualityIconId(false), false);
 				}
 				else
 				{

@@ -1,11 +1,6 @@
 using System;
 using UnityEngine;
-using ZyGames.Framework.Game.Context;
 using System.Text.RegularExpressions;
-using ZyGames.Framework.RPC.Sockets;
-using ZyGames.Framework.Game.Lang;
-using ZyGames.Framework.Common.Threading;
-using ZyGames.Framework.Common;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Game;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Game;
-using Talnerix.Game.Screen.Console.Util;
-using Talnerix.Game.Screen.Console;
 public class DouYiXiuLian
 {
     private DouYiWindowData winData;

@@ -38,13 +38,14 @@ public static class EngineExpand
         return null;
     }
 
-    public static Transform GetChildByName(this GameObject parent, string name, bool recursive = false)
+    public static GameObject GetChildByName(this GameObject parent, string name, bool recursive = false)
     {
         if (parent == null)
         {
             return null;
         }
-        return GetChildByName(parent.transform, name, recursive);
+        Transform child = GetChildByName(parent.transform, name, recursive);
+        return child == null ? null : child.gameObject;
     }
 
     /// <summary>
@@ -129,5 +130,15 @@ public static class EngineExpand
         trans.localPosition = Vector3.zero;
         trans.localRotation = Quaternion.identity;
         trans.localScale = Vector3.one;
+    }
+
+    /// <summary>
+    /// The first such component on the object or below it; with includeInactive, inactive
+    /// children are searched too.
+    /// </summary>
+    public static T GetComponent<T>(this GameObject go, bool includeInactive) where T : Component
+    {
+        T[] found = go.GetComponentsInChildren<T>(includeInactive);
+        return found.Length > 0 ? found[0] : null;
     }
 }

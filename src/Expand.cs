@@ -6,7 +6,7 @@ public static class Expand
     /// <summary>
     /// Index of the first element equal to value, or -1.
     /// </summary>
-    public static int IndexOf<T>(T[] array, T value)
+    public static int IndexOf<T>(this T[] array, T value)
     {
         if (array == null)
         {

@@ -1,12 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using MelroLix.ARpg.Net;
-using SimpleFramework.Manager;
 using MelroLix.ARpg.Config;
 using System.Collections.Generic;
 using System.Reflection;
 using MelroLix.ARpg.Game;
-using MelroLix.ARpg.DB.Data;
 using System;
 using MelroLix.ARpg.Engine;
 

@@ -378,7 +378,7 @@ public class HongYanWindow : UIWindow
                 {
                     HongYanWindowManager.GetInstance().effIndex.Add(23523, modelinfo.strFileName);
                 }
-                ResourceLoad.Load(modelinfo.strFileName, OnLoadIceEffOver, false);
+                ResourceLoad.Load(modelinfo.strFileName, OnLoadIceEffOver, null);
 
             }
             if (!winData.iceEff.activeSelf)

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ZyGames;
 
 public class JiaZuWindow : UIWindow
 {

@@ -7,6 +7,7 @@ using UnityEngine;
 public class MainWindowTeamMberTemp : MonoBehaviour
 {
     public int id;
+    public new UILabel name;
     public UILabel lv;
     public UISprite blood;
     public UISprite onLineOccSprite;

@@ -4,9 +4,9 @@ using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.Lib;
 using UnityEngine;
-using NET_Base_Info = MelroLix.ARpg.GameInfo.NET_Base_Info;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Net;
+using MelroLix.ARpg.Engine;
 
 
 /// <summary>

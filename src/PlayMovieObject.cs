@@ -1,16 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.ARpg.Config;
 
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
-using MelroLix.ARpg.Network.Script;
 using MelroLix.ARpg.Config;
-using MelroLix.Game.Net.VO;
-using MelroLix.Game.Net;
-using ZEngineLib.Net.Tools;
 public class PlayMovieObject : MonoBehaviour
 {
     public delegate void PlayEndDelegate();

@@ -124,7 +124,7 @@ public class SkillWindow : UIWindow
         windowData.tipsTable.DestroyChildren();
         List<SkillGui_ID> skillIdList = MelroLix.ARpg.GameInfo.PlayerGameInfo.GetInst().SkillInfo.m_SkillList;
         /// 读取斗魂的等级
-        Table_SkillLevelup skillData = TableManager.GetSkillLevelUpByKey(PlayerGameInfo.GetInst().Data.Level);
+        Table_SkillLevelup skillData = TableManager.GetSkillLevelUpByKey((int)PlayerGameInfo.GetInst().Data.Level);
         
         // Seven slots are fixed here and in SetSkillUITree, so skillsTotal needs at least seven
         // entries, each with at least three colon fields.

@@ -143,7 +143,7 @@ public class SuiShenShopManager :BaseUIWindowManager
         Close();
         BackPackManager.GetInstance().Open();
     }
-    public void OpenShop(BaseUIWindowManager man,bool isClose, bool isLotShell = false)
+    public void OpenShop(BaseUIWindowManager man = null,bool isClose = true, bool isLotShell = false)
     {
         if (isClose && man != null)
         {

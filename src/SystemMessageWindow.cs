@@ -79,7 +79,7 @@ public class SystemMessageWindow : UIWindow
         {
             ChatInfo info = new ChatInfo();
             info.mChannelId = iChannel;
-            info.mSenderId = -999999L;
+            info.mSenderId = -999999;
             info.mSenderName = StringUtil.GetText("系统");
             info.mContent = msg;
             info.isSystemMessage = true;

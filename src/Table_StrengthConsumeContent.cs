@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MelroLix.ARpg.GameInfo.Table;
-using ZyGames.ZyBinaryReader;
 /// <summary>
 /// Strengthening cost for one strength level: material counts, special material count, success
 /// rate, and the copper base used per level.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MelroLix.ARpg.GameInfo.Table;
-using ZyGames.ZyBinaryReader;
 /// <summary>
 /// The bonus one equipment slot gains at one strength level. The same slot appears once per level,
 /// and possibly once per property type.

@@ -165,6 +165,14 @@ public class UnlockNewSystemPromptWindowManager : MelroLix.ARpg.Game.BaseUIWindo
 		/// 元素试练
 		/// </summary>
 		FU_BEN__YUAN_SU_SHI_LIAN = 121,
+
+		/// <summary>
+		/// Names the role window's red tips use for modules above.
+		/// </summary>
+		EQUIPMENT = EQUIP_STRENGTH,
+		FAMILY = CORP,
+		YI_HUO = ANOTHER_FIRE,
+		LIAN_DAN__TOUR = LIAN_DAN,
 	}
 	
 	/// <summary>

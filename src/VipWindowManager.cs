@@ -272,7 +272,7 @@ public class VipWindowManager:MelroLix.ARpg.Game.BaseUIWindowManager
         // Field order is message id, goods id, platform index, count. A wait lock opens as soon as
         // the request is sent.
         int count = 1;//当前版本仅支持一次购买一个，不支持批量购买
-        int platformEnum = PlatformManager.instance.GetPlatformIndex();
+        int platformEnum = int.Parse(PlatformManager.instance.GetPlatformIndex());
         cmd.add(33005);
         cmd.add(id);
         cmd.add(platformEnum);

@@ -421,7 +421,7 @@ public class YinDaoWindowManager : BaseUIWindowManager
 			int modelID = 6064;
 			_rolePath = TableManager.GetModelPathById(modelID);
 			// The load is synchronous, so the callback may run before Open returns.
-			ResourceLoad.Load(_rolePath, OnGuideRoleModelLoadOver, null, null, ResourceLoad.LoadResEnum.ASSETBUNDLE, async: false, int.MaxValue, true);
+			ResourceLoad.Load(_rolePath, OnGuideRoleModelLoadOver, null, null, ResourceLoad.LoadResEnum.ASSETBUNDLE, isSceneAsset: false, int.MaxValue, true);
 		}
 	}
 

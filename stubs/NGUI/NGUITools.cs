@@ -72,8 +72,8 @@ public static class NGUITools
 		return null;
 	}
 
-	// Every T on go and under it, hidden ones included.
-	public static List<T> FindInChildren<T>(GameObject go) where T : Component
+	// Every T on go and under it, hidden ones included (also callable as go.FindInChildren<T>()).
+	public static List<T> FindInChildren<T>(this GameObject go) where T : Component
 	{
 		return new List<T>(go.GetComponentsInChildren<T>(true));
 	}

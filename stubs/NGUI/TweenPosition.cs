@@ -28,6 +28,7 @@ public class TweenPosition : UITweener
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
 	{
 		TweenPosition tween = Begin<TweenPosition>(go, duration);
+		tween.worldSpace = false;
 		tween.from = tween.value;
 		tween.to = pos;
 		tween.EndIfInstant();
@@ -38,6 +39,7 @@ public class TweenPosition : UITweener
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 from, Vector3 to, CallBack callback)
 	{
 		TweenPosition tween = Begin<TweenPosition>(go, duration);
+		tween.worldSpace = false;
 		tween.from = from;
 		tween.to = to;
 		tween.callback = callback;

@@ -97,6 +97,11 @@ namespace UnityEngine
 			get { return children.Count; }
 		}
 
+		public int GetChildCount()
+		{
+			return children.Count;
+		}
+
 		public void SetParent(Transform newParent)
 		{
 			SetParent(newParent, true);

@@ -312,11 +312,11 @@ namespace MelroLix.ARpg.Engine
                     return;
                 }
 
-                // UNLOAD_NOW removes and recycles the item at once, UNLOAD_LATE parks it in
+                // UNLOAD_SUCESS removes and recycles the item at once, UNLOAD_LATE parks it in
                 // unLoadList for OnUpdate, and any other state leaves the map as it is.
                 UnLoadState state = item.UnLoad(deleteImmediately, 1);
 
-                if (state == UnLoadState.UNLOAD_NOW)
+                if (state == UnLoadState.UNLOAD_SUCESS)
                 {
                     resMap.Remove(handlePath);
 
@@ -857,7 +857,7 @@ namespace MelroLix.ARpg.Engine
                 LoadItem item = local_resMap[path];
                 UnLoadState status = item.UnLoad(deleteImmediately, 1);
 
-                if (status == UnLoadState.UNLOAD_NOW)
+                if (status == UnLoadState.UNLOAD_SUCESS)
                 {
                     local_resMap.Remove(path);
                     ReUseItem(item);

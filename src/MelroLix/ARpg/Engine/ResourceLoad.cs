@@ -101,7 +101,7 @@ namespace MelroLix.ARpg.Engine
         /// <param name="path"></param>
         /// <param name="onLoadOver"></param>
         /// <param name="onLoadProgress"></param>
-        public static void Load(string path, AssetNode.OnLoadOver onLoadOver, AssetNode.OnLoadProgress onLoadProgress, object parameter = null, LoadResEnum loadResEnum = LoadResEnum.ASSETBUNDLE, bool isSceneAsset = false, int priority = int.MaxValue, bool isOut = true)
+        public static void Load(string path, AssetNode.OnLoadOver onLoadOver, AssetNode.OnLoadProgress onLoadProgress = null, object parameter = null, LoadResEnum loadResEnum = LoadResEnum.ASSETBUNDLE, bool isSceneAsset = false, int priority = int.MaxValue, bool isOut = true)
         {
             if (string.IsNullOrEmpty(path))
             {
@@ -521,7 +521,7 @@ namespace MelroLix.ARpg.Engine
         /// </summary>
         /// <param name="path"></param>
         /// <param name="onLoadOver"></param>
-        public static void UnLoadAssetBundle(string path, AssetNode.OnLoadOver onLoadOver,bool deleteImmediately = false)
+        public static void UnLoadAssetBundle(string path, AssetNode.OnLoadOver onLoadOver = null,bool deleteImmediately = false)
         {
             if (string.IsNullOrEmpty(path))
             {

@@ -1030,7 +1030,7 @@ namespace MelroLix.ARpg.Engine
 
             if (obj != null)
             {
-                tempAnim = obj.GetComponentInChildren<AnimNotifyComponent>(true);
+                tempAnim = obj.GetComponent<AnimNotifyComponent>(true);
             }
 
             // Once the notify component is found, the effect, end-effect and sound callbacks are

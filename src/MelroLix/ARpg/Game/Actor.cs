@@ -530,7 +530,7 @@ namespace MelroLix.ARpg.Game
         protected Actor SpriteLoadOverActor;
         protected object SpriteLoadOverParameter;
         private bool isSpriteLoadOver;
-        public virtual void SpriteLoadOver(SpriteLoadOverDelegate spriteLoadOver, Actor actor, object parameter)
+        public virtual void SpriteLoadOver(SpriteLoadOverDelegate spriteLoadOver, Actor actor, object parameter = null)
         {
             OnSpriteLoadOver = spriteLoadOver;
             SpriteLoadOverActor = actor;

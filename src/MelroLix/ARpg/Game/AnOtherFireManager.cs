@@ -382,7 +382,7 @@ namespace MelroLix.ARpg.Game
                 if (data != null && data.swallowFireWindow != null)
                 {
                     YinDaoWindowManager.GetInstance().OpenYinDao(YinDaoWindowManager.GUIDE_TYPE.Yi_Huo_TunShi_Condition,
-                        EngineExpand.GetChildByName(data.swallowFireWindow, "吞噬信息", true).gameObject, null, null, true, 0);
+                        EngineExpand.GetChildByName(data.swallowFireWindow, "吞噬信息", true), null, null, true, 0);
                 }
                 System.Action action = delegate
                 {

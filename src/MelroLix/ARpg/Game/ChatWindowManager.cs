@@ -190,7 +190,7 @@ namespace MelroLix.ARpg.Game
         /// <summary>
         /// Returns without changing any state if the window has not finished loading.
         /// </summary>
-        public void Open(ChatChannelType channelType, string otherName, object pam, FromWindow fromWindow)
+        public void Open(ChatChannelType channelType, string otherName, object pam = null, FromWindow fromWindow = FromWindow.DEFAULT)
         {
             if (GetInstance().m_chatWindow == null) return;
             currentSpeakChannel = channelType;

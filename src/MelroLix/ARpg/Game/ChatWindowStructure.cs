@@ -44,7 +44,14 @@ namespace MelroLix.ARpg.Game
         /// <summary>
         /// 小喇叭
         /// </summary>
-        XiaoLaBa = 30
+        XiaoLaBa = 30,
+        /// <summary>
+        /// No channel: clears every notice dot
+        /// </summary>
+        DEFAULT = -1,
+        WHOLE = Complex,
+        SYSTEM = System,
+        NEAR = Normal
     }
 
     /// <summary>

@@ -1905,7 +1905,7 @@ namespace MelroLix.ARpg.Game
             {
                 // The cost row is picked by the current strengthen level. Both the common and the
                 // soul rows use the same consumeCopperRadix.
-                GameInfo.Table.Table_StrengthConsumeContent consumeInfo = GameInfo.Table.TableManager.GetIntensifyConsumeInfo(equip.StrengthGrade);
+                Table_StrengthConsumeContent consumeInfo = GameInfo.Table.TableManager.GetIntensifyConsumeInfo(equip.StrengthGrade);
                 EquipIntensifyItemData commonIntensifyObjData = tabPanel.GetComponent<EquipIntensifyData>().commonIntensifyObj.GetComponent<EquipIntensifyItemData>();
                 commonIntensifyObjData.GetPlayerAllGold = delegate()
                 {

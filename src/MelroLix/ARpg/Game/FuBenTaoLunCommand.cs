@@ -14,8 +14,8 @@ namespace MelroLix.ARpg.Game
         /// </summary>
         public class TaoLunPage
         {
-            public int pageNum;
-            public int totalPageCount;
+            public short pageNum;
+            public short totalPageCount;
             public List<TaoLunInfo> pingLunList = new List<TaoLunInfo>();
         }
 

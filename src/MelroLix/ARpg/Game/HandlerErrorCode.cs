@@ -11,6 +11,12 @@ namespace MelroLix.ARpg.Game
         PAUSE = 3,
         RUNING = 4,
         CAN_GET_REWARD = 5,
+        // The names NetYunBiaoBack reads the escort state byte under.
+        NON = NO_ACTIVITY,
+        BEGIN = NOT_START,
+        OVER = PAUSE,
+        PROCESS = RUNING,
+        COMPLETE = CAN_GET_REWARD,
     }
 }
 

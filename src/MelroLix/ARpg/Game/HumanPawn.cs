@@ -1464,7 +1464,7 @@ namespace MelroLix.ARpg.Game
         /// <param name="tar_mapId"></param>
         /// <param name="taskId"></param>
         /// <param name="flag"></param>
-        public void AutoGoToPos(int id, float posx, float posy, int tar_mapId, int taskId, string flag = "")
+        public void AutoGoToPos(int id, float posx, float posy, int tar_mapId, int taskId = -1, string flag = "")
         {
             TTrace.p("导航________THero.AutoGoToPos:启动跑向目标", id, posx, posy, tar_mapId, taskId);
 

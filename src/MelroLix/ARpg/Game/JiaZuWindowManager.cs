@@ -6,6 +6,7 @@ using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.GameInfo;
 using MelroLix.ARpg.GameInfo.Table;
+using MelroLix.ARpg.Net;
 
 using UnityEngine;
 

@@ -184,10 +184,10 @@ namespace MelroLix.ARpg.Game
             {
                 switch (iMsg.cmd)
                 {
-                    case (int)MelroLix.ARpg.Net.CommandType.CMD_SERVER_DOWN://服务器发来倒计时消息
+                    case (int)MelroLix.ARpg.Net.NetClientCMD.CMD_SERVER_DOWN://服务器发来倒计时消息
                         {
                             MelroLix.ARpg.Net.RequestCommand re = new MelroLix.ARpg.Net.RequestCommand();
-                            re.add((int)MelroLix.ARpg.Net.CommandType.REQ_SERVER_DOWN_TIME);
+                            re.add((int)MelroLix.ARpg.Net.NetClientCMD.REQ_SERVER_DOWN_TIME);
                             // The time carried by the countdown message is echoed back to the
                             // server in the reply request.
                             re.add(((MelroLix.ARpg.Net.Cammand_SeverDownTime)iMsg).lTime);
@@ -640,7 +640,7 @@ namespace MelroLix.ARpg.Game
             MainWindowManager.GetInstance().CheckFieldFightIsTabLine();
 
 			MelroLix.ARpg.Net.RequestCommand re = new MelroLix.ARpg.Net.RequestCommand();
-			re.add((int)MelroLix.ARpg.Net.CommandType.REQ_SCENE_ENTER_SUCCESS);
+			re.add((int)MelroLix.ARpg.Net.NetClientCMD.REQ_SCENE_ENTER_SUCCESS);
 			// The server is told the scene was entered only after the hero and its controller
 			// exist.
 			this.Net.VSendMessage(re);

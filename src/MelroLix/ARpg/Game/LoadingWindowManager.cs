@@ -189,7 +189,7 @@ namespace MelroLix.ARpg.Game
         }
 
         public string GetRondomTxt() {
-            ActorData ator = PlayerGameInfo.GetInst().Data;
+            SpiritInfo ator = PlayerGameInfo.GetInst().Data;
             if (ator != null) {
                 float mlevel = ator.Level;
                 return TableManager.GetLoadingTxtByLevel(mlevel, false);

@@ -22,6 +22,14 @@ namespace MelroLix.ARpg.Game
         }
 
         /// <summary>
+        /// How a tip shows: ALERTING_NORMAL is the default placement of plain notices (pos 1).
+        /// </summary>
+        public enum MsgShowStyleType
+        {
+            ALERTING_NORMAL = 1,
+        }
+
+        /// <summary>
         /// Cooldown in seconds for the top banner. A text identical to one queued or shown within
         /// this many seconds is not queued again.
         /// </summary>
@@ -190,6 +198,11 @@ namespace MelroLix.ARpg.Game
         public void Msg(int tipId, byte pos)
         {
             this.Msg(TableManager.GetTipMsg(tipId), pos);
+        }
+
+        public void Msg(int tipId, MsgShowStyleType style)
+        {
+            this.Msg(tipId, (byte)style);
         }
 
         public void Msg(int tipId, string replaceItem)

@@ -60,7 +60,7 @@ namespace MelroLix.ARpg.Game
                     }
                     // For these four ids the first argument is an item id in text form. It is
                     // replaced by the item name wrapped in its colour code and closed with "[-]".
-                    ItemContentTable itemContentTable = TableManager.GetItemContent(int.Parse(messageBack.vMessageList[0]));
+                    Table_ItemContent itemContentTable = TableManager.GetItemContent(int.Parse(messageBack.vMessageList[0]));
                     string temItemContentName = string.Empty;
                     if (itemContentTable == null)
                     {

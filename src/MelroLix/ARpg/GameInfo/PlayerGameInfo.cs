@@ -4,7 +4,6 @@ using MelroLix.ARpg.Game;
 using MelroLix.ARpg.Net;
 using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.GameInfo;
-using ZyGames.Framework.Game.Runtime;
 
 namespace MelroLix.ARpg.GameInfo
 {

@@ -73,6 +73,9 @@ public enum ItemType
     BOOK = 56, //书籍类道具    
     TIP_MESSAGE = 57, // 提示类物品
     EXP_CARD = 58, //经验卡
+    ExpTask = 59, //family task reward: experience
+    Honor = 60, //family task reward: honour
+    Gongxian = 61, //family task reward: contribution
     ARMS = OUTFIT, //装备 (another name)
     EQUIP = OUTFIT, //装备 (another name)
     ITEM_TYPE_EQUIP = OUTFIT, //装备 (another name)

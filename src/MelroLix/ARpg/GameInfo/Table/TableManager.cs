@@ -6,7 +6,6 @@ using UnityEngine;
 using MelroLix.ARpg.Lib;
 using System.IO;
 using MelroLix.ARpg.Game;
-using Ionic.Zlib;
 using MelroLix.ARpg.Engine;
 
 namespace MelroLix.ARpg.GameInfo.Table

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZyGames.ZyBinaryReader;
 
 namespace MelroLix.ARpg.GameInfo.Table
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ZyGames.ZyBinaryReader;
 
 namespace MelroLix.ARpg.GameInfo.Table
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MelroLix.ARpg.Common.Util;
 using UnityEngine;
 
 namespace MelroLix.ARpg.GameInfo.Table

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MelroLix.ARpg.Common.Util;
 using UnityEngine;
 
 namespace MelroLix.ARpg.GameInfo.Table

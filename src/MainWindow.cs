@@ -1,0 +1,339 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using MelroLix.ARpg.Game;
+using MelroLix.ARpg.Net;
+using MelroLix.ARpg.GameInfo;
+using MelroLix.ARpg.GameInfo.Table;
+
+/// <summary>
+/// The main window (HUD) logic that MainWindowManager does not hold itself: the skill buttons and
+/// their cooldowns, the auto-fight, path-finding and escort marks, the joystick moves, the chat
+/// lines and the ring's opening countdown (najieTimeCounting until endTime).
+/// </summary>
+public class MainWindow : UIWindow
+{
+    private const int MaxChatLines = 4;
+
+    public MainWindowData windowData;
+    public bool najieTimeCounting;
+    public DateTime endTime;
+
+    public override void Init(Window data)
+    {
+        windowData = (MainWindowData)data;
+        base.Init();
+    }
+
+    public override void AddListenerEvent()
+    {
+        base.AddListenerEvent();
+        InitMountListeren();
+    }
+
+    /// <summary>
+    /// Sets the skill buttons from the player's active skill layout: the normal attack on button
+    /// 0, the layout's skills on the next ones.
+    /// </summary>
+    public void InitMainUI()
+    {
+        Command_SkillListInit skillData = SkillWindowManager.GetInstance().SkillData;
+        if (skillData == null)
+        {
+            return;
+        }
+        List<int> template = skillData.curActTemplate == 1 ? skillData.SkillTemplate2 : skillData.SkillTemplate1;
+        for (int i = 0; i < windowData.skillButtons.Length; i++)
+        {
+            int skillId = i == 0 ? skillData.NormalAttackID : (i - 1 < template.Count ? template[i - 1] : 0);
+            SetSkillButton(windowData.skillButtons[i], skillId);
+        }
+        SetSkillEuler();
+    }
+
+    private void SetSkillButton(GameObject button, int skillId)
+    {
+        if (button == null)
+        {
+            return;
+        }
+        SkillPropertys sp = button.GetComponent<SkillPropertys>();
+        if (sp != null)
+        {
+            sp.skillId = skillId;
+        }
+        UISprite icon = button.GetComponentInChildren<UISprite>();
+        Table_SkillContent content = skillId > 0 ? TableManager.GetSkillContent(skillId) : null;
+        if (icon != null)
+        {
+            icon.gameObject.SetActive(content != null);
+            if (content != null)
+            {
+                IconManager.SetIcon(ResourcesReferenceTypeEnum.Main, icon, content.iconID);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Turns the skill panel to the active layout: 0 degrees for layout 0, 179 for layout 1.
+    /// </summary>
+    public void SetSkillEuler()
+    {
+        Command_SkillListInit skillData = SkillWindowManager.GetInstance().SkillData;
+        if (windowData.DragScroll == null || skillData == null)
+        {
+            return;
+        }
+        windowData.DragScroll.transform.localRotation = Quaternion.Euler(0f, 0f, skillData.curActTemplate == 1 ? 179f : 0f);
+    }
+
+    public void SetSkillCD(int skillId, int cdTimeLen)
+    {
+        for (int i = 0; i < windowData.skillButtons.Length; i++)
+        {
+            SkillPropertys sp = MainWindowManager.GetInstance().GetSkillProperty(i);
+            if (sp != null && sp.skillId == skillId)
+            {
+                sp.ResetCDTime(cdTimeLen, false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A debuff stops the skills for remainTime milliseconds.
+    /// </summary>
+    public void SetBuffCloseSkillCD(int remainTime)
+    {
+        for (int i = 1; i < windowData.skillButtons.Length; i++)
+        {
+            SkillPropertys sp = MainWindowManager.GetInstance().GetSkillProperty(i);
+            if (sp != null && sp.GetCurrSurplusTime() * 1000 < remainTime)
+            {
+                sp.ResetCDTime(remainTime, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The skill-stopping debuff ended: the skills are free again.
+    /// </summary>
+    public void StopDebuffCD()
+    {
+        for (int i = 1; i < windowData.skillButtons.Length; i++)
+        {
+            SkillPropertys sp = MainWindowManager.GetInstance().GetSkillProperty(i);
+            if (sp != null)
+            {
+                sp.ResetCDTime(0, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The auto-fight button shows whether auto-fight is on.
+    /// </summary>
+    public void InitAutoBtnUI()
+    {
+        windowData.autoEffParObj.SetActive(AutoFightManager.Instance.IsAutoFight);
+    }
+
+    public void showPlayAutoFight(bool flag)
+    {
+        windowData.autoFight.SetActive(flag);
+    }
+
+    public void showAutoFindRoad(bool flag)
+    {
+        windowData.findTarget.SetActive(flag);
+        windowData.findLogic.SetActive(flag);
+    }
+
+    public void showHideConvoyTip(bool flag)
+    {
+        windowData.convoyTip.SetActive(flag);
+    }
+
+    public void showSmallMap(bool flag)
+    {
+        windowData.smallMapObj.SetActive(flag);
+    }
+
+    public void ShowOrHideTalkToNpc(bool flag)
+    {
+        windowData.mainUIFunctionButtons[(int)MainWindowBtnType.BTN_NPCTALKBTN].SetActive(flag);
+    }
+
+    public void ShowQiYuIcon(bool flag)
+    {
+        windowData.mainUIFunctionButtons[(int)MainWindowBtnType.BTN_QIYU].SetActive(flag);
+    }
+
+    /// <summary>
+    /// On the cross-server battle server the objects not used in 3V3 are hidden.
+    /// </summary>
+    public void HideNot3v3ObjList()
+    {
+        for (int i = 0; i < windowData.NotShow3v3ObjList.Count; i++)
+        {
+            windowData.NotShow3v3ObjList[i].SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// The first top-up button shows its red point while the first top-up reward can be taken.
+    /// </summary>
+    public void CheckGiftCanGet()
+    {
+        windowData.firstButtonRed.SetActive(PlayerGameInfo.GetInst().AwardState == 0);
+    }
+
+    /// <summary>
+    /// Shows the achievement notice while achievements wait to be shown.
+    /// </summary>
+    public void InitAchievementUI()
+    {
+        windowData.achievementCtrlObj.SetActive(PlayerGameInfo.GetInst().AchevementInfo.waitingShowAchievementList.Count > 0);
+    }
+
+    /// <summary>
+    /// The mount button gets on the mount (state 1) or off it (state 2) and shows the other label.
+    /// </summary>
+    public void InitMountListeren()
+    {
+        UIEventListener.Get(windowData.mountBtn).onClick = delegate(GameObject go)
+        {
+            bool riding = PlayerGameInfo.GetInst().Data.AircraftAvatarId > 0;
+            MountWindowManager.GetInstance().SendMountState(riding ? (byte)2 : (byte)1);
+        };
+        if (PlayerGameInfo.GetInst().Data != null && PlayerGameInfo.GetInst().Data.AircraftAvatarId > 0)
+        {
+            ShowMountDownLbl();
+        }
+        else
+        {
+            ShowMountUpLbl();
+        }
+    }
+
+    public void ShowMountUpLbl()
+    {
+        windowData.mountUpLbl.SetActive(true);
+        windowData.mountDownLbl.SetActive(false);
+    }
+
+    public void ShowMountDownLbl()
+    {
+        windowData.mountUpLbl.SetActive(false);
+        windowData.mountDownLbl.SetActive(true);
+    }
+
+    /// <summary>
+    /// The effects shown on the big skill button, the task frame, the full fighting-energy bar and
+    /// the server power button.
+    /// </summary>
+    public void LoadQBigSkillEffect()
+    {
+        windowData.qSkillEffParObj.SetActive(true);
+    }
+
+    public void LoadTaskSurEffect()
+    {
+        windowData.surTaskEffPos.SetActive(true);
+    }
+
+    public void LoadDouQiFullEffect()
+    {
+        windowData.douQiEffPos.SetActive(true);
+    }
+
+    public void LoadServerPowerEffect()
+    {
+        windowData.ServerPowerBtn.SetActive(true);
+    }
+
+    /// <summary>
+    /// The task frame's effect takes the frame's size (in hundreds of pixels).
+    /// </summary>
+    public void SetSurWidthHeight(int width, int height)
+    {
+        windowData.surTaskEffPos.transform.localScale = new Vector3(width / 100f, height / 100f, 1f);
+    }
+
+    /// <summary>
+    /// The map's music starts again, as after a voice chat.
+    /// </summary>
+    public void OpenBgSound()
+    {
+        HumanPawn self = ActorsManager.Instance.SelfPawn;
+        if (self != null && self.PawnModule != null && TableManager.curMap != null)
+        {
+            self.PawnModule.VPlayMusic(TableManager.curMap.musicname, true);
+        }
+    }
+
+    /// <summary>
+    /// Adds a line to the chat lines, keeping the last MaxChatLines.
+    /// </summary>
+    public void UpdateChatContent(string content)
+    {
+        GameObject line = windowData.chatTable.AddItemToTable(Time.frameCount.ToString());
+        UILabel label = line.GetComponentInChildren<UILabel>();
+        if (label != null)
+        {
+            label.text = content;
+        }
+        while (windowData.chatTable.transform.childCount > MaxChatLines)
+        {
+            Transform first = windowData.chatTable.transform.GetChild(0);
+            first.parent = null;
+            UnityEngine.Object.Destroy(first.gameObject);
+        }
+        windowData.chatTable.Reposition();
+    }
+
+    /// <summary>
+    /// The on-screen stick moves the player in dir (ground x and z).
+    /// </summary>
+    public void playerMoveEvent(Vector3 dir)
+    {
+        if (dir.x == 0 && dir.z == 0)
+        {
+            return;
+        }
+        MainWindowManager.GetInstance().PlayerMoveContorl(Quaternion.LookRotation(dir), dir);
+    }
+
+    public void PlayerMoveDirStop()
+    {
+        MainWindowManager.GetInstance().PlayerMoveToDirStop();
+    }
+
+    /// <summary>
+    /// Counts the ring's opening time down until endTime, then shows the ring as open.
+    /// </summary>
+    public override void VTick(float deltaTime)
+    {
+        base.VTick(deltaTime);
+        if (!najieTimeCounting)
+        {
+            return;
+        }
+        TimeSpan left = endTime - DateTime.Now;
+        if (left.TotalSeconds > 0)
+        {
+            windowData.najieTimeLeftBeforeOpen.text = string.Format("{0:D2}:{1:D2}", left.Minutes, left.Seconds);
+            return;
+        }
+        najieTimeCounting = false;
+        windowData.najieTimeLeftBeforeOpen.text = string.Empty;
+        windowData.najieOpenStatus.transform.FindChild("已开启").gameObject.SetActive(true);
+        windowData.najieOpenStatus.transform.FindChild("未开启").gameObject.SetActive(false);
+        windowData.najieEffect.SetActive(true);
+    }
+
+    public override void Clean()
+    {
+        base.Clean();
+        windowData = null;
+    }
+}

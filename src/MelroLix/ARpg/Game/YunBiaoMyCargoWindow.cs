@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MelroLix.ARpg.Game
+{
+    public class YunBiaoMyCargoWindow : UIWindow
+    {
+    }
+}

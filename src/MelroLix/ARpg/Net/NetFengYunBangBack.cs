@@ -1,0 +1,82 @@
+using MelroLix.ARpg.Engine;
+using MelroLix.ARpg.Game;
+using MelroLix.ARpg.GameInfo;
+using MelroLix.ARpg.Lib;
+
+namespace MelroLix.ARpg.Net
+{
+    /// <summary>
+    /// Ranking battle (风云榜) replies. FengYunBangWindowManager listens for them as a
+    /// FengYunBangUIInfoBackCommand on the command manager.
+    /// </summary>
+    public class NetFengYunBangBack : TNetBack
+    {
+        public override int[] RegistMsg()
+        {
+            return new int[]{
+            //风云榜界面信息
+            11213};
+        }
+
+        //风云榜界面信息: the ChallengeUIInfo fields in order, each list as a count and its entries
+        public void Recevie11213()
+        {
+            ChallengeUIInfo info = new ChallengeUIInfo();
+            info.currentRank = this.ReadInt();
+            info.remainChallengeNum = this.ReadInt();
+            info.isCanGetReward = this.ReadBool();
+            info.isHasNewCombatLog = this.ReadBool();
+            info.prestige = this.ReadInt();
+            info.prestigeLevel = this.ReadInt();
+            info.upgradePrestige = this.ReadInt();
+            info.reward_exp = this.ReadInt();
+            info.reward_prestige = this.ReadInt();
+            info.reward_honor = this.ReadInt();
+            info.reward_item_id = this.ReadInt();
+            info.reward_item_count = this.ReadInt();
+            info.reward_douQi = this.ReadInt();
+            info.attackerMountModeId = this.ReadInt();
+            info.attackerWingId = this.ReadInt();
+            int count = this.ReadInt();
+            for (int i = 0; i < count; i++)
+            {
+                BeThChallenger role = new BeThChallenger();
+                role.roleId = this.ReadInt();
+                role.roleName = this.ReadString();
+                role.occupationId = this.ReadByte();
+                role.roleRank = this.ReadInt();
+                role.roleBattleCapacity = this.ReadInt();
+                role.shapeOfWeaponId = this.ReadInt();
+                role.shapeOfHeadId = this.ReadInt();
+                role.shapeOfClothesId = this.ReadInt();
+                role.shapeOfTrousersId = this.ReadInt();
+                role.mountModeId = this.ReadInt();
+                role.wingModeId = this.ReadInt();
+                info.beTheChallengerList.Add(role);
+            }
+            count = this.ReadInt();
+            for (int i = 0; i < count; i++)
+            {
+                FengYunCombatLog log = new FengYunCombatLog();
+                log.stTime = this.ReadString();
+                log.playerName = this.ReadString();
+                log.rt = this.ReadByte();
+                log.ranking = this.ReadInt();
+                log.rankingIsCg = this.ReadByte();
+                info.combatLogList.Add(log);
+            }
+            count = this.ReadInt();
+            for (int i = 0; i < count; i++)
+            {
+                PropInfo prop = new PropInfo();
+                prop.nKey = this.ReadInt();
+                prop.fValue = this.ReadFloat();
+                prop.fMaxValue = this.ReadFloat();
+                info.propertiesList.Add(prop);
+            }
+            FengYunBangUIInfoBackCommand command = (FengYunBangUIInfoBackCommand)TEngineFactory.CreateCommand(CommandType.eCmdType_FENGYUNBANG_UIINFO_BACK);
+            command.info = info;
+            CommandManager.GetIns().VQueueCommand(command);
+        }
+    }
+}
