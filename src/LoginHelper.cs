@@ -138,12 +138,13 @@ public class LoginHelper
     }
 
     /// <summary>
-    /// The login stage has started.
+    /// The login stage has started: the login window opens.
     /// </summary>
     public void step7()
     {
         Dadian(7);
         WWWObjectManager.GetInst().updateLoading("3", string.Empty);
+        LoginWindowManager.GetInstance().Open();
     }
 
     /// <summary>

@@ -1,8 +1,8 @@
 // Stands in for the platform sign-in and billing SDK behind PlatformManager (channel account
 // sign-in such as QQ or WeChat, the channel forum, client update downloads and payment). No
-// channel service exists here: this is the default platform, nobody is signed in through it and a
-// sign-in request never completes. (Nothing in the game asks it for a payment; one would answer
-// unpaid.)
+// channel service exists here: this is the default platform, whose player signs in with the
+// game's own account; a channel sign-in request never completes. (Nothing in the game asks it
+// for a payment; one would answer unpaid.)
 using System;
 
 public class PlatformSDK
@@ -36,9 +36,13 @@ public class PlatformSDK
         callBackObject = objectName;
     }
 
+    /// <summary>
+    /// The default platform signs in with the game's own account (the login window's), so its
+    /// player counts as signed in.
+    /// </summary>
     public bool IsLogin()
     {
-        return false;
+        return true;
     }
 
     /// <summary>

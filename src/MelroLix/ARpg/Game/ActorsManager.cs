@@ -268,14 +268,17 @@ namespace MelroLix.ARpg.Game
         }
 
         /// <summary>
-        /// A released actor of this class, reset by its ReclaimItem, or a new one.
+        /// A released actor of this class, set up again by Reset as a new one is by its
+        /// constructor (listeners, state handler), or a new one.
         /// </summary>
         public Actor GetReUseActor(Type actorType)
         {
             Stack<Actor> pool;
             if (reUsePool.TryGetValue(actorType, out pool) && pool.Count > 0)
             {
-                return pool.Pop();
+                Actor actor = pool.Pop();
+                actor.Reset();
+                return actor;
             }
             return Activator.CreateInstance(actorType) as Actor;
         }

@@ -4,7 +4,8 @@ using MelroLix.ARpg.Lib;
 namespace MelroLix.ARpg.Game
 {
     /// <summary>
-    /// 进入场景：服务器给出的场景（地图）编号。
+    /// 进入场景：服务器给出的场景（地图）编号。Made under eCmdType_EnterScene, it goes to the listener
+    /// of eCmdType_EnterLandBattle (GameMode.EnterLandBattle).
     /// </summary>
     public class EnterSceneCommand : BaseComandData
     {
@@ -15,6 +16,6 @@ namespace MelroLix.ARpg.Game
         {
         }
 
-        public override int VGetCommandType() { return (int)CommandType.eCmdType_EnterScene; }
+        public override int VGetCommandType() { return (int)CommandType.eCmdType_EnterLandBattle; }
     }
 }

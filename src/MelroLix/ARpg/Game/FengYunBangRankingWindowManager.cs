@@ -79,6 +79,9 @@ namespace MelroLix.ARpg.Game
 
         private void RefreshRanking(IEngineCommandDataPtr cmd)
         {
+            // Pages for a closed window (or for the ranking window) are dropped.
+            if (window == null)
+                return;
             RankingBackCommand rankingCmd = cmd as RankingBackCommand;
             AppendRankingItemData(rankingCmd.back);
         }

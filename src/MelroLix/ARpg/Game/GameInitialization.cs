@@ -160,7 +160,11 @@ namespace MelroLix.ARpg.Game
 
         private void LoadConfigXML()
         {
-            LoadResourceslocationListXML();
+            // Tables are read once: after a drop, initialization runs again over loaded tables.
+            if (TableManager.GetTableResourceLocation.Count == 0)
+            {
+                LoadResourceslocationListXML();
+            }
             m_bInitConfigXML = true; 
         }
 

@@ -185,6 +185,7 @@ namespace MelroLix.ARpg.Game
             //宠物UI模型显示返回的命令
             TEngineFactory.RegisterCommand(CommandType.eCmdType_UIPlayerModelBack, delegate () { return new UIPlayerModelBackCommand(); });
             //摇杆移动相关
+            TEngineFactory.RegisterCommand(CommandType.eCmdType_MoveTo, delegate() { return new MoveToPositionCommand(); });
             TEngineFactory.RegisterCommand(CommandType.eCmdType_MoveToDir, delegate() { return new MoveToDirCommand(); });
             TEngineFactory.RegisterCommand(CommandType.eCmdType_MoveToDirStop, delegate () { return new PlayerMoveDirStop(); });
             //任务相关返回命令

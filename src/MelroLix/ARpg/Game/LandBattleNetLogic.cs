@@ -66,6 +66,7 @@ namespace MelroLix.ARpg.Game
         {
             // Incoming messages reach the sub-logics in this order.
             logic.Add(new ViewNetLogic());
+            logic.Add(new MoveNetLogic());
             logic.Add(new SkillNetLogic());
             logic.Add(new DeathReliveNetLogic());
             logic.Add(new ChatNetLogic());

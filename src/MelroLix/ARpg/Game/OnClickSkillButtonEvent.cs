@@ -4,7 +4,8 @@ using MelroLix.ARpg.Lib;
 namespace MelroLix.ARpg.Game
 {
     /// <summary>
-    /// A skill button of the main window was pressed; the hero uses the skill.
+    /// A skill button of the main window was pressed; the hero uses the skill. Made under
+    /// eCmdType_EnterSkillButt, it goes to the hero's listener of eCmdType_InputUseSkill.
     /// </summary>
     public class OnClickSkillButtonEvent : BaseComandData
     {
@@ -15,6 +16,6 @@ namespace MelroLix.ARpg.Game
         {
         }
 
-        public override int VGetCommandType() { return (int)CommandType.eCmdType_EnterSkillButt; }
+        public override int VGetCommandType() { return (int)CommandType.eCmdType_InputUseSkill; }
     }
 }

@@ -168,6 +168,10 @@ namespace MelroLix.ARpg.Game
         /// <param name="cmd"></param>
         private void RefreshRanking(IEngineCommandDataPtr cmd)
         {
+            // Pages that arrive while the window is closed (or for the ranking-battle window, which
+            // listens for the same replies) are dropped.
+            if (window == null)
+                return;
             // A reply that is not a RankingBackCommand becomes null and throws on the next line.
             RankingBackCommand backdata = cmd as RankingBackCommand;
             AppendRankingItemData(backdata.back);

@@ -4,7 +4,8 @@ namespace MelroLix.ARpg.Game
 {
     /// <summary>
     /// Wall-clock timer (real time, not scaled game time). IsOK is true once the interval has
-    /// passed since the last Start or Reset; a stopped timer is never OK.
+    /// passed since the last Start or Reset; a new timer is OK at once (a throttle lets the first
+    /// request through, DiaNpcWindowManager); a stopped timer is never OK.
     /// </summary>
     public class SafeTimer
     {
@@ -15,6 +16,7 @@ namespace MelroLix.ARpg.Game
 
         public SafeTimer()
         {
+            running = true;
         }
 
         public SafeTimer(float interval, bool start)

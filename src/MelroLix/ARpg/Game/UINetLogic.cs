@@ -4,8 +4,7 @@ using MelroLix.ARpg.Net;
 namespace MelroLix.ARpg.Game
 {
     /// <summary>
-    /// Holds the net logic of every window system and hands each server message to them in turn
-    /// until one takes it.
+    /// Holds the net logic of every window system and hands each server message to all of them.
     /// </summary>
     public class UINetLogic : TLogicBase
     {
@@ -45,16 +44,18 @@ namespace MelroLix.ARpg.Game
             }
         }
 
+        /// <summary>
+        /// Every sub-logic gets each message, as in LandBattleNetLogic: some claim every message
+        /// (UIKuaFuNetLogic) and others claim none they handle (UITaskNetLogic).
+        /// </summary>
         public override bool VHandleMessage(CommandSys iMsg)
         {
+            bool handled = false;
             for (int i = 0; i < m_ltSubLogics.Count; i++)
             {
-                if (m_ltSubLogics[i].VHandleMessage(iMsg))
-                {
-                    return true;
-                }
+                handled |= m_ltSubLogics[i].VHandleMessage(iMsg);
             }
-            return false;
+            return handled;
         }
     }
 }

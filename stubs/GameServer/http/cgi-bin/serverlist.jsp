@@ -1,0 +1,1 @@
+[{"groupId":"1","groupName":"Test group","sreverList":[{"name":"Test server","status":"1","isnew":"0","info":"127.0.0.1|8081|Test server|1"}]}]
