@@ -82,7 +82,7 @@ namespace Game.Tests
 
 		public void Dispose()
 		{
-			Runtime.Hosts.Clear();
+			HostTable.Load();
 			CTcpSocket.GetInst().CloseConnect();
 			if (server != null)
 			{
