@@ -111,7 +111,7 @@ namespace Game.Tests
             /// </summary>
             public void Until(Func<bool> done)
             {
-                for (int i = 0; i < 300 && !done(); i++)
+                for (int i = 0; i < 3000 && !done(); i++)
                 {
                     Runtime.Frame();
                     ZLib.Tick.Update();

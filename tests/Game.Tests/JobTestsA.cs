@@ -50,15 +50,13 @@ namespace Game.Tests
                 {
                     // The package's own resources (tables and views), as Main reads them first.
                     FileUnZipManager.GetIns().CheckResConfig();
-                    // One game mode (and UI net logic) for every test that needs one.
-                    mode = TGameState.GetInst().GameMode ?? new GameMode(null, null);
                     // As HumanPawn.VRegisterCommand does when the player's pawn is made.
                     TEngineFactory.RegisterCommand(CommandType.eCmdType_AcceptTask, delegate () { return new AcceptTaskCommand(); });
                     TEngineFactory.RegisterCommand(CommandType.eCmdType_DeliverTask, delegate () { return new DeliverTaskCommand(); });
                     TEngineFactory.RegisterCommand(CommandType.eCmdType_DialogueTask, delegate () { return new DialogueTaskCommand(); });
                     TEngineFactory.RegisterCommand(CommandType.eCmdType_IntensifyEquip, delegate () { return new IntensifyEquipLogicCommand(); });
                 }
-                mode.Create(null);
+                mode = SharedSetup.FreshMode();
                 server = new GameServerHost(Script.Parse(script), null, 0, 0, log);
                 server.Start();
                 Assert.True(CTcpSocket.GetInst().VConnect("127.0.0.1", server.TcpPort));

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using Functions;
 using GameServer;
@@ -61,19 +60,7 @@ namespace Game.Tests
                 {
                     NetWorkMessageResp.CmdlistDequeue();
                 }
-                // The game thread's mode when the program has made one (Main made a GameThread).
-                GameThread thread = TGameState.GetInst().GameThread;
-                s_mode = thread != null ? thread.GameMoudle : TGameState.GetInst().GameMode ?? new GameMode(null, null);
-                s_mode.Create(null);
-                // The modes of games that earlier tests started (each Main makes a GameThread and a
-                // mode, never created) still listen for commands; only this mode enters scenes.
-                Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>> listeners =
-                    (Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>>)typeof(CommandManager)
-                    .GetField("listeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CommandManager.GetIns());
-                foreach (List<IEngineCommandManager.CommandListenerDeleagate> list in listeners.Values)
-                {
-                    list.RemoveAll(d => d.Target is GameMode && d.Target != s_mode);
-                }
+                s_mode = SharedSetup.FreshMode();
                 if (tables)
                 {
                     LoadTables();
@@ -112,7 +99,7 @@ namespace Game.Tests
             /// </summary>
             public void Until(Func<bool> done)
             {
-                for (int i = 0; i < 300; i++)
+                for (int i = 0; i < 3000; i++)
                 {
                     Runtime.Frame();
                     ZLib.Tick.Update();

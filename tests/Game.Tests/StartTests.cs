@@ -4,6 +4,7 @@ using GameServer;
 using MelroLix.ARpg.Config;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
+using MelroLix.ARpg.GameInfo.Table;
 using MelroLix.ARpg.Net;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -14,7 +15,7 @@ namespace Game.Tests
 	/// <summary>
 	/// The start through the Player: Main's stages against the game server stand-in (config.txt,
 	/// the update info, the resource list, the asset info, GameThread up to GameLogin), the login
-	/// window, and the login exchange up to the create-and-select window.
+	/// window, the login exchange up to the create-and-select window, and entering the world from it.
 	/// </summary>
 	public class StartTests : IDisposable
 	{
@@ -29,6 +30,16 @@ namespace Game.Tests
 		private const string Refusal = "connect 6 int:1280\n"
 			+ "114 12013 byte:1 byte:0 int:10039000 int:0 str:\"\"\n"
 			+ "114 10002 byte:0 str:\"\" byte:0 str:\"\" str:\"\" int:1 str:0 int:0 int:0 str:\"\" double:0 str:\"\" byte:0\n";
+
+		// Entering the game (10007): entered on line 1 (10008) with the hero's data (10022: role
+		// 1001 "Hero", level 10); the scene request (10009) gets map 1001 at tile (20, 30) (10010)
+		// and the player data request (10011) the hero's health and mana (14000).
+		private const string World = Login
+			+ "10007 10008 byte:1 int:0 int:1\n"
+			+ "10007 10022 int:1001 byte:1 str:Hero short:10 short:5 byte:1 int:0 str:\"\" int:0 byte:0 short:0"
+			+ " str:0,0,0 int:0 int:0 int:0 int:0 byte:0 byte:0\n"
+			+ "10009 10010 byte:1 int:1001 short:20 short:30\n"
+			+ "10011 14000 byte:1 int:1001 int:4 int:9 float:500 int:40 float:500 int:10 float:100 int:41 float:100\n";
 
 		private readonly StringWriter log = new StringWriter();
 		private GameServerHost server;
@@ -83,6 +94,11 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			HostTable.Load();
+			// The game this test started ends the way the game thread ends: its stage is released.
+			if (TGameState.GetInst().GameThread != null)
+			{
+				TGameState.GetInst().GameThread.VRelease();
+			}
 			CTcpSocket.GetInst().CloseConnect();
 			if (server != null)
 			{
@@ -133,6 +149,35 @@ namespace Game.Tests
 			Assert.Contains("NameAndLevel [Hero Lv.10]", dump);
 			Assert.Contains("NameAndLevel [Mage Lv.25]", dump);
 			Assert.Contains("NormalJobSprite [job3_normal]", dump);
+		}
+
+		[Fact]
+		public void TheSelectedRoleEntersTheWorldAndTheMainWindowShowsTheHero()
+		{
+			Start(World);
+			Enter("player1");
+			RunUntil("SelectedWindowRoleBtns/Slot1/ToggleBtn/NameAndLevel");
+			Player.Program.Run(1, "0 click selectCharWindow/Window/enterBtn", TextWriter.Null);
+			Assert.True(LoadingWindowManager.GetInst().IsOpen);
+			RunUntil("showType1/myLevelLbl");
+			for (int i = 0; i < 600 && LoadingWindowManager.GetInst().IsOpen; i++)
+			{
+				Player.Program.Run(1, string.Empty, TextWriter.Null);
+			}
+
+			// 10007: no account id, role 1001, account, password, line 0, no token, then the clock.
+			Assert.Contains("tcp: recv 10007 [00 00 00 00 03 E9 00 07 70 6C 61 79 65 72 31 00 06 73 65 63 72 65 74 00 00 00 ", log.ToString());
+			Assert.Contains("tcp: recv 10009 []", log.ToString());
+			Assert.Contains("tcp: recv 10011 []", log.ToString());
+			Assert.Equal(1001, TableManager.curMap.mID);
+			Assert.Equal("Hero", ActorsManager.Instance.SelfPawn.Data.Name);
+			Assert.Equal(1001, ActorsManager.Instance.SelfPawn.ActorId);
+			Assert.False(LoadingWindowManager.GetInst().IsOpen);
+			Assert.False(CreateAndSelectWindowManager.GetInstance().IsOpen);
+			string dump = Runtime.Dump();
+			Assert.DoesNotContain("SelectCharactersWindow", dump);
+			Assert.Contains("myLevelLbl [[99e3ff]10]", dump);
+			Assert.Contains("myBloodLbl [500/500]", dump);
 		}
 
 		[Fact]

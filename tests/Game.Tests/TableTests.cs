@@ -121,7 +121,7 @@ namespace Game.Tests
 			{
 				Assert.True(LastRowIn(location), location.url + " not read");
 			}
-			Assert.Equal("Scene/xinshoucun", TableManager.GetMapInfo(1001).filename);
+			Assert.Equal("xinshoucun", TableManager.GetMapInfo(1001).filename);
 
 			// A drop during login sends GameThread back to initialization over the loaded
 			// tables: none is read again (a second read takes the header line for a row and

@@ -35,8 +35,8 @@ namespace MelroLix.ARpg.Game
         private ELoginState m_eloginState;
         private long lNowTime;
         /// <summary>
-        /// Releases the connection, resets the login state and closes the role window. Also runs
-        /// after a disconnect is reported.
+        /// Releases the connection's handlers, resets the login state and closes the role window.
+        /// Also runs after a disconnect is reported.
         /// </summary>
         public override void VRelease()
         {

@@ -4,7 +4,8 @@ using MelroLix.ARpg.Lib;
 namespace MelroLix.ARpg.Game
 {
     /// <summary>
-    /// The hero's data arrived (10022).
+    /// The hero's data arrived (10022). Made under eCmdType_HeroDataOk, it goes to the listener of
+    /// eCmdType_SpriteLoadOk (LandBattleSceneLogic.HeroDataOkfEvent).
     /// </summary>
     public class HeroDataOkCommand : BaseComandData
     {
@@ -13,6 +14,6 @@ namespace MelroLix.ARpg.Game
         {
         }
 
-        public override int VGetCommandType() { return (int)CommandType.eCmdType_HeroDataOk; }
+        public override int VGetCommandType() { return (int)CommandType.eCmdType_SpriteLoadOk; }
     }
 }

@@ -109,7 +109,7 @@ namespace MelroLix.ARpg.Game
             LoadOver = false;
             if (null != this.m_aObj)
             {
-                this.data = this.m_aObj.GetComponent<LoadingWindowData>();
+                this.data = UIObject.AddAndCreateConnection<LoadingWindowData>(this.m_aObj);
 
                 for (int i = 0; i < data.font_text.Length; i++)
                 {

@@ -190,9 +190,14 @@ namespace MelroLix.ARpg.Net
             }
         }
 
+        /// <summary>
+        /// Drops the handlers of the module being left; the connection stays for the next module
+        /// (GameLogin releases it on 10008 and still sends 10009 on it).
+        /// </summary>
         public void VRelease()
         {
-            CloseConnect();
+            m_handleMessage = null;
+            m_handleConnected = null;
         }
 
         public void SetHandleMessage(HandleMessage handleMessage)

@@ -192,7 +192,11 @@ namespace MelroLix.ARpg.Net
 										_Sprite_Attribute newatt;
 										newatt = new _Sprite_Attribute ();
 										newatt.key = ReadInt ();
-										newatt._value = this.ReadFloat ();
+										// Experience (key 36) is a long, as in 14000; SkillNetLogic reads it from Experience.
+										if (newatt.key == 36)
+												newatt.Experience = this.ReadLong ();
+										else
+												newatt._value = this.ReadFloat ();
 										attr._list.Add (newatt);
 								}
 								getCmd.spriteAttlist.Add (attr);
