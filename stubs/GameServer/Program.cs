@@ -2,14 +2,17 @@
 // client's CTcpSocket talks to and the web servers that GameServerConfigManager and the update
 // code fetch from. It knows no game rules. It listens on 127.0.0.1 only.
 //
-//     GameServer --script <file> [--tcp <port>] [--http <port> --root <folder>]
+//     GameServer --script <file> [--script <file> ...] [--tcp <port>] [--http <port> --root <folder>]
 //
-// --script  what the TCP side answers to each client message (format: Script.cs).
+// --script  what the TCP side answers to each client message (format: Script.cs). Given more
+//           than once, the scripts answer together, in the order given (a job family's script
+//           beside login.txt).
 // --tcp     the TCP port (default 0: a free port, printed at start).
 // --root    the folder the HTTP side serves; without it there is no HTTP side.
 // --http    the HTTP port (default 0: a free port, printed at start).
 // It runs until Enter is pressed; with no input (started in the background) until it is killed.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 
@@ -19,7 +22,7 @@ namespace GameServer
     {
         public static int Main(string[] args)
         {
-            string scriptPath = null;
+            List<string> scriptPaths = new List<string>();
             string root = null;
             int tcpPort = 0;
             int httpPort = 0;
@@ -29,7 +32,7 @@ namespace GameServer
                 switch (args[i])
                 {
                     case "--script":
-                        scriptPath = value;
+                        scriptPaths.Add(value);
                         i++;
                         break;
                     case "--root":
@@ -48,7 +51,7 @@ namespace GameServer
                         return Usage("unknown option " + args[i]);
                 }
             }
-            if (scriptPath == null)
+            if (scriptPaths.Count == 0 || scriptPaths.Contains(null))
             {
                 return Usage("--script is required");
             }
@@ -57,7 +60,7 @@ namespace GameServer
                 return Usage("no folder " + root);
             }
 
-            Script script = Script.Load(scriptPath);
+            Script script = Script.Load(scriptPaths);
             using (GameServerHost host = new GameServerHost(script, root, tcpPort, httpPort, Console.Out))
             {
                 host.Start();
@@ -78,7 +81,7 @@ namespace GameServer
         private static int Usage(string error)
         {
             Console.Error.WriteLine(error);
-            Console.Error.WriteLine("usage: GameServer --script <file> [--tcp <port>] [--http <port> --root <folder>]");
+            Console.Error.WriteLine("usage: GameServer --script <file> [--script <file> ...] [--tcp <port>] [--http <port> --root <folder>]");
             return 2;
         }
     }

@@ -37,14 +37,35 @@ namespace GameServer
 
         private readonly Dictionary<string, List<byte[]>> m_replies = new Dictionary<string, List<byte[]>>();
 
-        public static Script Load(string path)
+        /// <summary>
+        /// One script from several files: the replies of each trigger in the order of the files.
+        /// </summary>
+        public static Script Load(IEnumerable<string> paths)
         {
-            return Parse(File.ReadAllText(path));
+            Script script = new Script();
+            foreach (string path in paths)
+            {
+                try
+                {
+                    script.AddText(File.ReadAllText(path));
+                }
+                catch (FormatException e)
+                {
+                    throw new FormatException(path + ": " + e.Message);
+                }
+            }
+            return script;
         }
 
         public static Script Parse(string text)
         {
             Script script = new Script();
+            script.AddText(text);
+            return script;
+        }
+
+        private void AddText(string text)
+        {
             List<string> lines = new List<string>();
             List<int> lineNumbers = new List<int>();
             string[] raw = text.Replace("\r", string.Empty).Split('\n');
@@ -70,14 +91,13 @@ namespace GameServer
             {
                 try
                 {
-                    script.AddLine(lines[i]);
+                    AddLine(lines[i]);
                 }
                 catch (FormatException e)
                 {
                     throw new FormatException("script line " + lineNumbers[i] + ": " + e.Message);
                 }
             }
-            return script;
         }
 
         /// <summary>

@@ -9,8 +9,28 @@
 //               <frame> click <path>           SendMessage("OnClick") to the GameObject
 //               <frame> type <path> <text>     set the UIInput.value of the GameObject
 //               <frame> dump [<path>]          print the text dump
+//               <frame> joystick <path> <x> <y> <n>
+//                                              hold the EasyJoystick of the GameObject in the
+//                                              direction (x, y), each from -1 to 1, for n frames,
+//                                              then release it
+//               <frame> tap <x> <y>            the pointer (mouse button 0, touch 0) goes down at
+//                                              the screen point (pixels, y up from the bottom) and
+//                                              comes up a frame later, for the code that reads Input
+//               <frame> tapon <path>           tap at the screen point where the GameObject is
+//                                              seen, through the enabled camera of the highest depth
+//                                              whose culling mask holds its layer
+//               <frame> press <path> <n>       OnPress(true) to the GameObject, hold n frames (the
+//                                              pointer down at its screen point), OnPress(false)
+//               <frame> drag <path> <dx> <dy> <n>
+//                                              press the GameObject, send OnDrag with (dx, dy)/n
+//                                              each frame for n frames (the pointer moving with
+//                                              it), then release
+//               <frame> key <KeyCode>          the key goes down for one frame (Input.GetKeyDown)
+//               <frame> where <path>           print "<path> at (x, y, z)": where the GameObject
+//                                              stands in the world
 //           An action runs at its frame (Time.frameCount), or later once its GameObject (path as
-//           GameObject.Find takes it: names joined by '/') is active; later actions wait for it.
+//           GameObject.Find takes it: names joined by '/') is active; later actions wait for it
+//           and for the frames that an action holds.
 // --hosts   the host table, "from-host:port to-host:port" a line, into Runtime.Hosts
 //           (default hosts.txt beside the program).
 // --dump    print the text dump after the last frame.
@@ -19,6 +39,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -81,30 +102,147 @@ namespace Player
 			{
 				string trimmed = line.Trim();
 				if (trimmed.Length > 0 && trimmed[0] != '#')
-					actions.Enqueue(trimmed.Split(new[] { ' ', '\t' }, 4, StringSplitOptions.RemoveEmptyEntries));
+					actions.Enqueue(Split(trimmed));
 			}
+			var held = new Queue<Action>();
 			for (int i = 0; i < frames && !Runtime.QuitRequested; i++)
 			{
 				Runtime.Frame();
-				while (actions.Count > 0 && int.Parse(actions.Peek()[0]) <= Time.frameCount && Act(actions.Peek(), output))
+				if (held.Count > 0)
+					held.Dequeue()();
+				while (held.Count == 0 && actions.Count > 0 && int.Parse(actions.Peek()[0]) <= Time.frameCount && Act(actions.Peek(), output, held))
 					actions.Dequeue();
 				Thread.Sleep(10);
 			}
 		}
 
-		/// <summary>Plays one action; false while its GameObject is not there.</summary>
-		private static bool Act(string[] a, TextWriter output)
+		// The frame and verb, then the path for the verbs that take one (it may hold spaces; the
+		// numbers that follow it are the last words, the text of type is all after its first word).
+		private static string[] Split(string line)
 		{
-			GameObject go = a.Length > 2 ? GameObject.Find(a[2]) : null;
-			if (a.Length > 2 && go == null)
+			char[] space = { ' ', '\t' };
+			string[] head = line.Split(space, 3, StringSplitOptions.RemoveEmptyEntries);
+			int verb = head.Length > 1 ? Array.IndexOf(PathVerbs, head[1]) : -1;
+			if (head.Length < 3 || verb < 0)
+				return line.Split(space, StringSplitOptions.RemoveEmptyEntries);
+			var all = new List<string> { head[0], head[1] };
+			if (head[1] == "type")
+			{
+				all.AddRange(head[2].Split(space, 2, StringSplitOptions.RemoveEmptyEntries));
+				return all.ToArray();
+			}
+			string[] words = head[2].Split(space, StringSplitOptions.RemoveEmptyEntries);
+			int path = Math.Max(1, words.Length - PathVerbNumbers[verb]);
+			all.Add(string.Join(" ", words, 0, path));
+			all.AddRange(words.Skip(path));
+			return all.ToArray();
+		}
+
+		private static readonly string[] PathVerbs = { "click", "type", "dump", "joystick", "tapon", "press", "drag", "where" };
+		private static readonly int[] PathVerbNumbers = { 0, 0, 0, 3, 0, 1, 3, 0 };
+
+		/// <summary>Plays one action; false while its GameObject is not there. What it holds for later frames goes into held, one step a frame.</summary>
+		private static bool Act(string[] a, TextWriter output, Queue<Action> held)
+		{
+			bool hasPath = Array.IndexOf(PathVerbs, a[1]) >= 0 && a.Length > 2;
+			GameObject go = hasPath ? GameObject.Find(a[2]) : null;
+			if (hasPath && go == null)
 				return false;
-			if (a[1] == "dump")
-				output.Write(Runtime.Dump());
-			else if (a[1] == "click")
-				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-			else if (a[1] == "type")
-				go.GetComponent<UIInput>().value = a.Length > 3 ? a[3] : "";
+			switch (a[1])
+			{
+				case "dump":
+					output.Write(Runtime.Dump());
+					break;
+				case "click":
+					go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+					break;
+				case "type":
+					go.GetComponent<UIInput>().value = a.Length > 3 ? a[3] : "";
+					break;
+				case "joystick":
+					EasyJoystick stick = go.GetComponent<EasyJoystick>();
+					stick.JoystickAxis = new Vector2(Number(a[3]), Number(a[4]));
+					Hold(held, int.Parse(a[5]), null);
+					held.Enqueue(() => stick.JoystickAxis = Vector2.zero);
+					break;
+				case "tap":
+					Tap(new Vector2(Number(a[2]), Number(a[3])), held);
+					break;
+				case "tapon":
+					Tap(ScreenPoint(go), held);
+					break;
+				case "press":
+					InputDriver.Down(ScreenPoint(go));
+					go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+					Hold(held, int.Parse(a[3]), null);
+					held.Enqueue(() => Release(go));
+					break;
+				case "drag":
+					Vector2 from = ScreenPoint(go);
+					int n = Math.Max(1, int.Parse(a[5]));
+					Vector2 step = new Vector2(Number(a[3]), Number(a[4])) / n;
+					InputDriver.Down(from);
+					go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+					for (int k = 1; k <= n; k++)
+					{
+						Vector2 at = from + step * k;
+						held.Enqueue(() =>
+						{
+							InputDriver.Move(at);
+							go.SendMessage("OnDrag", step, SendMessageOptions.DontRequireReceiver);
+						});
+					}
+					held.Enqueue(() => Release(go));
+					break;
+				case "where":
+					Vector3 p = go.transform.position;
+					output.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} at ({1:0.##}, {2:0.##}, {3:0.##})", a[2], p.x, p.y, p.z));
+					break;
+				case "key":
+					InputDriver.Key((KeyCode)Enum.Parse(typeof(KeyCode), a[2]));
+					break;
+				default:
+					throw new FormatException("unknown input action '" + a[1] + "'");
+			}
 			return true;
+		}
+
+		private static void Hold(Queue<Action> held, int frames, Action each)
+		{
+			for (int k = 1; k < frames; k++)
+				held.Enqueue(each ?? (() => { }));
+		}
+
+		private static void Tap(Vector2 at, Queue<Action> held)
+		{
+			InputDriver.Down(at);
+			held.Enqueue(InputDriver.Up);
+		}
+
+		private static void Release(GameObject go)
+		{
+			InputDriver.Up();
+			if (go != null)
+				go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>Where the GameObject is seen: through the enabled camera of the highest depth whose culling mask holds its layer.</summary>
+		private static Vector2 ScreenPoint(GameObject go)
+		{
+			Camera best = null;
+			foreach (GameObject c in Runtime.AllGameObjects())
+			{
+				Camera cam = c.activeInHierarchy ? c.GetComponent<Camera>() : null;
+				if (cam != null && cam.enabled && (cam.cullingMask & (1 << go.layer)) != 0 && (best == null || cam.depth > best.depth))
+					best = cam;
+			}
+			Vector3 p = best == null ? Vector3.zero : best.WorldToScreenPoint(go.transform.position);
+			return new Vector2(p.x, p.y);
+		}
+
+		private static float Number(string text)
+		{
+			return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }

@@ -1,5 +1,7 @@
 // Stands in for the Unity engine: UnityEngine.Camera. Nothing renders; WorldToScreenPoint and
-// ScreenPointToRay use a simple consistent perspective projection onto the Screen size.
+// ScreenPointToRay use a simple consistent perspective projection onto the Screen size, or for an
+// orthographic camera (the UI's) a parallel one, orthographicSize world units from the middle to
+// the top of the screen.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
@@ -7,6 +9,8 @@ namespace UnityEngine
 		private static Camera current;
 
 		public float fieldOfView { get; set; } = 60f;
+		public bool orthographic { get; set; }
+		public float orthographicSize { get; set; } = 5f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
@@ -44,6 +48,8 @@ namespace UnityEngine
 		/// <summary>Half the height of the view at that distance in front of the camera.</summary>
 		private float HalfHeight(float distance)
 		{
+			if (orthographic)
+				return orthographicSize;
 			return (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * distance;
 		}
 
@@ -72,6 +78,8 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
+			if (orthographic)
+				return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward);
 			Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
 			return new Ray(transform.position, far - transform.position);
 		}

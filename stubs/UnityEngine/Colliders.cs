@@ -1,5 +1,4 @@
-// Stands in for the Unity engine: colliders. They only mark a GameObject as clickable or hittable;
-// the stand-in's Physics hits nothing.
+// Stands in for the Unity engine: colliders, the shapes that the stand-in's Physics casts rays at.
 namespace UnityEngine
 {
 	public class Collider : Behaviour

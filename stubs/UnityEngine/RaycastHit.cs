@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.RaycastHit. The stand-in's Physics hits nothing, so these stay empty.
+// Stands in for the Unity engine: UnityEngine.RaycastHit, what a ray of the stand-in's Physics met.
 namespace UnityEngine
 {
 	public struct RaycastHit

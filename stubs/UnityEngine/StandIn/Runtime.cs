@@ -82,6 +82,7 @@ namespace UnityEngine.StandIn
 			Resources.ClearCache();
 			Random.Reseed();
 			PlayerPrefs.Forget();
+			InputDriver.Reset();
 		}
 
 		public static void Frames(int n)
@@ -160,7 +161,7 @@ namespace UnityEngine.StandIn
 			roots.Remove(go);
 		}
 
-		internal static List<GameObject> AllGameObjects()
+		public static List<GameObject> AllGameObjects()
 		{
 			var list = new List<GameObject>();
 			foreach (GameObject go in roots.ToArray())

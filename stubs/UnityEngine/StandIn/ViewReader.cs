@@ -7,7 +7,8 @@
 //   A leading '!' makes the GameObject inactive. Components are found by class name (the simple name,
 //   searched over the loaded assemblies, so engine, NGUI and game classes all work; every GameObject
 //   already has its Transform). Fields and properties are set by name from the text: string, int,
-//   float, bool, enums (by name or number) and other numbers; the value is trimmed. Blank lines and
+//   float, bool, enums (by name or number), other numbers and vectors ("x,y" or "x,y,z", e.g.
+//   Transform(localPosition=-400,-200,0)); the value is trimmed. Blank lines and
 //   lines starting with '#' are skipped. Example:
 //
 //       EnterWindow : UIPanel
@@ -184,6 +185,12 @@ namespace UnityEngine.StandIn
 					return Enum.Parse(type, text, true);
 				if (type == typeof(bool))
 					return text == "1" || bool.Parse(text);
+				if (type == typeof(Vector3) || type == typeof(Vector2))
+				{
+					string[] xyz = text.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					var v = new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), xyz.Length > 2 ? float.Parse(xyz[2], CultureInfo.InvariantCulture) : 0f);
+					return type == typeof(Vector3) ? (object)v : new Vector2(v.x, v.y);
+				}
 				return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 			}
 			catch (Exception e)

@@ -77,6 +77,9 @@ public class UIWindowContorl
         GameObject camera = new GameObject("Camera");
         camera.transform.parent = root.transform;
         m_uiCamera = camera.AddComponent<Camera>();
+        // The UI camera looks straight at the UI, one UI unit a pixel, as the first scene sets it.
+        m_uiCamera.orthographic = true;
+        m_uiCamera.orthographicSize = Screen.height / 2f;
         camera.AddComponent<UICamera>();
     }
 
