@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Lib;
@@ -5,12 +6,13 @@ using MelroLix.ARpg.Lib;
 namespace MelroLix.ARpg.Game
 {
     /// <summary>
-    /// 本地玩家控制器：带主摄像机跟随主角，并把摇杆输入变成主角的方向移动命令。
+    /// 本地玩家控制器：带主摄像机跟随主角，并把摇杆输入变成主角的方向移动命令；点屏幕选中精灵或走向地面。
     /// </summary>
     public class PlayerController : BaseController
     {
         private int m_nPawnType = -1;
         private TLogicCamera m_iLogicCamera;
+        private List<TSTouch> m_ltTouch = new List<TSTouch>();
 
         public TLogicCamera LogicCamera
         {
@@ -59,12 +61,14 @@ namespace MelroLix.ARpg.Game
         {
             base.VAddListenerToICommandManagerPtr();
             CommandManager.GetIns().VAddListener(OnPlayerMove, (int)CommandType.eCmdType_PlayMove);
+            CommandManager.GetIns().VAddListener(OnTouch, (int)T_InputType.E_Touch_Begin);
         }
 
         protected override void VRemoveListenerToICommandManagerPtr()
         {
             base.VRemoveListenerToICommandManagerPtr();
             CommandManager.GetIns().VRemoveListener(OnPlayerMove, (int)CommandType.eCmdType_PlayMove);
+            CommandManager.GetIns().VRemoveListener(OnTouch, (int)T_InputType.E_Touch_Begin);
         }
 
         /// <summary>
@@ -88,12 +92,57 @@ namespace MelroLix.ARpg.Game
             CommandManager.GetIns().VTriggerCommand(dirCmd);
         }
 
+        /// <summary>
+        /// 点击：点中的精灵成为主角的目标，否则主角寻路走到点中的地面
+        /// </summary>
+        private void OnTouch(IEngineCommandDataPtr cmd)
+        {
+            TouchCommand touch = cmd as TouchCommand;
+            Pawn pawn = ControlPawn;
+            if (touch == null || touch.eType != T_InputType.E_Touch || pawn == null || m_iLogicCamera == null)
+            {
+                return;
+            }
+            int nId;
+            int eType;
+            m_iLogicCamera.ScreenToSprite(touch.m_vScenePos, out nId, out eType);
+            Actor actor = eType < 0 ? null : ActorsManager.Instance.GetActorById(eType, nId);
+            if (actor != null)
+            {
+                if (actor != pawn)
+                {
+                    pawn.SeleteActor = actor;
+                }
+                return;
+            }
+            // A miss of the ground comes back as this far-off point.
+            Vector3 vPos = m_iLogicCamera.ScreenToLandWorldPoint(touch.m_vScenePos);
+            if (vPos.x == 100001.0f)
+            {
+                return;
+            }
+            MoveToPositionCommand moveCmd = (MoveToPositionCommand)TEngineFactory.CreateCommand(CommandType.eCmdType_MoveTo);
+            moveCmd.vPos = vPos;
+            CommandManager.GetIns().VTriggerCommand(moveCmd);
+        }
+
         public override void VTick(float deltaTime)
         {
             base.VTick(deltaTime);
             if (m_iLogicCamera != null)
             {
                 m_iLogicCamera.VTick(deltaTime);
+            }
+            // One finger on the screen goes to GameInputEvent, which queues the touch commands.
+            if (Input.touchCount == 1)
+            {
+                Touch touch = Input.GetTouch(0);
+                TSTouch tsTouch = new TSTouch();
+                tsTouch.phase = touch.phase;
+                tsTouch.position = touch.position;
+                m_ltTouch.Clear();
+                m_ltTouch.Add(tsTouch);
+                GameInputEvent.Instance.OnTouch(m_ltTouch);
             }
         }
 

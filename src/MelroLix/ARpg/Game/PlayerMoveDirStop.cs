@@ -17,6 +17,6 @@ namespace MelroLix.ARpg.Game
         {
         }
 
-        public override int VGetCommandType() { return (int)CommandType.eCmdType_MoveToDirStop; }
+        public override int VGetCommandType() { return (int)CommandType.eCmdType_PlayerDirMove; }
     }
 }
