@@ -29,6 +29,28 @@ public class MainWindow : UIWindow
     {
         base.AddListenerEvent();
         InitMountListeren();
+        // Each function button reports its index (MainWindowBtnType) to the manager.
+        for (int i = 0; i < windowData.mainUIFunctionButtons.Length; i++)
+        {
+            int index = i;
+            UIEventListener.Get(windowData.mainUIFunctionButtons[i]).onClick = delegate(GameObject go)
+            {
+                MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
+            };
+        }
+        // Each skill button uses the skill it holds; the small map opens the map window.
+        for (int i = 0; i < windowData.skillButtons.Length; i++)
+        {
+            SkillPropertys sp = windowData.skillButtons[i].GetComponent<SkillPropertys>();
+            UIEventListener.Get(windowData.skillButtons[i]).onClick = delegate(GameObject go)
+            {
+                if (sp.skillId > 0)
+                {
+                    MainWindowManager.GetInstance().OnClickSkillButton(sp.skillId);
+                }
+            };
+        }
+        UIEventListener.Get(windowData.smallMapPlane).onClick = MapWindowTools.OnClickOpenSmalSlgMap;
     }
 
     /// <summary>

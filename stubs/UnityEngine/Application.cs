@@ -42,7 +42,8 @@ namespace UnityEngine
 			get { return Runtime.levelName; }
 		}
 
-		/// <summary>At the end of the frame, destroys every root GameObject not kept by DontDestroyOnLoad and names the new level.</summary>
+		/// <summary>At the end of the frame, destroys every root GameObject not kept by DontDestroyOnLoad, names the new level
+		/// and instantiates its objects (the view Resources/Scene/&lt;name&gt;.unity, if there is one).</summary>
 		public static void LoadLevel(string name)
 		{
 			Runtime.LoadLevel(name);

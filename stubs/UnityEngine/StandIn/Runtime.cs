@@ -117,6 +117,10 @@ namespace UnityEngine.StandIn
 						DestroyNow(go);
 				levelName = pendingLevel;
 				pendingLevel = null;
+				// The level's own objects: the view Resources/Scene/<name>.unity, where there is one.
+				string scene = Path.Combine(Application.dataPath, "Resources", "Scene", levelName + ".unity");
+				if (File.Exists(scene))
+					Object.Instantiate(ViewReader.Read(File.ReadAllText(scene), levelName + ".unity"));
 			}
 		}
 

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: prefabs. A prefab (a view) is plain text, read by Resources.Load
-// ("<path>.prefab" under Resources/) and by the asset-bundle stand-in (the bundle's bytes):
+// ("<path>.prefab" under Resources/), by the asset-bundle stand-in (the bundle's bytes) and, for a
+// level's own objects, by Application.LoadLevel ("Scene/<name>.unity" under Resources/):
 //
 //   One GameObject per line. Tab indentation gives the depth: the first line is the root (depth 0),
 //   a child is one tab deeper than its parent. A line is
@@ -8,8 +9,8 @@
 //   searched over the loaded assemblies, so engine, NGUI and game classes all work; every GameObject
 //   already has its Transform). Fields and properties are set by name from the text: string, int,
 //   float, bool, enums (by name or number), other numbers and vectors ("x,y" or "x,y,z", e.g.
-//   Transform(localPosition=-400,-200,0)); the value is trimmed. Blank lines and
-//   lines starting with '#' are skipped. Example:
+//   Transform(localPosition=-400,-200,0)); GameObject(layer=12) sets the GameObject's own. The value
+//   is trimmed. Blank lines and lines starting with '#' are skipped. Example:
 //
 //       EnterWindow : UIPanel
 //       	!PageLogin
@@ -132,7 +133,7 @@ namespace UnityEngine.StandIn
 				typeName = spec.Substring(0, open).Trim();
 				fields = spec.Substring(open + 1, spec.Length - open - 2);
 			}
-			Type type = TypeFinder.Find(typeName);
+			Type type = typeName == "GameObject" ? typeof(GameObject) : TypeFinder.Find(typeName);
 			if (type == null)
 			{
 				if (strict)
@@ -140,7 +141,7 @@ namespace UnityEngine.StandIn
 				Debug.LogError(where + ": no component class " + typeName);
 				return;
 			}
-			Component c = type == typeof(Transform) ? go.transform : go.AddComponent(type);
+			object c = type == typeof(GameObject) ? go : type == typeof(Transform) ? go.transform : (object)go.AddComponent(type);
 			if (fields == null)
 				return;
 			foreach (string assignment in fields.Split(';'))
@@ -154,7 +155,7 @@ namespace UnityEngine.StandIn
 			}
 		}
 
-		private static void Set(Component c, string member, string text, string where)
+		private static void Set(object c, string member, string text, string where)
 		{
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 			for (Type t = c.GetType(); t != null; t = t.BaseType)
