@@ -6,7 +6,8 @@ using MelroLix.ARpg.Net;
 
 /// <summary>
 /// The big map window. MapWindowManager draws the map through windowData; the window itself
-/// handles the return-to-town button, which uses a return scroll from the backpack.
+/// handles the close button and the return-to-town button, which uses a return scroll from the
+/// backpack.
 /// </summary>
 public class MapWindow : UIWindow
 {
@@ -22,6 +23,10 @@ public class MapWindow : UIWindow
     {
         base.AddListenerEvent();
         UIEventListener.Get(windowData.returnTownBtn).onClick = OnClickReturnTownBtn;
+        UIEventListener.Get(windowData.closeBtnObj).onClick = delegate(GameObject go)
+        {
+            MapWindowManager.GetInstance().Close();
+        };
     }
 
     /// <summary>
