@@ -227,6 +227,9 @@ namespace Game.Tests
 
                 // The player chooses to revive on the spot (2), by hand (0), as the revive window's
                 // buttons do.
+                Pawn barFor = null;
+                IEngineCommandManager.CommandListenerDeleagate seen = delegate(IEngineCommandDataPtr c) { barFor = ((ReliveUpHealthBar)c).p; };
+                CommandManager.GetIns().VAddListener(seen, 0x2d);
                 OnSpriteRelive choice = (OnSpriteRelive)TEngineFactory.CreateCommand(CommandType.eCmdType_Relive);
                 choice.type = 2;
                 CommandManager.GetIns().VQueueCommand(choice);
@@ -237,10 +240,9 @@ namespace Game.Tests
                 Assert.Equal(new Vector3(18.5f, 0f, 30.5f), hero.Postion);
                 Assert.True(hero.CurrentState.IsCurrState(Pawn_State_Type.ePawnState_Stand));
                 Assert.True(main.AObj.activeSelf);
-                // The hero's health bar is asked for again (queued: the health window has no view).
-                HealthWindowManager.PawnInfo bar = HealthWindowManager.GetInst().WaitList[HealthWindowManager.GetInst().WaitList.Count - 1];
-                Assert.Same(hero, bar.pawn);
-                Assert.Equal("hero", bar.tag);
+                // The hero's health bar is asked for again (ReliveUpHealthBar, to the health window).
+                CommandManager.GetIns().VRemoveListener(seen, 0x2d);
+                Assert.Same(hero, barFor);
             }
         }
 
