@@ -29,6 +29,15 @@ public class MainWindow : UIWindow
     {
         base.AddListenerEvent();
         InitMountListeren();
+        // Each function button sends its index (MainWindowBtnType) in the click command.
+        for (int i = 0; i < windowData.mainUIFunctionButtons.Length; i++)
+        {
+            int index = i;
+            UIEventListener.Get(windowData.mainUIFunctionButtons[i]).onClick = delegate(GameObject go)
+            {
+                MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
+            };
+        }
     }
 
     /// <summary>

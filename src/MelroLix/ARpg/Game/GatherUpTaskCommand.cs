@@ -16,6 +16,6 @@ namespace MelroLix.ARpg.Game
         {
         }
 
-        public override int VGetCommandType() { return (int)CommandType.eCmdType_GatherUp; }
+        public override int VGetCommandType() { return (int)CommandType.eCmdType_TaskGather; }
     }
 }
