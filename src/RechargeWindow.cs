@@ -83,7 +83,8 @@ public class RechargeWindow : UIWindow
     //显示贵族是否有可领取的奖励
     void ShowNoblePoint()
     {
-        if (data == null || data.luxuryFundData == null)
+        // Until the server has sent the noble ranks (CurrPlayerNoble), no dot shows.
+        if (data == null || data.luxuryFundData == null || PlayerGameInfo.GetInst().CurrPlayerNoble == null)
         {
             return;
         }
