@@ -114,14 +114,14 @@ namespace GameServer
             while (Frame.Read(stream, out id, out payload))
             {
                 Log("tcp: recv " + id + " [" + BitConverter.ToString(payload).Replace("-", " ") + "]");
-                Send(stream, id.ToString());
+                Send(stream, id.ToString(), payload);
             }
             Log("tcp: client closed");
         }
 
-        private void Send(NetworkStream stream, string trigger)
+        private void Send(NetworkStream stream, string trigger, byte[] payload = null)
         {
-            foreach (byte[] frame in m_script.RepliesTo(trigger))
+            foreach (byte[] frame in m_script.RepliesTo(trigger, payload))
             {
                 stream.Write(frame, 0, frame.Length);
                 Log("tcp: sent " + ((frame[6] << 24) | (frame[7] << 16) | (frame[8] << 8) | frame[9]) + " for " + trigger);

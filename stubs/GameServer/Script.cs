@@ -5,7 +5,10 @@
 //     <trigger> <reply-id> <field> <field> ...
 //
 // trigger   the id of a client message (the first int of its RequestCommand), or "connect" for
-//           what the server sends as soon as a client connects.
+//           what the server sends as soon as a client connects. <id>/<hex> answers only the
+//           messages of that id whose payload (the bytes after the id, as the log shows them)
+//           starts with those bytes; where such lines match, the lines of the plain id are not
+//           sent (e.g. 10015/0000: a create request whose name is empty).
 // reply-id  the message code of the reply frame.
 // field     type:value, written in order and big-endian, as TNetBack's Read methods read them:
 //           byte, sbyte, bool (0/1 or false/true), short, int, long, float, double, str.
@@ -105,6 +108,28 @@ namespace GameServer
         /// </summary>
         public IList<byte[]> RepliesTo(string trigger)
         {
+            return RepliesTo(trigger, null);
+        }
+
+        /// <summary>
+        /// The replies to a client message: those of the triggers with a payload prefix that the
+        /// payload starts with, else those of the plain id.
+        /// </summary>
+        public IList<byte[]> RepliesTo(string trigger, byte[] payload)
+        {
+            string hex = payload == null ? null : BitConverter.ToString(payload).Replace("-", string.Empty);
+            List<byte[]> matched = new List<byte[]>();
+            foreach (KeyValuePair<string, List<byte[]>> pair in m_replies)
+            {
+                if (hex != null && pair.Key.StartsWith(trigger + "/") && hex.StartsWith(pair.Key.Substring(trigger.Length + 1)))
+                {
+                    matched.AddRange(pair.Value);
+                }
+            }
+            if (matched.Count > 0)
+            {
+                return matched;
+            }
             List<byte[]> list;
             if (m_replies.TryGetValue(trigger, out list))
             {
@@ -123,7 +148,16 @@ namespace GameServer
             string trigger = tokens[0];
             if (trigger != Connect)
             {
-                trigger = ParseInt(trigger).ToString(CultureInfo.InvariantCulture);
+                int slash = trigger.IndexOf('/');
+                string prefix = slash < 0 ? string.Empty : "/" + trigger.Substring(slash + 1).ToUpperInvariant();
+                foreach (char c in prefix.Substring(Math.Min(1, prefix.Length)))
+                {
+                    if (!Uri.IsHexDigit(c))
+                    {
+                        throw new FormatException("payload prefix '" + prefix + "' is not hex");
+                    }
+                }
+                trigger = ParseInt(slash < 0 ? trigger : trigger.Substring(0, slash)).ToString(CultureInfo.InvariantCulture) + prefix;
             }
             int replyId = ParseInt(tokens[1]);
             MemoryStream payload = new MemoryStream();

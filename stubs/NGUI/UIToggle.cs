@@ -1,5 +1,7 @@
 // Stand-in for NGUI: UIToggle, a check box. A click flips its value; each change shows or hides
-// activeSprite (its alpha), sets current to the toggle and calls onChange.
+// activeSprite (its alpha), sets current to the toggle and calls onChange. Toggles of one group
+// (not 0) are a radio group: switching one on switches the others off, and a click on the one
+// that is on leaves it on. A disabled toggle ignores clicks.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,6 +10,10 @@ public class UIToggle : MonoBehaviour
 	// The toggle whose onChange is running.
 	public static UIToggle current;
 
+	private static readonly List<UIToggle> all = new List<UIToggle>();
+
+	// The radio group; 0 is none.
+	public int group;
 	// The check mark.
 	public UIWidget activeSprite;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -23,6 +29,16 @@ public class UIToggle : MonoBehaviour
 				return;
 			}
 			isChecked = value;
+			if (isChecked && group != 0)
+			{
+				foreach (UIToggle other in all.ToArray())
+				{
+					if (other != this && other.group == group)
+					{
+						other.value = false;
+					}
+				}
+			}
 			if (activeSprite != null)
 			{
 				activeSprite.alpha = isChecked ? 1f : 0f;
@@ -34,8 +50,21 @@ public class UIToggle : MonoBehaviour
 		}
 	}
 
+	private void Awake()
+	{
+		all.Add(this);
+	}
+
+	private void OnDestroy()
+	{
+		all.Remove(this);
+	}
+
 	private void OnClick()
 	{
-		value = !value;
+		if (enabled && (group == 0 || !value))
+		{
+			value = !value;
+		}
 	}
 }

@@ -61,8 +61,14 @@ namespace Game.Tests
 		/// <summary>Plays the login and then the job's input for that many frames in all.</summary>
 		internal string Play(string input, int frames)
 		{
+			return PlayFromStart(Login + input, frames);
+		}
+
+		/// <summary>Plays the input from the first frame, the login included.</summary>
+		internal string PlayFromStart(string input, int frames)
+		{
 			StringWriter output = new StringWriter();
-			Player.Program.Run(frames, Login + input, output);
+			Player.Program.Run(frames, input, output);
 			return output.ToString();
 		}
 

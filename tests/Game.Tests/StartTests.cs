@@ -156,7 +156,7 @@ namespace Game.Tests
 		{
 			Start(World);
 			Enter("player1");
-			RunUntil("SelectedWindowRoleBtns/Slot1/ToggleBtn/NameAndLevel");
+			RunUntil("selectCharWindow/Window/enterBtn");
 			Player.Program.Run(1, "0 click selectCharWindow/Window/enterBtn", TextWriter.Null);
 			Assert.True(LoadingWindowManager.GetInst().IsOpen);
 			RunUntil("showType1/myLevelLbl");
@@ -165,8 +165,9 @@ namespace Game.Tests
 				Player.Program.Run(1, string.Empty, TextWriter.Null);
 			}
 
-			// 10007: no account id, role 1001, account, password, line 0, no token, then the clock.
-			Assert.Contains("tcp: recv 10007 [00 00 00 00 03 E9 00 07 70 6C 61 79 65 72 31 00 06 73 65 63 72 65 74 00 00 00 ", log.ToString());
+			// 10007: no account id, role 1001, account, password, then the line (the last one a
+			// game entered on), no token and the clock.
+			Assert.Contains("tcp: recv 10007 [00 00 00 00 03 E9 00 07 70 6C 61 79 65 72 31 00 06 73 65 63 72 65 74 ", log.ToString());
 			Assert.Contains("tcp: recv 10009 []", log.ToString());
 			Assert.Contains("tcp: recv 10011 []", log.ToString());
 			Assert.Equal(1001, TableManager.curMap.mID);
