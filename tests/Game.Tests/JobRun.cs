@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using GameServer;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
+using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Net;
 using UnityEngine.StandIn;
 
@@ -50,6 +53,7 @@ namespace Game.Tests
 			UIWindowContorl.GetInstance().UnLoadAllWindow();
 			CTcpSocket.GetInst().CloseConnect();
 			Runtime.PersistentDataPath = Path.Combine(root, "persistent");
+			DropModeListeners();
 			Player.Program.StartScene();
 		}
 
@@ -78,6 +82,19 @@ namespace Game.Tests
 			File.WriteAllText(Path.Combine(root, path), text);
 		}
 
+		// The command manager is static: an earlier game mode's listeners (its own, its logic's and
+		// its pawns') go, or they would answer this run's commands with the released mode.
+		private static void DropModeListeners()
+		{
+			Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>> listeners =
+				(Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>>)typeof(CommandManager)
+				.GetField("listeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CommandManager.GetIns());
+			foreach (List<IEngineCommandManager.CommandListenerDeleagate> list in listeners.Values)
+			{
+				list.RemoveAll(d => d.Target is GameMode || d.Target is TLogicBase || d.Target is Actor);
+			}
+		}
+
 		public void Dispose()
 		{
 			HostTable.Load();
@@ -87,6 +104,7 @@ namespace Game.Tests
 			}
 			CTcpSocket.GetInst().CloseConnect();
 			server.Dispose();
+			DropModeListeners();
 		}
 	}
 }
