@@ -38,6 +38,8 @@ public class MainWindow : UIWindow
                 MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
             };
         }
+        // The small map opens the map window, as the map guide (NetTaskBack) hands it.
+        UIEventListener.Get(windowData.smallMapPlane).onClick = MapWindowTools.OnClickOpenSmalSlgMap;
     }
 
     /// <summary>

@@ -22,12 +22,32 @@ public class MapWindow : UIWindow
     {
         base.AddListenerEvent();
         UIEventListener.Get(windowData.returnTownBtn).onClick = OnClickReturnTownBtn;
+        UIEventListener.Get(windowData.closeBtnObj).onClick = OnClickCloseBtn;
+        UIEventListener.Get(windowData.worldMapBtn).onClick = OnClickWorldMapBtn;
     }
 
     /// <summary>
     /// Uses the first return scroll in the backpack and closes the map; without one a message
     /// says so.
     /// </summary>
+    /// <summary>
+    /// Loads the picture of the current map with its points.
+    /// </summary>
+    public override void Open(bool byuser)
+    {
+        base.Open(byuser);
+        MapWindowManager.GetInstance().InitMapPoint(false);
+    }
+
+    /// <summary>
+    /// The hero's mark follows the hero.
+    /// </summary>
+    public override void VTick(float deltaTime)
+    {
+        base.VTick(deltaTime);
+        MapWindowManager.GetInstance().RefreshMyHeroPositionInSlgMap();
+    }
+
     public void OnClickReturnTownBtn(GameObject go)
     {
         List<ItemInfo> scrolls = PlayerGameInfo.GetInst().GoodsInfo.GetItemInfoByItemType(ItemType.HUICHENG_ROULEAU);
@@ -38,6 +58,20 @@ public class MapWindow : UIWindow
         }
         BackPackManager.GetInstance().SendUseItemServer(scrolls[0].ItemPos);
         MapWindowManager.GetInstance().Close();
+    }
+
+    private void OnClickCloseBtn(GameObject go)
+    {
+        MapWindowManager.GetInstance().Close();
+    }
+
+    /// <summary>
+    /// The world map; its back button opens this window again.
+    /// </summary>
+    private void OnClickWorldMapBtn(GameObject go)
+    {
+        MapWindowManager.GetInstance().Close();
+        WorldMapWindowManager.GetInstance().Open();
     }
 
     public override void Clean()
