@@ -91,11 +91,11 @@ public class QiYuWindow : UIWindow
     }
 
     /// <summary>
-    /// The frame's back button: leaves the adventure window.
+    /// The frame's back button: closes the frame, and with it the adventure window.
     /// </summary>
     public void GoBack()
     {
-        QiYuWindowManager.GetInstance().Close();
+        DiKuangWindowManager.GetInstance().OnClickClose(true);
     }
 
     public override void VTick(float deltaTime)

@@ -3,7 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Handle to an object on the Java side of the Android player: the game's plugin, or the current
 /// activity, called by method name. The player this client runs in has no Java side, so a call
-/// reaches nothing; it is logged.
+/// reaches nothing; it is logged. The activity's exitGame (the back key, Main.Update) hands the
+/// back key back to the game's own dialog, AndroidBackWindow, as a player without a platform exit
+/// dialog does.
 /// </summary>
 public class TSAndroidPlugin
 {
@@ -38,5 +40,9 @@ public class TSAndroidPlugin
     public void Call(string methodName, params object[] args)
     {
         Debug.Log(string.Format("{0}.{1}: no Java side in this player", javaObject, methodName));
+        if (this == activity && methodName == "exitGame")
+        {
+            AndroidBackWindowManager.GetInstance().Open();
+        }
     }
 }
