@@ -906,7 +906,7 @@ public class ActivityWindow : UIWindow
         }
 
         // 跨服有提示小星星
-        if (iD == 22 && MainWindowManager.GetInstance().moduleRedTipStates[MenuMapModuleEnum.KUAFU])
+        if (iD == 22 && MainWindowManager.GetInstance().moduleRedTipStates.ContainsKey(MenuMapModuleEnum.KUAFU) && MainWindowManager.GetInstance().moduleRedTipStates[MenuMapModuleEnum.KUAFU])
         {
             blocks.tipsStar.alpha = 1;
         }

@@ -339,10 +339,4 @@ public class MainWindow : UIWindow
         windowData.najieOpenStatus.transform.FindChild("未开启").gameObject.SetActive(false);
         windowData.najieEffect.SetActive(true);
     }
-
-    public override void Clean()
-    {
-        base.Clean();
-        windowData = null;
-    }
 }
