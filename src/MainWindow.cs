@@ -29,7 +29,7 @@ public class MainWindow : UIWindow
     {
         base.AddListenerEvent();
         InitMountListeren();
-        // Each function button sends its index (MainWindowBtnType) in the click command.
+        // Each function button reports its index (MainWindowBtnType) to the manager.
         for (int i = 0; i < windowData.mainUIFunctionButtons.Length; i++)
         {
             int index = i;
@@ -38,6 +38,8 @@ public class MainWindow : UIWindow
                 MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
             };
         }
+        // The small map opens the map window, as the map guide (NetTaskBack) hands it.
+        UIEventListener.Get(windowData.smallMapPlane).onClick = MapWindowTools.OnClickOpenSmalSlgMap;
     }
 
     /// <summary>
@@ -338,11 +340,5 @@ public class MainWindow : UIWindow
         windowData.najieOpenStatus.transform.FindChild("已开启").gameObject.SetActive(true);
         windowData.najieOpenStatus.transform.FindChild("未开启").gameObject.SetActive(false);
         windowData.najieEffect.SetActive(true);
-    }
-
-    public override void Clean()
-    {
-        base.Clean();
-        windowData = null;
     }
 }

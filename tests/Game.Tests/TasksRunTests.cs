@@ -1,11 +1,7 @@
 // The tasks family (issue 16) run from the start: the task list and the tracker, NPC dialogs with
 // gathering, the photo task and the task talk, the loop task's rounds, and the prompts and guides
 // tasks lead to; each through the player's input, the views and the server's replies.
-using System.Collections.Generic;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using MelroLix.ARpg.Game;
-using MelroLix.ARpg.Lib;
 using Xunit;
 
 namespace Game.Tests
@@ -23,24 +19,6 @@ namespace Game.Tests
 			+ "65002 11202 int:5102 int:1102 short:24 short:30\n"
 			+ "65002 11207 int:5201 int:3001 short:20 short:30 byte:0\n";
 
-		/// <summary>
-		/// A job run. The game mode, its logic and the pawns of a run before it in this process still
-		/// listen in the static command manager (see SharedSetup); they go, the run's own come with
-		/// its mode.
-		/// </summary>
-		private static JobRun Start(string script)
-		{
-			JobRun run = new JobRun(script);
-			Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>> listeners =
-				(Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>>)typeof(CommandManager)
-				.GetField("listeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CommandManager.GetIns());
-			foreach (List<IEngineCommandManager.CommandListenerDeleagate> list in listeners.Values)
-			{
-				list.RemoveAll(d => d.Target is GameMode || d.Target is TLogicBase || d.Target is Actor);
-			}
-			return run;
-		}
-
 		private static int Count(string text, string what)
 		{
 			return Regex.Matches(text, Regex.Escape(what)).Count;
@@ -50,7 +28,7 @@ namespace Game.Tests
 		public void TaskListTabsAndTrackerWalk()
 		{
 			// Main line 2001 gathering one herb of three, photo task 2005 to accept.
-			using (JobRun run = Start(Common
+			using (JobRun run = new JobRun(Common
 				+ "65002 65006 int:2 int:2001 sbyte:1 byte:2 int:1 int:3001 int:1 int:3001 int:2005 sbyte:0 byte:8\n"))
 			{
 				string output = run.Play("500 dump armyAndTaskParentObj\n510 click taskAreaObj/taskOpenBtnObj\n511 click breakBtn\n"
@@ -71,7 +49,7 @@ namespace Game.Tests
 		[Fact]
 		public void NpcDialogGatheringPhotoTalkAndHandIn()
 		{
-			using (JobRun run = Start(Common + Npcs
+			using (JobRun run = new JobRun(Common + Npcs
 				+ "65002 65006 int:4 int:2001 sbyte:1 byte:2 int:1 int:3001 int:1 int:3001 int:2002 sbyte:1 byte:5 int:0"
 				+ " int:2004 sbyte:-1 byte:3 int:1 int:16000 int:1 int:2005 sbyte:0 byte:8\n"
 				+ "65017 65018 int:5201 int:1001 byte:1\n"
@@ -109,7 +87,7 @@ namespace Game.Tests
 		public void LoopTaskRoundRewardAndNextRound()
 		{
 			// Round 2002 talked through, to hand in to the smith, beside the main line 2001.
-			using (JobRun run = Start(Common + Npcs
+			using (JobRun run = new JobRun(Common + Npcs
 				+ "65002 65006 int:2 int:2001 sbyte:1 byte:2 int:1 int:3001 int:1 int:3001 int:2002 sbyte:2 byte:5 int:1 int:1102\n"
 				+ "65003 65005 byte:3 int:2002 byte:1 int:0\n"
 				+ "65003 65104 int:1 int:1 int:10 int:1 int:16000 int:2 str:猎户已平安回家\n"
@@ -139,7 +117,7 @@ namespace Game.Tests
 		public void HandInLeadsToPromptAndGuide()
 		{
 			// 10116 done, to hand in to the smith.
-			using (JobRun run = Start(Common + Npcs + "65002 65006 int:1 int:10116 sbyte:2 byte:8\n"))
+			using (JobRun run = new JobRun(Common + Npcs + "65002 65006 int:1 int:10116 sbyte:2 byte:8\n"))
 			{
 				string output = run.Play("510 click taskAreaObj/taskOpenBtnObj\n"
 					+ "530 click 10116/按钮/10116\n570 click m_aGetBtn\n590 dump moduleName\n730 dump guideArrow\n"
@@ -161,7 +139,7 @@ namespace Game.Tests
 			// A reward told on entering opens the loop window for an accepted case with two steps,
 			// the first done: the cover shows; its tap opens the file with a row per step and the
 			// closing row; back returns to the cover.
-			using (JobRun run = Start(Common
+			using (JobRun run = new JobRun(Common
 				+ "65002 65104 int:1 int:1 int:10 int:0 str:已结案\n"
 				+ "65101 65102 int:1 bool:1 int:1 int:10 int:0 int:20 bool:1 int:2 int:16000 int:16001 str:戌时"
 				+ " int:2 int:2002 bool:0 int:2006 bool:1\n"))
