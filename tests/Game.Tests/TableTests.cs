@@ -91,6 +91,9 @@ namespace Game.Tests
 				case T_RESINFO_TYPE.E_NPCLIST: return TableManager.GetModelInfo(id) != null;
 				case T_RESINFO_TYPE.E_MAPLIST: return TableManager.GetMapInfo(id) != null;
 				case T_RESINFO_TYPE.E_SKILL: return TableManager.GetSkillContent(id) != null;
+				case T_RESINFO_TYPE.E_COLLECT: return TableManager.GetCollectConfig(id) != null;
+				case T_RESINFO_TYPE.E_NPC: return TableManager.GetNpcConfig(id) != null;
+				case T_RESINFO_TYPE.E_LoopTask: return TableManager.GetLoopTaskInfo(id) != null;
 			}
 			throw new Xunit.Sdk.XunitException("no check for shipped table " + location.url);
 		}
