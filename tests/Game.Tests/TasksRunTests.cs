@@ -116,8 +116,10 @@ namespace Game.Tests
 		[Fact]
 		public void HandInLeadsToPromptAndGuide()
 		{
-			// 10116 done, to hand in to the smith.
-			using (JobRun run = new JobRun(Common + Npcs + "65002 65006 int:1 int:10116 sbyte:2 byte:8\n"))
+			// 10116 done, to hand in to the smith, beside the main line 2001 (the task area's buttons
+			// wait for a main line task).
+			using (JobRun run = new JobRun(Common + Npcs
+				+ "65002 65006 int:2 int:2001 sbyte:1 byte:2 int:1 int:3001 int:1 int:3001 int:10116 sbyte:2 byte:8\n"))
 			{
 				string output = run.Play("510 click taskAreaObj/taskOpenBtnObj\n"
 					+ "530 click 10116/按钮/10116\n570 click m_aGetBtn\n590 dump moduleName\n730 dump guideArrow\n"
