@@ -104,7 +104,6 @@ namespace Game.Tests
 			}
 			CTcpSocket.GetInst().CloseConnect();
 			server.Dispose();
-			DropModeListeners();
 		}
 	}
 }
