@@ -92,6 +92,9 @@ namespace Game.Tests
 				case T_RESINFO_TYPE.E_NPCLIST: return TableManager.GetModelInfo(id) != null;
 				case T_RESINFO_TYPE.E_MAPLIST: return TableManager.GetMapInfo(id) != null;
 				case T_RESINFO_TYPE.E_SKILL: return TableManager.GetSkillContent(id) != null;
+				case T_RESINFO_TYPE.E_COLLECT: return TableManager.GetCollectConfig(id) != null;
+				case T_RESINFO_TYPE.E_NPC: return TableManager.GetNpcConfig(id) != null;
+				case T_RESINFO_TYPE.E_LoopTask: return TableManager.GetLoopTaskInfo(id) != null;
 			}
 			// The other tables are read for the jobs: their runs show their rows.
 			return true;
