@@ -29,6 +29,15 @@ public class MainWindow : UIWindow
     {
         base.AddListenerEvent();
         InitMountListeren();
+        // Each function button reports its index (MainWindowBtnType) to the manager.
+        for (int i = 0; i < windowData.mainUIFunctionButtons.Length; i++)
+        {
+            int index = i;
+            UIEventListener.Get(windowData.mainUIFunctionButtons[i]).onClick = delegate(GameObject go)
+            {
+                MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
+            };
+        }
     }
 
     /// <summary>

@@ -9,7 +9,7 @@
 //   already has its Transform). Fields and properties are set by name from the text: string, int,
 //   float, bool, enums (by name or number), other numbers and vectors ("x,y" or "x,y,z", e.g.
 //   Transform(localPosition=-400,-200,0)); the value is trimmed. Blank lines and
-//   lines starting with '#' are skipped. Example:
+//   lines starting with '#' are skipped. A name in double quotes keeps its spaces (" page"). Example:
 //
 //       EnterWindow : UIPanel
 //       	!PageLogin
@@ -80,6 +80,8 @@ namespace UnityEngine.StandIn
 					rest = rest.Substring(1);
 				int colon = rest.IndexOf(':');
 				string name = (colon < 0 ? rest : rest.Substring(0, colon)).Trim();
+				if (name.Length > 1 && name[0] == '"' && name[name.Length - 1] == '"')
+					name = name.Substring(1, name.Length - 2);
 				var go = new GameObject(name, true);
 				if (inactive)
 					go.SetSelfActive(false);

@@ -210,7 +210,10 @@ namespace MelroLix.ARpg.Net
             int count = this.ReadInt();
             for (int i = 0; i < count; i++)
             {
-                cmd.itemList.Add(ReadItemInfo());
+                // The player's own items: their tips offer the owner's actions.
+                ItemInfo item = ReadItemInfo();
+                item.ItemRoleId = PlayerGameInfo.GetInst().Data != null ? PlayerGameInfo.GetInst().Data.IndexID : 0;
+                cmd.itemList.Add(item);
             }
             return cmd;
         }
