@@ -13,8 +13,10 @@ using UnityEngine;
 /// fields are connected below the child of its name. Every other component of the game's own
 /// classes in the prefab has its fields connected the same way below its own GameObject, and an
 /// empty GameObject or component field of any other component (such as UITable.itemTemplate) gets
-/// the child of its name below that component when there is one. Other fields keep the values the
-/// prefab gives them.
+/// the child of its name below that component when there is one (a component field, such as
+/// UIScrollView.horizontalScrollBar, else below the component's parent). A list or array child named
+/// in angle brackets (<tab3>) only holds its element: its first child is the element. Other fields
+/// keep the values the prefab gives them.
 /// </summary>
 public class UIObject : MonoBehaviour
 {
@@ -168,6 +170,10 @@ public class UIObject : MonoBehaviour
                 continue;
             }
             Transform child = FindChild(root, field.Name);
+            if (child == null && field.FieldType != typeof(GameObject) && root.parent != null)
+            {
+                child = FindChild(root.parent, field.Name);
+            }
             if (child != null)
             {
                 object widget = Widget(child, field.FieldType);
@@ -194,6 +200,10 @@ public class UIObject : MonoBehaviour
         for (int i = 0; i < container.childCount; i++)
         {
             Transform child = container.GetChild(i);
+            if (child.name.StartsWith("<") && child.name.EndsWith(">") && child.childCount > 0)
+            {
+                child = child.GetChild(0);
+            }
             if (IsWidget(elementType))
             {
                 items.Add(Widget(child, elementType));

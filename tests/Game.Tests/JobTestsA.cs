@@ -154,12 +154,13 @@ namespace Game.Tests
 
         /// <summary>
         /// The items of the backpack tests as the server writes them (ReadItemInfo): UUID, table
-        /// id, cell, count, bound, strengthen level, durability (max, current).
+        /// id, cell, count, bound, strengthen level, durability (max, current); equipment then whether
+        /// it can be strengthened and refined and its base and refine properties (none here).
         /// </summary>
         private const string RedDrugs = " str:u1 int:16000 short:101 int:5 bool:0 int:0 int:0 int:0";
         private const string BlueDrugs = " str:u2 int:16001 short:102 int:3 bool:0 int:0 int:0 int:0";
-        private const string WornSword = " str:u3 int:100101 short:1 int:1 bool:0 int:0 int:100 int:100";
-        private const string BagSword = " str:u4 int:100101 short:103 int:1 bool:0 int:2 int:100 int:90";
+        private const string WornSword = " str:u3 int:100101 short:1 int:1 bool:0 int:0 int:100 int:100 bool:1 bool:1 int:0 int:0";
+        private const string BagSword = " str:u4 int:100101 short:103 int:1 bool:0 int:2 int:100 int:90 bool:1 bool:1 int:0 int:0";
 
         private static ItemInfo Item(short pos)
         {

@@ -91,6 +91,7 @@ namespace Game.Tests
 				case T_RESINFO_TYPE.E_NPCLIST: return TableManager.GetModelInfo(id) != null;
 				case T_RESINFO_TYPE.E_MAPLIST: return TableManager.GetMapInfo(id) != null;
 				case T_RESINFO_TYPE.E_SKILL: return TableManager.GetSkillContent(id) != null;
+				case T_RESINFO_TYPE.E_INTENSIFY_CONSUME: return TableManager.GetIntensifyConsumeInfo(id - 1) != null;
 			}
 			throw new Xunit.Sdk.XunitException("no check for shipped table " + location.url);
 		}

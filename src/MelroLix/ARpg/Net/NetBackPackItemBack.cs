@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using MelroLix.ARpg.GameInfo;
 
 namespace MelroLix.ARpg.Net
@@ -220,7 +221,9 @@ namespace MelroLix.ARpg.Net
 
         /// <summary>
         /// UUID and table id (the table row gives name, type and the like), then cell, count,
-        /// bound flag, strengthen level and durability.
+        /// bound flag, strengthen level and durability. Equipment goes on: whether it can be
+        /// strengthened and refined, its base properties (a count, then key and value) and its
+        /// refine properties (a count, then key, value and the room left to its cap).
         /// </summary>
         private ItemInfo ReadItemInfo()
         {
@@ -233,7 +236,30 @@ namespace MelroLix.ARpg.Net
             item.StrengthGrade = this.ReadInt();
             item.MaxDurability = this.ReadInt();
             item.CurrDurability = this.ReadInt();
+            if (item.ItemType == (int)ItemType.OUTFIT)
+            {
+                item.isCanStrengthen = this.ReadBool();
+                item.isCanReFine = this.ReadBool();
+                ReadProps(item.BasePropList, false);
+                ReadProps(item.fFourValue, true);
+            }
             return item;
+        }
+
+        private void ReadProps(List<PropInfo> list, bool withMax)
+        {
+            int count = this.ReadInt();
+            for (int i = 0; i < count; i++)
+            {
+                PropInfo prop = new PropInfo();
+                prop.nKey = this.ReadInt();
+                prop.fValue = this.ReadFloat();
+                if (withMax)
+                {
+                    prop.fMaxValue = this.ReadFloat();
+                }
+                list.Add(prop);
+            }
         }
     }
 }
