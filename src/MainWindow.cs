@@ -71,7 +71,9 @@ public class MainWindow : UIWindow
         {
             sp.skillId = skillId;
         }
-        UISprite icon = button.GetComponentInChildren<UISprite>();
+        // The icon is looked up hidden or not: a button whose slot was empty has it hidden.
+        UISprite[] sprites = button.GetComponentsInChildren<UISprite>(true);
+        UISprite icon = sprites.Length > 0 ? sprites[0] : null;
         Table_SkillContent content = skillId > 0 ? TableManager.GetSkillContent(skillId) : null;
         if (icon != null)
         {

@@ -50,17 +50,19 @@ public class UIObject : MonoBehaviour
         else
         {
             Connect(data, obj.transform, 0);
+            ConnectOthers(obj.transform, data);
         }
-        ConnectOthers(obj.transform, data);
         return data;
     }
 
     /// <summary>
-    /// Connects the widget fields of data to the children of this UIObject's GameObject.
+    /// Connects the widget fields of data to the children of this UIObject's GameObject, and the
+    /// other components below it as AddAndCreateConnection does.
     /// </summary>
     public void CreateConnection(Component data)
     {
         Connect(data, transform, 0);
+        ConnectOthers(transform, data);
     }
 
     private static void Connect(object target, Transform root, int depth)
