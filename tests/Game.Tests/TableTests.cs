@@ -95,6 +95,7 @@ namespace Game.Tests
 				case T_RESINFO_TYPE.E_COLLECT: return TableManager.GetCollectConfig(id) != null;
 				case T_RESINFO_TYPE.E_NPC: return TableManager.GetNpcConfig(id) != null;
 				case T_RESINFO_TYPE.E_LoopTask: return TableManager.GetLoopTaskInfo(id) != null;
+				case T_RESINFO_TYPE.E_INTENSIFY_CONSUME: return TableManager.GetIntensifyConsumeInfo(id - 1) != null;
 			}
 			// The other tables are read for the jobs: their runs show their rows.
 			return true;
