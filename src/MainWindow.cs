@@ -29,6 +29,12 @@ public class MainWindow : UIWindow
     {
         base.AddListenerEvent();
         InitMountListeren();
+        // Each function button sends its index (MainWindowBtnType) as the click command.
+        for (int i = 0; i < windowData.mainUIFunctionButtons.Length; i++)
+        {
+            int index = i;
+            UIEventListener.Get(windowData.mainUIFunctionButtons[i]).onClick = go => MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
+        }
     }
 
     /// <summary>
