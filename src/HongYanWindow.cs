@@ -1053,7 +1053,7 @@ public class HongYanWindow : UIWindow
             modelList.Add(roleID, null);
             modelFile.Add(roleID, modelInfo.strFileName);
 
-            ResourceLoad.Load(modelInfo.strFileName, LoadWindResObjOk, roleID);
+            ResourceLoad.Load(modelInfo.strFileName, LoadWindResObjOk, null, roleID);
         }
     }
 

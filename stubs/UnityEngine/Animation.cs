@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: UnityEngine.Animation and AnimationState. No clip data exists, so
-// states are made by name as they are asked for; Play marks one playing and nothing moves.
+// states are made by name as they are asked for or as a view names the model's clips (clips); Play
+// marks one playing and nothing moves.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -17,6 +18,17 @@ namespace UnityEngine
 		public AnimationState this[string name]
 		{
 			get { return State(name); }
+		}
+
+		/// <summary>The names of the clips the model comes with, comma-separated (a view sets them).</summary>
+		public string clips
+		{
+			get { return string.Join(",", states.Keys); }
+			set
+			{
+				foreach (string name in value.Split(','))
+					State(name.Trim());
+			}
 		}
 
 		private AnimationState State(string name)
