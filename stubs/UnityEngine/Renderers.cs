@@ -21,6 +21,18 @@ namespace UnityEngine
 			get { return mats; }
 			set { mats = value ?? new Material[0]; }
 		}
+
+		/// <summary>How many materials the renderer has (a view sets it), each a blank one.</summary>
+		public int materialCount
+		{
+			get { return mats.Length; }
+			set
+			{
+				mats = new Material[value];
+				for (int i = 0; i < value; i++)
+					mats[i] = new Material((Shader)null);
+			}
+		}
 	}
 
 	public class SkinnedMeshRenderer : Renderer
