@@ -35,6 +35,8 @@ public class MainWindow : UIWindow
             int index = i;
             UIEventListener.Get(windowData.mainUIFunctionButtons[i]).onClick = go => MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
         }
+        // The ring button opens the ring window.
+        UIEventListener.Get(windowData.najieBtnObj).onClick = go => NaJieWindowManager.GetInstance().Open(FromWindow.DEFAULT);
     }
 
     /// <summary>
