@@ -40,6 +40,8 @@ public class MainWindow : UIWindow
         }
         // The small map opens the map window, as the map guide (NetTaskBack) hands it.
         UIEventListener.Get(windowData.smallMapPlane).onClick = MapWindowTools.OnClickOpenSmalSlgMap;
+        // The ring button opens the ring window.
+        UIEventListener.Get(windowData.najieBtnObj).onClick = go => NaJieWindowManager.GetInstance().Open(FromWindow.DEFAULT);
     }
 
     /// <summary>
