@@ -29,6 +29,15 @@ public class MainWindow : UIWindow
     {
         base.AddListenerEvent();
         InitMountListeren();
+        // Each function button sends its index (MainWindowBtnType) to ClickMainUIFunction.
+        for (int i = 0; i < windowData.mainUIFunctionButtons.Length; i++)
+        {
+            int index = i;
+            UIEventListener.Get(windowData.mainUIFunctionButtons[i]).onClick = delegate(GameObject go)
+            {
+                MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
+            };
+        }
     }
 
     /// <summary>
@@ -282,9 +291,9 @@ public class MainWindow : UIWindow
         {
             label.text = content;
         }
-        while (windowData.chatTable.transform.childCount > MaxChatLines)
+        while (windowData.chatTable.children.Count > MaxChatLines)
         {
-            Transform first = windowData.chatTable.transform.GetChild(0);
+            Transform first = windowData.chatTable.children[0];
             first.parent = null;
             UnityEngine.Object.Destroy(first.gameObject);
         }

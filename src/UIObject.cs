@@ -13,7 +13,7 @@ using UnityEngine;
 /// fields are connected below the child of its name. Every other component of the game's own
 /// classes in the prefab has its fields connected the same way below its own GameObject, and an
 /// empty GameObject or component field of any other component (such as UITable.itemTemplate) gets
-/// the child of its name below that component when there is one. Other fields keep the values the
+/// the child of its name below that component when there is one, else its sibling of that name. Other fields keep the values the
 /// prefab gives them.
 /// </summary>
 public class UIObject : MonoBehaviour
@@ -150,7 +150,7 @@ public class UIObject : MonoBehaviour
 
     /// <summary>
     /// Gives each empty public GameObject or component field of component the child of its name
-    /// below root, when there is one.
+    /// below root, else root's sibling of that name, when there is one.
     /// </summary>
     private static void ConnectEmptyWidgets(Component component, Transform root)
     {
@@ -168,6 +168,11 @@ public class UIObject : MonoBehaviour
                 continue;
             }
             Transform child = FindChild(root, field.Name);
+            if (child == null && root.parent != null)
+            {
+                // As a table's row template, which the table's own rows may not hold.
+                child = root.parent.FindChild(field.Name);
+            }
             if (child != null)
             {
                 object widget = Widget(child, field.FieldType);
