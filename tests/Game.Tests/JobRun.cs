@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Reflection;
 using GameServer;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
+using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Net;
 using UnityEngine.StandIn;
 
@@ -72,12 +74,24 @@ namespace Game.Tests
 			File.WriteAllText(Path.Combine(root, path), text);
 		}
 
+		private static void StopListening(GameMode mode, string method, CommandType type)
+		{
+			MethodInfo m = typeof(GameMode).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+			CommandManager.GetIns().VRemoveListener((IEngineCommandManager.CommandListenerDeleagate)Delegate.CreateDelegate(
+				typeof(IEngineCommandManager.CommandListenerDeleagate), mode, m), type);
+		}
+
 		public void Dispose()
 		{
 			HostTable.Load();
 			if (TGameState.GetInst().GameThread != null)
 			{
+				GameMode mode = TGameState.GetInst().GameThread.GameMoudle;
 				TGameState.GetInst().GameThread.VRelease();
+				// The program makes one game mode, which never stops listening; this one is done,
+				// so the next run's mode alone enters the world.
+				StopListening(mode, "EnterLandBattle", CommandType.eCmdType_EnterLandBattle);
+				StopListening(mode, "NetCommonCommand", CommandType.eCmdType_Net_Common);
 			}
 			CTcpSocket.GetInst().CloseConnect();
 			server.Dispose();

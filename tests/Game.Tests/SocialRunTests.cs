@@ -46,5 +46,33 @@ namespace Game.Tests
 				Assert.Contains("Label [[[7fffb2]世[-]][99e3ff][1线]Rival[-]:Welcome]", dump);
 			}
 		}
+
+		[Fact]
+		public void FriendListGiftsDeleteAndAdd()
+		{
+			using (JobRun run = new JobRun(Friends + "21039 21040\n21006 21007 byte:0 int:7002\n"
+				+ "21011 21012 int:1 int:7004 str:Mia byte:2 short:18 int:1\n"
+				+ "21024 21005 int:7004 str:Mia byte:2 short:18 bool:1 bool:1 int:1 str:Village byte:0 byte:0\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n"
+					+ "520 click 0_7001/未展开/操作按钮/2赠送斗气按钮\n1 click 0_7001/未展开/操作按钮/2赠送斗气按钮\n"
+					+ "1 click 0_7001/未展开/操作按钮/1领取斗气按钮\n1 click 1_7002/展开/功能按钮/删除好友\n530 dump\n"
+					+ "530 click toggleList/2\n550 click 7004/点击邀请按钮\n560 click toggleList/0\n580 dump\n", 590);
+				string[] dumps = dump.Split("UI Root\n");
+				// The rows: Rival online on line 1, Lily offline; the second gift is refused; Lily's row
+				// goes; Mia, added from the add-friend tab, is a friend.
+				Assert.Contains("线路 [1线]", dumps[1]);
+				Assert.Contains("Label [已赠送，无法再次赠送]", dumps[1]);
+				Assert.Contains("Label [领取斗气成功]", dumps[1]);
+				Assert.DoesNotContain("玩家名 [Lily]", dumps[1]);
+				Assert.Contains("玩家名 [Mia]", dumps[2]);
+				// 21037 and 21039 for Rival (7001), 21006 for Lily (7002), 21024 for Mia (7004).
+				Assert.Contains("tcp: recv 21037 [00 00 1B 59]", run.Log);
+				Assert.Contains("tcp: recv 21039 [00 00 1B 59]", run.Log);
+				Assert.Contains("tcp: recv 21006 [00 00 00 1B 5A]", run.Log);
+				Assert.Contains("tcp: recv 21011 [00 00 00]", run.Log);
+				Assert.Contains("tcp: recv 21024 [00 00 00 1B 5C]", run.Log);
+			}
+		}
 	}
 }
