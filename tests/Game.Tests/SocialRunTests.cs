@@ -74,5 +74,37 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 21024 [00 00 00 1B 5C]", run.Log);
 			}
 		}
+
+		// A team member (NetTeamBack.Recevie68003) at full health on map 1001.
+		private static string Member(string trigger, int id, string name, int level, bool leader)
+		{
+			return trigger + " 68003 int:" + id + " byte:1 int:0 str:" + name + " short:" + level + " byte:1 byte:1 byte:"
+				+ (leader ? 1 : 0) + " int:1001 short:20 short:30 float:100 float:100 float:50 float:50 str:\"\" str:0,0,0 int:0 int:0\n";
+		}
+
+		[Fact]
+		public void TeamFromAnInviteThenLeftForAnInvitation()
+		{
+			using (JobRun run = new JobRun(Friends + Member("68002", 1001, "Hero", 10, true) + Member("68002", 7001, "Rival", 30, false)
+				+ "68008 68004 int:1001\n68008 68005 byte:1 int:7004 str:Mia short:18\n"
+				+ Member("68006", 7004, "Mia", 18, true) + Member("68006", 1001, "Hero", 10, false)))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/邀请入队\n"
+					+ "540 click m_aClose\n550 click mainUIFunctionButtons/BTN_CREATE_TEAM\n570 dump teamMemberArr\n590 click m_aClose\n"
+					+ "600 click mainUIFunctionButtons/BTN_LEAVE_TEAM\n610 dump okBtn\n610 click okBtn\n"
+					+ "630 click mainUIFunctionButtons/BTN_TEAM\n640 dump teamMberList\n", 650);
+				string[] dumps = dump.Split("UI Root\n");
+				// The team window lists the leader first; leaving brings Mia's invitation, and OK puts
+				// the hero in her team, whose row the main window shows.
+				Assert.Contains("Label [[ffdc73]Hero Lv.10]", dumps[1]);
+				Assert.Contains("Label [[b0f5ff]Rival Lv.30]", dumps[1]);
+				Assert.Contains("itemText [玩家Mia邀请你加入队伍，是否同意？]", dumps[2]);
+				Assert.Contains("name [[b0f5ff]Mia]", dumps[3]);
+				Assert.DoesNotContain("name [[b0f5ff]Rival]", dumps[3]);
+				Assert.Contains("tcp: recv 68002 [00 00 1B 59]", run.Log);
+				Assert.Contains("tcp: recv 68008 []", run.Log);
+				Assert.Contains("tcp: recv 68006 [01 00 00 1B 5C]", run.Log);
+			}
+		}
 	}
 }
