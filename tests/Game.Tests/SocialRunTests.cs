@@ -106,5 +106,36 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 68006 [01 00 00 1B 5C]", run.Log);
 			}
 		}
+
+		[Fact]
+		public void FamilyJoinedFromTheListThenItsPagesAndBoss()
+		{
+			// The list (32016), the application granted (32058, 32002: member of 501), the family
+			// (32011: three members, the hero with 150 contribution) and its boss (150000, 150002).
+			using (JobRun run = new JobRun("32015 32016 short:1 short:1 int:0 int:1 int:501 str:Dragons str:Ace int:2 int:15 int:90000 bool:0\n"
+				+ "32003 32058 byte:1 int:501\n32003 32002 int:1001 byte:4 int:501 str:Dragons str:12345 str:678 int:2\n"
+				+ "32010 32011 int:501 str:Dragons str:Ace int:2 int:2 int:90000 str:12345 str:678 str:Hi int:5000 int:8000 int:0 bool:0 long:0"
+				+ " int:2 int:2001 str:Ace int:40 int:1 byte:1 int:50000 int:900 int:3000 bool:1"
+				+ " int:1001 str:Hero int:10 int:1 byte:4 int:5000 int:150 int:150 bool:1"
+				+ " int:0 int:0 int:1 int:3 long:0 int:0 int:5 int:0 int:5 int:20\n"
+				+ "32010 150000 long:3600000 int:1 int:1 byte:1 int:50 str:\"\" str:Ape int:0 int:2 int:80000\n"
+				+ "32010 150002 byte:1 int:1 long:600000\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click arrowBtn\n1 click jiazu/selfObj\n"
+					+ "1 click openCreateJiaZuBtnObj\n1 click createJiaZuBtnObj\n1 click hideObj/501\n"
+					+ "1 dump welcomeWordLbl\n1 click welcomeBtnObj\n1 click yiShiTingBtnObj\n1 click rqBtn\n"
+					+ "1 dump rqBtn\n1 click activityTable/2\n1 dump bossListContainer/0\n", 700);
+				string[] dumps = dump.Split("UI Root\n");
+				// An empty name is refused; the welcome names the family; the council hall refuses a
+				// gold donation without gold; the boss list shows the unlocked boss.
+				Assert.Contains("Label [请为自己的家族起个名字！]", dumps[1]);
+				Assert.Contains("welcomeWordLbl [欢迎加入Dragons]", dumps[1]);
+				Assert.Contains("Label [捐赠失败，金币不足！]", dumps[2]);
+				Assert.Contains("name [Ape]", dumps[3]);
+				Assert.Contains("tcp: recv 32015 [00 00 00 01]", run.Log);
+				Assert.Contains("tcp: recv 32003 [00 00 01 F5]", run.Log);
+				Assert.Contains("tcp: recv 32010 [00 00 01 F5]", run.Log);
+			}
+		}
 	}
 }

@@ -1385,9 +1385,8 @@ namespace MelroLix.ARpg.Game
             }
 
 
-            // Uses the indexer, not TryGetValue, so the state map must already hold the
-            // DIVINE_FAVOUR key when this view opens.
-            windowData.yiShiTingUI.donateRedTip.SetActive(MainWindowManager.GetInstance().moduleRedTipStates[(int)FunctionKeyBtnType.DIVINE_FAVOUR]);
+            // A module without a stored state shows no red tip.
+            windowData.yiShiTingUI.donateRedTip.SetActive(MainWindowManager.GetInstance().moduleRedTipStates.ContainsKey((int)FunctionKeyBtnType.DIVINE_FAVOUR) && MainWindowManager.GetInstance().moduleRedTipStates[(int)FunctionKeyBtnType.DIVINE_FAVOUR]);
 
 
             //次数限制
