@@ -122,19 +122,55 @@ namespace Game.Tests
 				+ "32010 150002 byte:1 int:1 long:600000\n"))
 			{
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click arrowBtn\n1 click jiazu/selfObj\n"
-					+ "1 click openCreateJiaZuBtnObj\n1 click createJiaZuBtnObj\n1 click hideObj/501\n"
+					+ "1 dump hideObj/501\n1 click openCreateJiaZuBtnObj\n1 click createJiaZuBtnObj\n1 click hideObj/501\n"
 					+ "1 dump welcomeWordLbl\n1 click welcomeBtnObj\n1 click yiShiTingBtnObj\n1 click rqBtn\n"
 					+ "1 dump rqBtn\n1 click activityTable/2\n1 dump bossListContainer/0\n", 700);
 				string[] dumps = dump.Split("UI Root\n");
-				// An empty name is refused; the welcome names the family; the council hall refuses a
-				// gold donation without gold; the boss list shows the unlocked boss.
-				Assert.Contains("Label [请为自己的家族起个名字！]", dumps[1]);
-				Assert.Contains("welcomeWordLbl [欢迎加入Dragons]", dumps[1]);
-				Assert.Contains("Label [捐赠失败，金币不足！]", dumps[2]);
-				Assert.Contains("name [Ape]", dumps[3]);
+				// The list row (members of a level 2 family: 15 of 40); an empty name is refused; the
+				// welcome names the family; the council hall refuses a gold donation without gold;
+				// the boss list shows the unlocked boss.
+				Assert.Contains("memberCountLbl [[b0f5ff]15/40]", dumps[1]);
+				Assert.Contains("Label [请为自己的家族起个名字！]", dumps[2]);
+				Assert.Contains("welcomeWordLbl [欢迎加入Dragons]", dumps[2]);
+				Assert.Contains("Label [捐赠失败，金币不足！]", dumps[3]);
+				Assert.Contains("name [Ape]", dumps[4]);
 				Assert.Contains("tcp: recv 32015 [00 00 00 01]", run.Log);
 				Assert.Contains("tcp: recv 32003 [00 00 01 F5]", run.Log);
 				Assert.Contains("tcp: recv 32010 [00 00 01 F5]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void MailToAFriendOpensTheWritePage()
+		{
+			using (JobRun run = new JobRun(Friends))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私信\n"
+					+ "1 dump writeListUI/currentUIObj\n", 560);
+				Assert.Contains("receiverNameInput [Rival]", dump);
+			}
+		}
+
+		[Fact]
+		public void MainWindowKeepsItsLastFourChatLines()
+		{
+			// Five lines when the scene is entered, then the hero's own line: the main window shows
+			// the last four, and a line still shows after the oldest ones went.
+			string lines = "";
+			for (int i = 1; i <= 5; i++)
+			{
+				lines += Line("11010", 1, "line" + i);
+			}
+			using (JobRun run = new JobRun(Friends + lines))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 click channelTabBtns/worldTab\n1 type chatContent mine\n1 click bottom_6sendChatBtnObj\n"
+					+ "1 click offsetObj/closeBtn\n1 dump chatTable\n", 560);
+				string table = dump.Substring(dump.IndexOf("chatTable"), dump.IndexOf("chatSpeechWorldBtn") - dump.IndexOf("chatTable"));
+				Assert.Equal(4, table.Split("Label [").Length - 1);
+				Assert.DoesNotContain("line2", table);
+				Assert.Contains("Rival[-]:line5]", table);
+				Assert.Contains("Hero[-]:mine]", table);
 			}
 		}
 	}
