@@ -297,9 +297,9 @@ public class MainWindow : UIWindow
         {
             label.text = content;
         }
-        while (windowData.chatTable.transform.childCount > MaxChatLines)
+        while (windowData.chatTable.children.Count > MaxChatLines)
         {
-            Transform first = windowData.chatTable.transform.GetChild(0);
+            Transform first = windowData.chatTable.children[0];
             first.parent = null;
             UnityEngine.Object.Destroy(first.gameObject);
         }
