@@ -42,6 +42,18 @@ public class MainWindow : UIWindow
         UIEventListener.Get(windowData.smallMapPlane).onClick = MapWindowTools.OnClickOpenSmalSlgMap;
         // The ring button opens the ring window.
         UIEventListener.Get(windowData.najieBtnObj).onClick = go => NaJieWindowManager.GetInstance().Open(FromWindow.DEFAULT);
+        // Each skill button uses the skill it holds.
+        for (int i = 0; i < windowData.skillButtons.Length; i++)
+        {
+            SkillPropertys sp = windowData.skillButtons[i].GetComponent<SkillPropertys>();
+            UIEventListener.Get(windowData.skillButtons[i]).onClick = delegate(GameObject go)
+            {
+                if (sp.skillId > 0)
+                {
+                    MainWindowManager.GetInstance().OnClickSkillButton(sp.skillId);
+                }
+            };
+        }
     }
 
     /// <summary>

@@ -96,6 +96,9 @@ namespace Game.Tests
 				case T_RESINFO_TYPE.E_NPC: return TableManager.GetNpcConfig(id) != null;
 				case T_RESINFO_TYPE.E_LoopTask: return TableManager.GetLoopTaskInfo(id) != null;
 				case T_RESINFO_TYPE.E_INTENSIFY_CONSUME: return TableManager.GetIntensifyConsumeInfo(id - 1) != null;
+				case T_RESINFO_TYPE.E_MONSTER: return TableManager.GetMonsterConfig(id) != null;
+				case T_RESINFO_TYPE.E_UP_LEVEL: return TableManager.GetUpLevelInfoFromLevel(id) != null;
+				case T_RESINFO_TYPE.E_BUFF: return TableManager.GetBuffInfo(id) != null;
 			}
 			// The other tables are read for the jobs: their runs show their rows.
 			return true;
