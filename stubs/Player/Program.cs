@@ -1,7 +1,7 @@
 // Stands in for the Unity player: it builds the first scene (a GameObject carrying the game's
 // Main component), runs frames, plays an input script and prints the text dump.
 //
-//     Player [--frames <n>] [--input <file>] [--hosts <file>] [--dump]
+//     Player [--frames <n>] [--input <file>] [--hosts <file>] [--data <folder>] [--dumps <file>] [--dump]
 //
 // --frames  how many frames to run (default 600). A frame is Runtime.DeltaTime (1/30 s) of game
 //           time and waits 10 ms of real time, so that network answers come in between frames.
@@ -33,6 +33,8 @@
 //           and for the frames that an action holds.
 // --hosts   the host table, "from-host:port to-host:port" a line, into Runtime.Hosts
 //           (default hosts.txt beside the program).
+// --data    the persistent data folder (PlayerPrefs; default PersistentData beside the program).
+// --dumps   write what the input's dumps and wheres print to this file (default: standard output).
 // --dump    print the text dump after the last frame.
 // Debug.Log goes to standard output, warnings and errors to standard error. The player stops
 // early when the game calls Application.Quit.
@@ -54,6 +56,7 @@ namespace Player
 			string input = null;
 			string hosts = Path.Combine(AppContext.BaseDirectory, "hosts.txt");
 			bool dump = false;
+			string dumps = null;
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
@@ -61,16 +64,21 @@ namespace Player
 					case "--frames": frames = int.Parse(args[++i]); break;
 					case "--input": input = args[++i]; break;
 					case "--hosts": hosts = args[++i]; break;
+					case "--data": Runtime.PersistentDataPath = args[++i]; break;
+					case "--dumps": dumps = args[++i]; break;
 					case "--dump": dump = true; break;
 					default:
-						Console.Error.WriteLine("usage: Player [--frames <n>] [--input <file>] [--hosts <file>] [--dump]");
+						Console.Error.WriteLine("usage: Player [--frames <n>] [--input <file>] [--hosts <file>] [--data <folder>] [--dumps <file>] [--dump]");
 						return 2;
 				}
 			}
 			if (File.Exists(hosts))
 				LoadHosts(File.ReadAllText(hosts));
 			StartScene();
-			Run(frames, input == null ? "" : File.ReadAllText(input), Console.Out);
+			using (TextWriter output = dumps == null ? null : new StreamWriter(dumps))
+			{
+				Run(frames, input == null ? "" : File.ReadAllText(input), output ?? Console.Out);
+			}
 			if (dump)
 				Console.Out.Write(Runtime.Dump());
 			return 0;
