@@ -40,6 +40,20 @@ public class MainWindow : UIWindow
         }
         // The small map opens the map window, as the map guide (NetTaskBack) hands it.
         UIEventListener.Get(windowData.smallMapPlane).onClick = MapWindowTools.OnClickOpenSmalSlgMap;
+        // The ring button opens the ring window.
+        UIEventListener.Get(windowData.najieBtnObj).onClick = go => NaJieWindowManager.GetInstance().Open(FromWindow.DEFAULT);
+        // Each skill button uses the skill it holds.
+        for (int i = 0; i < windowData.skillButtons.Length; i++)
+        {
+            SkillPropertys sp = windowData.skillButtons[i].GetComponent<SkillPropertys>();
+            UIEventListener.Get(windowData.skillButtons[i]).onClick = delegate(GameObject go)
+            {
+                if (sp.skillId > 0)
+                {
+                    MainWindowManager.GetInstance().OnClickSkillButton(sp.skillId);
+                }
+            };
+        }
     }
 
     /// <summary>
@@ -73,7 +87,9 @@ public class MainWindow : UIWindow
         {
             sp.skillId = skillId;
         }
-        UISprite icon = button.GetComponentInChildren<UISprite>();
+        // The icon is looked up hidden or not: a button whose slot was empty has it hidden.
+        UISprite[] sprites = button.GetComponentsInChildren<UISprite>(true);
+        UISprite icon = sprites.Length > 0 ? sprites[0] : null;
         Table_SkillContent content = skillId > 0 ? TableManager.GetSkillContent(skillId) : null;
         if (icon != null)
         {
@@ -293,9 +309,9 @@ public class MainWindow : UIWindow
         {
             label.text = content;
         }
-        while (windowData.chatTable.transform.childCount > MaxChatLines)
+        while (windowData.chatTable.children.Count > MaxChatLines)
         {
-            Transform first = windowData.chatTable.transform.GetChild(0);
+            Transform first = windowData.chatTable.children[0];
             first.parent = null;
             UnityEngine.Object.Destroy(first.gameObject);
         }
