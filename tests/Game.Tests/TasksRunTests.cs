@@ -130,8 +130,10 @@ namespace Game.Tests
 				Assert.Contains("moduleDescription [[b0f5ff]强化装备，提升战力]", output);
 				Assert.DoesNotContain("tcp: recv 65003", run.Log);
 				Assert.Contains("npc6064(Clone)", output);
-				// Tapping its target ends the guide.
-				Assert.DoesNotContain("guideArrow", output.Substring(output.LastIndexOf("poolManager")));
+				// Tapping its target opens the role window, where the guide goes on to the equipment.
+				string last = output.Substring(output.LastIndexOf("poolManager"));
+				Assert.Contains("UI/N_JueseWindow", last);
+				Assert.Contains("guideArrow", last);
 			}
 		}
 
