@@ -113,14 +113,26 @@ namespace Game.Tests
             login.Open();
             Frames(2);
 
-            // The fire window (full-screen) ships no view.
-            AnOtherFireManager fire = AnOtherFireManager.GetInstance();
+            // A full-screen window whose view does not ship.
+            NoViewWindow fire = new NoViewWindow();
+            fire.VInit();
             fire.Open();
             Frames(2);
             Assert.DoesNotContain(fire, UIWindowContorl.GetInstance().m_ltWindowManager);
             Assert.False(fire.LoadOver);
             Assert.False(UIWindowContorl.GetInstance().IsFullScreenOpened);
             Assert.True(login.AObj.activeSelf);
+        }
+
+        /// <summary>A full-screen window as the project's managers make one, whose view is not there.</summary>
+        private sealed class NoViewWindow : BaseUIWindowManager
+        {
+            public override void VInit()
+            {
+                base.VInit();
+                strWindowName = "UI/NoSuchWindow";
+                FullScreen = true;
+            }
         }
     }
 }
