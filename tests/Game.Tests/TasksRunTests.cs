@@ -8,10 +8,8 @@ namespace Game.Tests
 {
 	public class TasksRunTests
 	{
-		// The hero's move speed (key 13: 125, five tiles a second), the heartbeat's answer and the
-		// systems opened (none).
+		// The hero's move speed (key 13: 125, five tiles a second) and the systems opened (none).
 		private const string Common = "65002 14000 byte:1 int:1001 int:1 int:13 float:125\n"
-			+ "40301 40302 long:1700000000000\n"
 			+ "10007 19107 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0\n";
 
 		// The village head 1101 at (20, 30), the smith 1102 at (24, 30) and the herb 3001 at (20, 30).
