@@ -57,13 +57,15 @@ namespace Game.Tests
 				+ "11010 17005 int:1001 int:1001 long:60000 long:60000 short:1 int:1\n"))
 			{
 				string dump = run.Play("500 dump showType1/myLevelLbl\n", 520);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("myExpPercentLbl [[6cd950]45%]", dump);
 				Assert.Contains("myBattlePowerMix [1234]", dump);
 				Assert.Contains("myVipLevelSprite [3]", dump);
 				Assert.Contains("          buffBtn0\n", dump);
 				Assert.Contains("            Skill1\n              icon\n            Skill2\n              icon\n            Skill3\n", dump);
 				Assert.Contains("Health_8001_npc\n            Tabel\n              1lbl_name [村长]", dump);
-				Assert.Contains("  Sprite_Player : 7001\n  Sprite_Npc : 8001\n    monster(Clone)\n", dump);
+				Assert.Contains("  Sprite_Player : 7001\n", dump);
+				Assert.Contains("  Sprite_Npc : 8001\n    monster(Clone)\n", dump);
 				Assert.Contains("  Sprite_Mon : 9001\n    monster(Clone)\n      bodyctrl\n        bone_hud\n  Sprite_SimpleActor : 9501\n", dump);
 			}
 		}
@@ -77,6 +79,7 @@ namespace Game.Tests
 			{
 				string output = run.Play("500 joystick Joystick(Clone) 1 0 30\n525 where SpriteRoot/Sprite_Player : 7002\n"
 					+ "540 where SpriteRoot/Sprite_Hero : 1001\n560 dump\n", 570);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("SpriteRoot/Sprite_Player : 7002 at (16.5, 0, 24.5)", output);
 				Assert.Contains("SpriteRoot/Sprite_Hero : 1001 at (25.5, 0, 30.5)", output);
 				Assert.DoesNotContain("Sprite_Player : 7002\n", output.Substring(output.IndexOf("SpriteRoot\n")));
@@ -95,10 +98,11 @@ namespace Game.Tests
 			// (1001_Block.txt).
 			using (JobRun run = new JobRun(Hero + "11010 11202 int:8001 int:2001 short:23 short:22\n"))
 			{
-				string output = run.Play("500 joystick Joystick(Clone) 1 0 30\n545 click smallMapObj/smallMapPlane\n555 click expansionBtnObj\n"
-					+ "560 click mapPointParentObj/NPC_23_22_\n590 dump mapPointParentObj/TAG_PATH_280_280\n600 click closeBtnObj\n"
+				string output = run.Play("500 joystick Joystick(Clone) 1 0 30\n545 click smallMapObj/smallMapPlane\n"
+					+ "560 dump map_1001(Clone)/NPC_23_22_\n565 click map_1001(Clone)/NPC_23_22_\n600 click closeBtnObj\n"
 					+ "645 where SpriteRoot/Sprite_Hero : 1001\n660 tap 449 256\n705 where SpriteRoot/Sprite_Hero : 1001\n", 710);
-				Assert.Contains("NPC_23_22_\n            pointPosSpt [地图-功能图标-NPC点]\n            bgSprite\n            nameLbl [村长]", output);
+				Assert.DoesNotContain("Exception", run.Errors);
+				Assert.Matches("NPC_23_22_\n +pointPosSpt \\[地图-功能图标-NPC点\\]\n +bgSprite\n +nameLbl \\[村长\\]", output);
 				Assert.Contains("SpriteRoot/Sprite_Hero : 1001 at (23.5, 0, 22.5)", output);
 				Assert.Contains("SpriteRoot/Sprite_Hero : 1001 at (25.5, 0, 20.5)", output);
 				// The path of 10 steps from tile (25, 30) by (28, 28), then a line from (23, 22)
@@ -124,6 +128,7 @@ namespace Game.Tests
 			{
 				string output = run.Play("500 tap 481 150\n505 dump targetEnemyObj\n510 click skillButtons/Skill1\n560 click skillButtons/Skill1\n"
 					+ "565 dump skillButtons/Skill1\n", 570);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("targetEnemyNameAndLevelLbl [野狼 LV.5]", output);
 				string after = output.Substring(output.LastIndexOf("UI/WaitWindow"));
 				Assert.Contains("myLevelLbl [[99e3ff]20]", after);
@@ -154,6 +159,7 @@ namespace Game.Tests
 				string output = run.Play("500 click mainUIFunctionButtons/BTN_HANGUP\n505 dump\n510 click battleModeParentObj/battleModeOnHookBtnObj\n"
 					+ "520 click mainUIFunctionButtons/BTN_HANGUP\n525 click battleModeParentObj/battleModeKillBtnObj\n530 dump\n"
 					+ "535 click battleModeParentObj/battleModeOnHookBtnObj\n540 click battleModeParentObj/battleModeKillBtnObj\n580 dump\n", 590);
+				Assert.DoesNotContain("Exception", run.Errors);
 				string[] dumps = output.Split(new[] { "\nMain\n" }, System.StringSplitOptions.None);
 				Assert.Contains("Label [阁下尚未修炼到20级，还是不要挑起战端为好]", dumps[0]);
 				Assert.Contains("Label [当前处于挂机状态，不能切换PK模式！]", dumps[1]);
@@ -171,6 +177,7 @@ namespace Game.Tests
 			using (JobRun run = new JobRun(Hero + Wolf(23, 30)))
 			{
 				string output = run.Play("500 tap 481 150\n540 where SpriteRoot/Sprite_Hero : 1001\n545 dump targetEnemyObj\n", 550);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("SpriteRoot/Sprite_Hero : 1001 at (20.5, 0, 30.5)", output);
 				Assert.Contains("targetEnemyNameAndLevelLbl [野狼 LV.5]", output);
 				Assert.Empty(Requests(run, 11105));
