@@ -21,15 +21,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The names of the clips the model comes with, comma-separated (a view sets them).</summary>
-		public string clips
-		{
-			get { return string.Join(",", states.Keys); }
-			set
-			{
-				foreach (string name in value.Split(','))
-					State(name.Trim());
-			}
-		}
+		public string clips { get; set; } = string.Empty;
 
 		private AnimationState State(string name)
 		{
@@ -104,7 +96,9 @@ namespace UnityEngine
 		public AnimationClip GetClip(string name)
 		{
 			AnimationState s;
-			return states.TryGetValue(name, out s) ? s.clip : null;
+			if (states.TryGetValue(name, out s))
+				return s.clip;
+			return System.Array.IndexOf(clips.Split(','), name) >= 0 ? State(name).clip : null;
 		}
 
 		public IEnumerator GetEnumerator()

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using GameServer;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
+using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Net;
 using UnityEngine.StandIn;
 
@@ -35,6 +38,8 @@ namespace Game.Tests
 
 		private readonly StringWriter log = new StringWriter();
 		private readonly GameServerHost server;
+		// Listeners of other game modes and logic, by command type, while this run plays.
+		private readonly List<KeyValuePair<int, IEngineCommandManager.CommandListenerDeleagate>> aside = new List<KeyValuePair<int, IEngineCommandManager.CommandListenerDeleagate>>();
 
 		/// <summary>The server answers from the world replies and then from the job's script.</summary>
 		internal JobRun(string script)
@@ -49,8 +54,35 @@ namespace Game.Tests
 			Player.Program.LoadHosts("127.0.0.1:8080 127.0.0.1:" + server.HttpPort + "\n203.0.113.10:1458 127.0.0.1:" + server.HttpPort);
 			UIWindowContorl.GetInstance().UnLoadAllWindow();
 			CTcpSocket.GetInst().CloseConnect();
+			// A previous run left its heartbeat on, which takes this run's closed socket for a lost
+			// link and reconnects, and so this run's entry for a reconnect to the same map that it
+			// never loads.
+			TGameState.GetInst().CanSendHeardBeat = false;
+			TGameState.GetInst().ReconnectServer = false;
 			Runtime.PersistentDataPath = Path.Combine(root, "persistent");
+			// Game modes and logic of earlier runs and tests (a rig's) would take this run's
+			// commands too: they are put aside until the run ends.
+			foreach (KeyValuePair<int, List<IEngineCommandManager.CommandListenerDeleagate>> pair in Listeners())
+			{
+				foreach (IEngineCommandManager.CommandListenerDeleagate listener in pair.Value.FindAll(IsGameLogic))
+				{
+					aside.Add(new KeyValuePair<int, IEngineCommandManager.CommandListenerDeleagate>(pair.Key, listener));
+					pair.Value.Remove(listener);
+				}
+			}
 			Player.Program.StartScene();
+		}
+
+		private static bool IsGameLogic(IEngineCommandManager.CommandListenerDeleagate listener)
+		{
+			return listener.Target is GameMode || listener.Target is TLogicBase;
+		}
+
+		// The command hub's listeners by command type.
+		private static Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>> Listeners()
+		{
+			FieldInfo field = typeof(CommandManager).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Instance);
+			return (Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>>)field.GetValue(CommandManager.GetIns());
 		}
 
 		internal string Log
@@ -78,6 +110,21 @@ namespace Game.Tests
 			if (TGameState.GetInst().GameThread != null)
 			{
 				TGameState.GetInst().GameThread.VRelease();
+			}
+			// This run's windows close, so the window managers' listeners find no window, and the
+			// listeners put aside come back before this run's, which stay the newest
+			// (SharedSetup.FreshMode keeps the newest of each kind).
+			UIWindowContorl.GetInstance().UnLoadAllWindow();
+			Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>> listeners = Listeners();
+			for (int i = aside.Count - 1; i >= 0; i--)
+			{
+				List<IEngineCommandManager.CommandListenerDeleagate> list;
+				if (!listeners.TryGetValue(aside[i].Key, out list))
+				{
+					list = new List<IEngineCommandManager.CommandListenerDeleagate>();
+					listeners.Add(aside[i].Key, list);
+				}
+				list.Insert(0, aside[i].Value);
 			}
 			CTcpSocket.GetInst().CloseConnect();
 			server.Dispose();

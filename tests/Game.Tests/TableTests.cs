@@ -91,6 +91,13 @@ namespace Game.Tests
 				case T_RESINFO_TYPE.E_NPCLIST: return TableManager.GetModelInfo(id) != null;
 				case T_RESINFO_TYPE.E_MAPLIST: return TableManager.GetMapInfo(id) != null;
 				case T_RESINFO_TYPE.E_SKILL: return TableManager.GetSkillContent(id) != null;
+				case T_RESINFO_TYPE.E_DOUYI_MAKE: return TableManager.GetWindMakeContent(id) != null;
+				case T_RESINFO_TYPE.E_DOUYI_SCROLLS: return TableManager.GetWingsscrollsContent(id) != null;
+				case T_RESINFO_TYPE.E_DOUYI_PARAMS: return TableManager.GetWingsShow(id) != null;
+				case T_RESINFO_TYPE.E_BEAUTY: return TableManager.GetAllBeauty().ContainsKey(id);
+				case T_RESINFO_TYPE.E_BEAUTY_LV: return TableManager.GetBeautyLV(id) > 0;
+				case T_RESINFO_TYPE.E_BEAUTY_INITMATE: return TableManager.GetBeautyInitMeat(id) != null;
+				case T_RESINFO_TYPE.E_DOUHUN: return TableManager.GetSoulfightContent(id) != null;
 			}
 			throw new Xunit.Sdk.XunitException("no check for shipped table " + location.url);
 		}

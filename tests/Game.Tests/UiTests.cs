@@ -113,8 +113,8 @@ namespace Game.Tests
             login.Open();
             Frames(2);
 
-            // The fire window (full-screen) ships no view.
-            AnOtherFireManager fire = AnOtherFireManager.GetInstance();
+            // The power-up window (full-screen) ships no view.
+            BianQiangWindowManager fire = BianQiangWindowManager.GetInstance();
             fire.Open();
             Frames(2);
             Assert.DoesNotContain(fire, UIWindowContorl.GetInstance().m_ltWindowManager);

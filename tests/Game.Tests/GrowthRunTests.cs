@@ -1,0 +1,134 @@
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The growth jobs (issue 18) played from the start: the role window (BTN_ROLE) picks a system
+	/// icon by the ray its ring casts through the pointer, and the system's window opens from the
+	/// server's replies; the ring opens from the main window's ring button.
+	/// </summary>
+	public class GrowthRunTests
+	{
+		// The systems open (19107: ring, soul fight, beauties, fire) and the heartbeat's answer.
+		private const string Open = "10011 19107 byte:0 byte:0 byte:1 byte:1 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:1 byte:1\n"
+			+ "40301 40302 long:0\n";
+
+		// The role window from the main window, then the icon under the pointer by the left ring.
+		private static string Icon(string name)
+		{
+			return "500 click mainUIFunctionButtons/BTN_ROLE\n510 tapon " + name + "/button\n510 click MovieLeftBtn\n";
+		}
+
+		private static int Count(string text, string part)
+		{
+			return Regex.Matches(text, Regex.Escape(part)).Count;
+		}
+
+		[Fact]
+		public void MountIconIsLockedAndTheMountButtonAsksNothingWithoutMountData()
+		{
+			using (JobRun run = new JobRun(Open))
+			{
+				string dump = run.Play("500 click mountBtn\n" + Icon("zuoqi") + "530 dump MidInfo/RoleName\n", 540);
+				Assert.Contains("Label [坐骑功能未开启]", dump);
+				Assert.Contains("RoleName [Hero 10级]", dump);
+				Assert.Contains("tcp: recv 10060 [00 00 00 7A FF FF FF FF]", run.Log);
+				Assert.DoesNotContain("DouyiWindow", dump);
+			}
+		}
+
+		[Fact]
+		public void WingTrainingSendsOnceAndRaisesTheStar()
+		{
+			string script = Open
+				+ "10011 18002 int:1 int:1 int:1 int:0 str:0,0,0,0,0,0 str:1:2,2:1,3:3,4:0,5:0,6:0\n"
+				+ "10011 18004 int:1 int:0 int:0 int:0 int:0 int:0\n"
+				+ "18001 18002 int:1 int:1 int:1 int:1 str:0,0,0,0,0,0 str:1:1,2:0,3:0,4:0,5:0,6:0\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Icon("douyi") + "560 dump dyName\n565 click xiuLianBtn\n565 click xiuLianBtn\n880 dump dyName\n", 890);
+				Assert.Contains("dyName [青羽-一阶]", dump);
+				Assert.Contains("sixNum3 [[6cd950]脉络[3/3]]", dump);
+				Assert.Equal(1, Count(run.Log, "tcp: recv 18001 [01]"));
+				Assert.Contains("dyName [青羽-二阶]", dump);
+				Assert.Contains("sixNum1 [[ffffff]能量[1/4]]", dump);
+			}
+		}
+
+		[Fact]
+		public void BeautyIsGotAndHerModelReactsToATouchOnHerHead()
+		{
+			string script = Open
+				+ "10011 69101 int:2 int:1 int:0 int:0 int:0 int:2 int:1 int:2 int:50 int:0 int:0 int:1 int:0 int:2\n"
+				+ "69100 69101 int:1 int:1 int:1 int:1 int:0 int:0 int:0 int:1 int:0 int:2\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Icon("liandan") + "560 dump bName\n565 click huoQuBtn\n600 dump yiHuoQuQMPanel/qinMiLv\n640 tapon bodyctrl/toubu\n650 dump bName\n", 655);
+				Assert.Contains("shiYongXinWuNum [[ff4242]红颜一的信物[0/1]]", dump);
+				Assert.Contains("tcp: recv 69100 [00 00 00 01]", run.Log);
+				Assert.Contains("qinMiLv [1]", dump);
+				Assert.Contains("hongyan(Clone)", dump);
+				Assert.True(GameObject.Find("hongyan(Clone)/bodyctrl").GetComponent<Animation>().IsPlaying("tou"));
+			}
+		}
+
+		[Fact]
+		public void BeautyTouchBeforeSheIsGotPlaysNothing()
+		{
+			string script = Open + "10011 69101 int:1 int:1 int:0 int:0 int:0 int:0 int:0 int:1 int:0 int:2\n";
+			using (JobRun run = new JobRun(script))
+			{
+				run.Play(Icon("liandan") + "560 tapon bodyctrl/toubu\n570 dump bName\n", 575);
+				Assert.False(GameObject.Find("hongyan(Clone)/bodyctrl").GetComponent<Animation>().IsPlaying("tou"));
+			}
+		}
+
+		[Fact]
+		public void SoulPracticeSpendsTheDouqiAndThenStopsForWantOfIt()
+		{
+			string script = Open
+				+ "10011 14000 byte:1 int:1001 int:2 int:45 float:100 int:46 float:1000\n"
+				+ "69001 69002 int:10000 int:10001 int:1 bool:0 bool:0\n"
+				+ "69003 69004 int:0\n69003 14000 byte:1 int:1001 int:1 int:45 float:0\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Icon("douhun") + "560 click openPracticePanelButton\n650 dump nodeName\n655 click practiceButton\n"
+					+ "800 dump nodeName\n805 click practiceButton\n820 dump douqiUnenoughTip\n", 825);
+				Assert.Contains("nodeNeedDouQi [斗气消耗  50]", dump);
+				Assert.Equal(1, Count(run.Log, "tcp: recv 69003 []"));
+				Assert.Contains("nodeNeedDouQi [斗气消耗  [ff3333]60]", dump);
+				Assert.Contains("Label [斗气不足]", dump);
+			}
+		}
+
+		[Fact]
+		public void RingOpensFromTheMainWindowRingButton()
+		{
+			using (JobRun run = new JobRun(Open))
+			{
+				string dump = run.Play("500 click najieBtnObj\n530 dump remainLotteryNum\n", 535);
+				Assert.Contains("UI/NajieWindow", dump);
+				Assert.Contains("3dModel", dump);
+			}
+		}
+
+		[Fact]
+		public void FireOneKeyDevourEmptiesTheBackpackAndIsNotSentAgain()
+		{
+			string script = Open + "10011 71021 int:1 int:0\n71001 71010\n71001 71002 int:2\n71008 71009\n71008 71002 int:0\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Icon("yihuo") + "560 click PhagocyticEntrance\n570 dump fireBackPack\n575 click OneKeyDevour\n"
+					+ "600 click OneKeyDevour\n610 dump fireBackPack\n", 615);
+				Assert.Contains("tcp: recv 71001 [01 00]", run.Log);
+				Assert.Equal(1, Count(run.Log, "tcp: recv 71008 [05]"));
+				// The backpack's slots are rows 0 and 1 below it, then none.
+				MatchCollection packs = Regex.Matches(dump, @"fireBackPack\r?\n( +)(\S+)");
+				Assert.Equal("0", packs[0].Groups[2].Value);
+				Assert.Equal("backPackScroll", packs[packs.Count - 1].Groups[2].Value);
+			}
+		}
+	}
+}
