@@ -1,6 +1,6 @@
 // Stands in for the Unity engine: UnityEngine.Animation and AnimationState. No clip data exists, so
 // states are made by name as they are asked for or as a view names the model's clips (clips); Play
-// marks one playing and nothing moves.
+// marks one playing (the dump shows it) and nothing moves.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -91,6 +91,12 @@ namespace UnityEngine
 		{
 			if (playing == name)
 				playing = null;
+		}
+
+		/// <summary>The clip playing, shown in the hierarchy dump.</summary>
+		public override string DumpInfo()
+		{
+			return playing;
 		}
 
 		public AnimationClip GetClip(string name)

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -11,9 +10,8 @@ namespace Game.Tests
 	/// </summary>
 	public class GrowthRunTests
 	{
-		// The systems open (19107: ring, soul fight, beauties, fire) and the heartbeat's answer.
-		private const string Open = "10011 19107 byte:0 byte:0 byte:1 byte:1 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:1 byte:1\n"
-			+ "40301 40302 long:0\n";
+		// The systems open (19107: ring, soul fight, beauties, fire).
+		private const string Open = "10011 19107 byte:0 byte:0 byte:1 byte:1 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:1 byte:1\n";
 
 		// The role window from the main window, then the icon under the pointer by the left ring.
 		private static string Icon(string name)
@@ -66,22 +64,25 @@ namespace Game.Tests
 			using (JobRun run = new JobRun(script))
 			{
 				string dump = run.Play(Icon("liandan") + "560 dump bName\n565 click huoQuBtn\n600 dump yiHuoQuQMPanel/qinMiLv\n640 tapon bodyctrl/toubu\n650 dump bName\n", 655);
+				string[] dumps = dump.Split("ResVerMagager");
 				Assert.Contains("shiYongXinWuNum [[ff4242]红颜一的信物[0/1]]", dump);
 				Assert.Contains("tcp: recv 69100 [00 00 00 01]", run.Log);
 				Assert.Contains("qinMiLv [1]", dump);
 				Assert.Contains("hongyan(Clone)", dump);
-				Assert.True(GameObject.Find("hongyan(Clone)/bodyctrl").GetComponent<Animation>().IsPlaying("tou"));
+				Assert.Contains("bodyctrl [stand]", dumps[1]);
+				Assert.Contains("bodyctrl [tou]", dumps[2]);
 			}
 		}
 
 		[Fact]
 		public void BeautyTouchBeforeSheIsGotPlaysNothing()
 		{
-			string script = Open + "10011 69101 int:1 int:1 int:0 int:0 int:0 int:0 int:0 int:1 int:0 int:2\n";
+			string script = Open + "10011 69101 int:2 int:1 int:0 int:0 int:0 int:2 int:1 int:2 int:50 int:0 int:0 int:1 int:0 int:2\n";
 			using (JobRun run = new JobRun(script))
 			{
-				run.Play(Icon("liandan") + "560 tapon bodyctrl/toubu\n570 dump bName\n", 575);
-				Assert.False(GameObject.Find("hongyan(Clone)/bodyctrl").GetComponent<Animation>().IsPlaying("tou"));
+				string dump = run.Play(Icon("liandan") + "560 tapon bodyctrl/toubu\n600 dump bName\n", 610);
+				Assert.Contains("bodyctrl [stand]", dump);
+				Assert.DoesNotContain("bodyctrl [tou]", dump);
 			}
 		}
 
