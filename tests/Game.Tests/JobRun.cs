@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using GameServer;
@@ -52,6 +53,7 @@ namespace Game.Tests
 			UIWindowContorl.GetInstance().UnLoadAllWindow();
 			CTcpSocket.GetInst().CloseConnect();
 			Runtime.PersistentDataPath = Path.Combine(root, "persistent");
+			StopEarlierGameModes();
 			Player.Program.StartScene();
 		}
 
@@ -74,27 +76,38 @@ namespace Game.Tests
 			File.WriteAllText(Path.Combine(root, path), text);
 		}
 
-		private static void StopListening(GameMode mode, string method, CommandType type)
+		/// <summary>
+		/// The program makes one game mode, which never stops listening; the modes of earlier tests
+		/// stop, so the run's own (made by its start) alone enters the world.
+		/// </summary>
+		internal static void StopEarlierGameModes()
 		{
-			MethodInfo m = typeof(GameMode).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
-			CommandManager.GetIns().VRemoveListener((IEngineCommandManager.CommandListenerDeleagate)Delegate.CreateDelegate(
-				typeof(IEngineCommandManager.CommandListenerDeleagate), mode, m), type);
+			FieldInfo field = typeof(CommandManager).GetField("listeners", BindingFlags.Instance | BindingFlags.NonPublic);
+			Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>> listeners =
+				(Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>>)field.GetValue(CommandManager.GetIns());
+			foreach (CommandType type in new[] { CommandType.eCmdType_EnterLandBattle, CommandType.eCmdType_Net_Common })
+			{
+				List<IEngineCommandManager.CommandListenerDeleagate> list;
+				if (listeners.TryGetValue((int)type, out list))
+				{
+					list.RemoveAll(listener => listener.Target is GameMode);
+				}
+			}
 		}
 
 		public void Dispose()
 		{
 			HostTable.Load();
+			// The windows close with the game, so no later test finds this run's windows open.
+			UIWindowContorl.GetInstance().UnLoadAllWindow();
 			if (TGameState.GetInst().GameThread != null)
 			{
-				GameMode mode = TGameState.GetInst().GameThread.GameMoudle;
 				TGameState.GetInst().GameThread.VRelease();
-				// The program makes one game mode, which never stops listening; this one is done,
-				// so the next run's mode alone enters the world.
-				StopListening(mode, "EnterLandBattle", CommandType.eCmdType_EnterLandBattle);
-				StopListening(mode, "NetCommonCommand", CommandType.eCmdType_Net_Common);
 			}
 			CTcpSocket.GetInst().CloseConnect();
 			server.Dispose();
+			// The line entered (10008) is kept by its manager; a new start has none.
+			ServerLineManager.GetInstance().serverLine = 0;
 		}
 	}
 }

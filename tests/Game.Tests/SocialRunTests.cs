@@ -9,6 +9,13 @@ namespace Game.Tests
 	/// </summary>
 	public class SocialRunTests
 	{
+		public SocialRunTests()
+		{
+			// The friends and team members an earlier test left with their managers.
+			GoodfreindTempData.GetInstance().fridenAndEnemyVoArr.Clear();
+			TeamManager.teamMemberList.Clear();
+		}
+
 		// Rival (7001) in view when the scene is entered (NetMoveBack.Recevie11201 fields).
 		private const string Rival = "11010 11201 int:7001 byte:1 str:Rival short:30 byte:1 str:\"\" str:0,0,0 int:0 int:0 int:0"
 			+ " float:100 float:100 float:50 float:50 float:0 float:0 short:5 short:22 short:30 short:0"

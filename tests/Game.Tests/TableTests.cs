@@ -68,8 +68,16 @@ namespace Game.Tests
 		/// </summary>
 		private static string LastKey(string url)
 		{
+			return LastRow(url)[0];
+		}
+
+		/// <summary>
+		/// The cells of a shipped table file's last row.
+		/// </summary>
+		private static string[] LastRow(string url)
+		{
 			string[] lines = File.ReadAllText(Application.dataPath + "/Resources/Script/ResourcesXML" + url).Replace("\r", "").Trim('\n').Split('\n');
-			return lines[lines.Length - 1].Split('\t')[0];
+			return lines[lines.Length - 1].Split('\t');
 		}
 
 		/// <summary>
@@ -91,6 +99,9 @@ namespace Game.Tests
 				case T_RESINFO_TYPE.E_NPCLIST: return TableManager.GetModelInfo(id) != null;
 				case T_RESINFO_TYPE.E_MAPLIST: return TableManager.GetMapInfo(id) != null;
 				case T_RESINFO_TYPE.E_SKILL: return TableManager.GetSkillContent(id) != null;
+				case T_RESINFO_TYPE.E_GANG_SKILL:
+					string[] skill = LastRow(location.url);
+					return TableManager.GetGangSkillByGroupAndSkillIdAndLevel(id, int.Parse(skill[1]), int.Parse(skill[2])) != null;
 			}
 			throw new Xunit.Sdk.XunitException("no check for shipped table " + location.url);
 		}
