@@ -29,13 +29,29 @@ public class MainWindow : UIWindow
     {
         base.AddListenerEvent();
         InitMountListeren();
-        // Each function button sends its index (MainWindowBtnType) to ClickMainUIFunction.
+        // Each function button reports its index (MainWindowBtnType) to the manager.
         for (int i = 0; i < windowData.mainUIFunctionButtons.Length; i++)
         {
             int index = i;
             UIEventListener.Get(windowData.mainUIFunctionButtons[i]).onClick = delegate(GameObject go)
             {
                 MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
+            };
+        }
+        // The small map opens the map window, as the map guide (NetTaskBack) hands it.
+        UIEventListener.Get(windowData.smallMapPlane).onClick = MapWindowTools.OnClickOpenSmalSlgMap;
+        // The ring button opens the ring window.
+        UIEventListener.Get(windowData.najieBtnObj).onClick = go => NaJieWindowManager.GetInstance().Open(FromWindow.DEFAULT);
+        // Each skill button uses the skill it holds.
+        for (int i = 0; i < windowData.skillButtons.Length; i++)
+        {
+            SkillPropertys sp = windowData.skillButtons[i].GetComponent<SkillPropertys>();
+            UIEventListener.Get(windowData.skillButtons[i]).onClick = delegate(GameObject go)
+            {
+                if (sp.skillId > 0)
+                {
+                    MainWindowManager.GetInstance().OnClickSkillButton(sp.skillId);
+                }
             };
         }
     }
@@ -71,7 +87,9 @@ public class MainWindow : UIWindow
         {
             sp.skillId = skillId;
         }
-        UISprite icon = button.GetComponentInChildren<UISprite>();
+        // The icon is looked up hidden or not: a button whose slot was empty has it hidden.
+        UISprite[] sprites = button.GetComponentsInChildren<UISprite>(true);
+        UISprite icon = sprites.Length > 0 ? sprites[0] : null;
         Table_SkillContent content = skillId > 0 ? TableManager.GetSkillContent(skillId) : null;
         if (icon != null)
         {
@@ -338,11 +356,5 @@ public class MainWindow : UIWindow
         windowData.najieOpenStatus.transform.FindChild("已开启").gameObject.SetActive(true);
         windowData.najieOpenStatus.transform.FindChild("未开启").gameObject.SetActive(false);
         windowData.najieEffect.SetActive(true);
-    }
-
-    public override void Clean()
-    {
-        base.Clean();
-        windowData = null;
     }
 }

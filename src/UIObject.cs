@@ -13,8 +13,11 @@ using UnityEngine;
 /// fields are connected below the child of its name. Every other component of the game's own
 /// classes in the prefab has its fields connected the same way below its own GameObject, and an
 /// empty GameObject or component field of any other component (such as UITable.itemTemplate) gets
-/// the child of its name below that component when there is one, else its sibling of that name. Other fields keep the values the
-/// prefab gives them.
+/// the child of its name below that component when there is one (a component field, such as
+/// UIScrollView.horizontalScrollBar, else below the component's parent; a GameObject field, such
+/// as a row template, else beside the component). A list or array child named
+/// in angle brackets (<tab3>) only holds its element: its first child is the element. Other fields
+/// keep the values the prefab gives them.
 /// </summary>
 public class UIObject : MonoBehaviour
 {
@@ -48,17 +51,19 @@ public class UIObject : MonoBehaviour
         else
         {
             Connect(data, obj.transform, 0);
+            ConnectOthers(obj.transform, data);
         }
-        ConnectOthers(obj.transform, data);
         return data;
     }
 
     /// <summary>
-    /// Connects the widget fields of data to the children of this UIObject's GameObject.
+    /// Connects the widget fields of data to the children of this UIObject's GameObject, and the
+    /// other components below it as AddAndCreateConnection does.
     /// </summary>
     public void CreateConnection(Component data)
     {
         Connect(data, transform, 0);
+        ConnectOthers(transform, data);
     }
 
     private static void Connect(object target, Transform root, int depth)
@@ -170,8 +175,8 @@ public class UIObject : MonoBehaviour
             Transform child = FindChild(root, field.Name);
             if (child == null && root.parent != null)
             {
-                // As a table's row template, which the table's own rows may not hold.
-                child = root.parent.FindChild(field.Name);
+                // A row template beside its table, which the table's own rows may not hold.
+                child = field.FieldType != typeof(GameObject) ? FindChild(root.parent, field.Name) : root.parent.FindChild(field.Name);
             }
             if (child != null)
             {
@@ -199,6 +204,10 @@ public class UIObject : MonoBehaviour
         for (int i = 0; i < container.childCount; i++)
         {
             Transform child = container.GetChild(i);
+            if (child.name.StartsWith("<") && child.name.EndsWith(">") && child.childCount > 0)
+            {
+                child = child.GetChild(0);
+            }
             if (IsWidget(elementType))
             {
                 items.Add(Widget(child, elementType));
