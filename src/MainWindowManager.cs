@@ -594,7 +594,7 @@ public class MainWindowManager : BaseUIWindowManager
         {
             return;
         }
-        // This toggles the grandparent of the window root, which shows or hides the whole UI tree.
+        // This toggles the grandparent of mainWindowSelfTF, the main window.
         mainWindow.windowData.mainWindowSelfTF.transform.parent.transform.parent.gameObject.SetActive(isShow);
         // In a QiuMo instance, team and task areas stay hidden, and the Qiumoxujing window follows
         // the main window's visibility.

@@ -15,7 +15,52 @@ namespace MelroLix.ARpg.Net
         {
             return new int[]{
             //风云榜界面信息
-            11213};
+            11213,
+            // The honour shop's page and a purchase in it (no first-commit line names these ids:
+            // chosen after the requests 100499 and 100501).
+            100500, 100502};
+        }
+
+        //风云商店: the FengYunShopBack fields in order, then per slot the GoodsInShopInfo fields
+        public void Recevie100500()
+        {
+            FengYunShopBack page = new FengYunShopBack();
+            page.shopType = this.ReadByte();
+            page.honourPoint = this.ReadInt();
+            page.refreshToday = this.ReadByte();
+            page.refreshTime = this.ReadString();
+            page.refreshCost = this.ReadInt();
+            page.gridCount = this.ReadInt();
+            for (int i = 0; i < page.gridCount; i++)
+            {
+                GoodsInShopInfo info = new GoodsInShopInfo();
+                info.gridID = this.ReadInt();
+                info.itemID = this.ReadInt();
+                info.itemCount = this.ReadInt();
+                info.price = this.ReadInt();
+                info.buyType = this.ReadByte();
+                info.onSale = this.ReadBool();
+                page.info.Add(info);
+            }
+            FengYunShopWindowManager.GetInst().shopGoodsList = page;
+            if (FengYunShopWindowManager.GetInst().GetWindow() != null)
+            {
+                FengYunShopWindowManager.GetInst().GetWindow().initGoodsList(page);
+            }
+        }
+
+        //风云商店购买: the FengYunShopPurchaseBack fields in order
+        public void Recevie100502()
+        {
+            FengYunShopPurchaseBack bought = new FengYunShopPurchaseBack();
+            bought.shopType = this.ReadByte();
+            bought.gridId = this.ReadShort();
+            bought.itemId = this.ReadInt();
+            bought.honourPoint = this.ReadInt();
+            if (FengYunShopWindowManager.GetInst().GetWindow() != null)
+            {
+                FengYunShopWindowManager.GetInst().GetWindow().ResetSoldItemState(bought);
+            }
         }
 
         //风云榜界面信息: the ChallengeUIInfo fields in order, each list as a count and its entries
