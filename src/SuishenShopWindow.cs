@@ -50,6 +50,8 @@ public class SuiShenShopWindow : UIWindow
         UIEventListener.Get(shopWindowData.goBackBuy).onClick = new UIEventListener.VoidDelegate(OnClickShopToggles);
         UIEventListener.Get(shopWindowData.vipShop).onClick = new UIEventListener.VoidDelegate(OnClickShopToggles);
         UIEventListener.Get(shopWindowData.shellBtn).onClick += ShopBtnClick;
+        UIEventListener.Get(shopWindowData.storageBtn).onClick += OnClickBaiTan;
+        UIEventListener.Get(shopWindowData.baiTanBtn).onClick += OnClickBaiTan;
 
         EventDelegate.Add(shopWindowData.lotShellSpr.onChange, OnChange);
     }
