@@ -31,6 +31,30 @@ namespace Game.Tests
 			+ "100499 100500 byte:1 int:120 byte:1 str:21:00 int:20 int:1 int:1 int:16000 int:5 int:50 byte:3 bool:1\n"
 			+ "100501 100502 byte:1 short:1 int:16000 int:70\n";
 
+		// The drug seller 1103 (function 2 in the NPC table) beside the hero (11202); its shop (25001):
+		// group 1 the healing pill, group 2 the healing and mana pills; a purchase puts a sixth pill in
+		// backpack cell 101 (16005). The backpack: five healing pills at 101, tidied as it opens.
+		private const string Backpack = "10011 16007 int:40\n"
+			+ "10011 16001 int:1 str:s1 int:16000 short:101 int:5 bool:1 int:0 int:0 int:0\n"
+			+ "16017 16011 byte:0 int:1 str:s1 short:101 int:5 bool:0\n";
+
+		private const string NpcShop = Backpack + "65002 11202 int:5103 int:1103 short:20 short:30\n"
+			+ "25000/0000044F 25001 int:1103 byte:2 int:2 int:1 int:1 int:16000 int:2 int:2 int:16000 int:16001\n"
+			+ "25002/0002 16005 short:101 int:6\n";
+
+		// Level 30 (14000); the carried shop's goods (100402): cell 1 a gift of a healing pill (gold,
+		// 0), cell 2 five mana pills for 300 diamonds, cell 3 sold out; cell 1 bought (100405), cell 2
+		// refused for too few diamonds (tip 16003).
+		private const string CarriedShop = Backpack + "10011 14000 byte:1 int:1001 int:1 int:35 float:30\n"
+			+ "100400 100402 byte:1 int:2 int:20 byte:1 str:21:00 int:3 int:1 int:16000 int:1 int:0 byte:1 bool:1"
+			+ " int:2 int:16001 int:5 int:300 byte:2 bool:1 int:3 int:16000 int:5 int:50 byte:1 bool:0\n"
+			+ "100404/00000001 100405 byte:1\n"
+			+ "100404/00000002 12013 byte:1 byte:0 int:16003 int:0 str:\"\"\n";
+
+		// The way into the backpack: the role button, the role window's backpack icon and its right
+		// button.
+		private const string OpenBackpack = "500 click mainUIFunctionButtons/BTN_ROLE\n540 tapon beibao/button\n541 click MovieRightBtn\n";
+
 		// 110001 with the hero's attributes: VIP 1 with 60 experience, 3 levels, level 1's gift bought
 		// or not; 66054: goods 1 and 2 not bought yet.
 		private static string Vip(bool giftBought)
@@ -90,6 +114,70 @@ namespace Game.Tests
 				Assert.Contains("nameLbl [[6cd950]小还丹]", dumps[2]);
 				Assert.Contains("redeemedObj", dumps[2]);
 				Assert.Contains("honourPoint [70]", dumps[2]);
+			}
+		}
+
+		[Fact]
+		public void NpcShopSellsItsGroupsAtTheAmountTheMoneyBuys()
+		{
+			using (JobRun run = new JobRun(NpcShop))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_NPCTALKBTN\n540 dump menu_list\n550 click menu_list/药品商人2\n"
+					+ "650 dump itemList/0\n660 click buyShellSelectUitable/0\n700 click itemList/0/open/addBtn\n"
+					+ "701 click itemList/0/open/addBtn\n720 dump itemList\n730 click itemList/0/open/buyBtn\n750 click okBtn\n"
+					+ "790 dump itemTable/101\n", 820);
+				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
+				Assert.Contains("m_aNpcName [药店老板]", dumps[0]);
+				Assert.Contains("name [药品商人]", dumps[0]);
+				Assert.Contains("tcp: recv 25000 [00 00 04 4F 02]", run.Log);
+				// Shop type 2 shows the second group; the first tab the first group.
+				Assert.Contains("itemName [小回灵丹]", dumps[1]);
+				Assert.DoesNotContain("itemName [小回灵丹]", dumps[2]);
+				// No gold: plus keeps the amount at 1, the total at one price.
+				Assert.Contains("zongJia [10 ]", dumps[2]);
+				Assert.Contains("tcp: recv 25002 [00 02 00 00 3E 80 00 00 00 01 00]", run.Log);
+				Assert.Contains("itemNum [6]", dumps[3]);
+			}
+		}
+
+		[Fact]
+		public void CarriedShopBuysARefusedOneAndLeadsToTheStall()
+		{
+			using (JobRun run = new JobRun(CarriedShop))
+			{
+				string dump = run.Play(OpenBackpack + "600 click backpackButtons/shopBtn\n680 dump itemList/2\n"
+					+ "690 click itemList/2/body/wholeItemColliderObj\n695 dump messageAreaInfoList\n700 click itemList/0/body/wholeItemColliderObj\n710 click okBtn\n"
+					+ "750 click itemList/1/body/wholeItemColliderObj\n760 click okBtn\n790 click storageBtn\n800 dump messageAreaInfoList\n"
+					+ "810 click baiTanBtn\n850 dump\n", 870);
+				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
+				// No money: the gift's price blue, the mana pills' red; the third sold out.
+				Assert.Contains("consumePriceLbl [[b0f5ff]0]", dumps[0]);
+				Assert.Contains("consumePriceLbl [[FF4242]300]", dumps[0]);
+				Assert.Contains("soldOutIcon", dumps[0]);
+				Assert.Contains("tcp: recv 100400 [01]", run.Log);
+				Assert.Contains("tcp: recv 100404 [00 00 00 01 00 00 3E 80 01]", run.Log);
+				Assert.Contains("tcp: recv 100404 [00 00 00 02 00 00 3E 81 01]", run.Log);
+				Assert.Contains("Label [没有库存了]", dumps[1]);
+				Assert.Contains("Label [晶钻不足]", dumps[2]);
+				Assert.Contains("Label [该功能45级开启！]", dumps[2]);
+				// The stall window in the frame, the shop gone.
+				Assert.Contains("    UI/BaitanWindow\n", dumps[3]);
+				Assert.DoesNotContain("UI/SuishenshopWindow", dumps[3]);
+			}
+		}
+
+		[Fact]
+		public void BelowTheirLevelsTheBackpacksShopAndStallButtonsOnlySaySo()
+		{
+			// The hero is level 10: the shop opens from 20, the stall from 30.
+			using (JobRun run = new JobRun(Backpack))
+			{
+				string dump = run.Play(OpenBackpack + "600 click backpackButtons/shopBtn\n610 click backpackButtons/baiTanBtn\n"
+					+ "620 dump messageAreaInfoList\n", 640);
+				Assert.Contains("Label [普通商店20级开启]", dump);
+				Assert.Contains("Label [30级开启]", dump);
+				Assert.DoesNotContain("tcp: recv 100400", run.Log);
+				Assert.DoesNotContain("UI/BaitanWindow", dump);
 			}
 		}
 
