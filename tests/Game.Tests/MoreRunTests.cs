@@ -1,0 +1,183 @@
+using System;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The "more" family (issue 22) from the start, as stubs/Player/more.input plays it: bounties,
+	/// the escort, adventures, titles, XuanJi, the maps and the other windows; then the rules they
+	/// rest on.
+	/// </summary>
+	public class MoreRunTests
+	{
+		// The hero at level 34 and the day's activities: the bounties and XuanJi.
+		private const string Level = "10011 14000 byte:1 int:1001 int:1 int:35 float:34\n"
+			+ "28001 28002 int:2 int:14 int:2 int:2 int:10 int:106 int:2 int:0 int:3 int:0\n";
+
+		// Mo (4 stars) and Lin (2 stars) to raise; raising Mo lights the fifth star and records it,
+		// raising Lin is refused by the server's tip 65076.
+		private const string Bounties = Level
+			+ "10011 65048 int:2 int:2002 str:Mo int:32 byte:4 int:2001 str:Lin int:30 byte:2\n"
+			+ "10011 65049 int:1 int:0\n"
+			+ "65040/00000007D2 65051 int:1 byte:1 int:303 byte:1 byte:1 int:2002 str:Mo int:32 str:Caravan byte:0\n"
+			+ "65040/00000007D2 65050 byte:1 int:2002 str:Mo int:32 byte:5\n"
+			+ "65040/00000007D1 12013 byte:1 byte:0 int:65076 int:0 str:\"\"\n";
+
+		// A running escort; asked for, it has events and is paused at post 1, whose goods are two
+		// unsealed slots and one sealed for noble level 2; transport completes it with a reward.
+		private const string Escort = Level
+			+ "10011 10031 int:1 int:2001 int:2001 byte:4 byte:2 byte:0 int:60 byte:1 byte:3 byte:2 byte:0 byte:0\n"
+			+ "10046 10047 int:1 byte:1 str:Xiao str:m byte:1 str:one str:\"\"\n"
+			+ "10046 10031 int:1 int:2001 int:2001 byte:3 byte:2 byte:0 int:60 byte:0 byte:3 byte:2 byte:0 byte:0\n"
+			+ "10032 10033 int:1 str:Post int:2001 int:1 int:0 int:16000 byte:1 int:100"
+			+ " int:3 int:0 int:100101 byte:0 int:0 int:0 int:300 int:1 int:16000 byte:1 int:0 int:0 int:100 int:2 int:0 byte:0 int:2 int:50 int:0"
+			+ " int:1 int:16001 byte:1 int:120 int:520 int:120 int:0 int:0 int:0 int:0 int:0 int:0 int:3 int:0"
+			+ " int:5 int:0 int:1000 int:2000 int:3000 int:4000 byte:0\n"
+			+ "10040 10041 byte:1 int:0\n"
+			+ "10038 10039 byte:1 int:2001\n"
+			+ "10038 10031 int:1 int:2001 int:2001 byte:5 byte:1 byte:0 int:600 byte:1 byte:3 byte:2 byte:0"
+			+ " byte:1 int:5000 int:0 int:0 int:2000 int:1 int:16000 int:2\n"
+			+ "10044 10045 byte:1 int:0\n";
+
+		// The titles 1 (worn) and 2 got; wearing 2 is confirmed.
+		private const string Titles = "10011 50000 int:1 int:2 int:1 bool:1 float:0 int:0 int:2 bool:0 float:0 int:0\n"
+			+ "50002 50004 int:2 int:1 int:2 bool:1 float:0 int:0\n";
+
+		// XuanJi's shop and two dungeons with today's three runs used.
+		private const string XuanJi = Level
+			+ "69147 69148 int:1 int:16000 int:5 int:20\n"
+			+ "69149 69150 long:3600 int:2 int:9001 str:A int:0 int:3 int:1000 int:1 int:16000 int:2"
+			+ " int:9002 str:B int:0 int:5 int:3000 int:1 int:16001 int:2 int:3 int:3 int:0 int:0 int:0 int:0 int:50 int:20\n";
+
+		private static string[] Dumps(string output)
+		{
+			return output.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
+		}
+
+		[Fact]
+		public void BountyCellOpensTheStarsAFullRowLosesItsButtonAndTheServerRefusesTheNext()
+		{
+			using (JobRun run = new JobRun(Bounties))
+			{
+				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_HUODONG\n330 click wd_14\n340 dump starList\n"
+					+ "341 click starList/i/btn\n350 click starList/i/btn\n360 dump\n", 380));
+				Assert.Contains("name [Mo  LV32]", dumps[0]);
+				Assert.Contains("name [Lin  LV30]", dumps[0]);
+				// Mo's row: five stars lit, the full mark for the button; the record of the raise.
+				Assert.Contains("            full\n          i\n            name [Lin  LV30]", dumps[1]);
+				Assert.Contains("desc [[3cadd2]Caravan\\n你给Mo的任务提高了1星]", dumps[1]);
+				Assert.Contains("Label [由于感谢次数不足无法提升对方任务星级]", dumps[1]);
+				Assert.Contains("tcp: recv 65040 [00 00 00 07 D2]", run.Log);
+				Assert.Contains("tcp: recv 65040 [00 00 00 07 D1]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void EscortOpensThePostRefusesTheSealedSlotInsuresTransportsAndTakesTheReward()
+		{
+			using (JobRun run = new JobRun(Escort))
+			{
+				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_YUNBIAO\n330 dump huoZhanUI\n"
+					+ "331 click cargoList/2\n332 click cargoList/0/Background\n333 click refreshCargoBtn\n340 dump itemText\n"
+					+ "341 click cancelBtn\n342 click myCargoBtn\n350 click buyInsureBtn\n351 click dialogBuyInsureUI/currentUIObj/leftBtn\n"
+					+ "360 dump insureFlagObj\n361 click closeBtn\n362 click transCargoBtn\n370 dump rewardTable\n"
+					+ "371 click getRewardBtn\n380 dump\n", 400));
+				Assert.Contains("huoZhanTitleLbl [Post]", dumps[0]);
+				Assert.Contains("JieFengVipLevel [VIP等级-大-2]", dumps[0]);
+				Assert.Contains("diamondCountLbl [[b0f5ff]免费]", dumps[0]);
+				// The sealed slot wants noble 2; one lock makes the refresh cost more than the hero has.
+				Assert.Contains("Label [VIP等级不够，不能解封！]", dumps[1]);
+				Assert.Contains("itemText [您拥有的晶钻不足，是否前往充值？]", dumps[1]);
+				Assert.DoesNotContain("tcp: recv 10034", run.Log);
+				Assert.Contains("insureFlagObj", dumps[2]);
+				Assert.DoesNotContain("buyInsureBtn", dumps[2]);
+				Assert.Contains("countLbl [X2]", dumps[3]);
+				Assert.DoesNotContain("YunbiaoRewardWindow", dumps[4]);
+				Assert.Contains("tcp: recv 10032 [00 00 00 01]", run.Log);
+				Assert.Contains("tcp: recv 10040 []", run.Log);
+				Assert.Contains("tcp: recv 10038 []", run.Log);
+				Assert.Contains("tcp: recv 10044 []", run.Log);
+			}
+		}
+
+		[Fact]
+		public void AdventureButtonOpensTheLampPageWhoseBackButtonClosesTheFrame()
+		{
+			using (JobRun run = new JobRun(string.Empty))
+			{
+				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_QIYU\n320 click SDSmBtn\n321 dump SDSm\n"
+					+ "322 click SDCloseSmBtn/close\n360 click breakBtn\n370 dump\n", 390));
+				Assert.Contains("UI/QiyuWindow\n      pages\n        shenDeng\n          SDts\n          SDSmBtn\n          SDSm\n", dumps[0]);
+				Assert.DoesNotContain("SDplayBtn", dumps[0]);
+				Assert.DoesNotContain("UI/QiyuWindow", dumps[1]);
+				Assert.DoesNotContain("UI/2DbgcommonWindow", dumps[1]);
+				Assert.Contains("UI/N_MainWindow1", dumps[1]);
+			}
+		}
+
+		[Fact]
+		public void XuanJiFromTheInstancePageShowsTheNoblePanelWithNoRunLeftAndBuysInItsShop()
+		{
+			using (JobRun run = new JobRun(XuanJi))
+			{
+				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_HUODONG\n330 click rightArrowObjs\n"
+					+ "331 click rightArrowObjs\n332 click in_106\n350 click instTemplateObjs/inst1/1_9002\n351 click enterInstBtn\n"
+					+ "352 dump vipLevelUpPanel\n353 click exchangeBtn\n354 click shopTable/0/0\n355 click okBtn\n360 dump\n", 380));
+				Assert.Contains("todayTimeNumLabel [[3cadd2]今日通关次数    3/3]", dumps[0]);
+				Assert.Contains("vipLevelUpMsg [[b0f5ff]贵族[ffdc73]2[b0f5ff]可增加副本每日通关次数上限[ffdc73]2[b0f5ff]次]", dumps[0]);
+				Assert.Contains("nameLbl [[6cd950]小还丹]", dumps[1]);
+				Assert.DoesNotContain("tcp: recv 24000", run.Log);
+				Assert.Contains("tcp: recv 69149 [00]", run.Log);
+				Assert.Contains("tcp: recv 69151 [00 00 3E 80 00 00 00 05]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void SmallMapOpensTheMapWhoseTapWalksTheHeroAndWhoseWorldMapRefusesAMapWithoutNpcs()
+		{
+			using (JobRun run = new JobRun(string.Empty))
+			{
+				string[] dumps = Dumps(run.Play("300 click smallMapPlane\n320 dump mapObj\n321 tap 700 360\n322 click mapObj\n"
+					+ "323 tap 515 175\n324 click mapObj\n330 click worldMapBtn\n350 click map1002\n360 dump\n", 380));
+				Assert.Contains("map_1001(Clone)\n            hero\n", dumps[0]);
+				// Tile (20, 30) to the tapped tile (30, 30); the blocked corner is refused.
+				Assert.Contains("tcp: recv 11105 [02 00 14 00 1E 00 1E 00 1E", run.Log);
+				Assert.Contains("Label [该位置无法到达]", dumps[1]);
+				Assert.Contains("mapName [新手村]", dumps[1]);
+				Assert.Contains("Label [暂未开放！]", dumps[1]);
+			}
+		}
+
+		[Fact]
+		public void BackKeyAsksBeforeQuittingAndTheNoticeIconLeadsToTheShop()
+		{
+			using (JobRun run = new JobRun(Level + "10011 16001 int:0\n"))
+			{
+				string[] dumps = Dumps(run.Play("300 key Escape\n310 dump confirmButton\n311 click cancelButton\n"
+					+ "312 click RedAndBlue/5\n320 dump itemText\n", 340));
+				Assert.Contains("UI/AndroidBackWindow", dumps[0]);
+				Assert.DoesNotContain("UI/AndroidBackWindow", dumps[1]);
+				Assert.Contains("itemText [您的补给已不足，是否前往随身商店进行补给?]", dumps[1]);
+			}
+		}
+
+		[Fact]
+		public void UnansweredHeartbeatShowsTheReconnectNoticeUntilTheServerGreetsAgain()
+		{
+			using (JobRun run = new JobRun(string.Empty))
+			{
+				string input = string.Empty;
+				for (int frame = 1150; frame <= 1300; frame++)
+				{
+					input += frame + " dump\n";
+				}
+				string output = run.Play(input, 1320);
+				Assert.Contains("UI/ReconnectWindow", output);
+				Assert.Contains("Label [服务器连接成功]", output);
+				// The client logs in again with its reconnect flag.
+				Assert.Contains("tcp: recv 40301 []", run.Log);
+				Assert.Contains("76 6D 01", run.Log);
+			}
+		}
+	}
+}
