@@ -1,4 +1,5 @@
 using System;
+using MelroLix.ARpg.Game;
 using Xunit;
 
 namespace Game.Tests
@@ -10,8 +11,9 @@ namespace Game.Tests
 	/// </summary>
 	public class MoreRunTests
 	{
-		// The hero at level 34 and the day's activities: the bounties and XuanJi.
+		// The hero at level 34 and noble level 0, and the day's activities: the bounties and XuanJi.
 		private const string Level = "10011 14000 byte:1 int:1001 int:1 int:35 float:34\n"
+			+ "10011 110001 short:0 int:0 byte:0\n"
 			+ "28001 28002 int:2 int:14 int:2 int:2 int:10 int:106 int:2 int:0 int:3 int:0\n";
 
 		// Mo (4 stars) and Lin (2 stars) to raise; raising Mo lights the fifth star and records it,
@@ -59,6 +61,9 @@ namespace Game.Tests
 		{
 			using (JobRun run = new JobRun(Bounties))
 			{
+				// The players and records that an earlier run in this process left.
+				XuanShangWindowManage.GetInstance().starInfo.Clear();
+				XuanShangWindowManage.GetInstance().saveInfo.Clear();
 				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_HUODONG\n330 click wd_14\n340 dump starList\n"
 					+ "341 click starList/i/btn\n350 click starList/i/btn\n360 dump\n", 380));
 				Assert.Contains("name [Mo  LV32]", dumps[0]);
