@@ -1,5 +1,4 @@
 using System;
-using MelroLix.ARpg.Game;
 using Xunit;
 
 namespace Game.Tests
@@ -11,9 +10,8 @@ namespace Game.Tests
 	/// </summary>
 	public class MoreRunTests
 	{
-		// The hero at level 34 and noble level 0, and the day's activities: the bounties and XuanJi.
+		// The hero at level 34 and the day's activities: the bounties and XuanJi.
 		private const string Level = "10011 14000 byte:1 int:1001 int:1 int:35 float:34\n"
-			+ "10011 110001 short:0 int:0 byte:0\n"
 			+ "28001 28002 int:2 int:14 int:2 int:2 int:10 int:106 int:2 int:0 int:3 int:0\n";
 
 		// Mo (4 stars) and Lin (2 stars) to raise; raising Mo lights the fifth star and records it,
@@ -61,9 +59,6 @@ namespace Game.Tests
 		{
 			using (JobRun run = new JobRun(Bounties))
 			{
-				// The players and records that an earlier run in this process left.
-				XuanShangWindowManage.GetInstance().starInfo.Clear();
-				XuanShangWindowManage.GetInstance().saveInfo.Clear();
 				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_HUODONG\n330 click wd_14\n340 dump starList\n"
 					+ "341 click starList/i/btn\n350 click starList/i/btn\n360 dump\n", 380));
 				Assert.Contains("name [Mo  LV32]", dumps[0]);
@@ -121,6 +116,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RoleWindowsTitleIconOpensTheTitlesAndTheWornTitleShowsOverTheHero()
+		{
+			using (JobRun run = new JobRun(Titles))
+			{
+				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_ROLE\n310 tapon richang/button\n310 click MovieRightBtn\n"
+					+ "330 dump chengHaoTable\n331 click chengHaoTable/03_斗者_2\n332 click useChengHaoObj\n340 click chengHaoTable/11_大斗师_3\n"
+					+ "341 dump rightPropertiesObj\n370 click m_aClose\n380 dump lbl_name\n", 400));
+				// Got titles first, the worn one chosen; the locked one last.
+				Assert.Contains("chengHaoTable\n        04_初出茅庐_1\n", dumps[0]);
+				Assert.Contains("11_大斗师_3\n          label [大斗师]\n          backGround [苍穹变-称号界面-称号底框-橙色]\n          lockIcon", dumps[0]);
+				Assert.Contains("启用称号 [[b0f5ff]已启用]", dumps[0]);
+				Assert.Contains("tcp: recv 50002 [00 00 00 02 01]", run.Log);
+				// 斗者 worn; the locked title offers no button.
+				Assert.Contains("curTitleLabel [斗者]", dumps[1]);
+				Assert.DoesNotContain("useChengHaoObj", dumps[1]);
+				Assert.Contains("2lbl_chenghao [[4096ff]斗者]", dumps[2]);
+			}
+		}
+
+		[Fact]
 		public void XuanJiFromTheInstancePageShowsTheNoblePanelWithNoRunLeftAndBuysInItsShop()
 		{
 			using (JobRun run = new JobRun(XuanJi))
@@ -169,7 +184,8 @@ namespace Game.Tests
 		[Fact]
 		public void UnansweredHeartbeatShowsTheReconnectNoticeUntilTheServerGreetsAgain()
 		{
-			using (JobRun run = new JobRun(string.Empty))
+			// The heartbeat gets the busy tip in place of its answer (the empty payload prefix).
+			using (JobRun run = new JobRun("40301/ 12013 byte:1 byte:0 int:10000 int:0 str:\"\"\n"))
 			{
 				string input = string.Empty;
 				for (int frame = 1150; frame <= 1300; frame++)
