@@ -169,12 +169,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BackKeyAsksBeforeQuittingAndTheNoticeIconLeadsToTheShop()
+		public void FloatingTextBackKeyAndNoticeIconEachShowWhereTheCodeOpensThem()
 		{
-			using (JobRun run = new JobRun(Level + "10011 16001 int:0\n"))
+			using (JobRun run = new JobRun(Level + "10011 16001 int:0\n11105/05 14000 byte:1 int:1001 int:1 int:40 float:450\n"))
 			{
-				string[] dumps = Dumps(run.Play("300 key Escape\n310 dump confirmButton\n311 click cancelButton\n"
+				string[] dumps = Dumps(run.Play("250 joystick Joystick(Clone) 1 0 10\n255 dump offsetTran\n"
+					+ "300 key Escape\n310 dump confirmButton\n311 click cancelButton\n"
 					+ "312 click RedAndBlue/5\n320 dump itemText\n", 340));
+				Assert.Contains("offsetTran\n        40AddBlood [[ff2929]-50]", dumps[0]);
+				dumps = new[] { dumps[1], dumps[2] };
 				Assert.Contains("UI/AndroidBackWindow", dumps[0]);
 				Assert.DoesNotContain("UI/AndroidBackWindow", dumps[1]);
 				Assert.Contains("itemText [您的补给已不足，是否前往随身商店进行补给?]", dumps[1]);
