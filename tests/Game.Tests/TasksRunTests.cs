@@ -8,10 +8,8 @@ namespace Game.Tests
 {
 	public class TasksRunTests
 	{
-		// The hero's move speed (key 13: 125, five tiles a second), the heartbeat's answer and the
-		// systems opened (none).
+		// The hero's move speed (key 13: 125, five tiles a second) and the systems opened (none).
 		private const string Common = "65002 14000 byte:1 int:1001 int:1 int:13 float:125\n"
-			+ "40301 40302 long:1700000000000\n"
 			+ "10007 19107 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0\n";
 
 		// The village head 1101 at (20, 30), the smith 1102 at (24, 30) and the herb 3001 at (20, 30).
@@ -116,8 +114,10 @@ namespace Game.Tests
 		[Fact]
 		public void HandInLeadsToPromptAndGuide()
 		{
-			// 10116 done, to hand in to the smith.
-			using (JobRun run = new JobRun(Common + Npcs + "65002 65006 int:1 int:10116 sbyte:2 byte:8\n"))
+			// 10116 done, to hand in to the smith, beside the main line 2001 (the task area's buttons
+			// wait for a main line task).
+			using (JobRun run = new JobRun(Common + Npcs
+				+ "65002 65006 int:2 int:2001 sbyte:1 byte:2 int:1 int:3001 int:1 int:3001 int:10116 sbyte:2 byte:8\n"))
 			{
 				string output = run.Play("510 click taskAreaObj/taskOpenBtnObj\n"
 					+ "530 click 10116/按钮/10116\n570 click m_aGetBtn\n590 dump moduleName\n730 dump guideArrow\n"
@@ -128,8 +128,10 @@ namespace Game.Tests
 				Assert.Contains("moduleDescription [[b0f5ff]强化装备，提升战力]", output);
 				Assert.DoesNotContain("tcp: recv 65003", run.Log);
 				Assert.Contains("npc6064(Clone)", output);
-				// Tapping its target ends the guide.
-				Assert.DoesNotContain("guideArrow", output.Substring(output.LastIndexOf("poolManager")));
+				// Tapping its target opens the role window, where the guide goes on to the equipment.
+				string last = output.Substring(output.LastIndexOf("poolManager"));
+				Assert.Contains("UI/N_JueseWindow", last);
+				Assert.Contains("guideArrow", last);
 			}
 		}
 
