@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using GameServer;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
+using MelroLix.ARpg.GameInfo;
+using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Net;
 using UnityEngine.StandIn;
 
@@ -49,6 +53,7 @@ namespace Game.Tests
 			Player.Program.LoadHosts("127.0.0.1:8080 127.0.0.1:" + server.HttpPort + "\n203.0.113.10:1458 127.0.0.1:" + server.HttpPort);
 			UIWindowContorl.GetInstance().UnLoadAllWindow();
 			CTcpSocket.GetInst().CloseConnect();
+			DropEarlierGames();
 			Runtime.PersistentDataPath = Path.Combine(root, "persistent");
 			Player.Program.StartScene();
 		}
@@ -74,6 +79,9 @@ namespace Game.Tests
 
 		public void Dispose()
 		{
+			// This run's windows close (their managers forget them) and its game goes, so later
+			// tests, which start their own, find neither.
+			UIWindowContorl.GetInstance().UnLoadAllWindow();
 			HostTable.Load();
 			if (TGameState.GetInst().GameThread != null)
 			{
@@ -81,6 +89,28 @@ namespace Game.Tests
 			}
 			CTcpSocket.GetInst().CloseConnect();
 			server.Dispose();
+			DropEarlierGames();
+			TGameState.GetInst().SetGameThread(null);
+			TGameState.GetInst().GameMode = null;
+			// The line the server put this run on and the items it gave: a fresh start has neither.
+			ServerLineManager.GetInstance().serverLine = 0;
+			PlayerGameInfo.GetInst().GoodsInfo.ClearAllGoods();
+		}
+
+		/// <summary>
+		/// The command manager is static: a run's Main makes its own game mode and logic, so those
+		/// of earlier runs and tests stop answering commands (else a request would go out once for
+		/// each).
+		/// </summary>
+		private static void DropEarlierGames()
+		{
+			Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>> listeners =
+				(Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>>)typeof(CommandManager)
+				.GetField("listeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CommandManager.GetIns());
+			foreach (List<IEngineCommandManager.CommandListenerDeleagate> list in listeners.Values)
+			{
+				list.RemoveAll(d => d.Target is GameMode || d.Target is TLogicBase || d.Target is Actor);
+			}
 		}
 	}
 }
