@@ -38,6 +38,22 @@ public class MainWindow : UIWindow
                 MainWindowManager.GetInstance().OnClickMainUIFunctionBtn(index, go);
             };
         }
+        // The small map opens the map window, as the map guide (NetTaskBack) hands it.
+        UIEventListener.Get(windowData.smallMapPlane).onClick = MapWindowTools.OnClickOpenSmalSlgMap;
+        // The ring button opens the ring window.
+        UIEventListener.Get(windowData.najieBtnObj).onClick = go => NaJieWindowManager.GetInstance().Open(FromWindow.DEFAULT);
+        // Each skill button uses the skill it holds.
+        for (int i = 0; i < windowData.skillButtons.Length; i++)
+        {
+            SkillPropertys sp = windowData.skillButtons[i].GetComponent<SkillPropertys>();
+            UIEventListener.Get(windowData.skillButtons[i]).onClick = delegate(GameObject go)
+            {
+                if (sp.skillId > 0)
+                {
+                    MainWindowManager.GetInstance().OnClickSkillButton(sp.skillId);
+                }
+            };
+        }
     }
 
     /// <summary>
@@ -293,9 +309,9 @@ public class MainWindow : UIWindow
         {
             label.text = content;
         }
-        while (windowData.chatTable.transform.childCount > MaxChatLines)
+        while (windowData.chatTable.children.Count > MaxChatLines)
         {
-            Transform first = windowData.chatTable.transform.GetChild(0);
+            Transform first = windowData.chatTable.children[0];
             first.parent = null;
             UnityEngine.Object.Destroy(first.gameObject);
         }
@@ -340,11 +356,5 @@ public class MainWindow : UIWindow
         windowData.najieOpenStatus.transform.FindChild("已开启").gameObject.SetActive(true);
         windowData.najieOpenStatus.transform.FindChild("未开启").gameObject.SetActive(false);
         windowData.najieEffect.SetActive(true);
-    }
-
-    public override void Clean()
-    {
-        base.Clean();
-        windowData = null;
     }
 }

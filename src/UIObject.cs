@@ -14,7 +14,8 @@ using UnityEngine;
 /// classes in the prefab has its fields connected the same way below its own GameObject, and an
 /// empty GameObject or component field of any other component (such as UITable.itemTemplate) gets
 /// the child of its name below that component when there is one (a component field, such as
-/// UIScrollView.horizontalScrollBar, else below the component's parent). A list or array child named
+/// UIScrollView.horizontalScrollBar, else below the component's parent; a GameObject field, such
+/// as a row template, else beside the component). A list or array child named
 /// in angle brackets (<tab3>) only holds its element: its first child is the element. Other fields
 /// keep the values the prefab gives them.
 /// </summary>
@@ -154,7 +155,7 @@ public class UIObject : MonoBehaviour
 
     /// <summary>
     /// Gives each empty public GameObject or component field of component the child of its name
-    /// below root, when there is one.
+    /// below root, else root's sibling of that name, when there is one.
     /// </summary>
     private static void ConnectEmptyWidgets(Component component, Transform root)
     {
@@ -172,9 +173,10 @@ public class UIObject : MonoBehaviour
                 continue;
             }
             Transform child = FindChild(root, field.Name);
-            if (child == null && field.FieldType != typeof(GameObject) && root.parent != null)
+            if (child == null && root.parent != null)
             {
-                child = FindChild(root.parent, field.Name);
+                // A row template beside its table, which the table's own rows may not hold.
+                child = field.FieldType != typeof(GameObject) ? FindChild(root.parent, field.Name) : root.parent.FindChild(field.Name);
             }
             if (child != null)
             {
