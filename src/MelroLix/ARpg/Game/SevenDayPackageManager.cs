@@ -51,12 +51,14 @@ namespace MelroLix.ARpg.Game
         public override void Close()
         {
             RemoveWindowFromList(window);
-            base.Close();
+            // The window cleans up while its data still holds the model roots; closing empties
+            // the data.
             if (window != null)
             {
                 window.Clean();
                 window = null;
             }
+            base.Close();
             data = null;
         }
 
