@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using GameServer;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Game;
+using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.Net;
 using UnityEngine.StandIn;
 
@@ -50,6 +53,15 @@ namespace Game.Tests
 			UIWindowContorl.GetInstance().UnLoadAllWindow();
 			CTcpSocket.GetInst().CloseConnect();
 			Runtime.PersistentDataPath = Path.Combine(root, "persistent");
+			// An earlier run's game mode, released, still listens on the static command manager and
+			// would take this run's scene entry; this run's mode listens anew.
+			Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>> listeners =
+				(Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>>)typeof(CommandManager)
+				.GetField("listeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CommandManager.GetIns());
+			foreach (List<IEngineCommandManager.CommandListenerDeleagate> list in listeners.Values)
+			{
+				list.RemoveAll(d => d.Target is GameMode);
+			}
 			Player.Program.StartScene();
 		}
 

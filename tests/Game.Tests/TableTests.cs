@@ -91,6 +91,9 @@ namespace Game.Tests
 				case T_RESINFO_TYPE.E_NPCLIST: return TableManager.GetModelInfo(id) != null;
 				case T_RESINFO_TYPE.E_MAPLIST: return TableManager.GetMapInfo(id) != null;
 				case T_RESINFO_TYPE.E_SKILL: return TableManager.GetSkillContent(id) != null;
+				case T_RESINFO_TYPE.E_ACTIVITY: return TableManager.getXMLActivityVoByID(id) != null;
+				case T_RESINFO_TYPE.E_INSTANCE: return TableManager.getXMLInstanceVoByID(id) != null;
+				case T_RESINFO_TYPE.E_INSTANCE_GROUP: return TableManager.getXMLInstanceGroupVoByid(id) != null;
 			}
 			throw new Xunit.Sdk.XunitException("no check for shipped table " + location.url);
 		}

@@ -1,0 +1,152 @@
+using System;
+using MelroLix.ARpg.Game;
+using MelroLix.ARpg.GameInfo;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The activities family run from the start (as stubs/Player/activities.input does): the daily
+	/// activities, the rewards, an instance, the 3v3 and the world boss, each through its window,
+	/// and the rules those paths rest on.
+	/// </summary>
+	public class ActivitiesRunTests : IDisposable
+	{
+		// The hero at level 40 (14000, key 35) with the reward button and the turn-table instance
+		// open (19107).
+		private const string Hero = "10011 14000 byte:1 int:1001 int:1 int:35 float:40\n"
+			+ "10011 19107 byte:1 byte:1 byte:1 byte:0 byte:1 byte:0 byte:1 byte:1 byte:1 byte:0 byte:0 byte:0\n";
+
+		// The day's activities (28002): the bounty 3 of 10, the turn-table instance 1 of 2.
+		private const string Activities = "28001 28002 int:2 int:14 int:2 int:3 int:10 int:11 int:2 int:1 int:2 int:0\n";
+
+		/// <summary>
+		/// The world boss as no fight has left it (a reward received earlier shows the reward
+		/// panel instead of the entry).
+		/// </summary>
+		public ActivitiesRunTests()
+		{
+			UIManager.worldBossWindowManager = null;
+		}
+
+		/// <summary>
+		/// The instance entered is left, so a later start does not open its turn table.
+		/// </summary>
+		public void Dispose()
+		{
+			PlayerGameInfo.GetInst().CurrInstaceId = -1;
+		}
+
+		[Fact]
+		public void ActivityWindowShowsTheDaysCountsAndRefusesAnInstanceAboveTheLevel()
+		{
+			using (JobRun run = new JobRun(Hero + Activities))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_HUODONG\n540 click in_17\n560 dump\n", 600);
+				Assert.Contains("tcp: recv 28001", run.Log);
+				Assert.Contains("tiemNum [[3/10]]", dump);
+				Assert.Contains("tiemNum [[1/2]]", dump);
+				Assert.Contains("Label [60级开启]", dump);
+			}
+		}
+
+		[Fact]
+		public void LevelGiftIsTakenAtItsLevelAndTheOneAboveWaits()
+		{
+			// Level 30 can be received, level 50 is above the hero's 40 (66003).
+			string script = Hero + "10011 66003 int:2 int:30 byte:0 byte:1 byte:1 int:16000 int:5 bool:0"
+				+ " int:50 byte:0 byte:1 byte:1 int:16001 int:10 bool:1\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_JIANGLI\n510 click LevelPack/selfObjs\n"
+					+ "530 click 30/30\n540 dump\n", 560);
+				Assert.Contains("tcp: recv 66002 [02 00 00 00 1E]", run.Log);
+				Assert.Contains("levelLbl [[9369aa]30级可领取]", dump);
+				Assert.Contains("已领取状态", dump);
+				Assert.Contains("cantAcceptBtn", dump);
+			}
+		}
+
+		[Fact]
+		public void GiftCodeIsRefusedEmptyAndSentOnce()
+		{
+			using (JobRun run = new JobRun(Hero + "90005 12013 byte:1 byte:0 int:0 int:1 str:\"\" str:OK\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_JIANGLI\n510 click exchangePack/selfObjs\n"
+					+ "520 click okButton\n521 type cdkText CODE1\n522 click okButton\n523 click okButton\n540 dump\n", 560);
+				Assert.Contains("tcp: recv 90005 [00 05 43 4F 44 45 31]", run.Log);
+				Assert.Contains("Label [无效的兑换码]", dump);
+				Assert.Contains("Label [OK]", dump);
+				Assert.Contains("Label [操作频繁]", dump);
+			}
+		}
+
+		[Fact]
+		public void InstanceDiscussionListsTheCommentsAndTheInstanceIsEntered()
+		{
+			string script = Hero + Activities
+				+ "24081 24082 short:1 short:1 int:1 str:c1 int:2002 str:Lily bool:1 bool:0 str:Hello int:12\n"
+				+ "24000 24027 int:4 bool:1\n24000 10010 byte:0 int:2001 short:20 short:30\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_HUODONG\n530 click in_11\n550 click 1简单\n"
+					+ "555 click instanceDicussBtn\n570 click sendMsgBtnObj\n575 dump\n580 click closeBtnObj\n"
+					+ "585 click instanceEnterBtn\n", 700);
+				Assert.Contains("tcp: recv 24081 [00 00 00 04 00 01]", run.Log);
+				Assert.Contains("contentLbl [Hello]", dump);
+				Assert.Contains("Label [评论内容不能为空！]", dump);
+				Assert.Contains("tcp: recv 24000 [00 00 00 04 00]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void MainWindowKeepsItsDataOverTheSceneChange()
+		{
+			// The scene change cleans every window; the main window keeps its data, so on the
+			// turn-table instance's map its level shows and the small map is hidden for the turn
+			// table.
+			string script = Hero + Activities + "24000 24027 int:4 bool:1\n24000 10010 byte:0 int:2001 short:20 short:30\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_HUODONG\n530 click in_11\n550 click 1简单\n"
+					+ "560 click instanceEnterBtn\n700 dump\n", 720);
+				Assert.Contains("myLevelLbl [[99e3ff]40]", dump);
+				Assert.DoesNotContain("smallMapObj", dump);
+			}
+		}
+
+		[Fact]
+		public void CrossServerMatchShowsTheFiguresAndAsksToEnter()
+		{
+			string script = Hero + "130006 130007 int:1200 int:3 int:2000 int:5 int:2 int:860 int:300 int:2 int:3 int:5 int:12"
+				+ " int:0 int:0 int:0 int:0 int:5 int:1 int:50\n"
+				+ "130001 130002 sbyte:0 sbyte:0 sbyte:2\n130001 130004 sbyte:1 int:0\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_3V3\n520 click teamMatchObj\n521 click personalMatchObj\n"
+					+ "530 dump\n", 550);
+				Assert.Contains("weekIntegral [[b0f5ff]本周积分：860]", dump);
+				Assert.Contains("Label [不在队伍中…………]", dump);
+				Assert.Contains("tcp: recv 130001 [00 00 00]", run.Log);
+				Assert.Contains("title [跨服战场]", dump);
+			}
+		}
+
+		[Fact]
+		public void WorldBossIsEnteredAndShowsTheLivingBoss()
+		{
+			string script = Hero + "10007 100200 sbyte:1 long:600000 byte:2 bool:1 bool:0\n"
+				+ "100201 10010 byte:0 int:46 short:20 short:30\n100201 100200 sbyte:2 long:0 byte:2 bool:1 bool:0\n"
+				+ "100201 100202 long:1200000 int:5001\n100201 100203 long:12345 long:5000 int:100 int:50\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_WORLDBOSS\n520 dump\n525 click openWorldBossButton\n"
+					+ "640 dump\n", 660);
+				Assert.Contains("openTime2 [[ff4242]18:00-18:30]", dump);
+				Assert.Contains("tcp: recv 100201", run.Log);
+				Assert.Contains("totalAttackLabel [12345]", dump);
+				Assert.Contains("剩余时间", dump);
+			}
+		}
+	}
+}
