@@ -53,8 +53,17 @@ namespace Game.Tests
 			UIWindowContorl.GetInstance().UnLoadAllWindow();
 			CTcpSocket.GetInst().CloseConnect();
 			Runtime.PersistentDataPath = Path.Combine(root, "persistent");
-			// An earlier run's game mode, released, still listens on the static command manager and
-			// would take this run's scene entry; this run's mode listens anew.
+			DropGameModeListeners();
+			Player.Program.StartScene();
+		}
+
+		/// <summary>
+		/// An earlier run's game mode, released, still listens on the static command manager and
+		/// would take the next start's scene entry (and fail on its stage gone); the next start's
+		/// mode listens anew.
+		/// </summary>
+		internal static void DropGameModeListeners()
+		{
 			Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>> listeners =
 				(Dictionary<int, List<IEngineCommandManager.CommandListenerDeleagate>>)typeof(CommandManager)
 				.GetField("listeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CommandManager.GetIns());
@@ -62,7 +71,6 @@ namespace Game.Tests
 			{
 				list.RemoveAll(d => d.Target is GameMode);
 			}
-			Player.Program.StartScene();
 		}
 
 		internal string Log
@@ -91,6 +99,8 @@ namespace Game.Tests
 			{
 				TGameState.GetInst().GameThread.VRelease();
 			}
+			// The line the world reply entered (10008) is left, as a start before any world has it.
+			ServerLineManager.GetInstance().serverLine = 0;
 			CTcpSocket.GetInst().CloseConnect();
 			server.Dispose();
 		}

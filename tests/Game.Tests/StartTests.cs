@@ -63,6 +63,7 @@ namespace Game.Tests
 			UIWindowContorl.GetInstance().UnLoadAllWindow();
 			CTcpSocket.GetInst().CloseConnect();
 			Runtime.PersistentDataPath = Path.Combine(root, "persistent");
+			JobRun.DropGameModeListeners();
 			Player.Program.StartScene();
 		}
 
