@@ -116,6 +116,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TurnTableSpinEndsTheRunWithItsSettlementAndTheExitLeaves()
+		{
+			// The turn table waits for the instance (24032); its spin gets the settlement (24029),
+			// whose close opens the exit window; the exit leaves for map 1001 (24003).
+			string script = Hero + Activities + "10011 24032 int:3 int:1001\n"
+				+ "24000 24027 int:4 bool:1\n24000 10010 byte:0 int:2001 short:20 short:30\n"
+				+ "24033 24029 int:4 long:185 int:52000 int:8600 int:0 byte:3 int:1200 int:300 int:50 bool:1"
+				+ " long:150 int:60000 int:9900 str:Lily bool:0 int:0 bool:0 int:0 int:1 int:16000 int:3\n"
+				+ "24003 10010 byte:0 int:1001 short:20 short:30\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_HUODONG\n530 click in_11\n550 click 1简单\n"
+					+ "560 click instanceEnterBtn\n660 dump\n665 click startTurnBtn\n800 dump\n805 click closeBtnObj\n"
+					+ "810 click exitInstBtn\n815 click okBtn\n", 900);
+				Assert.Contains("remainNum [3]", dump);
+				Assert.Contains("tcp: recv 24033 []", run.Log);
+				Assert.Contains("passLevelTimeLbl [[3cadd2]通关时间：[b0f5ff]00:03:05]", dump);
+				Assert.Contains("oneSGradeSprite", dump);
+				Assert.Contains("tcp: recv 24003 []", run.Log);
+				Assert.Equal(1001, MelroLix.ARpg.GameInfo.Table.TableManager.curMap.mID);
+			}
+		}
+
+		[Fact]
 		public void CrossServerMatchShowsTheFiguresAndAsksToEnter()
 		{
 			string script = Hero + "130006 130007 int:1200 int:3 int:2000 int:5 int:2 int:860 int:300 int:2 int:3 int:5 int:12"

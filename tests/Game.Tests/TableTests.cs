@@ -94,6 +94,7 @@ namespace Game.Tests
 				case T_RESINFO_TYPE.E_ACTIVITY: return TableManager.getXMLActivityVoByID(id) != null;
 				case T_RESINFO_TYPE.E_INSTANCE: return TableManager.getXMLInstanceVoByID(id) != null;
 				case T_RESINFO_TYPE.E_INSTANCE_GROUP: return TableManager.getXMLInstanceGroupVoByid(id) != null;
+				case T_RESINFO_TYPE.E_SOUNDLIST: return TableManager.GetSoundInfo(id) != null;
 			}
 			throw new Xunit.Sdk.XunitException("no check for shipped table " + location.url);
 		}
