@@ -13,8 +13,11 @@ using UnityEngine;
 /// fields are connected below the child of its name. Every other component of the game's own
 /// classes in the prefab has its fields connected the same way below its own GameObject, and an
 /// empty GameObject or component field of any other component (such as UITable.itemTemplate) gets
-/// the child of its name below that component when there is one. Other fields keep the values the
-/// prefab gives them.
+/// the child of its name below that component when there is one (a component field, such as
+/// UIScrollView.horizontalScrollBar, else below the component's parent; a GameObject field, such
+/// as a row template, else beside the component). A list or array child named
+/// in angle brackets (<tab3>) only holds its element: its first child is the element. Other fields
+/// keep the values the prefab gives them.
 /// </summary>
 public class UIObject : MonoBehaviour
 {
@@ -48,8 +51,8 @@ public class UIObject : MonoBehaviour
         else
         {
             Connect(data, obj.transform, 0);
+            ConnectOthers(obj.transform, data);
         }
-        ConnectOthers(obj.transform, data);
         return data;
     }
 
@@ -152,7 +155,7 @@ public class UIObject : MonoBehaviour
 
     /// <summary>
     /// Gives each empty public GameObject or component field of component the child of its name
-    /// below root, when there is one.
+    /// below root, else root's sibling of that name, when there is one.
     /// </summary>
     private static void ConnectEmptyWidgets(Component component, Transform root)
     {
@@ -170,6 +173,11 @@ public class UIObject : MonoBehaviour
                 continue;
             }
             Transform child = FindChild(root, field.Name);
+            if (child == null && root.parent != null)
+            {
+                // A row template beside its table, which the table's own rows may not hold.
+                child = field.FieldType != typeof(GameObject) ? FindChild(root.parent, field.Name) : root.parent.FindChild(field.Name);
+            }
             if (child != null)
             {
                 object widget = Widget(child, field.FieldType);
@@ -196,6 +204,10 @@ public class UIObject : MonoBehaviour
         for (int i = 0; i < container.childCount; i++)
         {
             Transform child = container.GetChild(i);
+            if (child.name.StartsWith("<") && child.name.EndsWith(">") && child.childCount > 0)
+            {
+                child = child.GetChild(0);
+            }
             if (IsWidget(elementType))
             {
                 items.Add(Widget(child, elementType));

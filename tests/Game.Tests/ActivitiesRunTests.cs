@@ -1,6 +1,4 @@
-using System;
-using MelroLix.ARpg.Game;
-using MelroLix.ARpg.GameInfo;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -10,7 +8,7 @@ namespace Game.Tests
 	/// activities, the rewards, an instance, the 3v3 and the world boss, each through its window,
 	/// and the rules those paths rest on.
 	/// </summary>
-	public class ActivitiesRunTests : IDisposable
+	public class ActivitiesRunTests
 	{
 		// The hero at level 40 (14000, key 35) with the reward button and the turn-table instance
 		// open (19107).
@@ -19,23 +17,6 @@ namespace Game.Tests
 
 		// The day's activities (28002): the bounty 3 of 10, the turn-table instance 1 of 2.
 		private const string Activities = "28001 28002 int:2 int:14 int:2 int:3 int:10 int:11 int:2 int:1 int:2 int:0\n";
-
-		/// <summary>
-		/// The world boss as no fight has left it (a reward received earlier shows the reward
-		/// panel instead of the entry).
-		/// </summary>
-		public ActivitiesRunTests()
-		{
-			UIManager.worldBossWindowManager = null;
-		}
-
-		/// <summary>
-		/// The instance entered is left, so a later start does not open its turn table.
-		/// </summary>
-		public void Dispose()
-		{
-			PlayerGameInfo.GetInst().CurrInstaceId = -1;
-		}
 
 		[Fact]
 		public void ActivityWindowShowsTheDaysCountsAndRefusesAnInstanceAboveTheLevel()
@@ -135,7 +116,9 @@ namespace Game.Tests
 				Assert.Contains("passLevelTimeLbl [[3cadd2]通关时间：[b0f5ff]00:03:05]", dump);
 				Assert.Contains("oneSGradeSprite", dump);
 				Assert.Contains("tcp: recv 24003 []", run.Log);
-				Assert.Equal(1001, MelroLix.ARpg.GameInfo.Table.TableManager.curMap.mID);
+				Assert.Contains("tcp: sent 10010 for 24003", run.Log);
+				// Map 1001 is entered again: the scene's entry is reported a third time.
+				Assert.Equal(3, Regex.Matches(run.Log, "tcp: recv 11010").Count);
 			}
 		}
 

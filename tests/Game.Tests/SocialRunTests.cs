@@ -1,0 +1,177 @@
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The social jobs run from the start as stubs/Player/social.input plays them: chat, friends,
+	/// team, family and mail, through their own windows, against the server replies each test
+	/// gives.
+	/// </summary>
+	public class SocialRunTests
+	{
+		// Rival (7001) in view when the scene is entered (NetMoveBack.Recevie11201 fields).
+		private const string Rival = "11010 11201 int:7001 byte:1 str:Rival short:30 byte:1 str:\"\" str:0,0,0 int:0 int:0 int:0"
+			+ " float:100 float:100 float:50 float:50 float:0 float:0 short:5 short:22 short:30 short:0"
+			+ " byte:0 int:0 sbyte:0 byte:0 str:\"\" int:0 byte:0 byte:0 str:\"\" byte:0 short:0 byte:0 int:0 int:0"
+			+ " int:0 byte:0 int:0 str:\"\"\n";
+
+		// The friend list (21001): Rival online on line 1 with a gift to claim, Lily offline.
+		private const string Friends = "21036 21001 byte:0 short:0 int:2 short:1 int:2"
+			+ " int:7001 str:Rival byte:1 short:30 bool:1 bool:1 int:1 str:Village byte:0 byte:1"
+			+ " int:7002 str:Lily byte:2 short:25 bool:1 bool:0 int:0 str:\"\" byte:0 byte:0\n";
+
+		// A chat line (12005) on channel from Rival.
+		private static string Line(string trigger, int channel, string text)
+		{
+			return trigger + " 12005 byte:" + channel + " int:7001 int:0 bool:1 str:[1线]Rival str:\"" + text
+				+ "\" int:0 str:\"\" byte:0 byte:0 byte:0 byte:0\n";
+		}
+
+		[Fact]
+		public void ChatWithAFriendAndOnTheWorldChannel()
+		{
+			using (JobRun run = new JobRun(Rival + Friends + Line("12006", 4, "Hi, hero") + Line("12004", 1, "Welcome")))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 type chatContent @Rival Hello there\n1 click bottom_6sendChatBtnObj\n"
+					+ "560 click channelTabBtns/worldTab\n1 type chatContent\n1 click bottom_6sendChatBtnObj\n"
+					+ "570 type chatContent Hello everyone\n1 click bottom_6sendChatBtnObj\n590 dump\n", 600);
+				// 12006: "Rival", "Hello there"; 12004: world (1), "Hello everyone".
+				Assert.Contains("tcp: recv 12006 [00 05 52 69 76 61 6C 00 0B 48 65 6C 6C 6F 20 74 68 65 72 65]", run.Log);
+				Assert.Contains("tcp: recv 12004 [01 00 0E 48 65 6C 6C 6F 20 65 76 65 72 79 6F 6E 65]", run.Log);
+				Assert.Contains("Label [请输入聊天内容]", dump);
+				Assert.Contains("pos2PlayerNameLbl [[99e3ff]我[-]]", dump);
+				Assert.Contains("mix [Hello everyone]", dump);
+				Assert.Contains("mix [Welcome]", dump);
+				Assert.Contains("Label [[[7fffb2]世[-]][99e3ff][1线]Rival[-]:Welcome]", dump);
+			}
+		}
+
+		[Fact]
+		public void FriendListGiftsDeleteAndAdd()
+		{
+			using (JobRun run = new JobRun(Friends + "21039 21040\n21006 21007 byte:0 int:7002\n"
+				+ "21011 21012 int:1 int:7004 str:Mia byte:2 short:18 int:1\n"
+				+ "21024 21005 int:7004 str:Mia byte:2 short:18 bool:1 bool:1 int:1 str:Village byte:0 byte:0\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n"
+					+ "520 click 0_7001/未展开/操作按钮/2赠送斗气按钮\n1 click 0_7001/未展开/操作按钮/2赠送斗气按钮\n"
+					+ "1 click 0_7001/未展开/操作按钮/1领取斗气按钮\n1 click 1_7002/展开/功能按钮/删除好友\n530 dump\n"
+					+ "530 click toggleList/2\n550 click 7004/点击邀请按钮\n560 click toggleList/0\n580 dump\n", 590);
+				string[] dumps = dump.Split("UI Root\n");
+				// The rows: Rival online on line 1, Lily offline; the second gift is refused; Lily's row
+				// goes; Mia, added from the add-friend tab, is a friend.
+				Assert.Contains("线路 [1线]", dumps[1]);
+				Assert.Contains("Label [已赠送，无法再次赠送]", dumps[1]);
+				Assert.Contains("Label [领取斗气成功]", dumps[1]);
+				Assert.DoesNotContain("玩家名 [Lily]", dumps[1]);
+				Assert.Contains("玩家名 [Mia]", dumps[2]);
+				// 21037 and 21039 for Rival (7001), 21006 for Lily (7002), 21024 for Mia (7004).
+				Assert.Contains("tcp: recv 21037 [00 00 1B 59]", run.Log);
+				Assert.Contains("tcp: recv 21039 [00 00 1B 59]", run.Log);
+				Assert.Contains("tcp: recv 21006 [00 00 00 1B 5A]", run.Log);
+				Assert.Contains("tcp: recv 21011 [00 00 00]", run.Log);
+				Assert.Contains("tcp: recv 21024 [00 00 00 1B 5C]", run.Log);
+			}
+		}
+
+		// A team member (NetTeamBack.Recevie68003) at full health on map 1001.
+		private static string Member(string trigger, int id, string name, int level, bool leader)
+		{
+			return trigger + " 68003 int:" + id + " byte:1 int:0 str:" + name + " short:" + level + " byte:1 byte:1 byte:"
+				+ (leader ? 1 : 0) + " int:1001 short:20 short:30 float:100 float:100 float:50 float:50 str:\"\" str:0,0,0 int:0 int:0\n";
+		}
+
+		[Fact]
+		public void TeamFromAnInviteThenLeftForAnInvitation()
+		{
+			using (JobRun run = new JobRun(Friends + Member("68002", 1001, "Hero", 10, true) + Member("68002", 7001, "Rival", 30, false)
+				+ "68008 68004 int:1001\n68008 68005 byte:1 int:7004 str:Mia short:18\n"
+				+ Member("68006", 7004, "Mia", 18, true) + Member("68006", 1001, "Hero", 10, false)))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/邀请入队\n"
+					+ "540 click m_aClose\n550 click mainUIFunctionButtons/BTN_CREATE_TEAM\n570 dump teamMemberArr\n590 click m_aClose\n"
+					+ "600 click mainUIFunctionButtons/BTN_LEAVE_TEAM\n610 dump okBtn\n610 click okBtn\n"
+					+ "630 click mainUIFunctionButtons/BTN_TEAM\n640 dump teamMberList\n", 650);
+				string[] dumps = dump.Split("UI Root\n");
+				// The team window lists the leader first; leaving brings Mia's invitation, and OK puts
+				// the hero in her team, whose row the main window shows.
+				Assert.Contains("Label [[ffdc73]Hero Lv.10]", dumps[1]);
+				Assert.Contains("Label [[b0f5ff]Rival Lv.30]", dumps[1]);
+				Assert.Contains("itemText [玩家Mia邀请你加入队伍，是否同意？]", dumps[2]);
+				Assert.Contains("name [[b0f5ff]Mia]", dumps[3]);
+				Assert.DoesNotContain("name [[b0f5ff]Rival]", dumps[3]);
+				Assert.Contains("tcp: recv 68002 [00 00 1B 59]", run.Log);
+				Assert.Contains("tcp: recv 68008 []", run.Log);
+				Assert.Contains("tcp: recv 68006 [01 00 00 1B 5C]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void FamilyJoinedFromTheListThenItsPagesAndBoss()
+		{
+			// The list (32016), the application granted (32058, 32002: member of 501), the family
+			// (32011: three members, the hero with 150 contribution) and its boss (150000, 150002).
+			using (JobRun run = new JobRun("32015 32016 short:1 short:1 int:0 int:1 int:501 str:Dragons str:Ace int:2 int:15 int:90000 bool:0\n"
+				+ "32003 32058 byte:1 int:501\n32003 32002 int:1001 byte:4 int:501 str:Dragons str:12345 str:678 int:2\n"
+				+ "32010 32011 int:501 str:Dragons str:Ace int:2 int:2 int:90000 str:12345 str:678 str:Hi int:5000 int:8000 int:0 bool:0 long:0"
+				+ " int:2 int:2001 str:Ace int:40 int:1 byte:1 int:50000 int:900 int:3000 bool:1"
+				+ " int:1001 str:Hero int:10 int:1 byte:4 int:5000 int:150 int:150 bool:1"
+				+ " int:0 int:0 int:1 int:3 long:0 int:0 int:5 int:0 int:5 int:20\n"
+				+ "32010 150000 long:3600000 int:1 int:1 byte:1 int:50 str:\"\" str:Ape int:0 int:2 int:80000\n"
+				+ "32010 150002 byte:1 int:1 long:600000\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click arrowBtn\n1 click jiazu/selfObj\n"
+					+ "1 dump hideObj/501\n1 click openCreateJiaZuBtnObj\n1 click createJiaZuBtnObj\n1 click hideObj/501\n"
+					+ "1 dump welcomeWordLbl\n1 click welcomeBtnObj\n1 click yiShiTingBtnObj\n1 click rqBtn\n"
+					+ "1 dump rqBtn\n1 click activityTable/2\n1 dump bossListContainer/0\n", 700);
+				string[] dumps = dump.Split("UI Root\n");
+				// The list row (members of a level 2 family: 15 of 40); an empty name is refused; the
+				// welcome names the family; the council hall refuses a gold donation without gold;
+				// the boss list shows the unlocked boss.
+				Assert.Contains("memberCountLbl [[b0f5ff]15/40]", dumps[1]);
+				Assert.Contains("Label [请为自己的家族起个名字！]", dumps[2]);
+				Assert.Contains("welcomeWordLbl [欢迎加入Dragons]", dumps[2]);
+				Assert.Contains("Label [捐赠失败，金币不足！]", dumps[3]);
+				Assert.Contains("name [Ape]", dumps[4]);
+				Assert.Contains("tcp: recv 32015 [00 00 00 01]", run.Log);
+				Assert.Contains("tcp: recv 32003 [00 00 01 F5]", run.Log);
+				Assert.Contains("tcp: recv 32010 [00 00 01 F5]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void MailToAFriendOpensTheWritePage()
+		{
+			using (JobRun run = new JobRun(Friends))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私信\n"
+					+ "1 dump writeListUI/currentUIObj\n", 560);
+				Assert.Contains("receiverNameInput [Rival]", dump);
+			}
+		}
+
+		[Fact]
+		public void MainWindowKeepsItsLastFourChatLines()
+		{
+			// Five lines when the scene is entered, then the hero's own line: the main window shows
+			// the last four, and a line still shows after the oldest ones went.
+			string lines = "";
+			for (int i = 1; i <= 5; i++)
+			{
+				lines += Line("11010", 1, "line" + i);
+			}
+			using (JobRun run = new JobRun(Friends + lines))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 click channelTabBtns/worldTab\n1 type chatContent mine\n1 click bottom_6sendChatBtnObj\n"
+					+ "1 click offsetObj/closeBtn\n1 dump chatTable\n", 560);
+				string table = dump.Substring(dump.IndexOf("chatTable"), dump.IndexOf("chatSpeechWorldBtn") - dump.IndexOf("chatTable"));
+				Assert.Equal(4, table.Split("Label [").Length - 1);
+				Assert.DoesNotContain("line2", table);
+				Assert.Contains("Rival[-]:line5]", table);
+				Assert.Contains("Hero[-]:mine]", table);
+			}
+		}
+	}
+}
