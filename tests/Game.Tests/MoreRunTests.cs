@@ -61,6 +61,7 @@ namespace Game.Tests
 			{
 				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_HUODONG\n330 click wd_14\n340 dump starList\n"
 					+ "341 click starList/i/btn\n350 click starList/i/btn\n360 dump\n", 380));
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("name [Mo  LV32]", dumps[0]);
 				Assert.Contains("name [Lin  LV30]", dumps[0]);
 				// Mo's row: five stars lit, the full mark for the button; the record of the raise.
@@ -82,6 +83,7 @@ namespace Game.Tests
 					+ "341 click cancelBtn\n342 click myCargoBtn\n350 click buyInsureBtn\n351 click dialogBuyInsureUI/currentUIObj/leftBtn\n"
 					+ "360 dump insureFlagObj\n361 click closeBtn\n362 click transCargoBtn\n370 dump rewardTable\n"
 					+ "371 click getRewardBtn\n380 dump\n", 400));
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("huoZhanTitleLbl [Post]", dumps[0]);
 				Assert.Contains("JieFengVipLevel [VIP等级-大-2]", dumps[0]);
 				Assert.Contains("diamondCountLbl [[b0f5ff]免费]", dumps[0]);
@@ -107,6 +109,7 @@ namespace Game.Tests
 			{
 				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_QIYU\n320 click SDSmBtn\n321 dump SDSm\n"
 					+ "322 click SDCloseSmBtn/close\n360 click breakBtn\n370 dump\n", 390));
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("UI/QiyuWindow\n      pages\n        shenDeng\n          SDts\n          SDSmBtn\n          SDSm\n", dumps[0]);
 				Assert.DoesNotContain("SDplayBtn", dumps[0]);
 				Assert.DoesNotContain("UI/QiyuWindow", dumps[1]);
@@ -123,6 +126,7 @@ namespace Game.Tests
 				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_ROLE\n310 tapon richang/button\n310 click MovieRightBtn\n"
 					+ "330 dump chengHaoTable\n331 click chengHaoTable/03_斗者_2\n332 click useChengHaoObj\n340 click chengHaoTable/11_大斗师_3\n"
 					+ "341 dump rightPropertiesObj\n370 click m_aClose\n380 dump lbl_name\n", 400));
+				Assert.DoesNotContain("Exception", run.Errors);
 				// Got titles first, the worn one chosen; the locked one last.
 				Assert.Contains("chengHaoTable\n        04_初出茅庐_1\n", dumps[0]);
 				Assert.Contains("11_大斗师_3\n          label [大斗师]\n          backGround [苍穹变-称号界面-称号底框-橙色]\n          lockIcon", dumps[0]);
@@ -143,6 +147,7 @@ namespace Game.Tests
 				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_HUODONG\n330 click rightArrowObjs\n"
 					+ "331 click rightArrowObjs\n332 click in_106\n350 click instTemplateObjs/inst1/1_9002\n351 click enterInstBtn\n"
 					+ "352 dump vipLevelUpPanel\n353 click exchangeBtn\n354 click shopTable/0/0\n355 click okBtn\n360 dump\n", 380));
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("todayTimeNumLabel [[3cadd2]今日通关次数    3/3]", dumps[0]);
 				Assert.Contains("vipLevelUpMsg [[b0f5ff]贵族[ffdc73]2[b0f5ff]可增加副本每日通关次数上限[ffdc73]2[b0f5ff]次]", dumps[0]);
 				Assert.Contains("nameLbl [[6cd950]小还丹]", dumps[1]);
@@ -159,6 +164,7 @@ namespace Game.Tests
 			{
 				string[] dumps = Dumps(run.Play("300 click smallMapPlane\n320 dump mapObj\n321 tap 700 360\n322 click mapObj\n"
 					+ "323 tap 515 175\n324 click mapObj\n330 click worldMapBtn\n350 click map1002\n360 dump\n", 380));
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("map_1001(Clone)\n            hero\n", dumps[0]);
 				// Tile (20, 30) to the tapped tile (30, 30); the blocked corner is refused.
 				Assert.Contains("tcp: recv 11105 [02 00 14 00 1E 00 1E 00 1E", run.Log);
@@ -176,6 +182,7 @@ namespace Game.Tests
 				string[] dumps = Dumps(run.Play("250 joystick Joystick(Clone) 1 0 10\n255 dump offsetTran\n"
 					+ "300 key Escape\n310 dump confirmButton\n311 click cancelButton\n"
 					+ "312 click RedAndBlue/5\n320 dump itemText\n", 340));
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("offsetTran\n        40AddBlood [[ff2929]-50]", dumps[0]);
 				dumps = new[] { dumps[1], dumps[2] };
 				Assert.Contains("UI/AndroidBackWindow", dumps[0]);
@@ -196,6 +203,7 @@ namespace Game.Tests
 					input += frame + " dump\n";
 				}
 				string output = run.Play(input, 1320);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("UI/ReconnectWindow", output);
 				Assert.Contains("Label [服务器连接成功]", output);
 				// The client logs in again with its reconnect flag.
