@@ -108,24 +108,36 @@ namespace GameServer
             client.NoDelay = true;
             NetworkStream stream = client.GetStream();
             Log("tcp: client connected");
-            Send(stream, Script.Connect);
+            bool open = Send(stream, Script.Connect);
             int id;
             byte[] payload;
-            while (Frame.Read(stream, out id, out payload))
+            while (open && Frame.Read(stream, out id, out payload))
             {
                 Log("tcp: recv " + id + " [" + BitConverter.ToString(payload).Replace("-", " ") + "]");
-                Send(stream, id.ToString(), payload);
+                open = Send(stream, id.ToString(), payload);
             }
-            Log("tcp: client closed");
+            if (!open)
+            {
+                client.Close();
+            }
+            Log(open ? "tcp: client closed" : "tcp: closed by the server");
         }
 
-        private void Send(NetworkStream stream, string trigger, byte[] payload = null)
+        /// <summary>
+        /// Sends the replies to a trigger; false when the script closes the connection there.
+        /// </summary>
+        private bool Send(NetworkStream stream, string trigger, byte[] payload = null)
         {
             foreach (byte[] frame in m_script.RepliesTo(trigger, payload))
             {
+                if (frame == Script.CloseMark)
+                {
+                    return false;
+                }
                 stream.Write(frame, 0, frame.Length);
                 Log("tcp: sent " + ((frame[6] << 24) | (frame[7] << 16) | (frame[8] << 8) | frame[9]) + " for " + trigger);
             }
+            return true;
         }
 
         /// <summary>

@@ -9,7 +9,8 @@
 //           messages of that id whose payload (the bytes after the id, as the log shows them)
 //           starts with those bytes; where such lines match, the lines of the plain id are not
 //           sent (e.g. 10015/0000: a create request whose name is empty).
-// reply-id  the message code of the reply frame.
+// reply-id  the message code of the reply frame, or "close": the server closes the connection
+//           there (after the replies above it), as a game server that drops the client.
 // field     type:value, written in order and big-endian, as TNetBack's Read methods read them:
 //           byte, sbyte, bool (0/1 or false/true), short, int, long, float, double, str.
 //           A str is a 2-byte length and UTF-8 bytes; its value runs to the next space, or is
@@ -37,6 +38,12 @@ namespace GameServer
         /// The trigger of the messages sent on connect.
         /// </summary>
         public const string Connect = "connect";
+
+        /// <summary>
+        /// The reply id that closes the connection, and the reply that stands for it.
+        /// </summary>
+        public const string Close = "close";
+        public static readonly byte[] CloseMark = new byte[0];
 
         private readonly Dictionary<string, List<byte[]>> m_replies = new Dictionary<string, List<byte[]>>();
 
@@ -159,17 +166,22 @@ namespace GameServer
                 }
                 trigger = ParseInt(slash < 0 ? trigger : trigger.Substring(0, slash)).ToString(CultureInfo.InvariantCulture) + prefix;
             }
-            int replyId = ParseInt(tokens[1]);
-            MemoryStream payload = new MemoryStream();
-            for (int i = 2; i < tokens.Count; i++)
-            {
-                WriteField(payload, tokens[i]);
-            }
             List<byte[]> list;
             if (!m_replies.TryGetValue(trigger, out list))
             {
                 list = new List<byte[]>();
                 m_replies.Add(trigger, list);
+            }
+            if (tokens[1] == Close)
+            {
+                list.Add(CloseMark);
+                return;
+            }
+            int replyId = ParseInt(tokens[1]);
+            MemoryStream payload = new MemoryStream();
+            for (int i = 2; i < tokens.Count; i++)
+            {
+                WriteField(payload, tokens[i]);
             }
             list.Add(Frame.Build(replyId, payload.ToArray()));
         }
