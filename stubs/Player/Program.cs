@@ -29,7 +29,8 @@
 //               <frame> where <path>           print "<path> at (x, y, z)": where the GameObject
 //                                              stands in the world
 //           An action runs at its frame (Time.frameCount), or later once its GameObject (path as
-//           GameObject.Find takes it: names joined by '/') is active; later actions wait for it
+//           GameObject.Find takes it: names joined by '/'; a name in double quotes may hold a '/',
+//           as "UI/ReconnectWindow") is active; later actions wait for it
 //           and for the frames that an action holds.
 // --hosts   the host table, "from-host:port to-host:port" a line, into Runtime.Hosts
 //           (default hosts.txt beside the program).
@@ -153,7 +154,7 @@ namespace Player
 		private static bool Act(string[] a, TextWriter output, Queue<Action> held)
 		{
 			bool hasPath = Array.IndexOf(PathVerbs, a[1]) >= 0 && a.Length > 2;
-			GameObject go = hasPath ? GameObject.Find(a[2]) : null;
+			GameObject go = hasPath ? Find(a[2]) : null;
 			if (hasPath && go == null)
 				return false;
 			switch (a[1])
@@ -213,6 +214,40 @@ namespace Player
 					throw new FormatException("unknown input action '" + a[1] + "'");
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// GameObject.Find, where a name in double quotes may hold a '/' (a window's root such as
+		/// "UI/ReconnectWindow").
+		/// </summary>
+		private static GameObject Find(string path)
+		{
+			if (path.IndexOf('"') < 0)
+				return GameObject.Find(path);
+			var names = new List<string> { "" };
+			bool quoted = false;
+			foreach (char c in path)
+			{
+				if (c == '"')
+					quoted = !quoted;
+				else if (c == '/' && !quoted)
+					names.Add("");
+				else
+					names[names.Count - 1] += c;
+			}
+			foreach (GameObject go in Runtime.AllGameObjects())
+			{
+				Transform t = go.transform;
+				int i = names.Count - 1;
+				while (i >= 0 && t != null && t.name == names[i] && t.gameObject.activeInHierarchy)
+				{
+					t = t.parent;
+					i--;
+				}
+				if (i < 0)
+					return go;
+			}
+			return null;
 		}
 
 		private static void Hold(Queue<Action> held, int frames, Action each)
