@@ -73,6 +73,7 @@ namespace Game.Tests
 					+ "550 click childTabObjList/0_101\n570 dump rankingItemUItable\n"
 					+ "580 click rankingItemUItable/1001/childObj\n590 click 1001/childOpenObj/2001\n", 620);
 				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
+				Assert.DoesNotContain("Exception", run.Errors);
 				// Both pages of the level ranking, the own row marked; the last page hides "more".
 				Assert.Contains("playerNameLbl [Top]", dumps[0]);
 				Assert.Contains("rankingIdLbl [[ffdc73]5]", dumps[0]);
@@ -100,6 +101,7 @@ namespace Game.Tests
 					+ "550 dump playerListParentObj\n560 click fengYunBangBtnObj\n580 dump rankingItemUItable\n590 click goBackBtnObj\n"
 					+ "610 click fengYunShopEntrance\n630 click goodsContainer/1/buy/redeemBtnObj\n650 dump goodsContainer\n", 670);
 				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("myRankLbl [[b0f5ff]我的排名：12]", dumps[0]);
 				Assert.Contains("challengeNumLbl [[b0f5ff]挑战次数：3/10 ]", dumps[0]);
 				Assert.Contains("attackLbl [[b0f5ff]攻击 40/60]", dumps[0]);
@@ -127,6 +129,7 @@ namespace Game.Tests
 					+ "701 click itemList/0/open/addBtn\n720 dump itemList\n730 click itemList/0/open/buyBtn\n750 click okBtn\n"
 					+ "790 dump itemTable/101\n", 820);
 				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("m_aNpcName [药店老板]", dumps[0]);
 				Assert.Contains("name [药品商人]", dumps[0]);
 				Assert.Contains("tcp: recv 25000 [00 00 04 4F 02]", run.Log);
@@ -150,6 +153,7 @@ namespace Game.Tests
 					+ "750 click itemList/1/body/wholeItemColliderObj\n760 click okBtn\n790 click storageBtn\n800 dump messageAreaInfoList\n"
 					+ "810 click baiTanBtn\n850 dump\n", 870);
 				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
+				Assert.DoesNotContain("Exception", run.Errors);
 				// No money: the gift's price blue, the mana pills' red; the third sold out.
 				Assert.Contains("consumePriceLbl [[b0f5ff]0]", dumps[0]);
 				Assert.Contains("consumePriceLbl [[FF4242]300]", dumps[0]);
@@ -174,6 +178,7 @@ namespace Game.Tests
 			{
 				string dump = run.Play(OpenBackpack + "600 click backpackButtons/shopBtn\n610 click backpackButtons/baiTanBtn\n"
 					+ "620 dump messageAreaInfoList\n", 640);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("Label [普通商店20级开启]", dump);
 				Assert.Contains("Label [30级开启]", dump);
 				Assert.DoesNotContain("tcp: recv 100400", run.Log);
@@ -190,6 +195,7 @@ namespace Game.Tests
 					+ "530 click debarkPanel/debarkGetButton\n560 dump diamondGoodsTable\n"
 					+ "570 click diamondGoodsTable/1\n600 dump vipExpPanel\n610 click vipToggleButton\n630 dump vipPanel\n", 650);
 				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
+				Assert.DoesNotContain("Exception", run.Errors);
 				// The goods of gameparams chargeData, the first-purchase bonus of goods 2 not bought yet.
 				Assert.Contains("diamondCountLabel [[ffdc73]980晶钻]", dumps[0]);
 				Assert.Contains("priceLabel [VND 30]", dumps[0]);
@@ -213,6 +219,7 @@ namespace Game.Tests
 			{
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_CHONGZHI\n520 click debarkData/B_button\n"
 					+ "530 click debarkPanel/debarkGetButton\n550 click vipToggleButton\n570 dump vipPanel\n", 590);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("purchasedVipGiftButton", dump);
 				Assert.DoesNotContain("purchaseVipGiftButton", dump);
 				Assert.DoesNotContain("vipGiftCostLabel", dump);
