@@ -1,6 +1,6 @@
 // Stands in for the Unity engine: UnityEngine.Animation and AnimationState. No clip data exists, so
 // states are made by name as they are asked for or as a view names the model's clips (clips); Play
-// marks one playing and nothing moves.
+// marks one playing (the dump shows it) and nothing moves.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -21,15 +21,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The names of the clips the model comes with, comma-separated (a view sets them).</summary>
-		public string clips
-		{
-			get { return string.Join(",", states.Keys); }
-			set
-			{
-				foreach (string name in value.Split(','))
-					State(name.Trim());
-			}
-		}
+		public string clips { get; set; } = string.Empty;
 
 		private AnimationState State(string name)
 		{
@@ -101,10 +93,18 @@ namespace UnityEngine
 				playing = null;
 		}
 
+		/// <summary>The clip playing, shown in the hierarchy dump.</summary>
+		public override string DumpInfo()
+		{
+			return playing;
+		}
+
 		public AnimationClip GetClip(string name)
 		{
 			AnimationState s;
-			return states.TryGetValue(name, out s) ? s.clip : null;
+			if (states.TryGetValue(name, out s))
+				return s.clip;
+			return System.Array.IndexOf(clips.Split(','), name) >= 0 ? State(name).clip : null;
 		}
 
 		public IEnumerator GetEnumerator()

@@ -36,7 +36,7 @@ namespace Game.Tests
 					+ "1 type chatContent @Rival Hello there\n1 click bottom_6sendChatBtnObj\n"
 					+ "560 click channelTabBtns/worldTab\n1 type chatContent\n1 click bottom_6sendChatBtnObj\n"
 					+ "570 type chatContent Hello everyone\n1 click bottom_6sendChatBtnObj\n590 dump\n", 600);
-				// 12006: "Rival", "Hello there"; 12004: world (1), "Hello everyone".
+					// 12006: "Rival", "Hello there"; 12004: world (1), "Hello everyone".
 				Assert.Contains("tcp: recv 12006 [00 05 52 69 76 61 6C 00 0B 48 65 6C 6C 6F 20 74 68 65 72 65]", run.Log);
 				Assert.Contains("tcp: recv 12004 [01 00 0E 48 65 6C 6C 6F 20 65 76 65 72 79 6F 6E 65]", run.Log);
 				Assert.Contains("Label [请输入聊天内容]", dump);
@@ -44,6 +44,9 @@ namespace Game.Tests
 				Assert.Contains("mix [Hello everyone]", dump);
 				Assert.Contains("mix [Welcome]", dump);
 				Assert.Contains("Label [[[7fffb2]世[-]][99e3ff][1线]Rival[-]:Welcome]", dump);
+				// Rival, in view, says it in a bubble over him.
+				Assert.Contains("Say_7001\n            Background [paopao-6]\n              Label [[99e3ff]Welcome]", dump);
+				Assert.DoesNotContain("Exception", run.Errors);
 			}
 		}
 
@@ -58,6 +61,7 @@ namespace Game.Tests
 					+ "520 click 0_7001/未展开/操作按钮/2赠送斗气按钮\n1 click 0_7001/未展开/操作按钮/2赠送斗气按钮\n"
 					+ "1 click 0_7001/未展开/操作按钮/1领取斗气按钮\n1 click 1_7002/展开/功能按钮/删除好友\n530 dump\n"
 					+ "530 click toggleList/2\n550 click 7004/点击邀请按钮\n560 click toggleList/0\n580 dump\n", 590);
+				Assert.DoesNotContain("Exception", run.Errors);
 				string[] dumps = dump.Split("UI Root\n");
 				// The rows: Rival online on line 1, Lily offline; the second gift is refused; Lily's row
 				// goes; Mia, added from the add-friend tab, is a friend.
@@ -93,6 +97,7 @@ namespace Game.Tests
 					+ "540 click m_aClose\n550 click mainUIFunctionButtons/BTN_CREATE_TEAM\n570 dump teamMemberArr\n590 click m_aClose\n"
 					+ "600 click mainUIFunctionButtons/BTN_LEAVE_TEAM\n610 dump okBtn\n610 click okBtn\n"
 					+ "630 click mainUIFunctionButtons/BTN_TEAM\n640 dump teamMberList\n", 650);
+				Assert.DoesNotContain("Exception", run.Errors);
 				string[] dumps = dump.Split("UI Root\n");
 				// The team window lists the leader first; leaving brings Mia's invitation, and OK puts
 				// the hero in her team, whose row the main window shows.
@@ -125,6 +130,7 @@ namespace Game.Tests
 					+ "1 dump hideObj/501\n1 click openCreateJiaZuBtnObj\n1 click createJiaZuBtnObj\n1 click hideObj/501\n"
 					+ "1 dump welcomeWordLbl\n1 click welcomeBtnObj\n1 click yiShiTingBtnObj\n1 click rqBtn\n"
 					+ "1 dump rqBtn\n1 click activityTable/2\n1 dump bossListContainer/0\n", 700);
+				Assert.DoesNotContain("Exception", run.Errors);
 				string[] dumps = dump.Split("UI Root\n");
 				// The list row (members of a level 2 family: 15 of 40); an empty name is refused; the
 				// welcome names the family; the council hall refuses a gold donation without gold;
@@ -147,6 +153,7 @@ namespace Game.Tests
 			{
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私信\n"
 					+ "1 dump writeListUI/currentUIObj\n", 560);
+				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("receiverNameInput [Rival]", dump);
 			}
 		}
@@ -166,6 +173,7 @@ namespace Game.Tests
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
 					+ "1 click channelTabBtns/worldTab\n1 type chatContent mine\n1 click bottom_6sendChatBtnObj\n"
 					+ "1 click offsetObj/closeBtn\n1 dump chatTable\n", 560);
+				Assert.DoesNotContain("Exception", run.Errors);
 				string table = dump.Substring(dump.IndexOf("chatTable"), dump.IndexOf("chatSpeechWorldBtn") - dump.IndexOf("chatTable"));
 				Assert.Equal(4, table.Split("Label [").Length - 1);
 				Assert.DoesNotContain("line2", table);
