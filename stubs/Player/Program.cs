@@ -30,7 +30,8 @@
 //                                              stands in the world
 //           An action runs at its frame (Time.frameCount), or later once its GameObject (path as
 //           GameObject.Find takes it: names joined by '/'; a name in double quotes may hold a '/',
-//           as "UI/ReconnectWindow") is active; later actions wait for it
+//           as "UI/ReconnectWindow"; name[n] is the n-th, from 0, of the active children of
+//           that name) is active; later actions wait for it
 //           and for the frames that an action holds.
 // --hosts   the host table, "from-host:port to-host:port" a line, into Runtime.Hosts
 //           (default hosts.txt beside the program).
@@ -218,11 +219,12 @@ namespace Player
 
 		/// <summary>
 		/// GameObject.Find, where a name in double quotes may hold a '/' (a window's root such as
-		/// "UI/ReconnectWindow").
+		/// "UI/ReconnectWindow") and a name ending in [n] is the n-th (from 0) active child of that
+		/// name of its parent (rows that the code names alike).
 		/// </summary>
 		private static GameObject Find(string path)
 		{
-			if (path.IndexOf('"') < 0)
+			if (path.IndexOf('"') < 0 && !path.EndsWith("]") && path.IndexOf("]/") < 0)
 				return GameObject.Find(path);
 			var names = new List<string> { "" };
 			bool quoted = false;
@@ -239,7 +241,7 @@ namespace Player
 			{
 				Transform t = go.transform;
 				int i = names.Count - 1;
-				while (i >= 0 && t != null && t.name == names[i] && t.gameObject.activeInHierarchy)
+				while (i >= 0 && t != null && t.gameObject.activeInHierarchy && Matches(t, names[i]))
 				{
 					t = t.parent;
 					i--;
@@ -248,6 +250,23 @@ namespace Player
 					return go;
 			}
 			return null;
+		}
+
+		private static bool Matches(Transform t, string name)
+		{
+			int open = name.LastIndexOf('[');
+			int n;
+			if (open < 0 || !name.EndsWith("]") || !int.TryParse(name.Substring(open + 1, name.Length - open - 2), out n))
+				return t.name == name;
+			name = name.Substring(0, open);
+			if (t.name != name || t.parent == null)
+				return false;
+			foreach (Transform sibling in t.parent)
+			{
+				if (sibling.name == name && sibling.gameObject.activeInHierarchy && n-- == 0)
+					return sibling == t;
+			}
+			return false;
 		}
 
 		private static void Hold(Queue<Action> held, int frames, Action each)
