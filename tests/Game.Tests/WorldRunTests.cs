@@ -63,7 +63,7 @@ namespace Game.Tests
 				Assert.Contains("          buffBtn0\n", dump);
 				Assert.Contains("            Skill1\n              icon\n            Skill2\n              icon\n            Skill3\n", dump);
 				Assert.Contains("Health_8001_npc\n            Tabel\n              1lbl_name [村长]", dump);
-				Assert.Contains("  Sprite_Player : 7001\n  Sprite_Npc : 8001\n    monster(Clone)\n", dump);
+				Assert.Contains("  Sprite_Player : 7001\n    player(Clone)\n      bodyctrl [stand]\n  Sprite_Npc : 8001\n    monster(Clone)\n", dump);
 				Assert.Contains("  Sprite_Mon : 9001\n    monster(Clone)\n      bodyctrl\n        bone_hud\n  Sprite_SimpleActor : 9501\n", dump);
 			}
 		}
