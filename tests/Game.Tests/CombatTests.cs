@@ -138,9 +138,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The warrior hero 5001 enters map 1001 at tile (20, 30) (10010). When the client says the
-        /// scene is entered (11010), the server sends the hero's health, 500 of 500 (14000), the
-        /// skills (17002: skill 101 at level 1 as the normal attack) and then the script's lines.
+        /// The warrior hero 5001 enters map 1001 at tile (20, 30) (10010); its health, 500 of 500
+        /// (14000), answers the player data request (10011) as login.txt does, so its health bar
+        /// (the hero's model loads) is set before any hit. When the client says the scene is entered
+        /// (11010), the server sends the skills (17002: skill 101 at level 1 as the normal attack)
+        /// and then the script's lines.
         /// </summary>
         private static Rig World(string script)
         {
@@ -150,7 +152,7 @@ namespace Game.Tests
             LoadRESManager.GetIns().InitRolePerPaths(1);
             ActorsManager.Instance.SelfPawn = null;
             Rig rig = new Rig("connect 10010 byte:1 int:1001 short:20 short:30\n"
-                + "11010 14000 byte:1 int:5001 int:2 int:9 float:500 int:40 float:500\n"
+                + "10011 14000 byte:1 int:5001 int:2 int:9 float:500 int:40 float:500\n"
                 + "11010 17002 int:1 int:101 byte:1 int:1 sbyte:0 int:0 int:0 int:0 int:0 int:0 int:0 int:0 int:0 sbyte:0\n"
                 + script);
             rig.Until(() => ActorsManager.Instance.SelfPawn != null && PlayerGameInfo.GetInst().GetSkillVO(101) != null);
