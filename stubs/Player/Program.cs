@@ -17,8 +17,10 @@
 //                                              the screen point (pixels, y up from the bottom) and
 //                                              comes up a frame later, for the code that reads Input
 //               <frame> tapon <path>           tap at the screen point where the GameObject is
-//                                              seen, through the enabled camera of the highest depth
-//                                              whose culling mask holds its layer
+//                                              seen: through the interface's camera for an object
+//                                              under the UIRoot, else through the world's camera
+//                                              (the enabled one of the highest depth whose culling
+//                                              mask holds its layer)
 //               <frame> press <path> <n>       OnPress(true) to the GameObject, hold n frames (the
 //                                              pointer down at its screen point), OnPress(false)
 //               <frame> drag <path> <dx> <dy> <n>
@@ -288,18 +290,32 @@ namespace Player
 				go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		}
 
-		/// <summary>Where the GameObject is seen: through the enabled camera of the highest depth whose culling mask holds its layer.</summary>
+		/// <summary>
+		/// Where the GameObject is seen: an object of the interface (under a UIRoot) through the
+		/// interface's camera, any other through the enabled camera of the highest depth below no
+		/// UIRoot whose culling mask holds its layer.
+		/// </summary>
 		private static Vector2 ScreenPoint(GameObject go)
 		{
+			bool ui = UnderUiRoot(go);
 			Camera best = null;
 			foreach (GameObject c in Runtime.AllGameObjects())
 			{
 				Camera cam = c.activeInHierarchy ? c.GetComponent<Camera>() : null;
-				if (cam != null && cam.enabled && (cam.cullingMask & (1 << go.layer)) != 0 && (best == null || cam.depth > best.depth))
+				if (cam != null && cam.enabled && (cam.cullingMask & (1 << go.layer)) != 0 && UnderUiRoot(c) == ui
+					&& (best == null || cam.depth > best.depth))
 					best = cam;
 			}
 			Vector3 p = best == null ? Vector3.zero : best.WorldToScreenPoint(go.transform.position);
 			return new Vector2(p.x, p.y);
+		}
+
+		private static bool UnderUiRoot(GameObject go)
+		{
+			for (Transform t = go.transform; t != null; t = t.parent)
+				if (t.GetComponent<UIRoot>() != null)
+					return true;
+			return false;
 		}
 
 		private static float Number(string text)
