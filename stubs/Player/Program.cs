@@ -28,8 +28,9 @@
 //                                              each frame for n frames (the pointer moving with
 //                                              it), then release
 //               <frame> key <KeyCode>          the key goes down for one frame (Input.GetKeyDown)
-//               <frame> where <path>           print "<path> at (x, y, z)": where the GameObject
-//                                              stands in the world
+//               <frame> where <path>           print "<path> at (x, y, z) turned (x, y, z)": where
+//                                              the GameObject stands in the world and its turn
+//                                              (Euler angles, degrees)
 //           An action runs at its frame (Time.frameCount), or later once its GameObject (path as
 //           GameObject.Find takes it: names joined by '/'; a name in double quotes may hold a '/',
 //           as "UI/ReconnectWindow"; name[n] is the n-th, from 0, of the active children of
@@ -207,8 +208,9 @@ namespace Player
 					held.Enqueue(() => Release(go));
 					break;
 				case "where":
-					Vector3 p = go.transform.position;
-					output.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} at ({1:0.##}, {2:0.##}, {3:0.##})", a[2], p.x, p.y, p.z));
+					Vector3 p = go.transform.position, r = go.transform.eulerAngles;
+					output.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} at ({1:0.##}, {2:0.##}, {3:0.##}) turned ({4:0.#}, {5:0.#}, {6:0.#})",
+						a[2], p.x, p.y, p.z, r.x, r.y, r.z));
 					break;
 				case "key":
 					InputDriver.Key((KeyCode)Enum.Parse(typeof(KeyCode), a[2]));
