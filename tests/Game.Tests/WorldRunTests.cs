@@ -163,6 +163,7 @@ namespace Game.Tests
 				string[] dumps = output.Split(new[] { "\nMain\n" }, System.StringSplitOptions.None);
 				Assert.Contains("Label [阁下尚未修炼到20级，还是不要挑起战端为好]", dumps[0]);
 				Assert.Contains("Label [当前处于挂机状态，不能切换PK模式！]", dumps[1]);
+				Assert.Contains("    UI/PvpHurtWindow\n", dumps[2]);
 				Assert.Contains("    UI/FuhuoWindow\n", dumps[2]);
 				Assert.DoesNotContain("UI/N_MainWindow1", dumps[2]);
 				Assert.Equal(new[] { "01", "00" }, Requests(run, 15013));
