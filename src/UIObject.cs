@@ -17,7 +17,10 @@ using UnityEngine;
 /// UIScrollView.horizontalScrollBar, else below the component's parent; a GameObject field, such
 /// as a row template, else beside the component). A list or array child named
 /// in angle brackets (<tab3>) only holds its element: its first child is the element. Other fields
-/// keep the values the prefab gives them.
+/// keep the values the prefab gives them. A field of a nested project class with no child of its
+/// name takes the nearest node of its name above (a container that several share, as dialogs
+/// share the one that closes them all). A list or array field with no child of its name gets the
+/// nodes below named name.0, name.1, ... (elements that sit under different parents).
 /// </summary>
 public class UIObject : MonoBehaviour
 {
@@ -84,6 +87,10 @@ public class UIObject : MonoBehaviour
             if (IsWidget(type))
             {
                 Transform child = FindChild(root, field.Name);
+                if (child == null && depth > 0)
+                {
+                    child = Enclosing(root, field.Name);
+                }
                 if (child != null)
                 {
                     field.SetValue(target, Widget(child, type));
@@ -196,18 +203,26 @@ public class UIObject : MonoBehaviour
     private static List<object> Elements(Transform root, string name, Type elementType, int depth)
     {
         List<object> items = new List<object>();
+        List<Transform> children = new List<Transform>();
         Transform container = FindChild(root, name);
         if (container == null)
         {
-            return items;
+            for (Transform element = FindChild(root, name + ".0"); element != null; element = FindChild(root, name + "." + children.Count))
+            {
+                children.Add(element);
+            }
         }
-        for (int i = 0; i < container.childCount; i++)
+        for (int i = 0; container != null && i < container.childCount; i++)
         {
             Transform child = container.GetChild(i);
             if (child.name.StartsWith("<") && child.name.EndsWith(">") && child.childCount > 0)
             {
                 child = child.GetChild(0);
             }
+            children.Add(child);
+        }
+        foreach (Transform child in children)
+        {
             if (IsWidget(elementType))
             {
                 items.Add(Widget(child, elementType));
@@ -260,6 +275,21 @@ public class UIObject : MonoBehaviour
             && !typeof(UnityEngine.Object).IsAssignableFrom(type)
             && !typeof(Delegate).IsAssignableFrom(type)
             && type.GetConstructor(Type.EmptyTypes) != null;
+    }
+
+    /// <summary>
+    /// The nearest node above root with the given name, or null.
+    /// </summary>
+    private static Transform Enclosing(Transform root, string name)
+    {
+        for (Transform t = root.parent; t != null; t = t.parent)
+        {
+            if (t.name == name)
+            {
+                return t;
+            }
+        }
+        return null;
     }
 
     /// <summary>

@@ -51,6 +51,40 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnItemLinkInChatShowsTheItemsNameAndOpensItsTip()
+		{
+			// The bag (16001): 5 of item 16000 in cell 101, its id u1.
+			using (JobRun run = new JobRun(Friends + "11010 16001 int:1 str:u1 int:16000 short:101 int:5 bool:0 int:0 int:0 int:0\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 click channelTabBtns/worldTab\n1 click bottom_3bagOpenBtnObj\n550 click itemParentTable/itemTemplate(Clone)\n"
+					+ "1 click bottom_6sendChatBtnObj\n570 dump Child_0_0#u1\n1 click Child_0_0#u1\n1 dump itemTipsData\n", 600);
+				Assert.DoesNotContain("Exception", run.Errors);
+				string[] dumps = dump.Split("UI Root\n");
+				// The line's link part names the item; a click on it opens the item's tip.
+				Assert.Contains("Child_0_0#u1 [[6cd950][6cd950][u]小还丹[/u][-]]", dumps[1]);
+				Assert.DoesNotContain("{小还丹}", dumps[1]);
+				Assert.Contains("itemName [[6cd950]小还丹]", dumps[2]);
+			}
+		}
+
+		[Fact]
+		public void AFamilyRecruitLinkInChatAsksToJoinThatFamily()
+		{
+			// Tigers (502) recruit on the world channel, in the text the family window's recruit
+			// button makes.
+			using (JobRun run = new JobRun(Friends + Line("11010", 1, "[7fffb2]Tigers[-]正在招募成员，欢迎加入{@点击加入@}e@zhaomu6cd950_502")))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 click channelTabBtns/worldTab\n1 dump mix/Child_0_1\n1 click mix/Child_0_1\n560 dump\n", 570);
+				Assert.DoesNotContain("Exception", run.Errors);
+				Assert.Contains("Child_0_0 [[7fffb2]Tigers[-]正在招募成员，欢迎加入]\n", dump);
+				Assert.Contains("Child_0_1 [[6cd950][u][6cd950]点击加入[/u][-]]", dump);
+				Assert.Contains("tcp: recv 32003 [00 00 01 F6]", run.Log);
+			}
+		}
+
+		[Fact]
 		public void FriendListGiftsDeleteAndAdd()
 		{
 			using (JobRun run = new JobRun(Friends + "21039 21040\n21006 21007 byte:0 int:7002\n"
@@ -143,6 +177,32 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 32015 [00 00 00 01]", run.Log);
 				Assert.Contains("tcp: recv 32003 [00 00 01 F5]", run.Log);
 				Assert.Contains("tcp: recv 32010 [00 00 01 F5]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void FamilyMemberRowsSwitchButtonPagesAndACloseHidesEveryDialog()
+		{
+			// The hero leads Dragons (32002 when the scene is entered; 32011: the hero and Rival, a
+			// member).
+			using (JobRun run = new JobRun("11010 32002 int:1001 byte:1 int:501 str:Dragons str:1 str:2 int:2\n"
+				+ "32010 32011 int:501 str:Dragons str:Hero int:2 int:2 int:90000 str:1 str:2 str:Hi int:5000 int:8000 int:0 bool:0 long:0"
+				+ " int:2 int:1001 str:Hero int:10 int:1 byte:1 int:5000 int:150 int:150 bool:1"
+				+ " int:7001 str:Rival int:30 int:1 byte:4 int:35000 int:400 int:800 bool:1"
+				+ " int:0 int:0 int:1 int:3 long:0 int:0 int:5 int:0 int:5 int:20\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click arrowBtn\n1 click jiazu/selfObj\n"
+					+ "1 click memberBtnObj\n1 click memberParentTable/10002\n1 click 4_7001_Rival\n1 dump 5_7001_Rival\n"
+					+ "1 click 9_7001_Rival\n1 dump 0_7001_Rival\n1 click jiaZuMemberUI/currentUIObj/closeBtnObj\n1 dump jiaZuMainUI\n", 600);
+				Assert.DoesNotContain("Exception", run.Errors);
+				string[] dumps = dump.Split("UI Root\n");
+				// Back shows the second page (upgrade, downgrade, transfer, remove, back to the first);
+				// closeFunc the first again; the close button hides the dialogs' container.
+				Assert.Contains("hideObj\n                  功能按钮2\n                    5_7001_Rival\n", dumps[1]);
+				Assert.Contains("hideObj\n                  功能按钮1\n                    btnArea1Table\n                    0_7001_Rival\n", dumps[2]);
+				Assert.DoesNotContain("功能按钮2", dumps[2]);
+				Assert.Contains("jiaZuMainUI", dumps[3]);
+				Assert.DoesNotContain("dialogObj", dumps[3]);
 			}
 		}
 
