@@ -16,8 +16,10 @@ using UnityEngine;
 /// the child of its name below that component when there is one (a component field, such as
 /// UIScrollView.horizontalScrollBar, else below the component's parent; a GameObject field, such
 /// as a row template, else beside the component). A list or array child named
-/// in angle brackets (<tab3>) only holds its element: its first child is the element. Other fields
-/// keep the values the prefab gives them.
+/// in angle brackets (<tab3>) only holds its element: its first child is the element. A child that
+/// serves several fields (two components of one GameObject, such as a table and the UICenterOnChild
+/// that centres its rows) is named with their names joined by '|' (vipPlatesTable|vipPlatesCenter),
+/// and each of them finds it. Other fields keep the values the prefab gives them.
 /// </summary>
 public class UIObject : MonoBehaviour
 {
@@ -263,14 +265,15 @@ public class UIObject : MonoBehaviour
     }
 
     /// <summary>
-    /// First descendant of root (root itself excluded) with the given name, depth first.
+    /// First descendant of root (root itself excluded) with the given name, or with it among the
+    /// '|'-joined names of one that serves several fields, depth first.
     /// </summary>
     private static Transform FindChild(Transform root, string name)
     {
         for (int i = 0; i < root.childCount; i++)
         {
             Transform child = root.GetChild(i);
-            if (child.name == name)
+            if (child.name == name || (child.name.IndexOf('|') >= 0 && Array.IndexOf(child.name.Split('|'), name) >= 0))
             {
                 return child;
             }

@@ -42,26 +42,33 @@ namespace Game.Tests
 			+ "25000/0000044F 25001 int:1103 byte:2 int:2 int:1 int:1 int:16000 int:2 int:2 int:16000 int:16001\n"
 			+ "25002/0002 16005 short:101 int:6\n";
 
-		// Level 30 (14000); the carried shop's goods (100402): cell 1 a gift of a healing pill (gold,
-		// 0), cell 2 five mana pills for 300 diamonds, cell 3 sold out; cell 1 bought (100405), cell 2
-		// refused for too few diamonds (tip 16003).
+		// The hero's money (16012): diamonds, gold, stored gold, gift money, no magic energies, crystal
+		// points, bound diamonds, honour, bound gold.
+		private static string Money(int diamonds, int gold)
+		{
+			return " 16012 int:" + diamonds + " int:" + gold + " int:0 int:0 int:0 int:0 int:0 int:0 int:0\n";
+		}
+
+		// Level 30 (14000) with 100 diamonds; the carried shop's goods (100402): cell 1 a gift of a
+		// healing pill (gold, 0), cell 2 five mana pills for 300 diamonds, cell 3 sold out, cell 4 a mana
+		// pill for 50 diamonds; cell 1 bought (100405), cell 2 refused for too few diamonds (tip 16003),
+		// cell 4 bought.
 		private const string CarriedShop = Backpack + "10011 14000 byte:1 int:1001 int:1 int:35 float:30\n"
-			+ "100400 100402 byte:1 int:2 int:20 byte:1 str:21:00 int:3 int:1 int:16000 int:1 int:0 byte:1 bool:1"
-			+ " int:2 int:16001 int:5 int:300 byte:2 bool:1 int:3 int:16000 int:5 int:50 byte:1 bool:0\n"
+			+ "100400 100402 byte:1 int:2 int:20 byte:1 str:21:00 int:4 int:1 int:16000 int:1 int:0 byte:1 bool:1"
+			+ " int:2 int:16001 int:5 int:300 byte:2 bool:1 int:3 int:16000 int:5 int:50 byte:1 bool:0"
+			+ " int:4 int:16001 int:1 int:50 byte:2 bool:1\n"
 			+ "100404/00000001 100405 byte:1\n"
-			+ "100404/00000002 12013 byte:1 byte:0 int:16003 int:0 str:\"\"\n";
+			+ "100404/00000002 12013 byte:1 byte:0 int:16003 int:0 str:\"\"\n"
+			+ "100404/00000004 100405 byte:1\n";
 
 		// The way into the backpack: the role button, the role window's backpack icon and its right
 		// button.
 		private const string OpenBackpack = "500 click mainUIFunctionButtons/BTN_ROLE\n540 tapon beibao/button\n541 click MovieRightBtn\n";
 
-		// 110001 with the hero's attributes: VIP 1 with 60 experience, 3 levels, level 1's gift bought
-		// or not; 66054: goods 1 and 2 not bought yet.
-		private static string Vip(bool giftBought)
-		{
-			return "10011 110001 short:1 int:60 byte:3 bool:1 bool:" + (giftBought ? "1" : "0") + " bool:0 bool:0 bool:0 bool:0\n"
-				+ "10011 66054 str:1,2\n";
-		}
+		// 110001 with the hero's attributes: VIP 1 with 60 experience, 3 levels, level 1's gift not
+		// bought; 66054: goods 1 and 2 not bought yet.
+		private const string Vip = "10011 110001 short:1 int:60 byte:3 bool:1 bool:0 bool:0 bool:0 bool:0 bool:0\n"
+			+ "10011 66054 str:1,2\n";
 
 		[Fact]
 		public void RankingWindowShowsTheListsByTypeItsPagesTheOwnRowAndAsksForAPlayer()
@@ -146,27 +153,49 @@ namespace Game.Tests
 		[Fact]
 		public void CarriedShopBuysARefusedOneAndLeadsToTheStall()
 		{
-			using (JobRun run = new JobRun(CarriedShop))
+			using (JobRun run = new JobRun(CarriedShop + "10011" + Money(100, 0)))
 			{
 				string dump = run.Play(OpenBackpack + "600 click backpackButtons/shopBtn\n680 dump itemList/2\n"
 					+ "690 click itemList/2/body/wholeItemColliderObj\n695 dump messageAreaInfoList\n700 click itemList/0/body/wholeItemColliderObj\n710 click okBtn\n"
-					+ "750 click itemList/1/body/wholeItemColliderObj\n760 click okBtn\n790 click storageBtn\n800 dump messageAreaInfoList\n"
-					+ "810 click baiTanBtn\n850 dump\n", 870);
+					+ "750 click itemList/1/body/wholeItemColliderObj\n760 click okBtn\n770 click itemList/3/body/wholeItemColliderObj\n775 click okBtn\n"
+					+ "790 click storageBtn\n800 dump messageAreaInfoList\n810 click baiTanBtn\n850 dump\n", 870);
 				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
 				Assert.DoesNotContain("Exception", run.Errors);
-				// No money: the gift's price blue, the mana pills' red; the third sold out.
+				// 100 diamonds: the gift's price and the single mana pill's 50 blue, the five pills'
+				// 300 red; the third sold out.
 				Assert.Contains("consumePriceLbl [[b0f5ff]0]", dumps[0]);
 				Assert.Contains("consumePriceLbl [[FF4242]300]", dumps[0]);
+				Assert.Contains("consumePriceLbl [[b0f5ff]50]", dumps[0]);
 				Assert.Contains("soldOutIcon", dumps[0]);
 				Assert.Contains("tcp: recv 100400 [01]", run.Log);
 				Assert.Contains("tcp: recv 100404 [00 00 00 01 00 00 3E 80 01]", run.Log);
 				Assert.Contains("tcp: recv 100404 [00 00 00 02 00 00 3E 81 01]", run.Log);
+				Assert.Contains("tcp: recv 100404 [00 00 00 04 00 00 3E 81 01]", run.Log);
 				Assert.Contains("Label [没有库存了]", dumps[1]);
 				Assert.Contains("Label [晶钻不足]", dumps[2]);
 				Assert.Contains("Label [该功能45级开启！]", dumps[2]);
 				// The stall window in the frame, the shop gone.
 				Assert.Contains("    UI/BaitanWindow\n", dumps[3]);
 				Assert.DoesNotContain("UI/SuishenshopWindow", dumps[3]);
+			}
+		}
+
+		[Fact]
+		public void TheServersMoneyCapsTheNpcShopsAmountAndItsUpdateReachesTheShop()
+		{
+			// 25 gold buy two pills at 10; after the purchase the server leaves 5, which buy none.
+			using (JobRun run = new JobRun(NpcShop + "10011" + Money(0, 25) + "25002/0002" + Money(0, 5)))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_NPCTALKBTN\n550 click menu_list/药品商人2\n"
+					+ "650 click buyShellSelectUitable/0\n700 click itemList/0/open/addBtn\n701 click itemList/0/open/addBtn\n"
+					+ "720 dump itemList\n730 click itemList/0/open/buyBtn\n750 click okBtn\n790 dump itemList\n", 810);
+				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
+				Assert.DoesNotContain("Exception", run.Errors);
+				Assert.Contains("copperLabel [25]", dumps[0]);
+				Assert.Contains("zongJia [20 ]", dumps[0]);
+				Assert.Contains("tcp: recv 25002 [00 02 00 00 3E 80 00 00 00 02 00]", run.Log);
+				// The money left reaches the open shop (command 99): the amount falls back to 1.
+				Assert.Contains("zongJia [10 ]", dumps[1]);
 			}
 		}
 
@@ -189,7 +218,7 @@ namespace Game.Tests
 		[Fact]
 		public void TopUpLeadsToTheDiamondGoodsWhosePurchaseStaysUnpaidAndToTheVipLevels()
 		{
-			using (JobRun run = new JobRun(Vip(false)))
+			using (JobRun run = new JobRun(Vip))
 			{
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_CHONGZHI\n520 click debarkData/B_button\n"
 					+ "530 click debarkPanel/debarkGetButton\n560 dump diamondGoodsTable\n"
@@ -212,17 +241,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ABoughtVipGiftShowsTheBoughtMarkWithoutPrice()
+		public void TheCentredVipLevelsGiftIsBoughtAndThenShowsTheBoughtMarkWithoutPrice()
 		{
-			// Level 1 reads the first bought flag (VipWindowManager.IsPurchasedGiftByLevel).
-			using (JobRun run = new JobRun(Vip(true)))
+			// The VIP page centres level 1's plate, which selects it; its gift is bought (110002) and
+			// the server's VIP info marks it (level 1 reads the first bought flag).
+			string bought = "110002/0001 110001 short:1 int:60 byte:3 bool:1 bool:1 bool:0 bool:0 bool:0 bool:0\n";
+			using (JobRun run = new JobRun(Vip + bought))
 			{
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_CHONGZHI\n520 click debarkData/B_button\n"
-					+ "530 click debarkPanel/debarkGetButton\n550 click vipToggleButton\n570 dump vipPanel\n", 590);
+					+ "530 click debarkPanel/debarkGetButton\n550 click vipToggleButton\n560 dump vipPanel\n"
+					+ "570 click purchaseVipGiftButton\n590 dump vipPanel\n", 610);
+				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
 				Assert.DoesNotContain("Exception", run.Errors);
-				Assert.Contains("purchasedVipGiftButton", dump);
-				Assert.DoesNotContain("purchaseVipGiftButton", dump);
-				Assert.DoesNotContain("vipGiftCostLabel", dump);
+				Assert.Contains("selectedSign", dumps[0]);
+				Assert.Contains("tcp: recv 110002 [00 01]", run.Log);
+				Assert.Contains("purchasedVipGiftButton", dumps[1]);
+				Assert.DoesNotContain("purchaseVipGiftButton", dumps[1]);
+				Assert.DoesNotContain("vipGiftCostLabel", dumps[1]);
 			}
 		}
 	}

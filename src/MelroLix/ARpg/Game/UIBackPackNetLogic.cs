@@ -237,6 +237,8 @@ namespace MelroLix.ARpg.Game
         }
         private void OnReceiveCurrencyInfo(CommandSys _cmd)
         {
+            // The money is in PlayerGameInfo already (NetBackPackItemBack.Recevie16012): tell the windows.
+            CommandManager.GetIns().VQueueCommand(TEngineFactory.CreateCommand(CommandType.eCmdType_ReceiveCurrencyInfo));
         }
         /// <summary>
         /// Applies a partial backpack update. The drug tip is rechecked only when the update

@@ -20,6 +20,7 @@ namespace MelroLix.ARpg.Net
             (int)ProtoIndexDown.SSendPlayerWearEquipList,
             (int)ProtoIndexDown.SSendUpdateBackPack,
             (int)ProtoIndexDown.SSendSortItemBack,
+            (int)ProtoIndexDown.SSendCurrencyInfo,
             (int)ProtoIndexDown.SSendExpandCellBack,
             (int)ProtoIndexDown.SMoHeCompleteBack,
             (int)ProtoIndexDown.ShopBack,
@@ -109,6 +110,34 @@ namespace MelroLix.ARpg.Net
                     cmd.sortList.Add(info);
                 }
             }
+            RegisterCommand(cmd);
+        }
+
+        //货币: diamonds, gold, stored gold, gift money, the magic energies (a count, then key and
+        //value), crystal points, bound diamonds, battleground honour, bound gold, as CurrencyInfo
+        //holds them; PlayerGameInfo takes them before UIBackPackNetLogic tells the windows
+        public void Recevie16012()
+        {
+            CurrencyInfo info = new CurrencyInfo();
+            info.currentDiamondCount = this.ReadInt();
+            info.currentGoldCoinsCount = this.ReadInt();
+            info.storeGoldCoinsCount = this.ReadInt();
+            info.cashGiftCount = this.ReadInt();
+            int count = this.ReadInt();
+            for (int i = 0; i < count; i++)
+            {
+                ProData energy = new ProData();
+                energy.key = this.ReadInt();
+                energy.val = this.ReadFloat();
+                info.magicEnergys.Add(energy);
+            }
+            info.crystalPoint = this.ReadInt();
+            info.bindDiamondCount = this.ReadInt();
+            info.battlegroundHonor = this.ReadInt();
+            info.bindGoldCoinsCount = this.ReadInt();
+            PlayerGameInfo.GetInst().UpdateCurrencyInfo(info);
+            CommandSys cmd = new CommandSys();
+            cmd.cmd = 16012;
             RegisterCommand(cmd);
         }
 
