@@ -192,23 +192,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void UnansweredHeartbeatShowsTheReconnectNoticeUntilTheServerGreetsAgain()
+		public void ServerClosingAtTheHeartbeatShowsTheReconnectNoticeUntilTheServerGreetsAgain()
 		{
-			// The heartbeat gets the busy tip in place of its answer (the empty payload prefix).
-			using (JobRun run = new JobRun("40301/ 12013 byte:1 byte:0 int:10000 int:0 str:\"\"\n"))
+			// The server closes the connection at the heartbeat (the empty payload prefix).
+			using (JobRun run = new JobRun("40301/ close\n"))
 			{
-				string input = string.Empty;
-				for (int frame = 1150; frame <= 1300; frame++)
-				{
-					input += frame + " dump\n";
-				}
-				string output = run.Play(input, 1320);
+				string[] dumps = Dumps(run.Play("1000 dump \"UI/ReconnectWindow\"\n1150 dump messageAreaInfoList\n", 1200));
 				Assert.DoesNotContain("Exception", run.Errors);
-				Assert.Contains("UI/ReconnectWindow", output);
-				Assert.Contains("Label [服务器连接成功]", output);
-				// The client logs in again with its reconnect flag.
-				Assert.Contains("tcp: recv 40301 []", run.Log);
+				Assert.Contains("UI/ReconnectWindow", dumps[0]);
+				Assert.DoesNotContain("UI/ReconnectWindow", dumps[1]);
+				Assert.Contains("Label [服务器连接成功]", dumps[1]);
+				// The client logs in again with its reconnect flag and re-enters the world.
+				Assert.Contains("tcp: recv 40301 []\ntcp: closed by the server", run.Log);
 				Assert.Contains("76 6D 01", run.Log);
+				Assert.Equal(2, run.Log.Split("tcp: recv 10009 []").Length - 1);
 			}
 		}
 	}
