@@ -99,7 +99,9 @@ namespace MelroLix.ARpg.Game
         {
             TouchCommand touch = cmd as TouchCommand;
             Pawn pawn = ControlPawn;
-            if (touch == null || touch.eType != T_InputType.E_Touch || pawn == null || m_iLogicCamera == null)
+            // A tap while a full-screen window covers the world is the window's.
+            if (touch == null || touch.eType != T_InputType.E_Touch || pawn == null || m_iLogicCamera == null
+                || UIWindowContorl.GetInstance().IsFullScreenOpened)
             {
                 return;
             }
