@@ -23,21 +23,27 @@ namespace Game.Tests
 			+ "65040/00000007D2 65050 byte:1 int:2002 str:Mo int:32 byte:5\n"
 			+ "65040/00000007D1 12013 byte:1 byte:0 int:65076 int:0 str:\"\"\n";
 
-		// A running escort; asked for, it has events and is paused at post 1, whose goods are two
-		// unsealed slots and one sealed for noble level 2; transport completes it with a reward.
+		// Post 1's goods: two unsealed slots and one sealed for noble level 2.
+		private const string Post = " 10033 int:1 str:Post int:2001 int:1 int:0 int:16000 byte:1 int:100"
+			+ " int:3 int:0 int:100101 byte:0 int:0 int:0 int:300 int:1 int:16000 byte:1 int:0 int:0 int:100 int:2 int:0 byte:0 int:2 int:50 int:0"
+			+ " int:1 int:16001 byte:1 int:120 int:520 int:120 int:0 int:0 int:0 int:0 int:0 int:0 int:3 int:0"
+			+ " int:5 int:0 int:1000 int:2000 int:3000 int:4000 byte:0\n";
+
+		// A running escort; asked for, it has events and is paused at post 1; transport (answered
+		// with the post, as a start is) completes it with a reward; after the reward the next run
+		// is paused at post 1.
 		private const string Escort = Level
 			+ "10011 10031 int:1 int:2001 int:2001 byte:4 byte:2 byte:0 int:60 byte:1 byte:3 byte:2 byte:0 byte:0\n"
 			+ "10046 10047 int:1 byte:1 str:Xiao str:m byte:1 str:one str:\"\"\n"
 			+ "10046 10031 int:1 int:2001 int:2001 byte:3 byte:2 byte:0 int:60 byte:0 byte:3 byte:2 byte:0 byte:0\n"
-			+ "10032 10033 int:1 str:Post int:2001 int:1 int:0 int:16000 byte:1 int:100"
-			+ " int:3 int:0 int:100101 byte:0 int:0 int:0 int:300 int:1 int:16000 byte:1 int:0 int:0 int:100 int:2 int:0 byte:0 int:2 int:50 int:0"
-			+ " int:1 int:16001 byte:1 int:120 int:520 int:120 int:0 int:0 int:0 int:0 int:0 int:0 int:3 int:0"
-			+ " int:5 int:0 int:1000 int:2000 int:3000 int:4000 byte:0\n"
+			+ "10032" + Post
 			+ "10040 10041 byte:1 int:0\n"
 			+ "10038 10039 byte:1 int:2001\n"
+			+ "10038" + Post
 			+ "10038 10031 int:1 int:2001 int:2001 byte:5 byte:1 byte:0 int:600 byte:1 byte:3 byte:2 byte:0"
 			+ " byte:1 int:5000 int:0 int:0 int:2000 int:1 int:16000 int:2\n"
-			+ "10044 10045 byte:1 int:0\n";
+			+ "10044 10045 byte:1 int:0\n"
+			+ "10044 10031 int:1 int:2001 int:2001 byte:3 byte:1 byte:0 int:0 byte:0 byte:3 byte:2 byte:0 byte:0\n";
 
 		// The titles 1 (worn) and 2 got; wearing 2 is confirmed.
 		private const string Titles = "10011 50000 int:1 int:2 int:1 bool:1 float:0 int:0 int:2 bool:0 float:0 int:0\n"
@@ -81,8 +87,8 @@ namespace Game.Tests
 				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_YUNBIAO\n330 dump huoZhanUI\n"
 					+ "331 click cargoList/2\n332 click cargoList/0/Background\n333 click refreshCargoBtn\n340 dump itemText\n"
 					+ "341 click cancelBtn\n342 click myCargoBtn\n350 click buyInsureBtn\n351 click dialogBuyInsureUI/currentUIObj/leftBtn\n"
-					+ "360 dump insureFlagObj\n361 click closeBtn\n362 click transCargoBtn\n370 dump rewardTable\n"
-					+ "371 click getRewardBtn\n380 dump\n", 400));
+					+ "360 dump insureFlagObj\n361 click yunBiaoEventBtn\n380 click transCargoBtn\n390 dump rewardTable\n"
+					+ "391 click getRewardBtn\n400 dump\n440 click m_aClose\n450 dump Joystick(Clone)\n", 460));
 				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("huoZhanTitleLbl [Post]", dumps[0]);
 				Assert.Contains("JieFengVipLevel [VIP等级-大-2]", dumps[0]);
@@ -94,7 +100,13 @@ namespace Game.Tests
 				Assert.Contains("insureFlagObj", dumps[2]);
 				Assert.DoesNotContain("buyInsureBtn", dumps[2]);
 				Assert.Contains("countLbl [X2]", dumps[3]);
+				Assert.Contains("UI/YunbiaoEventWindow", dumps[3]);
+				// The next run's post closes the event log and opens in its place; closed, the
+				// joystick is back.
 				Assert.DoesNotContain("YunbiaoRewardWindow", dumps[4]);
+				Assert.DoesNotContain("UI/YunbiaoEventWindow", dumps[4]);
+				Assert.Contains("UI/YunbiaoWindow", dumps[4]);
+				Assert.Contains("Joystick(Clone)", dumps[5]);
 				Assert.Contains("tcp: recv 10032 [00 00 00 01]", run.Log);
 				Assert.Contains("tcp: recv 10040 []", run.Log);
 				Assert.Contains("tcp: recv 10038 []", run.Log);
@@ -166,8 +178,10 @@ namespace Game.Tests
 					+ "323 tap 515 175\n324 click mapObj\n330 click worldMapBtn\n350 click map1002\n360 dump\n", 380));
 				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Contains("map_1001(Clone)\n            hero\n", dumps[0]);
-				// Tile (20, 30) to the tapped tile (30, 30); the blocked corner is refused.
+				// Tile (20, 30) to the tapped tile (30, 30), the only move (the world leaves taps
+				// over a full-screen window alone); the blocked corner is refused.
 				Assert.Contains("tcp: recv 11105 [02 00 14 00 1E 00 1E 00 1E", run.Log);
+				Assert.Equal(1, run.Log.Split("tcp: recv 11105").Length - 1);
 				Assert.Contains("Label [该位置无法到达]", dumps[1]);
 				Assert.Contains("mapName [新手村]", dumps[1]);
 				Assert.Contains("Label [暂未开放！]", dumps[1]);
