@@ -32,6 +32,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LimitedCellsShowTheirNextOpeningAndTheWorldBossCellOpensTheBoss()
+		{
+			// The login's server time (10002) is 00:00: the world boss's first slot is ahead, the
+			// 3v3's only slot ends past midnight (21:30-24:30). The world boss cell opens the boss's
+			// window, whose return opens the activity window again (28001 once more).
+			using (JobRun run = new JobRun(Hero + Activities))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_HUODONG\n540 click rightArrowObjs\n541 dump\n"
+					+ "545 click la_16\n560 dump\n565 click returnButton\n590 dump\n", 600);
+				Assert.Contains("tiemNum [[12:00]]", dump);
+				Assert.Contains("tiemNum [[21:30]]", dump);
+				Assert.Contains("UI/WorldBossWindow", dump);
+				Assert.Equal(2, Regex.Matches(run.Log, "tcp: recv 28001").Count);
+			}
+		}
+
+		[Fact]
 		public void LevelGiftIsTakenAtItsLevelAndTheOneAboveWaits()
 		{
 			// Level 30 can be received, level 50 is above the hero's 40 (66003).
@@ -59,6 +76,22 @@ namespace Game.Tests
 				Assert.Contains("Label [无效的兑换码]", dump);
 				Assert.Contains("Label [OK]", dump);
 				Assert.Contains("Label [操作频繁]", dump);
+			}
+		}
+
+		[Fact]
+		public void SevenDayGiftPreviewsTheDaysMountAndReceivesIt()
+		{
+			// Day 1 received, day 2 to receive with the mount preview of model 0 (66005), whose tap
+			// plays its walk.
+			string script = Hero + "10011 66005 int:1 int:2 int:2 int:1 int:0 int:1 str:0 int:1 int:16000 int:1 int:0"
+				+ " int:2 int:1 int:2 str:0 int:1 int:16001 int:3 int:0\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_JIANGLI\n510 click SevenDayPack/selfObjs\n"
+					+ "530 tapon hud\n531 dump\n535 click recevieObj\n", 560);
+				Assert.Matches(@"mountModelPos\s+player\(Clone\)\s+bodyctrl \[walk\]", dump);
+				Assert.Contains("tcp: recv 66002 [02 02]", run.Log);
 			}
 		}
 
@@ -151,6 +184,7 @@ namespace Game.Tests
 					+ "640 dump\n", 660);
 				Assert.Contains("openTime2 [[ff4242]18:00-18:30]", dump);
 				Assert.Contains("tcp: recv 100201", run.Log);
+				Assert.Contains("worldBossNameLabel [炎魔]", dump);
 				Assert.Contains("totalAttackLabel [12345]", dump);
 				Assert.Contains("剩余时间", dump);
 			}

@@ -251,13 +251,15 @@ namespace MelroLix.ARpg.Game
                         }
                     }
                     break;
-                // Keeps the login state and the A flag, and passes the flag on to
-                // RegStaticMethod.SetAPacket.
+                // Keeps the login state and the A flag, passes the flag on to
+                // RegStaticMethod.SetAPacket and the server time (ms since 1970) on to the activity
+                // window as its time of day.
                 case 10002:
                     Command_LoginAccountBack back = (Command_LoginAccountBack)msCommandSys;
                     LoginWindowManager.GetInstance().LoginState = back.state;
                     LoginWindowManager.GetInstance().LoginIsA = back.IsLoginA;
                     RegStaticMethod.SetAPacket(back.IsLoginA);
+                    ActivityWindowManager.GetInstance().CurrentTime = new DateTime(1970, 1, 1).AddMilliseconds(back.CurrentTime).ToString("HH:mm");
                     break;
                 default:
                     break;
