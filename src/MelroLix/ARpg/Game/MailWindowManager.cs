@@ -15,6 +15,7 @@ namespace MelroLix.ARpg.Game
         private MailWindowData data;
         private MAIL openPage;
         private string receiverName = string.Empty;
+        private int mailId;
 
         public static MailWindowManager GetInstance()
         {
@@ -35,11 +36,13 @@ namespace MelroLix.ARpg.Game
         }
 
         /// <summary>
-        /// Opens the window on page; for Write, receiverName fills the receiver.
+        /// Opens the window on page; for Write, receiverName fills the receiver; for Read, mailId
+        /// is the mail shown.
         /// </summary>
         public void Open(MAIL page, string receiverName = "", int mailId = 0)
         {
             openPage = page;
+            this.mailId = mailId;
             this.receiverName = receiverName == null ? string.Empty : receiverName;
             if (LoadOver && data != null)
             {
@@ -66,10 +69,11 @@ namespace MelroLix.ARpg.Game
             if (PlayerGameInfo.GetInst().emailDic.TryGetValue(mailId, out mail))
             {
                 mail.isRead = isRead;
+                mail.isExtract = isExtract;
             }
             if (data != null)
             {
-                data.mailListUI.mailParentTable.Reposition();
+                ShowPage();
             }
         }
 
@@ -95,6 +99,14 @@ namespace MelroLix.ARpg.Game
             if (openPage == MAIL.Write)
             {
                 data.writeListUI.receiverNameInput.value = receiverName;
+            }
+            if (openPage == MAIL.MailList)
+            {
+                window.ShowMailList();
+            }
+            if (openPage == MAIL.Read)
+            {
+                window.ShowReadMail(mailId);
             }
         }
 

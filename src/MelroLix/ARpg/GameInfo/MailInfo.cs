@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace MelroLix.ARpg.GameInfo
 {
     /// <summary>
@@ -5,6 +7,13 @@ namespace MelroLix.ARpg.GameInfo
     /// </summary>
     public class MailInfo
     {
+        public int mailId;
+        public string senderName;
+        public string mailName;
+        public string content;
         public bool isRead;
+        public bool isExtract;
+        public List<int> goodsIdList = new List<int>();
+        public List<int> goodsCountList = new List<int>();
     }
 }
