@@ -218,6 +218,72 @@ namespace Game.Tests
 			}
 		}
 
+		// The mails when the map is entered (NetMailBack.Recevie80010): Rival's gift (1, unread, 5 of
+		// item 16000 and 2 of 16001) and Lily's note (2, read).
+		private const string Mails = "10009 80010 int:2 int:1 str:Rival str:Gift str:\"Take these\" bool:0 bool:0 int:2 int:16000 int:5 int:16001 int:2"
+			+ " int:2 str:Lily str:Hello str:Bye bool:1 bool:0 int:0\n";
+
+		[Fact]
+		public void MailListFromTheNoticeIconThenReadAndItsGoodsTaken()
+		{
+			using (JobRun run = new JobRun(Mails + "80003 80012 int:1 bool:1 bool:0\n80004 80012 int:1 bool:1 bool:1\n"))
+			{
+				string dump = run.Play("500 click Email/1\n530 dump mailListUI\n530 click mailParentTable/1\n540 dump readMailUI\n"
+					+ "540 click getAccessoryBtnObj\n550 dump readMailUI\n", 560);
+				Assert.DoesNotContain("Exception", run.Errors);
+				string[] dumps = dump.Split("UI Root\n");
+				// The rows: Rival's with its goods mark, Lily's read; the mail read shows its goods,
+				// which go once taken.
+				Assert.Contains("1\n              mailNameLbl [Gift]\n              senderNameLbl [Rival]\n              accessoryFlag\n", dumps[1]);
+				Assert.Contains("2\n              mailNameLbl [Hello]\n              senderNameLbl [Lily]\n              isReadSpt\n", dumps[1]);
+				Assert.Contains("mailContentLbl [Take these]", dumps[2]);
+				Assert.Contains("countLbl [5]", dumps[2]);
+				Assert.Contains("getAccessoryBtnObj", dumps[2]);
+				Assert.DoesNotContain("countLbl [5]", dumps[3]);
+				Assert.DoesNotContain("getAccessoryBtnObj", dumps[3]);
+				Assert.Contains("tcp: recv 80003 [00 00 00 01]", run.Log);
+				Assert.Contains("tcp: recv 80004 [00 00 00 01]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void MailReplySentAndAnEmptyReceiverRefused()
+		{
+			using (JobRun run = new JobRun(Mails + "80003 80012 int:1 bool:1 bool:0\n80000 80014\n80000/0000 12013 byte:1 byte:0 int:80005 int:0 str:\"\"\n"))
+			{
+				string dump = run.Play("500 click Email/1\n530 click mailParentTable/1\n540 click replyBtnObj\n1 type mailContentInput Thanks\n"
+					+ "1 click sendBtnObj\n550 dump mailListUI\n550 click writeListUI/tabBtnObj\n1 click sendBtnObj\n560 dump\n", 570);
+				Assert.DoesNotContain("Exception", run.Errors);
+				string[] dumps = dump.Split("UI Root\n");
+				// Sent to Rival (0 gold, no goods), the list shows again with his mail read; without a
+				// receiver the server's tip shows.
+				Assert.Contains("tcp: recv 80000 [00 05 52 69 76 61 6C 00 00 00 00 00 00 06 54 68 61 6E 6B 73]", run.Log);
+				Assert.Contains("senderNameLbl [Rival]\n              isReadSpt\n", dumps[1]);
+				Assert.Contains("tcp: recv 80000 [00 00 00 00 00 00", run.Log);
+				Assert.Contains("Label [收件人名字不能为空]", dumps[2]);
+			}
+		}
+
+		[Fact]
+		public void MailDeletedFromItsPageAndFromTheListSelection()
+		{
+			// Each delete is answered by the mails left (80010) and 80011.
+			using (JobRun run = new JobRun(Mails + "80002/0100000001 80010 int:1 int:2 str:Lily str:Hello str:Bye bool:1 bool:0 int:0\n"
+				+ "80002/0100000001 80011\n80002/0100000002 80010 int:0\n80002/0100000002 80011\n"))
+			{
+				string dump = run.Play("500 click Email/1\n530 click mailParentTable/1\n1 click readMailUI/currentUIObj/deleteBtnObj\n"
+					+ "540 dump mailListUI\n540 click selectBtnObj\n1 click mailListUI/currentUIObj/deleteBtnObj\n550 dump mailListUI\n", 560);
+				Assert.DoesNotContain("Exception", run.Errors);
+				string[] dumps = dump.Split("UI Root\n");
+				Assert.DoesNotContain("mailNameLbl [Gift]", dumps[1]);
+				Assert.Contains("mailNameLbl [Hello]", dumps[1]);
+				Assert.DoesNotContain("mailNameLbl [Hello]", dumps[2]);
+				Assert.Contains("noMailTipObj", dumps[2]);
+				Assert.Contains("tcp: recv 80002 [01 00 00 00 01]", run.Log);
+				Assert.Contains("tcp: recv 80002 [01 00 00 00 02]", run.Log);
+			}
+		}
+
 		[Fact]
 		public void MainWindowKeepsItsLastFourChatLines()
 		{
