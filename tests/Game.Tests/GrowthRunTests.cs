@@ -87,6 +87,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SecondBeautyRefusesAChestTouchAtOneStarAndTakesAHeadTouch()
+		{
+			string script = Open + "10011 69101 int:2 int:1 int:0 int:0 int:0 int:2 int:1 int:2 int:50 int:0 int:0 int:1 int:0 int:2\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Icon("liandan") + "560 click allBTable/0[1]\n570 dump bName\n575 tapon bodyctrl/xiong\n577 dump bodyctrl\n"
+					+ "580 tapon bodyctrl/toubu\n582 dump bodyctrl\n", 585);
+				string[] dumps = dump.Split("ResVerMagager");
+				Assert.Contains("bName [红颜二]", dumps[0]);
+				Assert.Contains("bodyctrl [jujue]", dumps[1]);
+				Assert.Contains("bodyctrl [tou]", dumps[2]);
+			}
+		}
+
+		[Fact]
 		public void SoulPracticeSpendsTheDouqiAndThenStopsForWantOfIt()
 		{
 			string script = Open
@@ -129,6 +144,50 @@ namespace Game.Tests
 				MatchCollection packs = Regex.Matches(dump, @"fireBackPack\r?\n( +)(\S+)");
 				Assert.Equal("0", packs[0].Groups[2].Value);
 				Assert.Equal("backPackScroll", packs[packs.Count - 1].Groups[2].Value);
+			}
+		}
+
+		// The hero at level 45 (the carried shop's storage button asks for it), two level-20 pieces
+		// (cells 101, 102), a level-30 blade (103) and pills (104), the backpack tidied as it opens.
+		private const string MoHeBag = "10011 14000 byte:1 int:1001 int:1 int:35 float:45\n10011 16007 int:40\n"
+			+ "10011 16001 int:4 str:m1 int:100103 short:101 int:1 bool:0 int:0 int:100 int:100 bool:1 bool:1 int:1 int:1 float:40 int:0"
+			+ " str:m2 int:100104 short:102 int:1 bool:0 int:0 int:100 int:100 bool:1 bool:1 int:1 int:2 float:20 int:0"
+			+ " str:m3 int:100105 short:103 int:1 bool:0 int:0 int:100 int:100 bool:1 bool:1 int:1 int:1 float:60 int:0"
+			+ " str:m4 int:16000 short:104 int:5 bool:1 int:0 int:0 int:0\n"
+			+ "16017 16011 byte:0 int:4 str:m1 short:101 int:1 bool:0 str:m2 short:102 int:1 bool:0 str:m3 short:103 int:1 bool:0"
+			+ " str:m4 short:104 int:5 bool:0\n";
+
+		// The role window's backpack icon, the backpack's shop button, the carried shop's storage
+		// button (the MoHe window), its one-key button, then the level-30 blade's tip placing it.
+		private const string MoHeOpen = "500 click mainUIFunctionButtons/BTN_ROLE\n540 tapon beibao/button\n541 click MovieRightBtn\n"
+			+ "600 click backpackButtons/shopBtn\n670 click storageBtn\n700 click oneKeySelectBtnObj\n"
+			+ "720 tapon itemTable/103\n721 click drag\n745 click upBtn\n755 dump messageAreaInfoList\n";
+
+		[Fact]
+		public void MoHeTakesTheLowestLevelPiecesRefusesAnotherLevelAndCompounds()
+		{
+			using (JobRun run = new JobRun(Open + MoHeBag + "16083 16084 byte:2 int:1\n"))
+			{
+				string dump = run.Play(MoHeOpen + "760 click compoundBtnObj\n785 dump \"UI/DuanluWindow\"\n", 790);
+				Assert.Contains("Label [相同等级的装备才能合成!]", dump);
+				Assert.Contains("tcp: recv 16083 [00 00 00 02 00 66 00 02 6D 32 00 65 00 02 6D 31]", run.Log);
+				string result = dump.Split("ResVerMagager")[1];
+				Assert.Contains("7_suipian", result);
+				Assert.Contains("oneKeySelectBtnObj", result);
+			}
+		}
+
+		[Fact]
+		public void MoHeInvalidAnswerKeepsThePiecesInTheBox()
+		{
+			using (JobRun run = new JobRun(Open + MoHeBag + "16083 16084 byte:0 int:0\n"))
+			{
+				string dump = run.Play(MoHeOpen + "760 click compoundBtnObj\n785 dump \"UI/DuanluWindow\"\n", 790);
+				string result = dump.Split("ResVerMagager")[1];
+				Assert.Contains("tcp: recv 16083", run.Log);
+				Assert.Contains("compoundBtnObj", result);
+				Assert.DoesNotContain("oneKeySelectBtnObj", result);
+				Assert.DoesNotContain("7_suipian", result);
 			}
 		}
 	}
