@@ -1,4 +1,6 @@
+using System.IO;
 using System.Text.RegularExpressions;
+using GameServer;
 using Xunit;
 
 namespace Game.Tests
@@ -170,6 +172,86 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 130001 [00 00 00]", run.Log);
 				Assert.Contains("title [跨服战场]", dump);
 			}
+		}
+
+		// The 3v3's battle server (a second stand-in): the fight's countdown and kills when the hero
+		// is in (16070, 130014), the end of the fight when he moves (130005).
+		private const string Battle = "10011 16070 int:10\n"
+			+ "10011 130014 int:2 int:0 int:1001 int:1 int:0 byte:1 bool:1 int:1 int:3001 int:0 int:1 byte:1 bool:1"
+			+ " int:1 int:0 int:1001 int:3001 int:0\n"
+			+ "11105 130005 bool:1 int:2 int:1001 str:Hero int:0 int:1 int:0 bool:0 bool:1"
+			+ " int:3001 str:Moon int:1 int:0 int:1 bool:0 bool:0 int:30 int:20 int:15\n";
+
+		/// <summary>
+		/// The battle server on a free port below 32768: the client reads its port as a short
+		/// (NetKuaFuBack.Recevie130002).
+		/// </summary>
+		private static GameServerHost StartBattleServer(StringWriter log)
+		{
+			System.Random random = new System.Random();
+			while (true)
+			{
+				GameServerHost battle = new GameServerHost(Script.Parse(JobRun.World + Battle), null, random.Next(20000, 32768), 0, log);
+				try
+				{
+					battle.Start();
+					return battle;
+				}
+				catch (System.Net.Sockets.SocketException)
+				{
+				}
+			}
+		}
+
+		/// <summary>Plays the input against a game server whose match names the battle server.</summary>
+		private static string PlayWithBattleServer(string input, int frames, out string gameLog, out string battleLog)
+		{
+			StringWriter log = new StringWriter();
+			using (GameServerHost battle = StartBattleServer(log))
+			{
+				string script = Hero + "130001/000000 130002 sbyte:0 sbyte:0 sbyte:1 int:77 str:127.0.0.1 short:" + battle.TcpPort
+					+ "\n130001/000000 130004 sbyte:1 int:0\n";
+				using (JobRun run = new JobRun(script))
+				{
+					string dump = run.Play("500 click mainUIFunctionButtons/BTN_3V3\n520 click personalMatchObj\n530 click okBtn\n"
+						+ input, frames);
+					gameLog = run.Log;
+					lock (log)
+					{
+						battleLog = log.ToString();
+					}
+					return dump;
+				}
+			}
+		}
+
+		[Fact]
+		public void CrossServerFightRunsOnTheBattleServerAndEndsWithItsResult()
+		{
+			string gameLog, battleLog;
+			string dump = PlayWithBattleServer("700 click show_dead_icon\n701 dump\n710 joystick Joystick(Clone) 1 0 10\n"
+				+ "780 dump\n790 click leavelBtn\n990 dump\n", 1000, out gameLog, out battleLog);
+			Assert.Contains("tcp: recv 130003 [01]", gameLog);
+			Assert.Matches("recv 10007 \\[[0-9A-F ]*73 65 63 72 65 74 01 ", battleLog);
+			Assert.Contains("descriptionLabel [3V3战斗即将开始：]", dump);
+			Assert.Contains("my_head_count [n-战力数字-1]", dump);
+			Assert.Contains("tcp: sent 130005 for 11105", battleLog);
+			Assert.Contains("integral [[b0f5ff]积分30]", dump);
+			Assert.Contains("name [[00ffff]Hero[7fffb2]击杀1[ff4242]死亡0]", dump);
+			// Leaving the result logs in to the game server again.
+			Assert.Equal(2, Regex.Matches(gameLog, "tcp: recv 10007 ").Count);
+		}
+
+		[Fact]
+		public void LeavingTheFightEarlyAsksFirstAndCancelsTheMatch()
+		{
+			string gameLog, battleLog;
+			string dump = PlayWithBattleServer("700 click exit_btn\n705 dump\n710 click okBtn\n900 dump\n", 920,
+				out gameLog, out battleLog);
+			Assert.Contains("itemText [是否退出3V3竞技场]", dump);
+			Assert.DoesNotContain("recv 11105", battleLog);
+			Assert.Equal(2, Regex.Matches(gameLog, "tcp: recv 10007 ").Count);
+			Assert.Contains("tcp: recv 130001 [00 00 01]", gameLog);
 		}
 
 		[Fact]
