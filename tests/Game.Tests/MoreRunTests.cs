@@ -206,6 +206,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FriendRequestsOfTheNoticeIconsAreAcceptedOneByOneIgnoredAndAcceptedAll()
+		{
+			// Ann, Bob and Cid add the hero after his move, Ann twice.
+			string request = "11105/05 21030 int:{0} str:{1} byte:1 short:30 bool:0 bool:1 int:1 str:Town byte:0 byte:0\n";
+			using (JobRun run = new JobRun(string.Format(request, 7101, "Ann") + string.Format(request, 7102, "Bob")
+				+ string.Format(request, 7103, "Cid") + string.Format(request, 7101, "Ann")))
+			{
+				string[] dumps = Dumps(run.Play("250 joystick Joystick(Clone) 1 0 10\n300 dump tipIconList\n301 click Friend/0\n302 dump friendInfo\n"
+					+ "303 click 0_7101/按钮/添加按钮\n304 click 1_7102/按钮/忽略按钮\n305 dump friendInfo\n306 click allAddBtn\n307 dump friendInfo\n", 320));
+				Assert.DoesNotContain("Exception", run.Errors);
+				// One request per player: Ann's second is not counted.
+				Assert.Contains("Friend\n              0\n                count [3]", dumps[0]);
+				Assert.Contains("好友名 [Ann]", dumps[1]);
+				Assert.Contains("好友名 [Cid]", dumps[1]);
+				Assert.DoesNotContain("好友名 [Ann]", dumps[2]);
+				Assert.DoesNotContain("好友名 [Bob]", dumps[2]);
+				Assert.Contains("2_7103", dumps[2]);
+				Assert.DoesNotContain("2_7103", dumps[3]);
+				// Ann and Cid accepted; Bob ignored sends nothing.
+				Assert.Contains("tcp: recv 21002 [01 00 00 1B BD]\ntcp: recv 21002 [01 00 00 1B BF]", run.Log);
+				Assert.DoesNotContain("recv 21002 [01 00 00 1B BE]", run.Log);
+			}
+		}
+
+		[Fact]
 		public void ServerClosingAtTheHeartbeatShowsTheReconnectNoticeUntilTheServerGreetsAgain()
 		{
 			// The server closes the connection at the heartbeat (the empty payload prefix).
