@@ -224,6 +224,9 @@ namespace Game.Tests
 				Assert.DoesNotContain("好友名 [Bob]", dumps[2]);
 				Assert.Contains("2_7103", dumps[2]);
 				Assert.DoesNotContain("2_7103", dumps[3]);
+				// The open requests turn the joystick off; hiding them turns it on again.
+				Assert.DoesNotContain("Joystick(Clone)", dumps[1]);
+				Assert.Contains("Joystick(Clone)", dumps[3]);
 				// Ann and Cid accepted; Bob ignored sends nothing.
 				Assert.Contains("tcp: recv 21002 [01 00 00 1B BD]\ntcp: recv 21002 [01 00 00 1B BF]", run.Log);
 				Assert.DoesNotContain("recv 21002 [01 00 00 1B BE]", run.Log);
