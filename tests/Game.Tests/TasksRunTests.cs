@@ -25,12 +25,14 @@ namespace Game.Tests
 		[Fact]
 		public void TaskListTabsAndTrackerWalk()
 		{
-			// Main line 2001 gathering one herb of three, photo task 2005 to accept.
+			// Main line 2001 gathering one herb of three, photo task 2005 to accept; transport charms
+			// (72) in the bag.
 			using (JobRun run = new JobRun(Common
-				+ "65002 65006 int:2 int:2001 sbyte:1 byte:2 int:1 int:3001 int:1 int:3001 int:2005 sbyte:0 byte:8\n"))
+				+ "65002 65006 int:2 int:2001 sbyte:1 byte:2 int:1 int:3001 int:1 int:3001 int:2005 sbyte:0 byte:8\n"
+				+ "10011 16001 int:1 str:u72 int:72 short:110 int:3 bool:1 int:0 int:0 int:0\n"))
 			{
 				string output = run.Play("500 dump armyAndTaskParentObj\n510 click taskAreaObj/taskOpenBtnObj\n511 click breakBtn\n"
-					+ "530 dump m_arrTag\n540 click m_arrTag/tag1\n550 dump m_arrTag\n600 click breakBtn\n"
+					+ "530 dump m_arrTag\n540 click m_arrTag/tag1\n550 dump m_arrTag\n560 click m_arrTag/tag0\n570 click 2001/按钮/2001[1]\n"
 					+ "610 click mainTaskArea/2001\n650 where SpriteRoot/Sprite_Hero : 1001\n", 660);
 
 				Assert.Contains("2001 [[主][6cd950][采集草药]\\n[99e3ff][ffffff]采集 [ffcc33]草药[ffffff](1/3)]", output);
@@ -38,6 +40,8 @@ namespace Game.Tests
 				Assert.Contains("Label [采集[6cd950]草药[-][1/3]]", output);
 				// ... tab 1 holds the task to accept.
 				Assert.Contains("Label完成状态 [[7a7a7a][可接取]]", output);
+				// The teleport button, with a charm in the bag, teleports to the herb's map and tile.
+				Assert.Contains("tcp: recv 11008 [03 E9 00 14 00 1E 01]", run.Log);
 				// The tracker walks to the herb's side.
 				Assert.Contains("tcp: recv 11105 [02 00 14 00 1E 00 15 00 1F", run.Log);
 				Assert.Contains("at (21.5, 0, 31.5)", output);

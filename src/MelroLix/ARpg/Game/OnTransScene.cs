@@ -6,7 +6,8 @@ namespace MelroLix.ARpg.Game
     /// <summary>
     /// A scene transport request: by a transport point (m_sIndex, the transport type) or, with
     /// useItem, by a transport item (rightMouseFly, isAutoPurchase buys the item when none is
-    /// left), to m_sMapId at m_sPosX, m_sPosY.
+    /// left), to m_sMapId at m_sPosX, m_sPosY. The land battle net logic sends it, listening on
+    /// eCmdType_LandBattleTransSceneResp.
     /// </summary>
     public class OnTransScene : BaseComandData
     {
@@ -24,6 +25,6 @@ namespace MelroLix.ARpg.Game
         {
         }
 
-        public override int VGetCommandType() { return (int)CommandType.eCmdType_TransSence; }
+        public override int VGetCommandType() { return (int)CommandType.eCmdType_LandBattleTransSceneResp; }
     }
 }
