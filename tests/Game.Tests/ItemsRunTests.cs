@@ -17,6 +17,9 @@ namespace Game.Tests
 		private const string Bag = "10011 16007 int:40\n16017 16011 byte:1\n"
 			+ "10011 16008 int:1 str:w1 int:100101 short:1 int:1 bool:1 int:3 int:100 int:90 bool:1 bool:1 int:1 int:1 float:20 int:0\n";
 
+		// The equipment parts open (19107: strengthen and refine; the next two always).
+		private const string Parts = "10011 19107 byte:1 byte:1 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0\n";
+
 		// The last dump, from where it shows the window named.
 		private static string Last(string dumps, string window)
 		{
@@ -67,7 +70,7 @@ namespace Game.Tests
 			// in the weapon slot opens the equipment window on it, and the one strengthen stone
 			// pays for a strengthen the server reports as a success; the soul strengthen, with no
 			// soul stone, is refused.
-			using (JobRun run = new JobRun(Bag + "10011 19107 byte:1 byte:1 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0\n"
+			using (JobRun run = new JobRun(Bag + Parts
 				+ "10011 16001 int:2 str:u2 int:100102 short:101 int:1 bool:0 int:0 int:100 int:100 bool:1 bool:1 int:1 int:1 float:35 int:0"
 				+ " str:u5 int:700015 short:102 int:1 bool:1 int:0 int:0 int:0\n"
 				+ "16003/00650001 16004 short:101 short:1 str:u2 int:1 short:1 short:101 str:w1 int:1\n"
@@ -93,7 +96,7 @@ namespace Game.Tests
 		public void EquipmentInsetTabStaysClosedWithFourPartStates()
 		{
 			// 19107 gives four part states; the inset tab is the fifth and is refused.
-			using (JobRun run = new JobRun(Bag + "10011 19107 byte:1 byte:1 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0\n"))
+			using (JobRun run = new JobRun(Bag + Parts))
 			{
 				string dumps = run.Play(OpenBackPack + "600 click equipItemList/weapon\n610 click equipTipsData/1\n640 click insetTab\n650 dump\n", 680);
 				Assert.Contains("Label [功能暂未开启]", dumps);
@@ -102,14 +105,58 @@ namespace Game.Tests
 			}
 		}
 
+		// The equipment window on the worn bronze sword, then its inheritance tab with the two swords
+		// of table grade 15 and more: the black iron sword (108, strengthened to 2, refine attack 3) and
+		// the frost sword (109), listed frost first; the black iron sword is the source, the frost
+		// sword the target.
+		private const string Inherit = Bag + Parts + "10011 16001 int:2 str:u7 int:100103 short:108 int:1 bool:1 int:2 int:100 int:100 bool:1 bool:1"
+			+ " int:1 int:1 float:40 int:1 int:1 float:3 float:12 str:u8 int:100104 short:109 int:1 bool:1 int:0 int:100 int:100 bool:1 bool:1"
+			+ " int:1 int:1 float:50 int:0\n";
+		private const string InheritInput = OpenBackPack + "600 click equipItemList/weapon\n610 click equipTipsData/1\n640 click inheritTab\n"
+			+ "650 click equipBarParentObj/10001\n660 click equipBarParentObj/10000\n670 dump\n671 click chuangChengBtnObj\n690 dump\n";
+
+		[Fact]
+		public void EquipmentInheritancePassesTheSourcesStrengthenToTheTarget()
+		{
+			// With 20000 gold the cost of 11000 (grade 2 x 15 x 100, strengthen 2 x 1500, 5000) is
+			// paid; the server's answer empties the panel.
+			using (JobRun run = new JobRun(Inherit + "10011 16012 int:0 int:20000 int:0 int:0 int:0 int:0 int:0 int:0 int:0\n"
+				+ "16073 16025 short:109 byte:12 byte:1 int:0\n"))
+			{
+				string dumps = run.Play(InheritInput, 720);
+				Assert.Contains("firstEquipNameLbl [[ffffff]玄铁剑]", dumps);
+				Assert.Contains("secondEquipNameLbl [[4096ff]寒霜剑]", dumps);
+				Assert.Contains("equipAdditionLbl [[6cd950][强化+2]]", dumps);
+				Assert.Contains("consumeGoldCoinsLbl [11000]", dumps);
+				Assert.Contains("tcp: recv 16073 [00 6C 00 02 75 37 00 6D 00 02 75 38]", run.Log);
+				Assert.Contains("firstEquipNameLbl [选择原装备]", Last(dumps, "UI/ZhuangbeiWindow"));
+				Assert.DoesNotContain("Exception", run.Errors);
+			}
+		}
+
+		[Fact]
+		public void EquipmentInheritanceIsRefusedWithTooLittleGold()
+		{
+			// The login's 25 gold is short of the 11000: the cost shows red and nothing is sent.
+			using (JobRun run = new JobRun(Inherit))
+			{
+				string dumps = run.Play(InheritInput, 720);
+				Assert.Contains("consumeGoldCoinsLbl [[ff4242]11000]", dumps);
+				Assert.Contains("Label [金币不足！]", dumps);
+				Assert.DoesNotContain("tcp: recv 16073", run.Log);
+			}
+		}
+
 		[Fact]
 		public void RoleWindowShowsTheHeroAndItsModelWhichADragTurns()
 		{
 			using (JobRun run = new JobRun(string.Empty))
 			{
-				string dumps = run.Play("500 click mainUIFunctionButtons/BTN_ROLE\n520 drag MidInfo/PhotoCtrl 120 0 6\n540 dump\n", 560);
+				string dumps = run.Play("500 click mainUIFunctionButtons/BTN_ROLE\n519 where Model/playerPhoto\n520 drag MidInfo/PhotoCtrl 120 0 6\n"
+					+ "530 where Model/playerPhoto\n540 dump\n", 560);
 				Assert.Contains("RoleName [Hero 10级]", dumps);
 				Assert.Contains("Model\n          playerPhoto\n            player(Clone)", dumps);
+				Assert.Contains("turned (-0, 180, 0)\nModel/playerPhoto at (-160000, -32000, 50) turned (-0, 120, 0)", dumps);
 				Assert.DoesNotContain("Exception", run.Errors);
 			}
 		}
