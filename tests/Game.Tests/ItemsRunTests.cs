@@ -148,6 +148,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void NewEquipmentPromptOffersTheMainTasksWeaponAsTheMainWindowOpens()
+		{
+			// Main-line task 9903 under way and the wooden sword (10002, occupation 1's weapon) held.
+			using (JobRun run = new JobRun("10011 16001 int:1 str:u9 int:10002 short:110 int:1 bool:1 int:0 int:100 int:100 bool:0 bool:0"
+				+ " int:1 int:1 float:10 int:0\n65002 65006 int:1 int:9903 sbyte:1 byte:8\n"))
+			{
+				string dumps = run.Play("500 dump\n", 520);
+				Assert.Contains("UI/NewEquipWindow", dumps);
+				Assert.Contains("tcp: recv 65002 []", run.Log);
+			}
+		}
+
+		[Fact]
 		public void RoleWindowShowsTheHeroAndItsModelWhichADragTurns()
 		{
 			using (JobRun run = new JobRun(string.Empty))
