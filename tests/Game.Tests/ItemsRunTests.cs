@@ -109,8 +109,8 @@ namespace Game.Tests
 		// of table grade 15 and more: the black iron sword (108, strengthened to 2, refine attack 3) and
 		// the frost sword (109), listed frost first; the black iron sword is the source, the frost
 		// sword the target.
-		private const string Inherit = Bag + Parts + "10011 16001 int:2 str:u7 int:100103 short:108 int:1 bool:1 int:2 int:100 int:100 bool:1 bool:1"
-			+ " int:1 int:1 float:40 int:1 int:1 float:3 float:12 str:u8 int:100104 short:109 int:1 bool:1 int:0 int:100 int:100 bool:1 bool:1"
+		private const string Inherit = Bag + Parts + "10011 16001 int:2 str:u7 int:100113 short:108 int:1 bool:1 int:2 int:100 int:100 bool:1 bool:1"
+			+ " int:1 int:1 float:40 int:1 int:1 float:3 float:12 str:u8 int:100114 short:109 int:1 bool:1 int:0 int:100 int:100 bool:1 bool:1"
 			+ " int:1 int:1 float:50 int:0\n";
 		private const string InheritInput = OpenBackPack + "600 click equipItemList/weapon\n610 click equipTipsData/1\n640 click inheritTab\n"
 			+ "650 click equipBarParentObj/10001\n660 click equipBarParentObj/10000\n670 dump\n671 click chuangChengBtnObj\n690 dump\n";
