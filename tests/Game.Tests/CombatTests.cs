@@ -226,8 +226,8 @@ namespace Game.Tests
                 Assert.True(relive.AObj.activeSelf);
                 Assert.Equal(new object[] { "Rival", 16000, 1, (sbyte)2 }, new object[] { relive.killerName, relive.modelId, relive.needNum, relive.reviveType });
 
-                // The player chooses to revive on the spot (2), by hand (0), as the revive window's
-                // buttons do.
+                // A revival on the spot (2), by hand (0): the command whose listener sends 11011 (no
+                // code of the first commit creates it; the revive window's buttons are not in it).
                 Pawn barFor = null;
                 IEngineCommandManager.CommandListenerDeleagate seen = delegate(IEngineCommandDataPtr c) { barFor = ((ReliveUpHealthBar)c).p; };
                 CommandManager.GetIns().VAddListener(seen, 0x2d);
