@@ -1,11 +1,14 @@
 using UnityEngine;
+using MelroLix.ARpg.Engine;
+using MelroLix.ARpg.Lib;
 
 namespace MelroLix.ARpg.Game
 {
     /// <summary>
     /// The revive window shown when the player dies: who killed the player, the item and count a
     /// revival on the spot needs, the revive type and the time before an automatic revival.
-    /// With near set, onClose closes the window without reviving; near is then cleared.
+    /// Its view (ReliveWindow) sends the revival chosen or, when the time runs out, the automatic
+    /// one. With near set, onClose closes the window without reviving; near is then cleared.
     /// </summary>
     public class ReliveWindowManager : BaseUIWindowManager
     {
@@ -17,6 +20,8 @@ namespace MelroLix.ARpg.Game
         public sbyte reviveType;
         public int reviveTime;
         public bool near;
+        private ReliveWindow window;
+        private ReliveWindowData data;
 
         public static ReliveWindowManager GetInstance
         {
@@ -47,6 +52,41 @@ namespace MelroLix.ARpg.Game
             this.reviveTime = reviveTime;
             near = false;
             Open();
+        }
+
+        protected override void LoadResObjOk(string path, Object obj, object parameter, bool isPoolRes)
+        {
+            base.LoadResObjOk(path, obj, parameter, isPoolRes);
+            if (null != m_aObj)
+            {
+                data = UIObject.AddAndCreateConnection<ReliveWindowData>(m_aObj);
+                tm = data;
+                window = new ReliveWindow();
+                window.Init(data);
+                AddWindowToList(window);
+            }
+            OnOpenCallBack();
+        }
+
+        public override void Close()
+        {
+            RemoveWindowFromList(window);
+            base.Close();
+            window = null;
+            data = null;
+        }
+
+        /// <summary>
+        /// Queues the revive command (DeathReliveNetLogic sends it as 11011): type 2 on the spot,
+        /// 1 in town; auto 1 automatic, 0 chosen. Then closes the window.
+        /// </summary>
+        public void Relive(byte type, byte auto)
+        {
+            OnSpriteRelive relive = (OnSpriteRelive)TEngineFactory.CreateCommand(CommandType.eCmdType_Relive);
+            relive.type = type;
+            relive.auto = auto;
+            CommandManager.GetIns().VQueueCommand(relive);
+            Close();
         }
 
         public void onClose()
