@@ -225,17 +225,17 @@ namespace Game.Tests
                 Assert.False(main.AObj.activeSelf);
                 Assert.True(relive.AObj.activeSelf);
                 Assert.Equal(new object[] { "Rival", 16000, 1, (sbyte)2 }, new object[] { relive.killerName, relive.modelId, relive.needNum, relive.reviveType });
+                Assert.Equal("Rival", Child(relive.AObj, "killerNameLbl").GetComponent<UILabel>().text);
+                Assert.Equal("1", Child(relive.AObj, "needNumLbl").GetComponent<UILabel>().text);
 
-                // A revival on the spot (2), by hand (0): the command whose listener sends 11011 (no
-                // code of the first commit creates it; the revive window's buttons are not in it).
+                // Its on-the-spot button revives on the spot (2), by hand (0), and closes it.
                 Pawn barFor = null;
                 IEngineCommandManager.CommandListenerDeleagate seen = delegate(IEngineCommandDataPtr c) { barFor = ((ReliveUpHealthBar)c).p; };
                 CommandManager.GetIns().VAddListener(seen, 0x2d);
-                OnSpriteRelive choice = (OnSpriteRelive)TEngineFactory.CreateCommand(CommandType.eCmdType_Relive);
-                choice.type = 2;
-                CommandManager.GetIns().VQueueCommand(choice);
+                Child(relive.AObj, "nearBtn").SendMessage("OnClick");
                 rig.Until(() => rig.Requests(11011).Count > 0 && !hero.IsDie);
                 Assert.Equal("02 00", rig.Requests(11011)[0]);
+                Assert.False(relive.IsOpen);
                 Assert.Equal(500f, hero.Data.CurrHP);
                 Assert.Equal(0, hero.Data.LifeState);
                 Assert.Equal(new Vector3(18.5f, 0f, 30.5f), hero.Postion);
@@ -245,6 +245,32 @@ namespace Game.Tests
                 CommandManager.GetIns().VRemoveListener(seen, 0x2d);
                 Assert.Same(hero, barFor);
             }
+        }
+
+        [Fact]
+        public void WhenTheReviveWindowsTimeRunsOutTheHeroRevivesInTownByItself()
+        {
+            // The hero dies with one second left to choose (14010); the revival (11011) answers.
+            using (Rig rig = World("17006 11012 int:5001 byte:0 short:20 short:30\n"
+                + "17006 14010 str:Rival int:16000 int:1 sbyte:2 int:1\n"
+                + "11011 11012 int:5001 byte:1 short:18 short:30"))
+            {
+                HumanPawn hero = ActorsManager.Instance.SelfPawn;
+                ReliveWindowManager relive = ReliveWindowManager.GetInstance;
+                MainWindowManager.GetInstance().OnClickSkillButton(101);
+                rig.Until(() => relive.LoadOver);
+                Assert.Equal("1", Child(relive.AObj, "timeLbl").GetComponent<UILabel>().text);
+                // No button is clicked: the automatic revival in town (01 01) once, the window closed.
+                rig.Until(() => rig.Requests(11011).Count > 0 && !hero.IsDie);
+                rig.Frames(30);
+                Assert.Equal(new[] { "01 01" }, rig.Requests(11011).ToArray());
+                Assert.False(relive.IsOpen);
+            }
+        }
+
+        private static GameObject Child(GameObject window, string name)
+        {
+            return window.transform.FindChild(name).gameObject;
         }
 
         [Fact]
