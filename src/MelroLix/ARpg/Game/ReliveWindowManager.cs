@@ -21,7 +21,6 @@ namespace MelroLix.ARpg.Game
         public int reviveTime;
         public bool near;
         private ReliveWindow window;
-        private ReliveWindowData data;
 
         public static ReliveWindowManager GetInstance
         {
@@ -59,7 +58,7 @@ namespace MelroLix.ARpg.Game
             base.LoadResObjOk(path, obj, parameter, isPoolRes);
             if (null != m_aObj)
             {
-                data = UIObject.AddAndCreateConnection<ReliveWindowData>(m_aObj);
+                ReliveWindowData data = UIObject.AddAndCreateConnection<ReliveWindowData>(m_aObj);
                 tm = data;
                 window = new ReliveWindow();
                 window.Init(data);
@@ -73,7 +72,6 @@ namespace MelroLix.ARpg.Game
             RemoveWindowFromList(window);
             base.Close();
             window = null;
-            data = null;
         }
 
         /// <summary>
