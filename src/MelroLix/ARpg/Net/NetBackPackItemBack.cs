@@ -25,6 +25,7 @@ namespace MelroLix.ARpg.Net
             (int)ProtoIndexDown.SMoHeCompleteBack,
             (int)ProtoIndexDown.ShopBack,
             (int)ProtoIndexDown.ShopBackData,
+            (int)ProtoIndexDown.LookOtherPlayerBack,
             (int)ProtoIndexDown.ShopBackDataNew,
             (int)ProtoIndexDown.ShopPurchaseSuccessBAckNew};
         }
@@ -158,6 +159,27 @@ namespace MelroLix.ARpg.Net
             cmd.state = this.ReadByte();
             cmd.countOrPos = this.ReadInt();
             RegisterCommand(cmd);
+        }
+
+        //查看其他玩家 (the answer to 25005): role id, name, level, occupation, combat power, then a
+        //count and the attributes (key, value)
+        public void Recevie25006()
+        {
+            LookOtherPlayerInfo info = new LookOtherPlayerInfo();
+            info.roleId = this.ReadInt();
+            info.name = this.ReadString();
+            info.level = this.ReadInt();
+            info.occupation = this.ReadByte();
+            info.battlePower = this.ReadInt();
+            int count = this.ReadInt();
+            for (int i = 0; i < count; i++)
+            {
+                PropInfo prop = new PropInfo();
+                prop.nKey = this.ReadInt();
+                prop.fValue = this.ReadFloat();
+                info.propList.Add(prop);
+            }
+            BackPackManager.GetInstance().receive_25006(info);
         }
 
         //打开NPC商店: npc, shop type, then the groups of goods (group id, a count and the item ids)

@@ -22,6 +22,7 @@ namespace MelroLix.ARpg.Net
         //商店
         ShopBack = 25001,                   //打开NPC商店
         ShopBackData = 25003,               //回购列表
+        LookOtherPlayerBack = 25006,        //查看其他玩家
         ShopBackDataNew = 100402,           //随身商店商品列表
         ShopPurchaseSuccessBAckNew = 100405,//随身商店购买成功
         //摆摊
