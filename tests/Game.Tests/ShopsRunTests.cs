@@ -17,7 +17,8 @@ namespace Game.Tests
 			+ "26000/0102 26001 byte:1 int:0 short:5 short:0 short:2 short:2 int:0 int:0 int:0 int:1"
 			+ " int:5 int:1001 str:Hero int:10 int:0 byte:1\n"
 			+ "26000/03 26001 byte:3 int:0 short:1 short:0 short:1 short:1 int:0 int:0 int:0 int:2"
-			+ " int:1 int:1001 str:Hero int:5200 int:0 byte:1 int:2 int:2001 str:Top int:4800 int:0 byte:1\n";
+			+ " int:1 int:1001 str:Hero int:5200 int:0 byte:1 int:2 int:2001 str:Top int:4800 int:0 byte:1\n"
+			+ "25005/000007D1 25006 int:2001 str:Top int:80 byte:1 int:4800 int:2 int:9 float:500 int:1 float:40\n";
 
 		// Level 30 (14000), the ranking fight open (19107), the daily window listing it (28002); its state (11213): rank
 		// 12, 3 challenges, challenger Top (role 2001, rank 11) and attack 40/60; its ranking (class
@@ -78,7 +79,7 @@ namespace Game.Tests
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_PHB\n"
 					+ "520 click moreBtnParentObj/moreBtnObj\n540 dump rankingItemUItable\n"
 					+ "550 click childTabObjList/0_101\n570 dump rankingItemUItable\n"
-					+ "580 click rankingItemUItable/1001/childObj\n590 click 1001/childOpenObj/2001\n", 620);
+					+ "580 click rankingItemUItable/1001/childObj\n590 click 1001/childOpenObj/2001\n620 dump otherPlayerPanel\n", 640);
 				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
 				Assert.DoesNotContain("Exception", run.Errors);
 				// Both pages of the level ranking, the own row marked; the last page hides "more".
@@ -96,6 +97,11 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 26000 [01 02]", run.Log);
 				Assert.Contains("tcp: recv 26000 [03 01]", run.Log);
 				Assert.Contains("tcp: recv 25005 [00 00 07 D1 00 00 00 00]", run.Log);
+				// His answer (25006) opens the backpack window on his page.
+				Assert.Contains("name [Top]", dumps[2]);
+				Assert.Contains("lv [80]", dumps[2]);
+				Assert.Contains("OtherBattlePowerMix [4800]", dumps[2]);
+				Assert.Contains("Label [[3cadd2]攻击  [b0f5ff]40]", dumps[2]);
 			}
 		}
 
@@ -220,23 +226,29 @@ namespace Game.Tests
 		{
 			using (JobRun run = new JobRun(Vip))
 			{
-				string dump = run.Play("500 click mainUIFunctionButtons/BTN_CHONGZHI\n520 click debarkData/B_button\n"
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_CHONGZHI\n510 click firstData/B_button\n"
+					+ "512 dump firstPanel\n514 click firstPanel/firstButton\n516 click firstPanel/firstButton\n520 click debarkData/B_button\n"
 					+ "530 click debarkPanel/debarkGetButton\n560 dump diamondGoodsTable\n"
 					+ "570 click diamondGoodsTable/1\n600 dump vipExpPanel\n610 click vipToggleButton\n630 dump vipPanel\n", 650);
 				string[] dumps = dump.Split(new[] { "\nMain\n" }, StringSplitOptions.None);
 				Assert.DoesNotContain("Exception", run.Errors);
+				// The first top-up tab: no message sets its state, so it is claimable (0): the tab's red
+				// point and the claim button; the claim asks for pack 5 once, a second click sends nothing.
+				Assert.Contains("B_Point", dumps[0]);
+				Assert.Contains("buttonText [领取]", dumps[0]);
+				Assert.Single(run.Log.Split('\n'), l => l.Contains("tcp: recv 66002 [05]"));
 				// The goods of gameparams chargeData, the first-purchase bonus of goods 2 not bought yet.
-				Assert.Contains("diamondCountLabel [[ffdc73]980晶钻]", dumps[0]);
-				Assert.Contains("priceLabel [VND 30]", dumps[0]);
-				Assert.Contains("presentDiamondCountLabel [[ffdc73]300晶钻]", dumps[0]);
+				Assert.Contains("diamondCountLabel [[ffdc73]980晶钻]", dumps[1]);
+				Assert.Contains("priceLabel [VND 30]", dumps[1]);
+				Assert.Contains("presentDiamondCountLabel [[ffdc73]300晶钻]", dumps[1]);
 				// Goods 2, the default platform, one; nothing paid, nothing granted.
 				Assert.Contains("tcp: recv 33005 [00 00 00 02 00 00 00 00 00 00 00 01]", run.Log);
-				Assert.Contains("vipExpPercent [60/100]", dumps[1]);
+				Assert.Contains("vipExpPercent [60/100]", dumps[2]);
 				// VIP 1 of 3: its privileges and gift from the VIP table, its price and buy button.
-				Assert.Contains("说明 [打坐经验提高10%]", dumps[2]);
-				Assert.Contains("isOpenLabel [[ffdc73]已激活]", dumps[2]);
-				Assert.Contains("vipGiftCostLabel [50]", dumps[2]);
-				Assert.Contains("purchaseVipGiftButton", dumps[2]);
+				Assert.Contains("说明 [打坐经验提高10%]", dumps[3]);
+				Assert.Contains("isOpenLabel [[ffdc73]已激活]", dumps[3]);
+				Assert.Contains("vipGiftCostLabel [50]", dumps[3]);
+				Assert.Contains("purchaseVipGiftButton", dumps[3]);
 			}
 		}
 
