@@ -78,7 +78,7 @@ namespace MelroLix.ARpg.Game
             // If the prefab failed to load, no window is built, but the open callback still runs.
             if (m_aObj != null)
             {
-                data = m_aObj.GetComponent<BoxAwardData>();
+                data = UIObject.AddAndCreateConnection<BoxAwardData>(m_aObj);
                 window = new BoxAwardWindow();
                 window.data = data;
                 window.VInit();
@@ -129,12 +129,12 @@ namespace MelroLix.ARpg.Game
         public void OnClickExit(GameObject go)
         {
             QiumoxujingManager.GetInstance().SendNextPassEvent();
+            UIEventListener.Get(data.exit_next).onClick -= OnClickExit;
             GetInstance().Close();
             if (MainWindowManager.GetInstance().IsShow)
             {
                 MainWindowManager.GetInstance().JoystickActive = true;
             }
-            UIEventListener.Get(data.exit_next).onClick -= OnClickExit;
             // The auto-fight position is reset 2 seconds later, and only if auto-fight is still on
             // at that moment.
             DelayGuajiPositin_Box = () =>
