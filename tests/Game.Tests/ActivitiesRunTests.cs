@@ -271,5 +271,32 @@ namespace Game.Tests
 				Assert.Contains("剩余时间", dump);
 			}
 		}
+
+		[Fact]
+		public void QiumoPassOffersItsBoxWhichOpensOnceAndRefusesThePriceAboveTheDiamonds()
+		{
+			// In the QiuMoXuJing instance (map 51) the hero's move clears the pass: the box costs 100
+			// of the hero's 150 diamonds (24090, 16012); opening it (24091) gives 3 small healing
+			// pills (24092), leaves 50 diamonds and prices the next box at 200, which the client
+			// refuses without asking; the exit asks for the next pass (24087).
+			string script = Hero + "28001 28002 int:1 int:13 int:2 int:0 int:1 int:0\n"
+				+ "24000 24027 int:51 bool:1\n24000 10010 byte:0 int:51 short:20 short:30\n"
+				+ "10011 16012 int:150 int:0 int:0 int:0 int:0 int:0 int:0 int:0 int:0\n11105/05 24090 int:100\n"
+				+ "24091 24092 int:1 int:16000 int:3\n24091 16012 int:50 int:0 int:0 int:0 int:0 int:0 int:0 int:0 int:0\n"
+				+ "24091 24090 int:200\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_HUODONG\n530 click in_13\n550 click 1简单\n"
+					+ "560 click instanceEnterBtn\n670 joystick Joystick(Clone) 1 0 10\n690 dump \"UI/YansuBaoxiangWindow\"\n"
+					+ "695 click btn_box\n715 dump\n750 click btn_box\n755 dump\n760 click exit_next\n", 780);
+				Assert.Contains("request_price [[b0f5ff]100]", dump);
+				Assert.Contains("name_award [获得[6cd950]小还丹[b0f5ff]*3]", dump);
+				Assert.Contains("itemNum [[b0f5ff]3]", dump);
+				Assert.Contains("request_price [[b0f5ff]200]", dump);
+				Assert.Contains("name_award [[6cd950]晶钻不足，请充值]", dump);
+				Assert.Single(Regex.Matches(run.Log, "tcp: recv 24091 \\[\\]"));
+				Assert.Contains("tcp: recv 24087 []", run.Log);
+			}
+		}
 	}
 }
