@@ -28,6 +28,7 @@ namespace MelroLix.ARpg.Game
             logic.Add(new UIJiaZuNetLogic());
             logic.Add(new UIKuaFuNetLogic());
             logic.Add(new UIMailNetLogic());
+            logic.Add(new UIMountNetLogic());
             logic.Add(new UISkillNetLogic());
             logic.Add(new UITalkMessageNetLogic());
             logic.Add(new UITaskNetLogic());
