@@ -37,6 +37,85 @@ namespace Game.Tests
 			}
 		}
 
+		// The mount's data at world entry (67000: mount 1, model 6101, power 120) and its looks
+		// (67006: mounts 1 and 2); the ids are the ones NetMountBack chose.
+		private const string Mount = "10011 67000 int:1 int:6101 int:0 int:0 int:0 int:0 int:0 int:6 int:13 int:10 int:1 int:5 int:2 int:5 int:9 int:20 int:10 int:10 int:300 int:120\n"
+			+ "10011 67006 int:2 int:1 int:2 int:0\n";
+
+		// The mount window from the role window's mount icon.
+		private const string MountWindow = "500 click mainUIFunctionButtons/BTN_ROLE\n510 tapon zuoqi/button\n510 click MovieLeftBtn\n560 dump mountName\n";
+
+		[Fact]
+		public void MountDataLetsTheMainButtonRideAndGetOff()
+		{
+			string script = Mount + "67001/01 67002 int:1001 int:6101 byte:1\n67001/02 67002 int:1001 int:6101 byte:2\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string riding = run.Play("500 click mountBtn\n540 dump SpriteRoot\n", 545);
+				Assert.Contains("tcp: recv 67001 [01]", run.Log);
+				Assert.Contains("mountDownLbl", riding);
+				Assert.Contains("\n    Mount\n", riding);
+				string off = run.Play("500 click mountBtn\n540 click mountBtn\n580 dump SpriteRoot\n", 585);
+				Assert.Contains("tcp: recv 67001 [02]", run.Log);
+				Assert.Contains("mountUpLbl", off);
+				Assert.DoesNotContain("\n    Mount\n", off);
+			}
+		}
+
+		[Fact]
+		public void MountCultureTurnsToAdvanceAndTheAdvanceShowsTheNextMount()
+		{
+			string script = Mount + "67003/00 67004 byte:0 int:1 int:0 int:0\n"
+				+ "67003/00 67000 int:1 int:6101 int:0 int:1 int:1 int:1 int:1 int:1 int:300 int:140\n"
+				+ "67003/01 67004 byte:1 int:2 int:2 int:0\n"
+				+ "67003/01 67000 int:2 int:6102 int:0 int:0 int:0 int:0 int:0 int:1 int:300 int:240\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(MountWindow + "565 press cultureButton 2\n600 dump blessLabel\n605 press advanceButton 2\n620 dump mountName\n", 625);
+				Assert.Contains("mountName [青鬃马]", dump);
+				Assert.Contains("tcp: recv 67003 [00 00]", run.Log);
+				Assert.Contains("blessLabel [0/100]", dump);
+				Assert.Contains("tcp: recv 67003 [01 00]", run.Log);
+				Assert.Contains("blessBaoJiNumMix [2]", dump);
+				Assert.Contains("mountName [赤焰驹]", dump);
+			}
+		}
+
+		[Fact]
+		public void MountAutoBuyWithTooFewDiamondsSendsNothing()
+		{
+			using (JobRun run = new JobRun(Mount))
+			{
+				string dump = run.Play(MountWindow + "565 click AutoBuyItemButton\n570 press cultureButton 2\n580 dump cancelBtn\n", 585);
+				Assert.Contains("title [晶钻不足]", dump);
+				Assert.DoesNotContain("tcp: recv 67003", run.Log);
+			}
+		}
+
+		[Fact]
+		public void MountAdvanceWithoutSuccessKeepsTheBlessing()
+		{
+			string script = Mount.Replace("int:0 int:0 int:0 int:0 int:0 int:6", "int:0 int:1 int:1 int:1 int:1 int:6")
+				+ "67003/01 67004 byte:1 int:1 int:0 int:20\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(MountWindow + "565 press advanceButton 2\n580 dump blessLabel\n", 585);
+				Assert.Contains("blessLabel [20/100]", dump);
+				Assert.Contains("mountName [青鬃马]", dump);
+			}
+		}
+
+		[Fact]
+		public void MountLookChangeAsksForTheMountTheArrowChose()
+		{
+			using (JobRun run = new JobRun(Mount))
+			{
+				string dump = run.Play(MountWindow + "565 click mountHuanhuaButton\n580 click mountShowRight\n600 click huanhuButton\n610 dump mountHuanHua\n", 615);
+				Assert.Contains("          02\n", dump);
+				Assert.Contains("tcp: recv 67005 [00 00 00 02]", run.Log);
+			}
+		}
+
 		[Fact]
 		public void WingTrainingSendsOnceAndRaisesTheStar()
 		{
