@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using MelroLix.ARpg.Engine;
+using MelroLix.ARpg.Lib;
+using MelroLix.ARpg.Net;
 
 namespace MelroLix.ARpg.Game
 {
@@ -23,6 +25,7 @@ namespace MelroLix.ARpg.Game
         public int LotteryRewardItemIdIndex;
         public bool najieYinDaoIsOpen;
         public bool ShowNajieYinDao;
+        private bool firstOpenDataAsked;
         /// <summary>
         /// The effects the window loaded, by model id, unloaded on close.
         /// </summary>
@@ -66,23 +69,84 @@ namespace MelroLix.ARpg.Game
         }
 
         /// <summary>
-        /// The ring's data, the lottery, its reward and the countdown reward are asked of the
-        /// server by messages whose ids the client code does not give; nothing is sent.
+        /// Asks the ring's data (72001) once an open (InitUI runs again after the intro and the
+        /// refresh clip). The ids are chosen (see NetNaJieBack).
         /// </summary>
         public void RequestFirstOpenData()
         {
+            if (firstOpenDataAsked)
+            {
+                return;
+            }
+            firstOpenDataAsked = true;
+            RequestCommand request = new RequestCommand();
+            request.add(72001);
+            Net.VSendMessage(request);
         }
 
         public void RequestLottery()
         {
+            RequestCommand request = new RequestCommand();
+            request.add(72003);
+            Net.VSendMessage(request);
         }
 
         public void RequestGetReward()
         {
+            RequestCommand request = new RequestCommand();
+            request.add(72005);
+            Net.VSendMessage(request);
         }
 
         public void RequestGetCountDownReward()
         {
+            RequestCommand request = new RequestCommand();
+            request.add(72007);
+            Net.VSendMessage(request);
+        }
+
+        /// <summary>
+        /// The ring's data came (72002): the open window shows it.
+        /// </summary>
+        public void RefreshFirstOpenData()
+        {
+            if (window != null)
+            {
+                window.InitUI();
+                window.RefreshCountDownRewardUI();
+            }
+        }
+
+        protected override void VAddListenerToICommandManagerPtr()
+        {
+            base.VAddListenerToICommandManagerPtr();
+            CommandManager.GetIns().VAddListener(OnLotteryBack, (int)CommandType.eCmdType_NAJIE_LOTTERY_BACK);
+            CommandManager.GetIns().VAddListener(OnTimeRewardBack, (int)CommandType.eCmdType_NAJIE_GET_TIME_REWARD_BACK);
+        }
+
+        protected override void VRemoveListenerToICommandManagerPtr()
+        {
+            base.VRemoveListenerToICommandManagerPtr();
+            CommandManager.GetIns().VRemoveListener(OnLotteryBack, (int)CommandType.eCmdType_NAJIE_LOTTERY_BACK);
+            CommandManager.GetIns().VRemoveListener(OnTimeRewardBack, (int)CommandType.eCmdType_NAJIE_GET_TIME_REWARD_BACK);
+        }
+
+        //抽奖结果: the lottery turns and stops on LotteryRewardItemIdIndex
+        private void OnLotteryBack(IEngineCommandDataPtr cmd)
+        {
+            if (window != null)
+            {
+                window.StartScrollLotteryUI();
+            }
+        }
+
+        //限时奖励领取返回
+        private void OnTimeRewardBack(IEngineCommandDataPtr cmd)
+        {
+            if (window != null)
+            {
+                window.RefreshCountDownRewardUI();
+            }
         }
 
         protected override void LoadResObjOk(string path, UnityEngine.Object obj, object parameter, bool isPoolRes)
@@ -110,6 +174,7 @@ namespace MelroLix.ARpg.Game
                 window = null;
             }
             data = null;
+            firstOpenDataAsked = false;
             foreach (string effPath in effInfo.Values)
             {
                 ResourceLoad.UnLoadAssetBundle(effPath, null, true);
