@@ -190,5 +190,69 @@ namespace Game.Tests
 				Assert.DoesNotContain("7_suipian", result);
 			}
 		}
+
+		// The ring (ids chosen in NetNaJieBack): the bag's forty cells, then 72002 answering the data
+		// request 72001 with the given draws left: credits 7, the cells 16000 and 100103, no
+		// achievements, the countdown with its reward ready (two marks, 16000 x2); the draw stops
+		// on cell 2, its reward leaves no draw, the countdown reward fills one mark.
+		private static string Ring(int draws)
+		{
+			return Open + "10011 16007 int:40\n"
+				+ "72001 72002 byte:7 byte:" + draws + " int:2 int:16000 int:100103 int:0 bool:1 bool:1 int:2 long:600000 int:1 byte:1 int:16000 int:2 bool:1\n"
+				+ "72003 72004 int:1\n72005 72006 byte:12 byte:0 int:2 int:16000 int:10002\n"
+				+ "72007 72008 bool:1 bool:0 int:1 long:600000 int:1 byte:1 int:16000 int:2 bool:1\n";
+		}
+
+		[Fact]
+		public void RingShowsItsDataAndTheCountdownReward()
+		{
+			using (JobRun run = new JobRun(Ring(1)))
+			{
+				string dump = run.Play("500 click najieBtnObj\n530 dump\n", 535);
+				Assert.Equal(1, Count(run.Log, "tcp: recv 72001 []"));
+				Assert.Contains("remainLotteryNum [x5]", dump);
+				Assert.Contains("lotteryTemplateObj(Clone)", dump);
+				Assert.Contains("timeRewardBtnObj", dump);
+			}
+		}
+
+		[Fact]
+		public void RingDrawStopsOnTheServersCellAndAsksItsReward()
+		{
+			using (JobRun run = new JobRun(Ring(1)))
+			{
+				string dump = run.Play("500 click najieBtnObj\n530 click lotteryBtnObj\n700 dump\n", 705);
+				Assert.Contains("tcp: recv 72003 []", run.Log);
+				Assert.Contains("tcp: recv 72005 []", run.Log);
+				string cells = dump.Split("rewardList")[1].Split("starRow")[0];
+				Assert.DoesNotContain("selectedSpt", cells.Split("reward2")[0]);
+				Assert.Contains("selectedSpt", cells.Split("reward2")[1]);
+				Assert.Contains("bodyctrl [xianjiang]", dump);
+			}
+		}
+
+		[Fact]
+		public void RingCountdownRewardIsTakenAndItsDialogCloses()
+		{
+			using (JobRun run = new JobRun(Ring(1)))
+			{
+				string dump = run.Play("500 click najieBtnObj\n530 click timeRewardBtnObj\n540 dump\n", 545);
+				Assert.Contains("tcp: recv 72007 []", run.Log);
+				Assert.DoesNotContain("timeRewardBtnObj", dump);
+				Assert.Contains("Foreground", dump);
+			}
+		}
+
+		[Fact]
+		public void RingDrawWithoutDrawsLeftIsRefused()
+		{
+			using (JobRun run = new JobRun(Ring(0)))
+			{
+				string dump = run.Play("500 click najieBtnObj\n530 click lotteryBtnObj\n535 dump\n", 540);
+				Assert.Contains("remainLotteryNum [x1]", dump);
+				Assert.Contains("Label [星星数量不足，快去获取星星吧！]", dump);
+				Assert.DoesNotContain("tcp: recv 72003", run.Log);
+			}
+		}
 	}
 }
