@@ -18,7 +18,7 @@ namespace MelroLix.ARpg.Engine
         eCmdType_AutoFindRoad = 205,
         eCmdType_CameraZoom = 206,
         eCmdType_ChangeAvaterOK = 207,
-        ECmdType_ChangeLine = 208,
+        ECmdType_ChangeLine = 209,  // the line change, as eCmdType_ChangeLine: LandBattleNetLogic listens on this name
         eCmdType_ChangeLine = 209,
         eCmdType_ChangeViewEnter = 210,
         eCmdType_ChangeWeaponOK = 211,
