@@ -1,0 +1,80 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The field fight run from the start (as the field fight section of stubs/Player/activities.input
+	/// does): onto the field fight line from the map's line buttons, the fight there, the result
+	/// window's final ranking, and leaving; and the rules those paths rest on.
+	/// </summary>
+	public class FieldFightRunTests
+	{
+		// Lines 1 and 2 (10004); line 2 is answered by the field fight's second confirmation (11016),
+		// the confirmed change (10109 with 0 1) by line 100, the field fight line, with line 1 left.
+		private const string Lines = "10011 10004 str:127.0.0.1 str:8081 int:2 byte:1 str:L1 int:10 byte:2 str:L2 int:300\n"
+			+ "10109/0201 11016 byte:1 int:100\n"
+			+ "10109/0001 10110 byte:1 byte:100\n"
+			+ "10109/0001 10004 str:127.0.0.1 str:8081 int:1 byte:1 str:L1 int:10\n";
+
+		// The hero's way onto the field fight line: the map, line 2, the confirmation, the map closed.
+		private const string Enter = "500 click smallMapPlane\n520 click serverLineBtnList/2\n530 click okBtn\n545 click closeBtnObj\n";
+
+		// The field fight's state (91010) for the map's request on the field fight line (91009 with 0).
+		private static string State(int fightState)
+		{
+			return "91009/00 91010 long:0 long:0 long:0 byte:" + fightState + " int:0\n";
+		}
+
+		[Fact]
+		public void FieldFightLineIsEnteredRefusesActivitiesAndQuittingInCombatAndIsLeft()
+		{
+			// The hero fights on entering (15111 in action) and no longer after the map's request.
+			string script = Lines + "10109/0001 15111 int:1001 byte:0 bool:1\n91009/00 15111 int:1001 byte:0 bool:0\n"
+				+ "10109/0101 10110 byte:1 byte:1\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Enter + "560 dump mainUIFunctionButtons\n565 click mainUIFunctionButtons/BTN_HUODONG\n"
+					+ "570 click mainUIFunctionButtons/BTN_QUITFIELDFIGHT\n575 click smallMapPlane\n590 click closeBtnObj\n"
+					+ "600 click mainUIFunctionButtons/BTN_QUITFIELDFIGHT\n610 click okBtn\n630 dump\n", 650);
+				Assert.Contains("tcp: recv 10109 [02 01]", run.Log);
+				Assert.Contains("tcp: recv 10109 [00 01]", run.Log);
+				Assert.Contains("BTN_QUITFIELDFIGHT", dump);
+				Assert.Contains("Label [您正在野外争夺中，无法参与日常活动]", dump);
+				Assert.Contains("Label [战斗状态中，无法直接退出野外争夺]", dump);
+				Assert.Contains("tcp: recv 10109 [01 01]", run.Log);
+				Assert.Equal(2, Regex.Matches(run.Log, "tcp: sent 10110 for 10109").Count);
+				Assert.DoesNotContain("BTN_QUITFIELDFIGHT", dump.Substring(dump.LastIndexOf("UI Root")));
+			}
+		}
+
+		[Fact]
+		public void FightOverOpensTheResultWithTheMapsFinalRanking()
+		{
+			string script = Lines + State(2) + "91007 91008 int:1001 byte:2 byte:0 int:2 byte:1 str:Sky int:3200 str:Lily int:860"
+				+ " byte:1 int:45 byte:2 str:Star int:2100 str:Mo int:540 byte:2 int:42\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Enter + "560 click smallMapPlane\n590 dump \"UI/FieldFightCalcWindow\"\n", 600);
+				Assert.Contains("tcp: recv 91009 [00]", run.Log);
+				Assert.Contains("tcp: recv 91007 [00 00 03 E9]", run.Log);
+				Assert.Contains("titleNameLbl [新手村-最终排名]", dump);
+				Assert.Matches(@"rankingLbl \[\[3cadd2\]1\]\s+jiaZuNameLbl \[\[3cadd2\]Sky\]\s+jiaZuScoreLbl \[\[3cadd2\]3200\]"
+					+ @"\s+jiaZuStarMemberLbl \[\[3cadd2\]Lily\]\s+memberScoreLbl \[\[3cadd2\]860\]", dump);
+				Assert.Matches(@"rankingLbl \[\[3cadd2\]3\]\s+jiaZuNameLbl \[\[3cadd2\]\]", dump);
+			}
+		}
+
+		[Fact]
+		public void FightNotOverOpensNoResult()
+		{
+			using (JobRun run = new JobRun(Lines + State(1)))
+			{
+				string dump = run.Play(Enter + "560 click smallMapPlane\n590 dump\n", 600);
+				Assert.Contains("tcp: sent 91010 for 91009", run.Log);
+				Assert.DoesNotContain("recv 91007", run.Log);
+				Assert.DoesNotContain("UI/FieldFightCalcWindow", dump);
+			}
+		}
+	}
+}
