@@ -121,7 +121,7 @@ public class ItemTipsWindow : UIWindow
 
     /// <summary>
     /// The upgrade label is checked first and returns on its own. After that, the MoHe window takes
-    /// precedence over panel type. Panel types other than 5 and 8 only close the tip.
+    /// precedence over panel type. Panel types other than 5, 8 and 2 (the stall) only close the tip.
     /// </summary>
     private void onClickUseButton(GameObject go)
     {
@@ -170,6 +170,10 @@ public class ItemTipsWindow : UIWindow
                 case 8:
                     // 附件列表
                     MailWindowManager.GetInstance().AddGoodsToAccessoryUI();
+                    break;
+                case 2:
+                    // 摊位放置
+                    BaiTanWindowManage.GetInstance().ShowShellItem(_windowData.itemTipsData.itemPos);
                     break;
             }
         }

@@ -1,8 +1,10 @@
 namespace MelroLix.ARpg.Net
 {
     /// <summary>
-    /// Stall (摆摊) replies (UIBaiTanNetLogic consumes them). The stall records (BaiTan*Info) declare
-    /// no fields, so those messages carry nothing the client reads beyond their code.
+    /// Stall (摆摊) replies (UIBaiTanNetLogic consumes them). The client code gives no stall request
+    /// ids; those BaiTanWindowManage sends are chosen next to their replies: 100003 the list page
+    /// (100004), 100005 a stall (100006), 100007 start or stop selling (100006), 100026 a purchase
+    /// (100027), 100028 a good put up (100029).
     /// </summary>
     public class NetBaiTanBack : TNetBack
     {
@@ -19,19 +21,39 @@ namespace MelroLix.ARpg.Net
             (int)ProtoIndexDown.SendShopServerRemoveBaiTanID};
         }
 
-        //摊位列表
+        //摊位列表: page, pages, count, then per stall its owner's role id and its name
         public void Recevie100004()
         {
             Command_100004 cmd = new Command_100004();
             cmd.cmd = 100004;
+            cmd.info.page = this.ReadShort();
+            cmd.info.maxPage = this.ReadShort();
+            int count = this.ReadInt();
+            for (int i = 0; i < count; i++)
+            {
+                BaiTanOneTanWeiInfo row = new BaiTanOneTanWeiInfo();
+                row.roleId = this.ReadInt();
+                row.name = this.ReadString();
+                cmd.info.list.Add(row);
+            }
             RegisterCommand(cmd);
         }
 
-        //其他玩家摊位
+        //其他玩家摊位 (or the own one): owner, name, selling, count, then each good as in 100029
         public void Recevie100006()
         {
             Command_100006 cmd = new Command_100006();
             cmd.cmd = 100006;
+            cmd.info.roleId = this.ReadInt();
+            cmd.info.name = this.ReadString();
+            cmd.info.isSelling = this.ReadBool();
+            int count = this.ReadInt();
+            for (int i = 0; i < count; i++)
+            {
+                BaiTanShellBaseInfo good = new BaiTanShellBaseInfo();
+                ReadGood(good);
+                cmd.info.goods.Add(good);
+            }
             RegisterCommand(cmd);
         }
 
@@ -59,19 +81,21 @@ namespace MelroLix.ARpg.Net
             RegisterCommand(cmd);
         }
 
-        //物品售出
+        //物品售出: the good as in 100029, with the count left
         public void Recevie100027()
         {
             Command_100027 cmd = new Command_100027();
             cmd.cmd = 100027;
+            ReadGood(cmd.info);
             RegisterCommand(cmd);
         }
 
-        //物品上架
+        //物品上架: slot, item, count, money type, price
         public void Recevie100029()
         {
             Command_100029 cmd = new Command_100029();
             cmd.cmd = 100029;
+            ReadGood(cmd.info);
             RegisterCommand(cmd);
         }
 
@@ -82,6 +106,15 @@ namespace MelroLix.ARpg.Net
             cmd.cmd = 100038;
             cmd.removeID = this.ReadInt();
             RegisterCommand(cmd);
+        }
+
+        private void ReadGood(BaiTanShellBaseInfo good)
+        {
+            good.pos = this.ReadInt();
+            good.itemId = this.ReadInt();
+            good.num = this.ReadInt();
+            good.moneyType = this.ReadByte();
+            good.price = this.ReadInt();
         }
     }
 }
