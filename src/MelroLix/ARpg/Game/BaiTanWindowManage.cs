@@ -41,7 +41,7 @@ namespace MelroLix.ARpg.Game
         /// </summary>
         public List<int> removedIds = new List<int>();
         /// <summary>
-        /// Which button of an item tip opened the stall: 0 or 1.
+        /// Which button of an item tip was clicked: 0 buy, 1 look.
         /// </summary>
         public int tipsType;
         /// <summary>
@@ -72,7 +72,8 @@ namespace MelroLix.ARpg.Game
         }
 
         /// <summary>
-        /// A stall button of an item tip: the stall opens, or stays open, for the item.
+        /// A stall button of an item tip: the stall opens, or stays open, for the item; buy (0) opens
+        /// the buy panel of the good whose tip shows.
         /// </summary>
         public void TipsBtnClick(int type)
         {
@@ -443,11 +444,14 @@ namespace MelroLix.ARpg.Game
 
         public override void Close()
         {
+            if (data != null)
+            {
+                BackPackManager.GetInstance().openPanelType = eOpenPart.eBPT_ItemOpen;
+            }
             base.Close();
             data = null;
             oneTanWeiInfo = null;
             selectGood = null;
-            BackPackManager.GetInstance().openPanelType = eOpenPart.eBPT_ItemOpen;
         }
     }
 }
