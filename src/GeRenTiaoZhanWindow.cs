@@ -139,6 +139,7 @@ public class GeRenTiaoZhanWindow : UIWindow {
         if(levelID != currentFuBenID)
         {
             itemDataDic[levelID].SelectedBG.gameObject.SetActive(true);
+            itemDataDic[levelID].UnSelectedBG.gameObject.SetActive(false);
             itemDataDic[currentFuBenID].SelectedBG.gameObject.SetActive(false);
             itemDataDic[currentFuBenID].UnSelectedBG.gameObject.SetActive(true);
             currentFuBenID = levelID;
