@@ -968,7 +968,7 @@ namespace MelroLix.ARpg.Game
         private IEnumerator SearchAttackerMode()
         {
             GameObject obj = null;
-            string name = string.Format("Sprite/Sprite_Player : {0}", 99999);
+            string name = string.Format("SpriteRoot/Sprite_Player : {0}", 99999);
             int i = 0;
             while (true)
             {
@@ -1034,7 +1034,7 @@ namespace MelroLix.ARpg.Game
         private IEnumerator SearchDefencerMode()
         {
             GameObject obj = null;
-            string name = string.Format("Sprite/Sprite_Player : {0}", 99998);
+            string name = string.Format("SpriteRoot/Sprite_Player : {0}", 99998);
             int i = 0;
             while (true)
             {

@@ -16,6 +16,9 @@ namespace MelroLix.ARpg.Net
             return new int[]{
             //风云榜界面信息
             11213,
+            // The ranking fight's result (id chosen: 11215, between the reward request 11214 and
+            // the leave request 11217, as no first-commit line names it).
+            11215,
             // The honour shop's page and a purchase in it (no first-commit line names these ids:
             // chosen after the requests 100499 and 100501).
             100500, 100502};
@@ -60,6 +63,19 @@ namespace MelroLix.ARpg.Net
             if (FengYunShopWindowManager.GetInst().GetWindow() != null)
             {
                 FengYunShopWindowManager.GetInst().GetWindow().ResetSoldItemState(bought);
+            }
+        }
+
+        //风云榜挑战结果: the fight's FENGYUNBANG_MODEL (1 lost, 2 won). The ranking fight window
+        //opens again when the hero is back in the world (battleFlag) and shows it; a lost fight
+        //first opens the defeat window, whose buttons leave the fight (11217).
+        public void Recevie11215()
+        {
+            FengYunBangWindowManager.currentModel = (FENGYUNBANG_MODEL)this.ReadByte();
+            FengYunBangWindowManager.battleFlag = true;
+            if (FengYunBangWindowManager.currentModel == FENGYUNBANG_MODEL.FAILED)
+            {
+                ShiBaiWindowManager.GetInstance().Open();
             }
         }
 
