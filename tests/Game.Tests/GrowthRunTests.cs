@@ -51,11 +51,11 @@ namespace Game.Tests
 			string script = Mount + "67001/01 67002 int:1001 int:6101 byte:1\n67001/02 67002 int:1001 int:6101 byte:2\n";
 			using (JobRun run = new JobRun(script))
 			{
-				string riding = run.Play("500 click mountBtn\n540 dump SpriteRoot\n", 545);
+				string riding = run.Play("500 click mountBtn\n540 dump Sprite\n", 545);
 				Assert.Contains("tcp: recv 67001 [01]", run.Log);
 				Assert.Contains("mountDownLbl", riding);
 				Assert.Contains("\n    Mount\n", riding);
-				string off = run.Play("500 click mountBtn\n540 click mountBtn\n580 dump SpriteRoot\n", 585);
+				string off = run.Play("500 click mountBtn\n540 click mountBtn\n580 dump Sprite\n", 585);
 				Assert.Contains("tcp: recv 67001 [02]", run.Log);
 				Assert.Contains("mountUpLbl", off);
 				Assert.DoesNotContain("\n    Mount\n", off);

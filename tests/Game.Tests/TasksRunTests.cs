@@ -33,7 +33,7 @@ namespace Game.Tests
 			{
 				string output = run.Play("500 dump armyAndTaskParentObj\n510 click taskAreaObj/taskOpenBtnObj\n511 click breakBtn\n"
 					+ "530 dump m_arrTag\n540 click m_arrTag/tag1\n550 dump m_arrTag\n560 click m_arrTag/tag0\n570 click 2001/按钮/2001[1]\n"
-					+ "610 click mainTaskArea/2001\n650 where SpriteRoot/Sprite_Hero : 1001\n", 660);
+					+ "610 click mainTaskArea/2001\n650 where Sprite/Sprite_Hero : 1001\n", 660);
 
 				Assert.Contains("2001 [[主][6cd950][采集草药]\\n[99e3ff][ffffff]采集 [ffcc33]草药[ffffff](1/3)]", output);
 				// The back button pressed at once leaves the task window open on tab 0 ...

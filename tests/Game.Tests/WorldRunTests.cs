@@ -77,12 +77,12 @@ namespace Game.Tests
 			using (JobRun run = new JobRun(Hero + Player(7002, "Passer", 16, 26)
 				+ "11105 11106 byte:0 int:7002 byte:2 short:16 short:26 short:16 short:24\n11111 11220 byte:0 int:7002\n"))
 			{
-				string output = run.Play("500 joystick Joystick(Clone) 1 0 30\n525 where SpriteRoot/Sprite_Player : 7002\n"
-					+ "540 where SpriteRoot/Sprite_Hero : 1001\n560 dump\n", 570);
+				string output = run.Play("500 joystick Joystick(Clone) 1 0 30\n525 where Sprite/Sprite_Player : 7002\n"
+					+ "540 where Sprite/Sprite_Hero : 1001\n560 dump\n", 570);
 				Assert.DoesNotContain("Exception", run.Errors);
-				Assert.Contains("SpriteRoot/Sprite_Player : 7002 at (16.5, 0, 24.5)", output);
-				Assert.Contains("SpriteRoot/Sprite_Hero : 1001 at (25.5, 0, 30.5)", output);
-				Assert.DoesNotContain("Sprite_Player : 7002\n", output.Substring(output.IndexOf("SpriteRoot\n")));
+				Assert.Contains("Sprite/Sprite_Player : 7002 at (16.5, 0, 24.5)", output);
+				Assert.Contains("Sprite/Sprite_Hero : 1001 at (25.5, 0, 30.5)", output);
+				Assert.DoesNotContain("Sprite_Player : 7002\n", output.Substring(output.IndexOf("\nSprite\n")));
 				// One move to the east from (20.5, 30.5), then the stop at tile (25, 30).
 				string[] moves = Requests(run, 11105);
 				Assert.Single(moves);
@@ -100,11 +100,11 @@ namespace Game.Tests
 			{
 				string output = run.Play("500 joystick Joystick(Clone) 1 0 30\n545 click smallMapObj/smallMapPlane\n"
 					+ "560 dump map_1001(Clone)/NPC_23_22_\n565 click map_1001(Clone)/NPC_23_22_\n600 click closeBtnObj\n"
-					+ "645 where SpriteRoot/Sprite_Hero : 1001\n660 tap 449 256\n705 where SpriteRoot/Sprite_Hero : 1001\n", 710);
+					+ "645 where Sprite/Sprite_Hero : 1001\n660 tap 449 256\n705 where Sprite/Sprite_Hero : 1001\n", 710);
 				Assert.DoesNotContain("Exception", run.Errors);
 				Assert.Matches("NPC_23_22_\n +pointPosSpt \\[地图-功能图标-NPC点\\]\n +bgSprite\n +nameLbl \\[村长\\]", output);
-				Assert.Contains("SpriteRoot/Sprite_Hero : 1001 at (23.5, 0, 22.5)", output);
-				Assert.Contains("SpriteRoot/Sprite_Hero : 1001 at (25.5, 0, 20.5)", output);
+				Assert.Contains("Sprite/Sprite_Hero : 1001 at (23.5, 0, 22.5)", output);
+				Assert.Contains("Sprite/Sprite_Hero : 1001 at (25.5, 0, 20.5)", output);
 				// The path of 10 steps from tile (25, 30) by (28, 28), then a line from (23, 22)
 				// to (25, 20).
 				string[] moves = Requests(run, 11105);
@@ -177,9 +177,9 @@ namespace Game.Tests
 			// The wolf stands on the ground: the tap's ray meets its box first.
 			using (JobRun run = new JobRun(Hero + Wolf(23, 30)))
 			{
-				string output = run.Play("500 tap 481 150\n540 where SpriteRoot/Sprite_Hero : 1001\n545 dump targetEnemyObj\n", 550);
+				string output = run.Play("500 tap 481 150\n540 where Sprite/Sprite_Hero : 1001\n545 dump targetEnemyObj\n", 550);
 				Assert.DoesNotContain("Exception", run.Errors);
-				Assert.Contains("SpriteRoot/Sprite_Hero : 1001 at (20.5, 0, 30.5)", output);
+				Assert.Contains("Sprite/Sprite_Hero : 1001 at (20.5, 0, 30.5)", output);
 				Assert.Contains("targetEnemyNameAndLevelLbl [野狼 LV.5]", output);
 				Assert.Empty(Requests(run, 11105));
 			}

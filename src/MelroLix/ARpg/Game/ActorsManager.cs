@@ -99,7 +99,7 @@ namespace MelroLix.ARpg.Game
             {
                 if (spriteRoot == null)
                 {
-                    spriteRoot = CreateRoot("SpriteRoot");
+                    spriteRoot = CreateRoot("Sprite");
                 }
                 return spriteRoot;
             }
