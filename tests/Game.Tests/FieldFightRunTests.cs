@@ -6,7 +6,8 @@ namespace Game.Tests
 	/// <summary>
 	/// The field fight run from the start (as the field fight section of stubs/Player/activities.input
 	/// does): onto the field fight line from the map's line buttons, the fight there, the result
-	/// window's final ranking, and leaving; and the rules those paths rest on.
+	/// window's final ranking, and leaving; into it from the field fight window (its map points, their
+	/// dialogs and the transfer); and the rules those paths rest on.
 	/// </summary>
 	public class FieldFightRunTests
 	{
@@ -74,6 +75,52 @@ namespace Game.Tests
 				Assert.Contains("tcp: sent 91010 for 91009", run.Log);
 				Assert.DoesNotContain("recv 91007", run.Log);
 				Assert.DoesNotContain("UI/FieldFightCalcWindow", dump);
+			}
+		}
+
+		// The field fight window's state (91002 for 91001: fighting, map 78 with a family) and the bag's
+		// transfer charms (16001); the transfer to map 78 (11008) puts the hero on line 2 there.
+		private const string Window = "91001 16001 int:1 str:u72 int:72 short:110 int:3 bool:1 int:0 int:0 int:0\n"
+			+ "91001 91002 long:0 long:1800000 long:0 byte:1 int:1 int:78 byte:1 byte:0 int:1 byte:1 str:Sky int:3200 str:Lily"
+			+ " int:860 byte:1 int:45\n"
+			+ "11008/004E 10110 byte:1 byte:2\n11008/004E 10010 byte:0 int:78 short:20 short:30\n";
+
+		// The window from the main window's button, map 78's point, its go button and the transfer.
+		private const string Go = "500 click mainUIFunctionButtons/BTN_YEWAI\n530 click point78\n535 dump\n"
+			+ "540 click goToDialogUI/currentObj/goToBtn\n545 click moveDialogUI/current/transBtn\n";
+
+		[Fact]
+		public void FieldFightWindowShowsTheMapsAndItsTransferTakesTheHeroOntoTheFieldFightLine()
+		{
+			using (JobRun run = new JobRun(Lines + Window))
+			{
+				string dump = run.Play(Go + "640 click okBtn\n670 dump mainUIFunctionButtons\n", 680);
+				Assert.Contains("tcp: recv 91001 []", run.Log);
+				Assert.Contains("fightTitleLbl [争夺中]", dump);
+				Assert.Contains("noticeFightTimeLbl [剩余时间：00:30:00]", dump);
+				Assert.Contains("nameLbl [玛哈尔雅 争夺中]", dump);
+				Assert.Contains("nameLbl [石化平原 未开始]", dump);
+				Assert.Matches(@"titleLbl \[玛哈尔雅\][\s\S]*r1 \[1\. Sky\]", dump);
+				Assert.Contains("tcp: recv 11008 [00 4E 00 14 00 1E 00]", run.Log);
+				Assert.Contains("tcp: recv 10109 [02 01]", run.Log);
+				Assert.Contains("tcp: recv 10109 [00 01]", run.Log);
+				Assert.Contains("BTN_QUITFIELDFIGHT", dump.Substring(dump.LastIndexOf("UI Root")));
+			}
+		}
+
+		[Fact]
+		public void FieldFightStartChangesTheLineOnlyOnce()
+		{
+			// Leaving the field fight line, the server puts the hero on map 78 again: with the start used
+			// up, entering it asks for no line.
+			string script = Lines + Window + "10109/0101 10110 byte:1 byte:1\n10109/0101 10010 byte:0 int:78 short:20 short:30\n";
+			using (JobRun run = new JobRun(script))
+			{
+				run.Play(Go + "640 click okBtn\n660 click mainUIFunctionButtons/BTN_QUITFIELDFIGHT\n670 click okBtn\n760 dump\n", 770);
+				Assert.Single(Regex.Matches(run.Log, @"tcp: recv 10109 \[01 01\]"));
+				Assert.Contains("tcp: sent 10010 for 10109", run.Log);
+				Assert.Equal(3, Regex.Matches(run.Log, "tcp: recv 10011").Count);
+				Assert.Single(Regex.Matches(run.Log, @"tcp: recv 10109 \[02 01\]"));
 			}
 		}
 	}

@@ -8,7 +8,8 @@ namespace MelroLix.ARpg.Net
     /// Field fight (历劫试炼) replies; the family info it uses (32011) is read by NetJiaZuBack. The
     /// ids are chosen next to UIFieldFightNetLogic's requests (ids chosen: 91008 answers 91007, the
     /// final ranking of the map asked for; 91010 answers 91009, the field fight's state that the
-    /// map window asks for on a field fight line). Both fill FieldFightCalcWindowManager.fightInfo.
+    /// map window asks for on a field fight line; 91002 answers 91001, the same state that the field
+    /// fight window asks for). All fill FieldFightCalcWindowManager.fightInfo.
     /// </summary>
     public class NetFieldFightBack : TNetBack
     {
@@ -20,6 +21,8 @@ namespace MelroLix.ARpg.Net
             return new int[]{
             //最终排名
             91008,
+            //野外争夺信息
+            91002,
             //野外争夺状态
             91010};
         }
@@ -39,6 +42,22 @@ namespace MelroLix.ARpg.Net
         //ReadMapInfo reads it); a fight that is over opens the result window
         public void Recevie91010()
         {
+            FieldFightInfo info = ReadFightInfo();
+            if (info.fightState == FightOver && !FieldFightCalcWindowManager.GetInstance().IsOpen)
+            {
+                FieldFightCalcWindowManager.GetInstance().Open();
+            }
+        }
+
+        //野外争夺信息: as 91010 reads it, shown by the field fight window
+        public void Recevie91002()
+        {
+            ReadFightInfo();
+            FieldFightWindowManager.GetInstance().InitFieldFightUI();
+        }
+
+        private FieldFightInfo ReadFightInfo()
+        {
             FieldFightInfo info = FieldFightCalcWindowManager.GetInstance().fightInfo;
             info.startTimeMs = this.ReadLong();
             info.reaminTime = this.ReadLong();
@@ -49,10 +68,7 @@ namespace MelroLix.ARpg.Net
             {
                 ReadMapInfo(info);
             }
-            if (info.fightState == FightOver && !FieldFightCalcWindowManager.GetInstance().IsOpen)
-            {
-                FieldFightCalcWindowManager.GetInstance().Open();
-            }
+            return info;
         }
 
         //map id, state, area state, the ranking (count, then per row: rank, family, family score,
