@@ -51,6 +51,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AReportedChatLineGoesOutWithItsOwnSenderAndText()
+		{
+			using (JobRun run = new JobRun(Rival + Friends + Line("12004", 1, "Welcome")))
+			{
+				run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 click channelTabBtns/worldTab\n1 type chatContent Hello everyone\n1 click bottom_6sendChatBtnObj\n"
+					+ "540 click chatListParentObj/101\n1 click rePortBtnObj_Rival_7001\n", 560);
+				Assert.DoesNotContain("Exception", run.Errors);
+				// Rival's line (row 101, after the hero's): its text, his id (7001) and name.
+				Assert.Contains("tcp: recv 110220 [00 07 57 65 6C 63 6F 6D 65 00 00 1B 59 00 05 52 69 76 61 6C]", run.Log);
+			}
+		}
+
+		[Fact]
 		public void AnItemLinkInChatShowsTheItemsNameAndOpensItsTip()
 		{
 			// The bag (16001): 5 of item 16000 in cell 101, its id u1.
