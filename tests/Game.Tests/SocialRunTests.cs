@@ -220,6 +220,52 @@ namespace Game.Tests
 			}
 		}
 
+		// The hero leads Dragons (32002 when the scene is entered); my family (32011): the hero
+		// alone with 150 contribution, the first skill (group 1, skill 1) at level 1.
+		private const string Leader = "11010 32002 int:1001 byte:1 int:501 str:Dragons str:1 str:2 int:2\n"
+			+ "32010 32011 int:501 str:Dragons str:Hero int:2 int:1 int:90000 str:1 str:2 str:Hi int:5000 int:8000 int:0 bool:0 long:0"
+			+ " int:1 int:1001 str:Hero int:10 int:1 byte:1 int:5000 int:150 int:150 bool:1"
+			+ " int:1 int:1 int:1 int:1 int:0 int:1 int:3 long:0 int:0 int:5 int:0 int:5 int:20\n";
+
+		[Fact]
+		public void AFamilySkillLearnedShowsItsNewLevel()
+		{
+			// 32061 answers 32060: skill 2 of group 1 at level 1.
+			using (JobRun run = new JobRun(Leader + "32060 32061 int:2 int:1 int:1\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click arrowBtn\n1 click jiazu/selfObj\n"
+					+ "1 click douJiGeBtnObj\n520 click skillTable/2001\n1 click upgardeBtn\n540 dump skillUI\n", 550);
+				Assert.DoesNotContain("Exception", run.Errors);
+				Assert.Contains("tcp: recv 32060 [00 00 00 02]", run.Log);
+				Assert.Contains("2001\n              iconSpt [家族界面-基础技能书]\n              nameLbl [[4096ff]家族斗气]\n              levelLbl [[3cadd2]LV.1]", dump);
+				Assert.Contains("levelAndLimitLbl [[b0f5ff]当前等级 1/1]", dump);
+			}
+		}
+
+		[Fact]
+		public void AFamilyLeaderStartsABossFromItsPlate()
+		{
+			// The boss unlocked (150000) and its event not started (150002); 150003 starts it:
+			// opened (150002: 1, boss 1, 10 min).
+			using (JobRun run = new JobRun(Leader + "32010 150000 long:3600000 int:1 int:1 byte:1 int:50 str:\"\" str:Ape int:0 int:2 int:80000\n"
+				+ "32010 150002 byte:0 int:0 long:0\n150003 150002 byte:1 int:1 long:600000\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click arrowBtn\n1 click jiazu/selfObj\n"
+					+ "1 click yiShiTingBtnObj\n1 click activityTable/2\n1 dump bossListContainer/0/1\n1 click bossListContainer/0/1\n"
+					+ "1 dump jiaZuBossEnterPanel/panelContainer/startButton\n", 560);
+				Assert.DoesNotContain("Exception", run.Errors);
+				string[] dumps = dump.Split("UI Root\n");
+				// The plate's start button (named by the boss id) asks for boss 1; the opened event
+				// hides it and shows the event's own start button.
+				string plateButton = "firstKillBossJiaZu [[ffdc73]暂无首杀家族]\n              1\n";
+				Assert.Contains(plateButton, dumps[1]);
+				Assert.DoesNotContain("startButton", dumps[1]);
+				Assert.Contains("tcp: recv 150003 [00 00 00 01]", run.Log);
+				Assert.Contains("startButton", dumps[2]);
+				Assert.DoesNotContain(plateButton, dumps[2]);
+			}
+		}
+
 		[Fact]
 		public void MailToAFriendOpensTheWritePage()
 		{

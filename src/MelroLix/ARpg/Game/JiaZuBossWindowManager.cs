@@ -3,6 +3,7 @@ using UnityEngine;
 using MelroLix.ARpg.Engine;
 using MelroLix.ARpg.Lib;
 using MelroLix.ARpg.GameInfo.Table;
+using MelroLix.ARpg.Net;
 
 namespace MelroLix.ARpg.Game
 {
@@ -100,12 +101,13 @@ namespace MelroLix.ARpg.Game
             CommandManager.GetIns().VQueueCommand(TEngineFactory.CreateCommand(CommandType.eCmdType_WorldBoss_LeaveWorldBoss));
         }
 
-        /// <summary>
-        /// Opening a boss is asked of the server by a message whose id the client code does not
-        /// give; nothing is sent.
-        /// </summary>
+        //开启Boss: 150003 (id chosen next to the event's 150002, which answers it), the boss
         public void SendOpenJiaZuBoss(int bossId)
         {
+            RequestCommand request = new RequestCommand();
+            request.add(150003);
+            request.add(bossId);
+            Net.VSendMessage(request);
         }
 
         public void SetLoopBossOverCountDown(long countDown)

@@ -121,11 +121,25 @@ public class UIJiaZuNetLogic : TLogicBase
             case 32058:
                 OnJiaZu_ApplyJoinJiaZuInfoBack(iMsg);
                 return true;
+            case 32061:
+                //升级家族修为返回
+                OnJiaZu_UpgradeSkillBack(iMsg);
+                return true;
         }
         return false;
     }
 
     #region 服务器返回消息
+
+    private void OnJiaZu_UpgradeSkillBack(CommandSys cmd)
+    {
+        Command_JiaZuUpgradeSkill_32061 rsp = cmd as Command_JiaZuUpgradeSkill_32061;
+        JiaZuWindowManager.GetInstance().UpdateJiaZuSkill(rsp.skillId, rsp.level, rsp.group);
+        if (JiaZuWindowManager.GetInstance().IsOpen)
+        {
+            JiaZuWindowManager.GetInstance().UpgradeSkillResult(rsp.skillId, rsp.level, rsp.group);
+        }
+    }
 
     private void OnJiaZu_ApplyJoinJiaZuInfoBack(CommandSys cmd)
     {

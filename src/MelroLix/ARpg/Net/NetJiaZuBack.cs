@@ -36,7 +36,9 @@ namespace MelroLix.ARpg.Net
             //任务宝箱
             32035,
             //申请入会结果
-            32058};
+            32058,
+            //升级家族修为 (answers 32060; id chosen, request + 1 as the family's others)
+            32061};
         }
 
         //我的家族: the whole JiaZuInfo
@@ -245,6 +247,17 @@ namespace MelroLix.ARpg.Net
             cmd.cmd = 32058;
             cmd.rt = this.ReadByte();
             cmd.jid = this.ReadInt();
+            RegisterCommand(cmd);
+        }
+
+        //升级家族修为: skill, level, group
+        public void Recevie32061()
+        {
+            Command_JiaZuUpgradeSkill_32061 cmd = new Command_JiaZuUpgradeSkill_32061();
+            cmd.cmd = 32061;
+            cmd.skillId = this.ReadInt();
+            cmd.level = this.ReadInt();
+            cmd.group = this.ReadInt();
             RegisterCommand(cmd);
         }
 

@@ -62,7 +62,8 @@ namespace MelroLix.ARpg.Net
             RegisterCommand(cmd);
         }
 
-        //家族Boss活动状态: state byte (JiaZuBossEventInfo.EventState), boss, countdown in ms
+        //家族Boss活动状态: state byte (JiaZuBossEventInfo.EventState), boss, countdown in ms; it
+        //answers a boss's start (150003, id chosen)
         public void Recevie150002()
         {
             Command_JiaZuBossInfo cmd = new Command_JiaZuBossInfo();
