@@ -57,8 +57,8 @@ public class MainWindow : UIWindow
     }
 
     /// <summary>
-    /// Sets the skill buttons from the player's active skill layout: the normal attack on button
-    /// 0, the layout's skills on the next ones.
+    /// Sets the skill buttons from the player's skill layouts: the normal attack on button 0, the
+    /// first layout on buttons 1-4, the second on 5-8 (the side SetSkillEuler turns to).
     /// </summary>
     public void InitMainUI()
     {
@@ -67,10 +67,10 @@ public class MainWindow : UIWindow
         {
             return;
         }
-        List<int> template = skillData.curActTemplate == 1 ? skillData.SkillTemplate2 : skillData.SkillTemplate1;
         for (int i = 0; i < windowData.skillButtons.Length; i++)
         {
-            int skillId = i == 0 ? skillData.NormalAttackID : (i - 1 < template.Count ? template[i - 1] : 0);
+            List<int> template = i <= 4 ? skillData.SkillTemplate1 : skillData.SkillTemplate2;
+            int skillId = i == 0 ? skillData.NormalAttackID : template[(i - 1) % 4];
             SetSkillButton(windowData.skillButtons[i], skillId);
         }
         SetSkillEuler();

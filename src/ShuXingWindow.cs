@@ -42,11 +42,10 @@ public class ShuXingWindow
         data.uiTable.DestroyChildren();
         AddRow(StringUtil.GetText("等级"), info.Level);
         AddRow(StringUtil.GetText("战力"), info.ManZhanLi);
-        AddRow(StringUtil.GetText("攻击"), info.fight);
-        AddRow(StringUtil.GetText("防御"), info.protect);
-        AddRow(StringUtil.GetText("力量"), info.strength);
-        AddRow(StringUtil.GetText("智力"), info.inteligence);
-        AddRow(StringUtil.GetText("悟性"), info.savvy);
+        AddRow(StringUtil.GetText("攻击"), info.Attcak);
+        AddRow(StringUtil.GetText("防御"), info.Defence);
+        AddRow(StringUtil.GetText("力量"), info.Strength);
+        AddRow(StringUtil.GetText("智力"), info.Intelligence);
         if (reposition)
         {
             data.uiTable.Reposition();

@@ -105,6 +105,21 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void NotStrengthenableEquipmentsTipShowsItsDisabledStrengthenButtonAndReplaceWearsIt()
+		{
+			// The frost sword in cell 101 can't be strengthened (16001's flag 0): its tip shows the
+			// disabled strengthen button, and 替换 asks to wear it.
+			using (JobRun run = new JobRun(Bag + "10011 16001 int:1 str:u8 int:100114 short:101 int:1 bool:1 int:0 int:100 int:100"
+				+ " bool:0 bool:0 int:1 int:1 float:50 int:0\n"))
+			{
+				string dumps = run.Play(OpenBackPack + "600 tapon itemTable/101\n601 click drag\n610 dump\n611 click replaceBtn\n", 630);
+				Assert.Contains("upDisableBtn\n            Label [[b0f5ff]提升]", dumps);
+				Assert.Contains("tcp: recv 16003 [00 65 00 01]", run.Log);
+				Assert.DoesNotContain("Exception", run.Errors);
+			}
+		}
+
 		// The equipment window on the worn bronze sword, then its inheritance tab with the two swords
 		// of table grade 15 and more: the black iron sword (108, strengthened to 2, refine attack 3) and
 		// the frost sword (109), listed frost first; the black iron sword is the source, the frost
@@ -177,19 +192,22 @@ namespace Game.Tests
 		[Fact]
 		public void BackPackAttributePageShowsTheHerosAttributes()
 		{
-			using (JobRun run = new JobRun(Bag + "10011 14000 byte:1 int:1001 int:1 int:56 float:1234\n"))
+			// Combat power 1234, attack 88 and the soul beast's fighting points (220) 7, which are
+			// not the hero's attack.
+			using (JobRun run = new JobRun(Bag + "10011 14000 byte:1 int:1001 int:3 int:56 float:1234 int:1 float:88 int:220 float:7\n"))
 			{
 				string dumps = run.Play(OpenBackPack + "600 click shuXingTab\n610 dump\n", 630);
 				Assert.Contains("Label [[3cadd2]战力  [b0f5ff]1234]", dumps);
 				Assert.Contains("Label [[3cadd2]等级  [b0f5ff]10]", dumps);
+				Assert.Contains("Label [[3cadd2]攻击  [b0f5ff]88]", dumps);
 			}
 		}
 
 		// The skill list: the normal attack and 1101 to 1104, the first layout 1101, 1102, 1103
-		// and an empty fourth slot, the second layout 1101 only.
+		// and an empty fourth slot, the second layout 1103 only.
 		private const string Skills = "10011 17002 int:5 int:1100 byte:1 int:1 sbyte:0 int:1101 byte:1 int:3 sbyte:1"
 			+ " int:1102 byte:1 int:2 sbyte:2 int:1103 byte:1 int:1 sbyte:3 int:1104 byte:1 int:1 sbyte:4"
-			+ " int:1101 int:1102 int:1103 int:0 int:1101 int:0 int:0 int:0 sbyte:0\n";
+			+ " int:1101 int:1102 int:1103 int:0 int:1103 int:0 int:0 int:0 sbyte:0\n";
 
 		[Fact]
 		public void SkillPutOnASlotReachesTheMainWindowsSkillBar()
@@ -209,12 +227,16 @@ namespace Game.Tests
 		public void SkillLayoutSwitchedByADragIsTheOneInUseOnceTheServerConfirms()
 		{
 			// The second layout, confirmed, is the one the window opens on again; a switch back at
-			// once is refused.
+			// once is refused. The main window's bar, turned to Skill5-8, fires the second layout's
+			// 1103 from Skill5.
 			using (JobRun run = new JobRun(Skills + "17018/01 17004 byte:4 byte:1 sbyte:1\n"))
 			{
 				string dumps = run.Play("500 click mainUIFunctionButtons/BTN_21\n520 drag SkillTemplate1/slot0/0 400 0 10\n"
-					+ "540 drag SkillTemplate1/slot0/0 -400 0 10\n560 click m_aClose\n570 click mainUIFunctionButtons/BTN_21\n600 dump\n", 620);
+					+ "540 drag SkillTemplate1/slot0/0 -400 0 10\n560 click m_aClose\n561 where showType3/DragScroll\n562 click skillButtons/Skill5\n"
+					+ "570 click mainUIFunctionButtons/BTN_21\n600 dump\n", 620);
 				Assert.Contains("tcp: recv 17018 [01 01]", run.Log);
+				Assert.Contains("showType3/DragScroll at (0, 0, 0) turned (-0, 0, 179)", dumps);
+				Assert.Contains("tcp: recv 17006 [00 00 04 31 30 30 31 00 00 04 4F", run.Log);
 				Assert.DoesNotContain("tcp: recv 17018 [01 00]", run.Log);
 				Assert.Contains("TemplateText [[7fffb2]方案二]", Last(dumps, "UI/N_SkillWindow"));
 				Assert.Contains("Label [技能切换过于频繁]", dumps);
