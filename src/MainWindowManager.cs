@@ -1452,6 +1452,7 @@ public class MainWindowManager : BaseUIWindowManager
         cmd.add((byte)(targetId));             // server line index selected
         // 野外争夺战场内请求切线
         cmd.add(fieldWarInfo);
+        ServerLineManager.GetInstance().cachedServerLine = targetId;
         Net.VSendMessage(cmd);
     }
     #endregion

@@ -312,6 +312,7 @@ public class MapWindowManager : BaseUIWindowManager
         OnChangeLine changeLine = TEngineFactory.CreateCommand(CommandType.eCmdType_ChangeLine) as OnChangeLine;
         // The id is sent as a byte, so only ids 0-255 arrive intact; 256 would be sent as 0.
         changeLine.lineId = (byte)lineId;
+        ServerLineManager.GetInstance().cachedServerLine = changeLine.lineId;
         changeLine.fieldWarInfo = 1;
         CommandManager.GetIns().VQueueCommand(changeLine);
 

@@ -11,15 +11,18 @@ namespace Game.Tests
 	/// </summary>
 	public class FieldFightRunTests
 	{
-		// Lines 1 and 2 (10004); line 2 is answered by the field fight's second confirmation (11016),
-		// the confirmed change (10109 with 0 1) by line 100, the field fight line, with line 1 left.
+		// Lines 1 and 2 (10004); line 2 is answered by the field fight's second confirmation (11016)
+		// and, as its confirmation sends the same request, by the change: line 100, the field fight
+		// line, with line 1 left.
 		private const string Lines = "10011 10004 str:127.0.0.1 str:8081 int:2 byte:1 str:L1 int:10 byte:2 str:L2 int:300\n"
 			+ "10109/0201 11016 byte:1 int:100\n"
-			+ "10109/0001 10110 byte:1 byte:100\n"
-			+ "10109/0001 10004 str:127.0.0.1 str:8081 int:1 byte:1 str:L1 int:10\n";
+			+ "10109/0201 10110 byte:1 byte:100\n"
+			+ "10109/0201 10004 str:127.0.0.1 str:8081 int:1 byte:1 str:L1 int:10\n";
 
-		// The hero's way onto the field fight line: the map, line 2, the confirmation, the map closed.
-		private const string Enter = "500 click smallMapPlane\n520 click serverLineBtnList/2\n530 click okBtn\n545 click closeBtnObj\n";
+		// The hero's way onto the field fight line: the map, line 2, the confirmation (the repeated one
+		// cancelled), the map closed.
+		private const string Enter = "500 click smallMapPlane\n520 click serverLineBtnList/2\n530 click okBtn\n"
+			+ "535 click \"UI/CommonconfirmWindow\"/cancelBtn\n545 click closeBtnObj\n";
 
 		// The field fight's state (91010) for the map's request on the field fight line (91009 with 0).
 		private static string State(int fightState)
@@ -31,7 +34,7 @@ namespace Game.Tests
 		public void FieldFightLineIsEnteredRefusesActivitiesAndQuittingInCombatAndIsLeft()
 		{
 			// The hero fights on entering (15111 in action) and no longer after the map's request.
-			string script = Lines + "10109/0001 15111 int:1001 byte:0 bool:1\n91009/00 15111 int:1001 byte:0 bool:0\n"
+			string script = Lines + "10109/0201 15111 int:1001 byte:0 bool:1\n91009/00 15111 int:1001 byte:0 bool:0\n"
 				+ "10109/0101 10110 byte:1 byte:1\n";
 			using (JobRun run = new JobRun(script))
 			{
@@ -39,12 +42,11 @@ namespace Game.Tests
 					+ "570 click mainUIFunctionButtons/BTN_QUITFIELDFIGHT\n575 click smallMapPlane\n590 click closeBtnObj\n"
 					+ "600 click mainUIFunctionButtons/BTN_QUITFIELDFIGHT\n610 click okBtn\n630 dump\n", 650);
 				Assert.Contains("tcp: recv 10109 [02 01]", run.Log);
-				Assert.Contains("tcp: recv 10109 [00 01]", run.Log);
 				Assert.Contains("BTN_QUITFIELDFIGHT", dump);
 				Assert.Contains("Label [您正在野外争夺中，无法参与日常活动]", dump);
 				Assert.Contains("Label [战斗状态中，无法直接退出野外争夺]", dump);
 				Assert.Contains("tcp: recv 10109 [01 01]", run.Log);
-				Assert.Equal(2, Regex.Matches(run.Log, "tcp: sent 10110 for 10109").Count);
+				Assert.Equal(3, Regex.Matches(run.Log, "tcp: sent 10110 for 10109").Count);
 				Assert.DoesNotContain("BTN_QUITFIELDFIGHT", dump.Substring(dump.LastIndexOf("UI Root")));
 			}
 		}
@@ -102,8 +104,7 @@ namespace Game.Tests
 				Assert.Contains("nameLbl [石化平原 未开始]", dump);
 				Assert.Matches(@"titleLbl \[玛哈尔雅\][\s\S]*r1 \[1\. Sky\]", dump);
 				Assert.Contains("tcp: recv 11008 [00 4E 00 14 00 1E 00]", run.Log);
-				Assert.Contains("tcp: recv 10109 [02 01]", run.Log);
-				Assert.Contains("tcp: recv 10109 [00 01]", run.Log);
+				Assert.Equal(2, Regex.Matches(run.Log, @"tcp: recv 10109 \[02 01\]").Count);
 				Assert.Contains("BTN_QUITFIELDFIGHT", dump.Substring(dump.LastIndexOf("UI Root")));
 			}
 		}
@@ -116,11 +117,49 @@ namespace Game.Tests
 			string script = Lines + Window + "10109/0101 10110 byte:1 byte:1\n10109/0101 10010 byte:0 int:78 short:20 short:30\n";
 			using (JobRun run = new JobRun(script))
 			{
-				run.Play(Go + "640 click okBtn\n660 click mainUIFunctionButtons/BTN_QUITFIELDFIGHT\n670 click okBtn\n760 dump\n", 770);
+				run.Play(Go + "640 click okBtn\n645 click \"UI/CommonconfirmWindow\"/cancelBtn\n660 click mainUIFunctionButtons/BTN_QUITFIELDFIGHT\n"
+					+ "670 click okBtn\n760 dump\n", 770);
 				Assert.Single(Regex.Matches(run.Log, @"tcp: recv 10109 \[01 01\]"));
 				Assert.Contains("tcp: sent 10010 for 10109", run.Log);
 				Assert.Equal(3, Regex.Matches(run.Log, "tcp: recv 10011").Count);
-				Assert.Single(Regex.Matches(run.Log, @"tcp: recv 10109 \[02 01\]"));
+				Assert.Equal(2, Regex.Matches(run.Log, @"tcp: recv 10109 \[02 01\]").Count);
+			}
+		}
+
+		[Fact]
+		public void FieldFightWindowsTransferEntersMap79()
+		{
+			// Map 79's blocks, jumps and areas are read on entering it; entered, the started field fight
+			// asks for its line's field fight form.
+			string script = "91001 16001 int:1 str:u72 int:72 short:110 int:3 bool:1 int:0 int:0 int:0\n"
+				+ "11008/004F 10110 byte:1 byte:2\n11008/004F 10010 byte:0 int:79 short:20 short:30\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_YEWAI\n530 click point79\n540 click goToDialogUI/currentObj/goToBtn\n"
+					+ "545 click moveDialogUI/current/transBtn\n700 dump\n", 710);
+				Assert.Contains("tcp: recv 11008 [00 4F 00 14 00 1E 00]", run.Log);
+				Assert.Contains("tcp: recv 10109 [02 01]", run.Log);
+				Assert.DoesNotContain("UI/LoadingWindow", dump);
+			}
+		}
+
+		[Fact]
+		public void MapShowsAButtonForEachOfThreeLines()
+		{
+			using (JobRun run = new JobRun("10011 10004 str:127.0.0.1 str:8081 int:3 byte:1 str:L1 int:10 byte:2 str:L2 int:300 byte:3 str:L3 int:600\n"))
+			{
+				string dump = run.Play("500 click smallMapPlane\n520 dump\n", 530);
+				Assert.Matches(@"serverLineBtnList\s+1\s+Checkground\s+线路情况\s+畅通\s+2\s+线路情况\s+拥挤\s+3\s+线路情况\s+繁忙", dump);
+			}
+		}
+
+		[Fact]
+		public void ConfirmedLineChangeSendsTheChosenLine()
+		{
+			using (JobRun run = new JobRun(Lines))
+			{
+				run.Play("500 click smallMapPlane\n520 click serverLineBtnList/2\n530 click okBtn\n", 545);
+				Assert.Equal(2, Regex.Matches(run.Log, @"tcp: recv 10109 \[02 01\]").Count);
 			}
 		}
 	}
