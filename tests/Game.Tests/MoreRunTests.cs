@@ -45,6 +45,9 @@ namespace Game.Tests
 			+ "10044 10045 byte:1 int:0\n"
 			+ "10044 10031 int:1 int:2001 int:2001 byte:3 byte:1 byte:0 int:0 byte:0 byte:3 byte:2 byte:0 byte:0\n";
 
+		// The escort's reward: experience, diamonds, DouQi and gold, no items.
+		private const string Reward = " byte:1 int:5000 int:30 int:800 int:2000 int:0\n";
+
 		// The titles 1 (worn) and 2 got; wearing 2 is confirmed.
 		private const string Titles = "10011 50000 int:1 int:2 int:1 bool:1 float:0 int:0 int:2 bool:0 float:0 int:0\n"
 			+ "50002 50004 int:2 int:1 int:2 bool:1 float:0 int:0\n";
@@ -111,6 +114,26 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 10040 []", run.Log);
 				Assert.Contains("tcp: recv 10038 []", run.Log);
 				Assert.Contains("tcp: recv 10044 []", run.Log);
+			}
+		}
+
+		[Fact]
+		public void EscortRewardWithDouQiAndDiamondsShowsInMyCargoAndTheRewardWindow()
+		{
+			// Paused at post 1 at world entry (the post opens by itself); the post's goods expect
+			// the reward, and transport completes the escort with it.
+			using (JobRun run = new JobRun(Level
+				+ "10011 10031 int:1 int:2001 int:2001 byte:3 byte:2 byte:0 int:60 byte:1 byte:3 byte:2 byte:0 byte:0\n"
+				+ "10032" + Post.Replace(" byte:0\n", Reward) + "10038 10039 byte:1 int:2001\n" + "10038" + Post
+				+ "10038 10031 int:1 int:2001 int:2001 byte:5 byte:1 byte:0 int:600 byte:1 byte:3 byte:2 byte:0" + Reward))
+			{
+				string[] dumps = Dumps(run.Play("300 click myCargoBtn\n320 dump expectRewardTable\n321 click transCargoBtn\n340 dump rewardTable\n", 350));
+				Assert.DoesNotContain("Exception", run.Errors);
+				// DouQi (10997) and diamonds (10995 in my cargo, 10998 in the reward window).
+				Assert.Contains("10997\n              iconSpt\n              countLbl [800]", dumps[0]);
+				Assert.Contains("10995\n              iconSpt\n              countLbl [30]", dumps[0]);
+				Assert.Contains("10998\n          iconSpt\n          bindingSpt\n          countLbl [30]", dumps[1]);
+				Assert.Contains("10997\n          iconSpt\n          countLbl [800]", dumps[1]);
 			}
 		}
 
