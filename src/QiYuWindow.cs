@@ -17,7 +17,7 @@ public class QiYuWindow : UIWindow
     private QiYuTanBaoWindowData tanBaoData;
     private QiYuTaLuoWindowData taLuoData;
     private QiYuBookWindowData bookData;
-    private QiYuShenDeng shenDeng;
+    public QiYuShenDeng shenDeng;
     private QiYuTanBao tanBao;
     private QiYuTaLuo taLuo;
     private QiYuBook book;

@@ -10,7 +10,7 @@ using MelroLix.ARpg.Net;
 public class QiYuWindowManager : BaseUIWindowManager
 {
     private static QiYuWindowManager instance;
-    private QiYuWindow window;
+    public QiYuWindow window;
     private QiYuWindowData data;
     private int openPage;
 

@@ -145,11 +145,26 @@ namespace Game.Tests
 				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_QIYU\n320 click SDSmBtn\n321 dump SDSm\n"
 					+ "322 click SDCloseSmBtn/close\n360 click breakBtn\n370 dump\n", 390));
 				Assert.DoesNotContain("Exception", run.Errors);
-				Assert.Contains("UI/QiyuWindow\n      pages\n        shenDeng\n          SDts\n          SDSmBtn\n          SDSm\n", dumps[0]);
+				Assert.Contains("UI/QiyuWindow\n      pages\n        shenDeng\n          SDdayNum\n          SDhasJingZuan\n          SDtime\n          SDts\n          SDSmBtn\n          SDSm\n", dumps[0]);
 				Assert.DoesNotContain("SDplayBtn", dumps[0]);
 				Assert.DoesNotContain("UI/QiyuWindow", dumps[1]);
 				Assert.DoesNotContain("UI/2DbgcommonWindow", dumps[1]);
 				Assert.Contains("UI/N_MainWindow1", dumps[1]);
+			}
+		}
+
+		[Fact]
+		public void LampCountsFromTheServerFillTheLampPageAndShowTheLampAndItsTenTimesButton()
+		{
+			// The lamp's counts as the adventure button's click is reported (record 109): free 1
+			// of 3 and paid 0 of 5 used, one for 10, the next free one in 90 s, ten for 100.
+			using (JobRun run = new JobRun("10060/0000006D 69124 int:0 int:1 int:5 int:3 int:10 int:90000 int:100\n"))
+			{
+				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_QIYU\n320 dump pages\n", 330));
+				Assert.DoesNotContain("Exception", run.Errors);
+				Assert.Contains("shenDeng\n          SDplayBtn\n          SDdayNum [今日招财：1/8]\n          SDhasJingZuan [10]\n", dumps[0]);
+				Assert.Contains("SDtime [00:01:30后免费]", dumps[0]);
+				Assert.Contains("tenTimesBtnParObj\n            100\n              tenTimesConsumeLbl [100]", dumps[0]);
 			}
 		}
 
