@@ -45,6 +45,9 @@ namespace Game.Tests
 			+ "10044 10045 byte:1 int:0\n"
 			+ "10044 10031 int:1 int:2001 int:2001 byte:3 byte:1 byte:0 int:0 byte:0 byte:3 byte:2 byte:0 byte:0\n";
 
+		// The escort's reward: experience, diamonds, DouQi and gold, no items.
+		private const string Reward = " byte:1 int:5000 int:30 int:800 int:2000 int:0\n";
+
 		// The titles 1 (worn) and 2 got; wearing 2 is confirmed.
 		private const string Titles = "10011 50000 int:1 int:2 int:1 bool:1 float:0 int:0 int:2 bool:0 float:0 int:0\n"
 			+ "50002 50004 int:2 int:1 int:2 bool:1 float:0 int:0\n";
@@ -115,6 +118,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EscortRewardWithDouQiAndDiamondsShowsInMyCargoAndTheRewardWindow()
+		{
+			// Paused at post 1 at world entry (the post opens by itself); the post's goods expect
+			// the reward, and transport completes the escort with it.
+			using (JobRun run = new JobRun(Level
+				+ "10011 10031 int:1 int:2001 int:2001 byte:3 byte:2 byte:0 int:60 byte:1 byte:3 byte:2 byte:0 byte:0\n"
+				+ "10032" + Post.Replace(" byte:0\n", Reward) + "10038 10039 byte:1 int:2001\n" + "10038" + Post
+				+ "10038 10031 int:1 int:2001 int:2001 byte:5 byte:1 byte:0 int:600 byte:1 byte:3 byte:2 byte:0" + Reward))
+			{
+				string[] dumps = Dumps(run.Play("300 click myCargoBtn\n320 dump expectRewardTable\n321 click transCargoBtn\n340 dump rewardTable\n", 350));
+				Assert.DoesNotContain("Exception", run.Errors);
+				// DouQi (10997) and diamonds (10995 in my cargo, 10998 in the reward window).
+				Assert.Contains("10997\n              iconSpt\n              countLbl [800]", dumps[0]);
+				Assert.Contains("10995\n              iconSpt\n              countLbl [30]", dumps[0]);
+				Assert.Contains("10998\n          iconSpt\n          bindingSpt\n          countLbl [30]", dumps[1]);
+				Assert.Contains("10997\n          iconSpt\n          countLbl [800]", dumps[1]);
+			}
+		}
+
+		[Fact]
 		public void AdventureButtonOpensTheLampPageWhoseBackButtonClosesTheFrame()
 		{
 			using (JobRun run = new JobRun(string.Empty))
@@ -122,11 +145,26 @@ namespace Game.Tests
 				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_QIYU\n320 click SDSmBtn\n321 dump SDSm\n"
 					+ "322 click SDCloseSmBtn/close\n360 click breakBtn\n370 dump\n", 390));
 				Assert.DoesNotContain("Exception", run.Errors);
-				Assert.Contains("UI/QiyuWindow\n      pages\n        shenDeng\n          SDts\n          SDSmBtn\n          SDSm\n", dumps[0]);
+				Assert.Contains("UI/QiyuWindow\n      pages\n        shenDeng\n          SDdayNum\n          SDhasJingZuan\n          SDtime\n          SDts\n          SDSmBtn\n          SDSm\n", dumps[0]);
 				Assert.DoesNotContain("SDplayBtn", dumps[0]);
 				Assert.DoesNotContain("UI/QiyuWindow", dumps[1]);
 				Assert.DoesNotContain("UI/2DbgcommonWindow", dumps[1]);
 				Assert.Contains("UI/N_MainWindow1", dumps[1]);
+			}
+		}
+
+		[Fact]
+		public void LampCountsFromTheServerFillTheLampPageAndShowTheLampAndItsTenTimesButton()
+		{
+			// The lamp's counts as the adventure button's click is reported (record 109): free 1
+			// of 3 and paid 0 of 5 used, one for 10, the next free one in 90 s, ten for 100.
+			using (JobRun run = new JobRun("10060/0000006D 69124 int:0 int:1 int:5 int:3 int:10 int:90000 int:100\n"))
+			{
+				string[] dumps = Dumps(run.Play("300 click mainUIFunctionButtons/BTN_QIYU\n320 dump pages\n", 330));
+				Assert.DoesNotContain("Exception", run.Errors);
+				Assert.Contains("shenDeng\n          SDplayBtn\n          SDdayNum [今日招财：1/8]\n          SDhasJingZuan [10]\n", dumps[0]);
+				Assert.Contains("SDtime [00:01:30后免费]", dumps[0]);
+				Assert.Contains("tenTimesBtnParObj\n            100\n              tenTimesConsumeLbl [100]", dumps[0]);
 			}
 		}
 
