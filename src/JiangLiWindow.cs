@@ -199,6 +199,12 @@ class JiangLiWindow : UIWindow
         if (JiangLiWindowManager.GetInstance().canAcceptOnlineReward)
         {
             JiangLiWindowManager.GetInstance().searchPackage(0);
+            // The items window shows the online gift; its OK takes it (searchPackage(1)).
+            ShowGetItemsWindowManager.GetInst().sourceWindow = ShowGetItemsWindowManager.SourceWindow.JiangLiWindow;
+            ShowGetItemsWindowManager.GetInst().Open((object p) =>
+            {
+                ShowGetItemsWindowManager.OnShowItems(JiangLiWindowManager.GetInstance().onLineRewardList, JiangLiWindowManager.GetInstance().onLineRewardList.Count, string.Empty, string.Empty);
+            }, null);
         }
         else
         {

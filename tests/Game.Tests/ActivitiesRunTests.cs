@@ -68,6 +68,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void OnlineGiftOpensTheItemsWindowWhoseOkTakesIt()
+		{
+			// The online gift (66001) can be received after a second: the hub's online gift sends
+			// 66002 (type 0) and shows its items; the OK takes it (type 1).
+			using (JobRun run = new JobRun(Hero + "10011 66001 short:1 int:2 int:16000 int:2 int:0 int:16001 int:3 int:0\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_JIANGLI\n510 click OnlinePack/selfObjs\n"
+					+ "550 dump\n555 click OkBtn\n", 570);
+				Assert.Contains("tcp: recv 66002 [00]", run.Log);
+				Assert.Matches(@"item1\s+itemIcon\s+itemNum \[2\][\s\S]*item2\s+itemIcon\s+itemNum \[3\]", dump);
+				Assert.Contains("tcp: recv 66002 [01]", run.Log);
+			}
+		}
+
+		[Fact]
 		public void GiftCodeIsRefusedEmptyAndSentOnce()
 		{
 			using (JobRun run = new JobRun(Hero + "90005 12013 byte:1 byte:0 int:0 int:1 str:\"\" str:OK\n"))
@@ -85,15 +100,20 @@ namespace Game.Tests
 		public void SevenDayGiftPreviewsTheDaysMountAndReceivesIt()
 		{
 			// Day 1 received, day 2 to receive with the mount preview of model 0 (66005), whose tap
-			// plays its walk.
-			string script = Hero + "10011 66005 int:1 int:2 int:2 int:1 int:0 int:1 str:0 int:1 int:16000 int:1 int:0"
-				+ " int:2 int:1 int:2 str:0 int:1 int:16001 int:3 int:0\n";
+			// plays its walk, day 7 not yet; the claim of day 2 is answered by 66005 with day 2
+			// received, which takes off its star.
+			string days = " int:1 int:0 int:1 str:0 int:1 int:16000 int:1 int:0 int:2 {0} int:2 str:0 int:1 int:16001 int:3 int:0"
+				+ " int:7 int:2 int:1 str:0 int:1 int:16002 int:5 int:0\n";
+			string script = Hero + "10011 66005 int:1 int:2 int:3" + string.Format(days, "int:1")
+				+ "66002/0202 66005 int:0 int:2 int:3" + string.Format(days, "int:0");
 			using (JobRun run = new JobRun(script))
 			{
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_JIANGLI\n510 click SevenDayPack/selfObjs\n"
-					+ "530 tapon hud\n531 dump\n535 click recevieObj\n", 560);
+					+ "530 tapon hud\n531 dump\n535 click recevieObj\n545 click toggleListObjs/7\n550 dump\n", 560);
 				Assert.Matches(@"mountModelPos\s+player\(Clone\)\s+bodyctrl \[walk\]", dump);
 				Assert.Contains("tcp: recv 66002 [02 02]", run.Log);
+				Assert.Matches(@"day2\s+hookObj\s+day3", dump);
+				Assert.Contains("itemNum [5]", dump);
 			}
 		}
 

@@ -70,6 +70,17 @@ namespace MelroLix.ARpg.Game
             JiangLiWindowManager.GetInstance().searchPackage(SEVEN_DAY_PACKAGE, day);
         }
 
+        /// <summary>
+        /// A received day: the open window takes off its star.
+        /// </summary>
+        public void SetRecevieInfo(byte day)
+        {
+            if (window != null)
+            {
+                window.SetRecevieInfo(day);
+            }
+        }
+
         protected override void LoadResObjOk(string path, Object obj, object parameter, bool isPoolRes)
         {
             base.LoadResObjOk(path, obj, parameter, isPoolRes);

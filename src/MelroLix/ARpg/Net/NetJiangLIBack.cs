@@ -61,7 +61,8 @@ namespace MelroLix.ARpg.Net
         }
 
         //七日礼包: the gifts that can be received now, the current day, then a count of days and per
-        //day: the day, its state, the preview (type and model) and a count and the items
+        //day: the day, its state, the preview (type and model) and a count and the items; also the
+        //answer to a claim, whose received days the open window marks
         public void Recevie66005()
         {
             SevenDayPackageManager.GetInstance().surplusTime = this.ReadInt();
@@ -85,6 +86,10 @@ namespace MelroLix.ARpg.Net
                 }
                 SevenDayPackageManager.sevenPackSever.Add(server);
                 SevenDayPackageManager.sevenPackConfigure.Add(configure);
+                if (server.bagState == 0)
+                {
+                    SevenDayPackageManager.GetInstance().SetRecevieInfo((byte)server.day);
+                }
             }
         }
 
