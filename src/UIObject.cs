@@ -19,7 +19,9 @@ using UnityEngine;
 /// in angle brackets (<tab3>) only holds its element: its first child is the element. A child that
 /// serves several fields (two components of one GameObject, such as a table and the UICenterOnChild
 /// that centres its rows) is named with their names joined by '|' (vipPlatesTable|vipPlatesCenter),
-/// and each of them finds it. Other fields keep the values the prefab gives them. A field of a nested project class with no child of its
+/// and each of them finds it. A node that the code also finds by another name (a row's "Label")
+/// carries a UIObject naming the field it serves (UIObject(targetName=goodNumLbl)). Other fields
+/// keep the values the prefab gives them. A field of a nested project class with no child of its
 /// name takes the nearest node of its name above (a container that several share, as dialogs
 /// share the one that closes them all). A list or array field with no child of its name gets the
 /// nodes below named name.0, name.1, ... (elements that sit under different parents).
@@ -296,14 +298,17 @@ public class UIObject : MonoBehaviour
 
     /// <summary>
     /// First descendant of root (root itself excluded) with the given name, or with it among the
-    /// '|'-joined names of one that serves several fields, depth first.
+    /// '|'-joined names of one that serves several fields, or whose UIObject names it (a node the
+    /// code also finds by its own name, as a comment row's "Label"), depth first.
     /// </summary>
     private static Transform FindChild(Transform root, string name)
     {
         for (int i = 0; i < root.childCount; i++)
         {
             Transform child = root.GetChild(i);
-            if (child.name == name || (child.name.IndexOf('|') >= 0 && Array.IndexOf(child.name.Split('|'), name) >= 0))
+            UIObject named = child.GetComponent<UIObject>();
+            if (child.name == name || (child.name.IndexOf('|') >= 0 && Array.IndexOf(child.name.Split('|'), name) >= 0)
+                || (named != null && named.targetName == name))
             {
                 return child;
             }

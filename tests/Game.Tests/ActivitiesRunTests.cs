@@ -126,11 +126,14 @@ namespace Game.Tests
 			using (JobRun run = new JobRun(script))
 			{
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_HUODONG\n530 click in_11\n550 click 1简单\n"
-					+ "555 click instanceDicussBtn\n570 click sendMsgBtnObj\n575 dump\n580 click closeBtnObj\n"
+					+ "555 click instanceDicussBtn\n570 click sendMsgBtnObj\n572 click c1\n575 dump\n580 click closeBtnObj\n"
 					+ "585 click instanceEnterBtn\n", 700);
 				Assert.Contains("tcp: recv 24081 [00 00 00 04 00 01]", run.Log);
 				Assert.Contains("contentLbl [Hello]", dump);
 				Assert.Contains("Label [评论内容不能为空！]", dump);
+				// The like raises the comment's count and is sent (instance 4, comment c1).
+				Assert.Contains("Label [13]", dump);
+				Assert.Contains("tcp: recv 24079 [00 00 00 04 00 02 63 31]", run.Log);
 				Assert.Contains("tcp: recv 24000 [00 00 00 04 00]", run.Log);
 			}
 		}
@@ -159,7 +162,7 @@ namespace Game.Tests
 			string script = Hero + Activities + "10011 24032 int:3 int:1001\n"
 				+ "24000 24027 int:4 bool:1\n24000 10010 byte:0 int:2001 short:20 short:30\n"
 				+ "24033 24029 int:4 long:185 int:52000 int:8600 int:0 byte:3 int:1200 int:300 int:50 bool:1"
-				+ " long:150 int:60000 int:9900 str:Lily bool:0 int:0 bool:0 int:0 int:1 int:16000 int:3\n"
+				+ " long:150 int:60000 int:9900 str:Lily bool:0 int:0 bool:0 int:0 int:3 int:16000 int:3 int:16001 int:1 int:16002 int:2\n"
 				+ "24003 10010 byte:0 int:1001 short:20 short:30\n";
 			using (JobRun run = new JobRun(script))
 			{
@@ -170,6 +173,7 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 24033 []", run.Log);
 				Assert.Contains("passLevelTimeLbl [[3cadd2]通关时间：[b0f5ff]00:03:05]", dump);
 				Assert.Contains("oneSGradeSprite", dump);
+				Assert.Matches(@"16002\s+equipIconSpt\s+equipQualitySpt\s+countLbl \[2\]", dump);
 				Assert.Contains("tcp: recv 24003 []", run.Log);
 				Assert.Contains("tcp: sent 10010 for 24003", run.Log);
 				// Map 1001 is entered again: the scene's entry is reported a third time.
@@ -279,16 +283,19 @@ namespace Game.Tests
 		{
 			string script = Hero + "10007 100200 sbyte:1 long:600000 byte:2 bool:1 bool:0\n"
 				+ "100201 10010 byte:0 int:46 short:20 short:30\n100201 100200 sbyte:2 long:0 byte:2 bool:1 bool:0\n"
-				+ "100201 100202 long:1200000 int:5001\n100201 100203 long:12345 long:5000 int:100 int:50\n";
+				+ "100201 100202 long:1200000 int:5001\n100201 100203 long:12345 long:5000 int:100 int:50\n"
+				+ "100206 100205 sbyte:5 str:Lily long:300 str:Hero long:200 str:Moon long:90 str:Star long:80 str:Sun long:70\n";
 			using (JobRun run = new JobRun(script))
 			{
+				// The switch asks for the near ranks (100206), answered with the top five.
 				string dump = run.Play("500 click mainUIFunctionButtons/BTN_WORLDBOSS\n520 dump\n525 click openWorldBossButton\n"
-					+ "640 dump\n", 660);
+					+ "640 dump\n645 click playerDataOrRankListSwitchComponent\n655 dump\n", 660);
 				Assert.Contains("openTime2 [[ff4242]18:00-18:30]", dump);
 				Assert.Contains("tcp: recv 100201", run.Log);
 				Assert.Contains("worldBossNameLabel [炎魔]", dump);
 				Assert.Contains("totalAttackLabel [12345]", dump);
 				Assert.Contains("剩余时间", dump);
+				Assert.Contains("playerNameLabel [[3cadd2]Sun]", dump);
 			}
 		}
 
