@@ -22,6 +22,7 @@ public class DouYiWindowData : Window
     public GameObject fullLv;
     public GameObject guiZuTIShiNingYu;
     public GameObject guiZuTIShiXiuLian;
+    public UITable huanHuaTable;
     public GameObject[] huanHuanCloseTran;
     public GameObject leftBtnEffParObj;
     public GameObject leftXiuLianEffParObj;
