@@ -404,8 +404,9 @@ public class NaJieWindow : UIWindow {
     /// </summary>
     private void InitCountDownRewardProgressPoinit() {
         // The first cellNum markers show Foreground, the rest Background. With cellNum 2 and five
-        // markers, markers 0–1 are filled.
-        int count = windowData.timeRewardProgressObj.mChildren.Count;
+        // markers, markers 0–1 are filled. children lists the markers (and fills mChildren) even
+        // before the table's first layout, as at the first open.
+        int count = windowData.timeRewardProgressObj.children.Count;
         for (int i = 0; i < count; i++) {
             windowData.timeRewardProgressObj.mChildren[i].gameObject.SetActive(true);
             if (i < PlayerGameInfo.GetInst().AchevementInfo.cellNum) {

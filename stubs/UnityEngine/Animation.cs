@@ -1,8 +1,11 @@
 // Stands in for the Unity engine: UnityEngine.Animation and AnimationState. No clip data exists, so
-// states are made by name as they are asked for or as a view names the model's clips (clips); Play
-// marks one playing (the dump shows it) and nothing moves.
+// states are made by name as they are asked for or as a view names the model's clips (clips, each
+// with its length in seconds after a colon: tou:1.5); Play marks one playing (the dump shows it)
+// and nothing moves. A clip played once (WrapMode.Once or Default) ends after its length in
+// simulated time; a looping, ping-pong or clamp-forever one plays until it is stopped.
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -10,6 +13,8 @@ namespace UnityEngine
 	{
 		private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		private string playing;
+		// When the clip playing started, in simulated time.
+		private float started;
 
 		public WrapMode wrapMode { get; set; }
 		public bool playAutomatically { get; set; } = true;
@@ -20,7 +25,7 @@ namespace UnityEngine
 			get { return State(name); }
 		}
 
-		/// <summary>The names of the clips the model comes with, comma-separated (a view sets them).</summary>
+		/// <summary>The clips the model comes with, comma-separated, each name:length (a view sets them).</summary>
 		public string clips { get; set; } = string.Empty;
 
 		private AnimationState State(string name)
@@ -30,20 +35,49 @@ namespace UnityEngine
 			{
 				var c = new AnimationClip();
 				c.name = name;
+				c.length = Mathf.Max(0f, Length(name));
 				s = new AnimationState(c, name);
 				states[name] = s;
 			}
 			return s;
 		}
 
+		// The clip's length as the view gives it; -1 when the model has no such clip.
+		private float Length(string name)
+		{
+			foreach (string entry in clips.Split(','))
+			{
+				string[] part = entry.Split(':');
+				if (part[0].Trim() == name)
+					return part.Length > 1 ? float.Parse(part[1], CultureInfo.InvariantCulture) : 0f;
+			}
+			return -1f;
+		}
+
+		// The clip playing, after ending a clip played once whose length has passed.
+		private string Playing()
+		{
+			if (playing != null)
+			{
+				AnimationState s = State(playing);
+				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode != WrapMode.Default ? wrapMode : s.clip.wrapMode;
+				if ((mode == WrapMode.Default || mode == WrapMode.Once) && Time.time - started >= s.length)
+				{
+					s.enabled = false;
+					playing = null;
+				}
+			}
+			return playing;
+		}
+
 		public bool isPlaying
 		{
-			get { return playing != null; }
+			get { return Playing() != null; }
 		}
 
 		public bool IsPlaying(string name)
 		{
-			return playing == name;
+			return Playing() == name;
 		}
 
 		public bool Play()
@@ -56,6 +90,7 @@ namespace UnityEngine
 			if (string.IsNullOrEmpty(animation))
 				return false;
 			playing = animation;
+			started = Time.time;
 			AnimationState s = State(animation);
 			s.enabled = true;
 			s.time = 0f;
@@ -96,7 +131,7 @@ namespace UnityEngine
 		/// <summary>The clip playing, shown in the hierarchy dump.</summary>
 		public override string DumpInfo()
 		{
-			return playing;
+			return Playing();
 		}
 
 		public AnimationClip GetClip(string name)
@@ -104,7 +139,7 @@ namespace UnityEngine
 			AnimationState s;
 			if (states.TryGetValue(name, out s))
 				return s.clip;
-			return System.Array.IndexOf(clips.Split(','), name) >= 0 ? State(name).clip : null;
+			return Length(name) >= 0f ? State(name).clip : null;
 		}
 
 		public IEnumerator GetEnumerator()
