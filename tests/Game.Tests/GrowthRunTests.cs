@@ -135,6 +135,39 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WingDouqiKindTrainingIsSentAsKindZero()
+		{
+			string script = Open
+				+ "10011 18002 int:1 int:1 int:1 int:0 str:0,0,0,0,0,0 str:1:2,2:1,3:3,4:0,5:0,6:0\n"
+				+ "10011 18004 int:1 int:0 int:0 int:0 int:0 int:0\n";
+			using (JobRun run = new JobRun(script))
+			{
+				run.Play(Icon("douyi") + "560 click xiuLianType/douqi\n565 click xiuLianBtn\n580 dump dyName\n", 585);
+				Assert.Contains("tcp: recv 18001 [00]", run.Log);
+				Assert.DoesNotContain("tcp: recv 18001 [01]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void WingLooksAreListedAndTheChosenOneIsWorn()
+		{
+			// The worn wing is 青羽's look (model 6301); the looks are wing makes 1 and 2.
+			string script = Open
+				+ "10011 18002 int:1 int:1 int:1 int:0 str:0,0,0,0,0,0 str:1:2,2:1,3:3,4:0,5:0,6:0\n"
+				+ "10011 18004 int:1 int:0 int:0 int:0 int:6301 int:0\n"
+				+ "18007 18008 int:2 int:1 int:2 int:2 long:0 long:0\n18005 18006 int:1 int:6302 int:2\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Icon("douyi") + "560 click toHuanHuaBtn\n575 dump huanHuaPanel\n580 click huanHuaTable/2\n590 dump huanHuaPanel\n", 595);
+				string[] dumps = dump.Split("ResVerMagager");
+				Assert.Matches(@"\n +1\n +name \[青羽\]\n +wear\n +2\n +name \[紫羽\]\n", dumps[0]);
+				Assert.Contains("tcp: recv 18005 [02]", run.Log);
+				Assert.Matches(@"\n +1\n +name \[青羽\]\n +2\n +name \[紫羽\]\n +wear\n", dumps[1]);
+				Assert.Contains("dyName [紫羽]", dumps[1]);
+			}
+		}
+
+		[Fact]
 		public void BeautyIsGotAndHerModelReactsToATouchOnHerHead()
 		{
 			string script = Open
@@ -292,6 +325,23 @@ namespace Game.Tests
 				Assert.Contains("remainLotteryNum [x5]", dump);
 				Assert.Contains("lotteryTemplateObj(Clone)", dump);
 				Assert.Contains("timeRewardBtnObj", dump);
+				// The marks follow the count (two) as the ring opens.
+				Assert.Matches(@"cell1\n +Foreground\n", dump);
+			}
+		}
+
+		[Fact]
+		public void RingListsItsAchievements()
+		{
+			// 72002 with two achievements (achievement.txt): 1 open (progress 0/1, vitality 10), 2 done.
+			string script = Ring(1).Replace("int:100103 int:0 ", "int:100103 int:2 int:1 bool:0 int:1 str:0/1 byte:10 int:2 bool:1 int:1 str:1/1 byte:5 ");
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click najieBtnObj\n530 dump\n", 535);
+				Assert.Contains("targetLbl [[b0f5ff]修炼斗翼 [b0f5ff]0/1]", dump);
+				Assert.Contains("startCountLbl [[3cadd2]2]", dump);
+				Assert.Matches(@"90002 \n(.*\n)*? +targetLbl \[\[869dbf\]获得红颜 \[869dbf\]1/1\]\n(.*\n)*? +finishTipSpr\n", dump);
+				Assert.DoesNotContain("Exception", run.Errors);
 			}
 		}
 
@@ -319,6 +369,19 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 72007 []", run.Log);
 				Assert.DoesNotContain("timeRewardBtnObj", dump);
 				Assert.Contains("Foreground", dump);
+			}
+		}
+
+		[Fact]
+		public void RingWonItemIsRevealedAfterTheGiveClipAndTheLotteryRefreshes()
+		{
+			using (JobRun run = new JobRun(Ring(1)))
+			{
+				string dump = run.Play("500 click najieBtnObj\n530 click lotteryBtnObj\n730 dump lotteryObj\n735 click winningObj\n750 dump lotteryObj\n", 755);
+				string[] dumps = dump.Split("ResVerMagager");
+				Assert.Matches(@"\n +winningObj\n +najie_zhongjiang_da\n", dumps[0]);
+				Assert.Contains("remainLotteryNum [x2]", dumps[1]);
+				Assert.Contains("lotteryBtnObj", dumps[1]);
 			}
 		}
 
