@@ -172,6 +172,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASkillOnAPlayerFromTheSafeTileIsRefused()
+		{
+			// The hero at tile (1, 1), beside map 1001's safe tile (0, 1) (1001_Rect.txt), Rival at
+			// (2, 1); skill 101 (it needs no target) on the first button.
+			using (JobRun run = new JobRun("10009/ 10010 byte:1 int:1001 short:1 short:1\n"
+				+ "10011 14000 byte:1 int:1001 int:1 int:13 float:125\n"
+				+ "11010 17002 int:1 int:101 byte:1 int:1 sbyte:1 int:101 int:0 int:0 int:0 int:0 int:0 int:0 int:0 sbyte:0\n"
+				+ Player(7001, "Rival", 2, 1)))
+			{
+				// Rival chosen, the hero steps onto the safe tile and uses the skill (17037).
+				string output = run.Play("500 click mainUIFunctionButtons/BTN_AIMENEMY\n505 joystick Joystick(Clone) -1 0 6\n"
+					+ "525 click skillButtons/Skill1\n530 dump targetEnemyObj\n", 540);
+				Assert.Contains("targetEnemyNameAndLevelLbl [Rival LV.30]", output);
+				Assert.Contains("Label [目标无法被攻击]", output);
+				Assert.Empty(Requests(run, 17006));
+			}
+		}
+
+		[Fact]
 		public void ATapOnASpritePicksItAndMovesNoOne()
 		{
 			// The wolf stands on the ground: the tap's ray meets its box first.
