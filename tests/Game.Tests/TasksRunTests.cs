@@ -86,6 +86,65 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheGatheringsEndLetsTheGoButtonWalk()
+		{
+			// The gathering of the herb starts, counts and ends (65018 with 1, then 0).
+			using (JobRun run = new JobRun(Common + Npcs
+				+ "65002 65006 int:2 int:2001 sbyte:1 byte:2 int:1 int:3001 int:1 int:3001 int:2002 sbyte:1 byte:5 int:0\n"
+				+ "65017 65018 int:5201 int:1001 byte:1\n"
+				+ "65017 65012 int:2001 sbyte:1 byte:2 int:1 int:3001 int:2 int:3001\n"
+				+ "65017 65018 int:5201 int:1001 byte:0\n"))
+			{
+				run.Play("500 click mainTaskArea/2001\n660 click taskAreaObj/taskOpenBtnObj\n680 click 2002/按钮/2002\n", 700);
+
+				// Once the gathering is over, the go button of 2002 walks from the herb to the smith
+				// without a talk first.
+				Assert.Contains("tcp: recv 65017 [00 00 07 D1 00 00 14 51]", run.Log);
+				Assert.Contains("tcp: recv 11105 [02 00 15 00 1F 00 19 00 1F", run.Log);
+			}
+		}
+
+		[Fact]
+		public void AFailedMainLineTaskIsTrackedAsFailed()
+		{
+			// The main line 2001 has failed (-1).
+			using (JobRun run = new JobRun(Common
+				+ "65002 65006 int:1 int:2001 sbyte:-1 byte:2 int:1 int:3001 int:1 int:3001\n"))
+			{
+				string output = run.Play("500 dump armyAndTaskParentObj\n", 510);
+
+				// The tracker takes the failed task's line (接取), not its goal.
+				Assert.Contains("2001 [[主][6cd950][采集草药]\\n[99e3ff]接取 ", output);
+				Assert.DoesNotContain("草药[ffffff](1/3)", output);
+			}
+		}
+
+		[Fact]
+		public void TheSmithStandsNamedAndATapPicksHim()
+		{
+			using (JobRun run = new JobRun(Common + Npcs))
+			{
+				string output = run.Play("500 tapon Sprite_Npc : 5102/npc1102(Clone)/bodyctrl/bone_hud\n505 dump targetEnemyObj\n", 510);
+
+				Assert.Contains("Health_5102_npc\n            Tabel\n              1lbl_name [铁匠]", output);
+				Assert.Contains("targetEnemyNameAndLevelLbl [铁匠 LV.0]", output);
+			}
+		}
+
+		[Fact]
+		public void AModuleTheServerOpensShowsItsDescription()
+		{
+			// The mount (module 6) opens on entering the scene (19108).
+			using (JobRun run = new JobRun(Common + "11010 19108 int:6\n"))
+			{
+				string output = run.Play("1 dump moduleDescription\n", 520);
+
+				Assert.Contains("moduleName [[3cadd2]坐骑]", output);
+				Assert.Contains("moduleDescription [[b0f5ff]骑乘坐骑，提升速度]", output);
+			}
+		}
+
+		[Fact]
 		public void LoopTaskRoundRewardAndNextRound()
 		{
 			// Round 2002 talked through, to hand in to the smith, beside the main line 2001.

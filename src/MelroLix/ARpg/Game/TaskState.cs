@@ -2,8 +2,8 @@ namespace MelroLix.ARpg.Game
 {
     /// <summary>
     /// State of a task as the server sends it (taskState, and state of a family task): 0 not yet
-    /// accepted, 1 running, 2 goal reached and waiting to be handed in, 3 handed in or failed.
-    /// The callers use several names for the same state.
+    /// accepted, 1 running, 2 goal reached and waiting to be handed in, 3 handed in, -1 failed
+    /// (QuestState.Failured). The callers use several names for the same state.
     /// </summary>
     public enum TaskState
     {
@@ -18,6 +18,6 @@ namespace MelroLix.ARpg.Game
         Finished = 2,
         Completed = 2,
         HaveReceived = 3,       //已领取奖励
-        PROCESS_FAILED = 3,     //失败
+        PROCESS_FAILED = MelroLix.ARpg.GameInfo.QuestState.Failured,     //失败
     }
 }

@@ -19,7 +19,8 @@ namespace MelroLix.ARpg.Game
 
         /// <summary>
         /// A task's mark (questMark: main, branch, side, activity, home) and its state (taskState,
-        /// numbered like TaskState: 0 acceptable, 1 running, 2 goal done, 3 delivered).
+        /// numbered like QuestState: 0 acceptable, 1 running, 2 goal done, 3 delivered, -1 failed,
+        /// -2 given up).
         /// </summary>
         public enum TaskType
         {
@@ -33,8 +34,8 @@ namespace MelroLix.ARpg.Game
             TASK_STATE_CURRENT = 1,
             TASK_STATE_FINISH = 2,
             TASK_STATE_DELIVER = 3,
-            TASK_STATE_FAIL = 4,
-            TASK_STATE_CANCEL = 5,
+            TASK_STATE_FAIL = QuestState.Failured,
+            TASK_STATE_CANCEL = QuestState.GiveUped,
         }
 
         private TaskWindow m_aTaskWindowCom = null;
