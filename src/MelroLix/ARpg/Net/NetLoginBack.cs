@@ -25,7 +25,7 @@ namespace MelroLix.ARpg.Net
         {
 
             return new int[] { 10008,6,10002,40302,10004,10006,10016,10010,10022,112,115,11,20,14000,110001,
-            16025,110009,10021,51001,19107,116,118,66054 };
+            16025,110009,110010,110011,10021,51001,19107,116,118,66054 };
         }
 
         /// <summary>
@@ -104,6 +104,42 @@ namespace MelroLix.ARpg.Net
             }
         }
 
+
+        /// <summary>
+        /// 商品价格 (id chosen next to 110009): a count, then per goods its id and its diamond price
+        /// </summary>
+        public void Recevie110010()
+        {
+            int num = ReadInt();
+            for (int i = 0; i < num; i++)
+            {
+                int goodsId = ReadInt();
+                ProductInfo info = new ProductInfo();
+                info.productPrice = ReadInt();
+                ResourcesManager.GetInst().AddProductInfoToDic(goodsId, info);
+            }
+        }
+
+        /// <summary>
+        /// 熔锻消耗 (id chosen next to 110009): a count, then per grade the grade and a count of item
+        /// id and amount
+        /// </summary>
+        public void Recevie110011()
+        {
+            int num = ReadInt();
+            for (int i = 0; i < num; i++)
+            {
+                GradeConsumeInfo info = new GradeConsumeInfo();
+                info.grade = ReadInt();
+                int count = ReadInt();
+                for (int j = 0; j < count; j++)
+                {
+                    int itemId = ReadInt();
+                    info.consumeGoodsDic[itemId] = ReadInt();
+                }
+                ResourcesManager.GetInst().AddGradeConsumeInfoToDic(info.grade, info);
+            }
+        }
 
         public void Recevie10008()
         {
