@@ -227,6 +227,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WorldMapTransferWithoutCharmsOffersTheCharmsPriceAndSendsTheAutoPurchase()
+		{
+			// The transfer charm (item 72) priced at 10 diamonds; the bag holds none.
+			using (JobRun run = new JobRun("10011 110010 int:1 int:72 int:10\n"))
+			{
+				string[] dumps = Dumps(run.Play("300 click smallMapPlane\n320 click worldMapBtn\n340 click map1001\n"
+					+ "341 click npcListTable/1002\n342 click transBtn\n343 dump itemText\n344 click okBtn\n", 350));
+				Assert.DoesNotContain("Exception", run.Errors);
+				Assert.Contains("itemText [您没有足够的传送符，是否花费10晶钻直接传送？]", dumps[0]);
+				Assert.DoesNotContain("dialogObj", dumps[0]);
+				// Map 1001, the smith's tile (24, 30), 1: buy the charm.
+				Assert.Contains("tcp: recv 11008 [03 E9 00 18 00 1E 01]", run.Log);
+			}
+		}
+
+		[Fact]
 		public void FloatingTextBackKeyAndNoticeIconEachShowWhereTheCodeOpensThem()
 		{
 			using (JobRun run = new JobRun(Level + "10011 16001 int:0\n11105/05 14000 byte:1 int:1001 int:1 int:40 float:450\n"))
