@@ -127,6 +127,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FieldFightWindowsTransferWithoutCharmsOffersThePurchaseWhoseOkGoesBuying()
+		{
+			// No charm in the bag: the purchase is priced from product 72 (110010); its OK starts the
+			// field fight, which asks on entering map 78 for its line's field fight form.
+			string script = "10011 110010 int:1 int:72 int:10\n"
+				+ "11008/004E 10110 byte:1 byte:2\n11008/004E 10010 byte:0 int:78 short:20 short:30\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Go + "550 dump \"UI/CommonconfirmWindow\"\n555 click okBtn\n", 590);
+				Assert.Contains("itemText [您没有足够的传送符，是否花费10晶钻直接传送？]", dump);
+				Assert.Contains("tcp: recv 11008 [00 4E 00 14 00 1E 01]", run.Log);
+				Assert.Contains("tcp: recv 10109 [02 01]", run.Log);
+			}
+		}
+
+		[Fact]
 		public void FieldFightWindowsTransferEntersMap79()
 		{
 			// Map 79's blocks, jumps and areas are read on entering it; entered, the started field fight
