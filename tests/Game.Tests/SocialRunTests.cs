@@ -267,6 +267,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFamilyTaskRefreshWithoutTokensAsksTheTokensPriceAndOkBuys()
+		{
+			// The family token's price (110010: goods 700210 at 15 diamonds) with the login; the
+			// task page (32029: one task). The bag holds no token.
+			using (JobRun run = new JobRun(Leader + "10011 110010 int:1 int:700210 int:15\n"
+				+ "32036 32029 long:3600000 int:0 int:1 int:30001 int:0\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click arrowBtn\n1 click jiazu/selfObj\n"
+					+ "1 click jiaZuTaskBtnObj\n1 click taskMainObj/refresh/refreshBtnObj\n1 dump \"UI/CommonconfirmWindow\"\n"
+					+ "1 click \"UI/CommonconfirmWindow\"/okBtn\n", 560);
+				Assert.DoesNotContain("Exception", run.Errors);
+				Assert.Contains("refreshBtnDesLbl [[b0f5ff]刷新(0)]", dump);
+				Assert.Contains("itemText [家族令牌不足，是否花费15晶钻购买并刷新？]", dump);
+				// OK refreshes with auto-purchase.
+				Assert.Contains("tcp: recv 32024 [01]", run.Log);
+			}
+		}
+
+		[Fact]
 		public void MailToAFriendOpensTheWritePage()
 		{
 			using (JobRun run = new JobRun(Friends))
