@@ -149,6 +149,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WingPillShortfallShowsItsPriceWithAutoBuyUnchecked()
+		{
+			// 110010: pill 700100 at 5 diamonds; the wing lacks one.
+			string script = Open
+				+ "10011 18002 int:1 int:1 int:1 int:0 str:0,0,0,0,0,0 str:1:2,2:1,3:3,4:0,5:0,6:0\n"
+				+ "10011 18004 int:1 int:0 int:0 int:0 int:0 int:0\n"
+				+ "10011 110010 int:1 int:700100 int:5\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Icon("douyi") + "560 click autoBuyXiuLian\n565 dump useYaoJingZuan\n", 570);
+				Assert.Contains("useYaonNum [[ff0000]0[-]/1]", dump);
+				Assert.Contains("useYaoJingZuan [5]", dump);
+			}
+		}
+
+		[Fact]
 		public void WingLooksAreListedAndTheChosenOneIsWorn()
 		{
 			// The worn wing is 青羽's look (model 6301); the looks are wing makes 1 and 2.
@@ -270,10 +286,12 @@ namespace Game.Tests
 			+ " str:m4 short:104 int:5 bool:0\n";
 
 		// The role window's backpack icon, the backpack's shop button, the carried shop's storage
-		// button (the MoHe window), its one-key button, then the level-30 blade's tip placing it.
-		private const string MoHeOpen = "500 click mainUIFunctionButtons/BTN_ROLE\n540 tapon beibao/button\n541 click MovieRightBtn\n"
-			+ "600 click backpackButtons/shopBtn\n670 click storageBtn\n700 click oneKeySelectBtnObj\n"
-			+ "720 tapon itemTable/103\n721 click drag\n745 click upBtn\n755 dump messageAreaInfoList\n";
+		// button (the MoHe window) and its one-key button.
+		private const string MoHeBox = "500 click mainUIFunctionButtons/BTN_ROLE\n540 tapon beibao/button\n541 click MovieRightBtn\n"
+			+ "600 click backpackButtons/shopBtn\n670 click storageBtn\n700 click oneKeySelectBtnObj\n";
+
+		// Then the level-30 blade's tip placing it.
+		private const string MoHeOpen = MoHeBox + "720 tapon itemTable/103\n721 click drag\n745 click upBtn\n755 dump messageAreaInfoList\n";
 
 		[Fact]
 		public void MoHeTakesTheLowestLevelPiecesRefusesAnotherLevelAndCompounds()
@@ -286,6 +304,17 @@ namespace Game.Tests
 				string result = dump.Split("ResVerMagager")[1];
 				Assert.Contains("7_suipian", result);
 				Assert.Contains("oneKeySelectBtnObj", result);
+			}
+		}
+
+		[Fact]
+		public void MoHeCostIsTheGradesCostOfThePlacedPieces()
+		{
+			// 110011: grade 3 (the blue level-20 pieces) costs 2000 of item 46.
+			using (JobRun run = new JobRun(Open + MoHeBag + "10011 110011 int:1 int:3 int:1 int:46 int:2000\n"))
+			{
+				string dump = run.Play(MoHeBox + "705 dump fourPosList\n", 710);
+				Assert.Contains("consumeGoldCoinsLbl [[b0f5ff]4000]", dump);
 			}
 		}
 
