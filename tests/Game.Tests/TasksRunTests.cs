@@ -49,6 +49,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TeleportWithoutACharmOffersToBuyOne()
+		{
+			// Main line 2001, no charm in the bag; the charm's price (goods 72 at 10 diamonds, 110010).
+			using (JobRun run = new JobRun(Common
+				+ "65002 65006 int:1 int:2001 sbyte:1 byte:2 int:1 int:3001 int:1 int:3001\n"
+				+ "10011 110010 int:1 int:72 int:10\n"))
+			{
+				string output = run.Play("500 click taskAreaObj/taskOpenBtnObj\n520 click 2001/按钮/2001[1]\n"
+					+ "530 dump \"UI/CommonconfirmWindow\"\n535 click okBtn\n", 540);
+
+				// The prompt asks for the price; its OK teleports as a held charm does.
+				Assert.Contains("itemText [是否花费[ffdc73]10个晶钻[-]购买1个传送符?]", output);
+				Assert.Contains("tcp: recv 11008 [03 E9 00 14 00 1E 01]", run.Log);
+			}
+		}
+
+		[Fact]
 		public void NpcDialogGatheringPhotoTalkAndHandIn()
 		{
 			using (JobRun run = new JobRun(Common + Npcs
