@@ -2072,8 +2072,8 @@ public class ActivityWindow : UIWindow
             windata.usingItem.DestroyChildren();
             // With no progress stored (no record, an empty fbList, or ceng 0), the sweep cost uses
             // the progress unit with progressId 1. Otherwise it uses the unit matching the stored
-            // ceng. Once fbList is non-empty, the indexer needs this instance id in it.
-            if (instVo == null || instVo.fbList.Count == 0 || instVo.fbList[tempInfo.id].ceng == 0)
+            // ceng. An fbList without this instance id counts as no progress.
+            if (instVo == null || instVo.fbList.Count == 0 || !instVo.fbList.ContainsKey(tempInfo.id) || instVo.fbList[tempInfo.id].ceng == 0)
             {
                 for (int i = 0; i < tempInfo.progressUnits.Count; i++)
                 {
@@ -2113,8 +2113,16 @@ public class ActivityWindow : UIWindow
                         ItemInfo its = new ItemInfo(progressVo.itemId);
                         its.ItemNum = progressVo.itemCount;
                         item_sprite.SetItemInfo(its);
-                        int sweepItemPrice = ResourcesManager.GetInst().GetProductInfoByProductId(progressVo.itemId).productPrice * progressVo.itemCount;
-                        windata.sweepPrice.text = sweepItemPrice.ToString();
+                        ProductInfo proInfo = ResourcesManager.GetInst().GetProductInfoByProductId(progressVo.itemId);
+                        if (proInfo == null)
+                        {
+                            windata.sweepPrice.text = "5";
+                        }
+                        else
+                        {
+                            int sweepItemPrice = proInfo.productPrice * progressVo.itemCount;
+                            windata.sweepPrice.text = sweepItemPrice.ToString();
+                        }
                     }
                 }
             }
