@@ -30,6 +30,8 @@ namespace Assets.SourceCode.Game.Speech
         string downCachePath = string.Empty;
         //翻译后的回调
         Action<object> OnTextRecognize;
+        //广播监听是否已添加
+        bool listenersAdded = false;
         public SpeechManager() { }
         /// <summary>
         /// 获取单列
@@ -52,6 +54,11 @@ namespace Assets.SourceCode.Game.Speech
         /// </summary>
         private void AddListener()
         {
+            if (listenersAdded)
+            {
+                return;
+            }
+            listenersAdded = true;
             //监听私聊广播
             YunvaIM.EventListenerManager.AddListener(ProtocolEnum.IM_CHAT_FRIEND_NOTIFY, (cb) =>
             {
