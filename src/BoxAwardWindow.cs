@@ -108,8 +108,9 @@ public class BoxAwardWindow : UIWindow
     /// </summary>
     private void PlayMovieImgOver(Parabola_Full_NGUI pa)
     {
-        Destroy(m_model);
+        Destroy(pa.gameObject);
         data.box_img.spriteName = boxNameClose;
+        UIEventListener.Get(data.btn_box).onClick -= OnClickBtn;
         UIEventListener.Get(data.btn_box).onClick += OnClickBtn;
         data.name_award.text = " ";
         SetBoxPrice();

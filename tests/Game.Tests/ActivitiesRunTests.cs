@@ -325,5 +325,26 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 24087 []", run.Log);
 			}
 		}
+
+		[Fact]
+		public void QiumoBoxOfTwoRewardsLandsBothAndTheNextClickDrawsOnce()
+		{
+			// The box gives two rewards (24092): both icons fly off and go; 300 diamonds are left for
+			// the next box at 200, and one click on it draws once (24091).
+			string script = Hero + "28001 28002 int:1 int:13 int:2 int:0 int:1 int:0\n"
+				+ "24000 24027 int:51 bool:1\n24000 10010 byte:0 int:51 short:20 short:30\n"
+				+ "10011 16012 int:500 int:0 int:0 int:0 int:0 int:0 int:0 int:0 int:0\n11105/05 24090 int:100\n"
+				+ "24091 24092 int:2 int:16000 int:3 int:16001 int:1\n24091 16012 int:300 int:0 int:0 int:0 int:0 int:0 int:0 int:0 int:0\n"
+				+ "24091 24090 int:200\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_HUODONG\n530 click in_13\n550 click 1简单\n"
+					+ "560 click instanceEnterBtn\n670 joystick Joystick(Clone) 1 0 10\n695 click btn_box\n745 dump \"UI/YansuBaoxiangWindow\"\n"
+					+ "750 click btn_box\n", 770);
+				Assert.Contains("request_price [[b0f5ff]200]", dump);
+				Assert.DoesNotContain("box_all_reward(Clone)", dump);
+				Assert.Equal(2, Regex.Matches(run.Log, "tcp: recv 24091 \\[\\]").Count);
+			}
+		}
 	}
 }
