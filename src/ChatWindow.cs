@@ -979,7 +979,7 @@ public class ChatWindow : UIWindow
 				chatItemInfo.speakData = chat.AudioData;
 				NGUITools.SetActive(chatItemInfo.sendTip, false);
 			}
-			UIEventListener.Get(chatItemInfo.SpeakContent).onClick += new UIEventListener.VoidDelegate(this.OnPlayerAudio);
+			UIEventListener.Get(chatItemInfo.SpeakContent).onClick = new UIEventListener.VoidDelegate(this.OnPlayerAudio);
 			size = NGUIMath.CalculateAbsoluteWidgetBounds(chatItemInfo.speak.transform).size;
 			// A voice bubble's width grows by 5 per second from 100, up to a cap of 300. For
 			// example 12 s gives 160, and 40 s or more gives 300.
@@ -1913,11 +1913,11 @@ public class ChatWindow : UIWindow
 				this.windowData.voiceSpeakBtnLbl.text = StringUtil.GetText("请先输入私聊对象名字");
 				return;
 			}
-			int spaceIndex = value.IndexOf(" ");
+			int spaceIndex = value.IndexOf(" ", atIndex);
 			if (spaceIndex == -1)
 			{
 				value = string.Format("{0} ", value);
-				spaceIndex = value.IndexOf(" ");
+				spaceIndex = value.IndexOf(" ", atIndex);
 				if (spaceIndex <= 0)
 				{
 					this.windowData.voiceSpeakBtnLbl.text = StringUtil.GetText("请先输入私聊对象名字");
@@ -1927,7 +1927,7 @@ public class ChatWindow : UIWindow
 			// Reads the target name from input such as "@Bob hello". Here atIndex is 0 and
 			// spaceIndex is 4, so Substring(1, 3) gives "Bob". Input with no space is padded
 			// first, so "@Bob" becomes "@Bob ".
-			string text = value.Substring(atIndex + 1, spaceIndex - 1);
+			string text = value.Substring(atIndex + 1, spaceIndex - atIndex - 1);
 			ChatWindowManager.GetInstance().PrivateChatCurrName = text;
 			this.windowData.voiceSpeakBtnLbl.text = StringUtil.GetText("按下说话@{0}", new object[]
 			{

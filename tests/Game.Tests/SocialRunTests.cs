@@ -51,6 +51,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PrivateVoiceButtonNamesTheTargetAfterTheAtSign()
+		{
+			using (JobRun run = new JobRun(Rival + Friends))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 type chatContent hi @Rival\n1 click bottom_5openAudioBtnObj\n560 dump voiceSpeakBtnLbl\n", 570);
+				Assert.Contains("voiceSpeakBtnLbl [按下说话@Rival]", dump);
+			}
+		}
+
+		[Fact]
 		public void AReportedChatLineGoesOutWithItsOwnSenderAndText()
 		{
 			using (JobRun run = new JobRun(Rival + Friends + Line("12004", 1, "Welcome")))
