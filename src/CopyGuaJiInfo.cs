@@ -84,7 +84,7 @@ public class CopyGuaJiInfo
         }
         float dis = float.MaxValue;
         float index = -1;
-        posList = m_cCopyInfo.HookPosList;
+        posList = new List<Vector2>(m_cCopyInfo.HookPosList);
         Vector3 pos = TTools.Vector3ToVector2( ActorsManager.Instance.SelfPawn.Postion );
         for (int i = 0; i < posList.Count; i++)
         {
