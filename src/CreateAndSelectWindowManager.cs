@@ -386,6 +386,10 @@ public class CreateAndSelectWindowManager : BaseUIWindowManager
 	public void SendDelRoleById(GameObject o)
 	{
 		SelectCharListTemp selectRole = this.getSelectRole();
+		if (selectRole == null)
+		{
+			return;
+		}
 		RequestCommand requestCommand = new RequestCommand();
 		requestCommand.add(10017);
 		// The role id is sent as its decimal string, unlike the int id in request 10007.
