@@ -589,6 +589,7 @@ public class DiaNpcWindow : UIWindow
                     if (instanceInfo.name_i18n.IndexOf(btnName.text) >= 0)
                     {
                         child.GetComponent<NpcInInstanceData>().instanceID = instanceID;
+                        UIEventListener.Get(child.gameObject).onClick -= OnClickToInstance;
                         UIEventListener.Get(child.gameObject).onClick += OnClickToInstance;
                     }
                     else
