@@ -52,7 +52,7 @@ public class DouHunWindow : UIWindow
     private int flyedSumCount;
 
     /// <summary>
-    /// This holds the most recently loaded node effect, which OnStopNiuDongEffect stops.
+    /// This holds the most recently loaded or restarted node effect, which OnStopNiuDongEffect stops.
     /// </summary>
     private ParticleAndAnimation pa;
 
@@ -327,7 +327,7 @@ public class DouHunWindow : UIWindow
     {
         // This removes the 10 s auto-confirm so a manual click and the timer cannot both run it.
         ZLib.Tick.RemoveCallback(ConfirmAddSkillAction);
-        if ((DouHunWindowManager.GetInst().CurrShowViewType != DouHunWindowManager.ShowViewType.Success) || !windowData.practiceGetNewSkill.panel.activeSelf)
+        if (windowData == null || (DouHunWindowManager.GetInst().CurrShowViewType != DouHunWindowManager.ShowViewType.Success) || !windowData.practiceGetNewSkill.panel.activeSelf)
         {
             return;
         }
@@ -1490,6 +1490,7 @@ public class DouHunWindow : UIWindow
                             //showEff
                             if (realmNodeList[levelNodeListIndex].niudong != null)
                             {
+                                pa = realmNodeList[levelNodeListIndex].niudong;
                                 pa.PlayLoop();
                             }
                             else
@@ -1773,7 +1774,7 @@ public class DouHunWindow : UIWindow
         windowData.realmBreachInfo.realmNextName.text = StringUtil.GetText("{0}巅峰", sc.name);
         windowData.realmBreachInfo.realmNeedCombatPower.text = StringUtil.GetText("战力需求  {0}", sc.requiredZhanli.ToString());
         windowData.realmBreachInfo.realmNeedDouQi.text = GetCurrentNeedCostDouqiText(sc.requiredDouqi);
-        windowData.realmBreachInfo.realmDifficulty.text = GetSuccRateText((int)(sc.succRate + DouHunWindowManager.GetInst().AddBreachSuccessRate*0.01f));
+        windowData.realmBreachInfo.realmDifficulty.text = GetSuccRateText((int)((sc.succRate + DouHunWindowManager.GetInst().AddBreachSuccessRate) * 0.01f));
         SetPropInfo(windowData.realmBreachInfo.addAttributeTable, sc.props, false);
     }
 

@@ -248,6 +248,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SoulBreachShowsTheRealmsSuccessRateAsItsDifficulty()
+		{
+			// Realm 10000's last level done and the breach due (69002): its rate 5000 is 50%.
+			string script = Open + "10011 14000 byte:1 int:1001 int:2 int:45 float:100 int:46 float:1000\n"
+				+ "69001 69002 int:10000 int:10002 int:2 bool:0 bool:1\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play(Icon("douhun") + "560 click openPracticePanelButton\n650 dump realmDifficulty\n", 655);
+				Assert.Contains("realmDifficulty [[298cac][比较容易]]", dump);
+			}
+		}
+
+		[Fact]
 		public void RingOpensFromTheMainWindowRingButton()
 		{
 			using (JobRun run = new JobRun(Open))
