@@ -325,6 +325,7 @@ public class FreeDownResManager
 			catch (Exception e)
 			{
 				UnityEngine.Debug.LogError(e.Message + "\n" + e.StackTrace);
+				info.state = LocalVersion.ResState.ResState_UseRemote;
                 FreeDownResManager.GetInstance().IsDowning = false;
 			}
 		}
@@ -371,6 +372,7 @@ public class FreeDownResManager
 			catch (Exception e)
 			{
 				UnityEngine.Debug.LogError(e.Message + "\n" + e.StackTrace);
+				info.state = LocalVersion.ResState.ResState_UseRemote;
                 FreeDownResManager.GetInstance().IsDowning = false;
 			}
 		}
