@@ -90,6 +90,8 @@ public class GameServerConfigManager : MonoBehaviour
         for (int i = 0; i < ss.Length; i++)
         {
             string[] tem = ss[i].Split(',');
+            if (tem.Length < 2)
+                continue;
             for (int j = 0; j < tem.Length; j++)
             {
                 string field = tem[0];
