@@ -154,12 +154,12 @@ public class GeRenTiaoZhanWindow : UIWindow {
         {
             return;
         }
-        windowData.SelectLevelPanel.SetActive(true);
-        windowData.MainPanel.SetActive(false);
         UIEventListener tempListener = go.GetComponent<UIEventListener>();
         GeRenTiaoZhanWindowData.MapBtnInfo info = tempListener.parameter as GeRenTiaoZhanWindowData.MapBtnInfo;
         if (info.IsMapOpen)
         {
+            windowData.SelectLevelPanel.SetActive(true);
+            windowData.MainPanel.SetActive(false);
             currMapName = info.MapName;
             int mapID = info.MapId; 
             // Hard maps use the easy map's ID plus 100. For example, map 3 is requested as 103.
@@ -571,6 +571,10 @@ public class GeRenTiaoZhanWindow : UIWindow {
                 UIEventListener.Get(windowData.RandomAwardList[i]).onClick = GeRenTiaoZhanWindowManager.GetInstance().OnClickRewardItem;
                 sweepRewardList.Add(ItemID);
                 sweepRewardList.Add(1);
+            }
+            for (int i = randomAward.Length; i < windowData.RandomAwardList.Count; i++)
+            {
+                windowData.RandomAwardList[i].SetActive(false);
             }
 
         }

@@ -79,6 +79,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AMapClosedOnTheHardTabKeepsTheMainPanel()
+		{
+			// Map 0 is open on the easy tab (its button listens) and closed on the hard one.
+			using (JobRun run = new JobRun(Hero + Challenge))
+			{
+				string dump = run.Play(Open + "560 click HardDegreeBtn\n561 click map0/MapBtn\n580 dump\n", 600);
+				Assert.DoesNotContain("tcp: recv 140101", run.Log);
+				Assert.Contains("MainPanel", dump);
+				Assert.DoesNotContain("SelectLevelPanel", dump);
+			}
+		}
+
+		[Fact]
 		public void ChoosingAnotherLevelMovesTheHighlight()
 		{
 			// Level 82 chosen: its row shows only the selected back, level 81's only the unselected.
