@@ -148,7 +148,7 @@ public class GoodfreindWindow : UIWindow
             {
                 if (int.Parse(table.children[i].name.Split('_')[1]) == id)
                 {
-                    table.DestroyChild(id.ToString());
+                    table.DestroyChild(table.children[i].name);
                     return;
                 }
             }

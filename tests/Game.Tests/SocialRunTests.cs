@@ -138,6 +138,18 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void AFriendRemovedByTheServerLeavesTheList()
+		{
+			// Lily's removal (21007) comes with the list: her row goes.
+			using (JobRun run = new JobRun(Friends + "21036 21007 byte:0 int:7002\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n530 dump\n", 540);
+				Assert.Contains("玩家名 [Rival]", dump);
+				Assert.DoesNotContain("玩家名 [Lily]", dump);
+			}
+		}
+
 		// A team member (NetTeamBack.Recevie68003) at full health on map 1001.
 		private static string Member(string trigger, int id, string name, int level, bool leader)
 		{
