@@ -251,8 +251,8 @@ public class GoodfreindWindowManager : BaseUIWindowManager
         for (int i = 0; i < list.Count; i++)
         {
             var vo = list[i];
-            // Matches on id alone. The isFriend flag is not checked.
-            if (vo.id == id)
+            // Matches on id and requires the isFriend flag.
+            if (vo.id == id && vo.isFriend)
             {
                 return true;
             }
