@@ -420,14 +420,14 @@ public class GoodsInfo
             {
                 ItemInfo sameItem = list[i];
                 // Only the first stack with the same type, binding and model decides. The bag
-                // counts as full when that stack's ItemNum exceeds the table addLimit. With no
+                // counts as full when that stack's ItemNum reaches the table addLimit. With no
                 // matching stack it counts as full.
                 if (sameItem.ItemType == item.ItemType && sameItem.ItemIsBinding == item.ItemIsBinding && sameItem.ModelID == item.ModelID)
                 {
                     Table_ItemContent info = TableManager.GetItemContent(item.ModelID);
                     if (info != null)
                     {
-                        return sameItem.ItemNum > info.addLimit;
+                        return sameItem.ItemNum >= info.addLimit;
                     }
                 }
             }
@@ -613,11 +613,14 @@ public class GoodsInfo
 			{
 				itemInfo = TableManager.GetItemContent(temp[i].ModelID);
                 if (itemInfo == null) continue;
-                // Inheritance requires a table grade_limit of at least 15. The Temp fields are not
-                // written here, so the bag sort uses whatever values were last cached on each
-                // item.
+                // Inheritance requires a table grade_limit of at least 15. The table values are
+                // cached onto the item because SortEquipInScrollBar reads these Temp fields.
                 if (itemInfo.grade_limit >= 15 && itemInfo.IsBelongToMyOccupation(temp[i].ItemType))
 				{
+                    temp[i].levelTemp = itemInfo.grade_limit;
+                    temp[i].qualityTemp = itemInfo.grade;
+                    temp[i].positionTemp = itemInfo.position;
+                    temp[i].zhanLiTemp = itemInfo.modelCombatPower;
 				    if(temp[i].ItemPos<=14)
 					{
 					   tempListEquipInBody.Add(temp[i]);
