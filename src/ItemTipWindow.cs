@@ -403,6 +403,7 @@ public class ItemTipWindow : UIWindow
     {
         windowData.equipTipsWindow.SetActive(true);
         EquipTipsData equipData = windowData.equipTipsData;
+        UIEventListener.Get(equipData.upBtn).onClick = OnClickEquipLeftButton;
         if (info.ItemRoleId == ActorsManager.Instance.SelfPawn.ActorId)
         {
             // Positions 1 to 13 are worn slots. Inside the equip window, the strengthen panel
@@ -494,7 +495,7 @@ public class ItemTipWindow : UIWindow
 
                 // Plain assignment replaces every click handler on upBtn, including
                 // OnClickEquipLeftButton added in initListener. The button keeps only the buy-back
-                // handler after this tip.
+                // handler until the next equipment tip restores it.
                 UIEventListener.Get(equipData.upBtn).onClick = OnClickPurchaseBack;
             }
             else
@@ -561,6 +562,7 @@ public class ItemTipWindow : UIWindow
     {
         windowData.itemTipsWindow.SetActive(true);
         ItemTipData itemTips = windowData.itemTipsData;
+        UIEventListener.Get(itemTips.useBtn).onClick = onClickUseButton;
         itemTips.itemName.text = content.name;
         itemTips.lv.text = content.grade_limit + StringUtil.GetText("级");
         itemTips.text.text = content.description;
@@ -653,7 +655,7 @@ public class ItemTipWindow : UIWindow
                 itemTips.useBtn.GetComponentInChildren<UILabel>().text = StringUtil.GetText("回购");
 
                 // Plain assignment replaces onClickUseButton on useBtn with the buy-back handler,
-                // and it stays that way for later tips in this window.
+                // and it stays that way until the next item tip restores it.
                 UIEventListener.Get(itemTips.useBtn).onClick = OnClickPurchaseBack;
             }
             else
