@@ -172,6 +172,10 @@ class JiangLiWindow : UIWindow
             jiangLiData.tipStar.SetActive(true);
             // Remove before add so the rotation is registered once even if SetVaultData already
             // added it.
+            if (JiangLiEffRotate == null)
+            {
+                JiangLiEffRotate = RotateEff;
+            }
             Tick.RemoveCallback(JiangLiEffRotate);
             Tick.AddCallback(JiangLiEffRotate, 0.02f);
             jiangLiData.countDownTime.alpha = 0;//设置文字消失
