@@ -391,11 +391,12 @@ public class KuaFuWindow : UIWindow
         if (state)
         {
             Activity(data.battleView.panelObj, false);
-			// Only the personal flag is cleared here. TeamMatch is left as it is.
+			// Both match flags are cleared here.
 			if (KuaFuWindowManager.GetInst().OneSelfMatch)
 			{
 				KuaFuWindowManager.GetInst().OneSelfMatch = false;
 			}
+			KuaFuWindowManager.GetInst().TeamMatch = false;
             KuaFuWindowManager.GetInst().LeaveBattle();
             KuaFuWindowManager.GetInst().KuaFuMatchTimeOut();
         }
@@ -450,6 +451,10 @@ public class KuaFuWindow : UIWindow
 
 	private void OnShowResultView()
 	{
+		if (data == null)
+		{
+			return;
+		}
 		data.battleView.check_count_btn.SetActive(false);
 		data.battleView.exit_btn.SetActive(false);
 		ShowView(KuaFuWindowManager.SHOW_VIEW_TYPE.RESULT_VIEW);
