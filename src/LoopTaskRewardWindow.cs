@@ -27,6 +27,8 @@ public class LoopTaskRewardWindow : UIWindow
 		windowData.caseRewardTbl.DestroyChildren ();
 		for (int i = 0; i < LoopTaskRewardManager.GetInstance().itemInfoList.Count; i++) 
 		{
+			if (LoopTaskRewardManager.GetInstance().itemInfoList[i].itemId == 0)
+				continue;
 			GameObject caseTarget = windowData.caseRewardTbl.AddItemToTable (i.ToString(), -1);
 			itemSprite item = caseTarget.GetComponent<itemSprite> ();
 			ItemInfo info = new ItemInfo(LoopTaskRewardManager.GetInstance().itemInfoList[i].itemId);

@@ -192,6 +192,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LoopTaskRewardSkipsAnEmptySlot()
+		{
+			// The reward told on entering: an empty slot (item 0), then 2 red drugs.
+			using (JobRun run = new JobRun(Common + "65002 65104 int:1 int:1 int:10 int:2 int:0 int:0 int:16000 int:2 str:已结案\n"))
+			{
+				string output = run.Play("500 dump caseRewardTbl\n", 510);
+				Assert.Matches(@"caseRewardTbl\n\s+1\n\s+itemIcon\n\s+itemNum \[2\]\n\s+nextCaseBtn", output);
+			}
+		}
+
+		[Fact]
 		public void HandInLeadsToPromptAndGuide()
 		{
 			// 10116 done, to hand in to the smith, beside the main line 2001 (the task area's buttons
