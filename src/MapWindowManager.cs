@@ -534,7 +534,7 @@ public class MapWindowManager : BaseUIWindowManager
 
     private void SlgMapInfoLoadOver(string path, Object obj,object parameter,bool isPoolRes)
     {
-        if (obj == null)
+        if (obj == null || mapWindow == null)
             return;
 
         GameObject mapObj = null;
@@ -576,7 +576,7 @@ public class MapWindowManager : BaseUIWindowManager
               mapWindow.windowData.slgMapTexture.height / 2,
               0);
 
-        // The new map is sized and wired even if the window closed while loading. Markers are
+        // The new map is sized and wired only while mapWindow exists. Markers are
         // built only while it is open.
         if (!IsOpen)
             return;
@@ -1199,8 +1199,8 @@ public class MapWindowManager : BaseUIWindowManager
 
             //需要显示的成员列表 
             //做这个list是为了不改变TeamManager.teamList 的值
-            if (list.Count == 0 || list.Count < TeamManager.teamMemberList.Count)
-                list = new List<PlayerInfo>(TeamManager.teamMemberList.Values);
+            list.Clear();
+            list.AddRange(TeamManager.teamMemberList.Values);
 
             //刷新成员列表 
             for (int i = 0; i < list.Count; i++)
