@@ -190,6 +190,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RoleWindowShowsTheModelOfAHeroInArmourWhosePartFailsToLoad()
+		{
+			// The hero wears dress 5, whose part (主角_armor_05) is not among the resources.
+			using (JobRun run = new JobRun("10007 10022 int:1001 byte:1 str:Hero short:10 short:5 byte:1 int:0 str:\"\" int:0 byte:0 short:0"
+				+ " str:0,5,0 int:0 int:0 int:0 int:0 byte:0 byte:0\n"))
+			{
+				string dumps = run.Play("500 click mainUIFunctionButtons/BTN_ROLE\n540 dump\n", 560);
+				Assert.Contains("Model\n          playerPhoto\n            player(Clone)", dumps);
+			}
+		}
+
+		[Fact]
 		public void BackPackAttributePageShowsTheHerosAttributes()
 		{
 			// Combat power 1234, attack 88 and the soul beast's fighting points (220) 7, which are

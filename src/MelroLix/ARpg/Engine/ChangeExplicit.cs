@@ -192,14 +192,18 @@ namespace MelroLix.ARpg.Engine
 		void OnLoaded(string path, UnityEngine.Object obj, System.Object parameter, bool isPoolRes)
 		{		
 			if (this == null) return;
-			if (obj == null || this.parentTrm == null)
+			if (this.parentTrm == null)
 				return;
 
-			GameObject tempObj = GameObject.Instantiate(obj) as GameObject;
+			GameObject tempObj = obj == null ? null : GameObject.Instantiate(obj) as GameObject;
 			
 			if (tempObj != null)
 			{
 				AddSkin(tempObj,path);
+			}
+			else
+			{
+				totalLoadCount--;
 			}
 
 			// The commands are queued only after the last part arrives, StartChangeAvatar before
