@@ -138,7 +138,9 @@ namespace MelroLix.ARpg.Engine
 				return;
 			}
 			// Drops the previous binds and model without unloading the bundle that just arrived.
+			string loadedUrl = currUrl;
 			ClearWeapon(false); //重复加载不卸载
+			currUrl = loadedUrl;
 			GameObject go = GameObject.Instantiate(obj) as GameObject;
            
 			goRoot.AddWeapon(go);
@@ -201,7 +203,7 @@ namespace MelroLix.ARpg.Engine
 			eff.name = "eff";
 
 			Transform ttrans = eff.transform;
-			for (int i = 0, icnt = ttrans.childCount; i < icnt; ++i)
+			for (int i = ttrans.childCount - 1; i >= 0; --i)
 			{
 				Transform child = ttrans.GetChild(i);
 				// The child is detached first because Destroy only takes effect at the end of the
