@@ -44,6 +44,7 @@ namespace MelroLix.ARpg.Engine
                 if (item != null)//进行加载
                 {
                     dict.Remove(item);
+                    currDownCount++;
                     if (item is AssetItem)
                     {
                         // handler must be set before an AssetItem is queued, and handler1 before
