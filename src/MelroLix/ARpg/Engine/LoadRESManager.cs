@@ -154,10 +154,9 @@ namespace MelroLix.ARpg.Engine
             {
                 if (nodeList[i] != null && nodeList[i].onLoadProgress != null)
                 {
-                    // The item's own progress divided by the number of tracked items, e.g. 4 items
-                    // with one at 0.8 gives 0.2. An entry is dropped once this reaches 1, and at
+                    // The item's own progress. An entry is dropped once this reaches 1, and at
                     // once if it is null or has no progress callback.
-                    float progress = GetCurrAssetProgress(nodeList[i], nodeList.Count, 0);
+                    float progress = GetCurrAssetProgress(nodeList[i], 1, 0);
 
                     nodeList[i].OnLoadProgressCallBack(progress);
 
@@ -1480,7 +1479,7 @@ namespace MelroLix.ARpg.Engine
                 // the asset disposed directly and at once.
                 if (!ObjectPoolManager.GetInst().RemovePrefabPool(file))
                 {
-                    DisposeAssets(file, true, 0);
+                    DisposeAssets(HandlePath(resInfo.strFileName), true, 0);
                 }
 
             }
