@@ -192,7 +192,7 @@ namespace MelroLix.ARpg.Engine
             // Returns null when no pool holds this name.
             if (IsHavePrefab(name))
             {
-                Transform tran = m_cSpawnPool.Spawn(name);
+                Transform tran = m_cSpawnPool.Spawn(RemoveExtension(name));
                 return tran;
             }
             return null;
