@@ -236,14 +236,23 @@ namespace MelroLix.ARpg.Engine
             if (level <= 0)
             {
                 MustAssetLoad info;
-                if (!m_mustAssetDic.ContainsKey(path))
+                string key = path.Replace("Assets/InsideRes/Resources/Res/", string.Empty);
+                if (!CheckPathIsLocal(key))
+                {
+                    key = key.Replace(" ", string.Empty).Replace('\\', '/');
+                }
+                if (key.LastIndexOf(".") != -1)
+                {
+                    key = key.Remove(key.LastIndexOf("."));
+                }
+                if (!m_mustAssetDic.ContainsKey(key))
                 {
                     info = new MustAssetLoad(path, new AssetNode.OnLoadOver(OnMustAssetLoadOver), onLoadOver, parameter);
-                    m_mustAssetDic.Add(path, info);
+                    m_mustAssetDic.Add(key, info);
                 }
                 else
                 {
-                    info = m_mustAssetDic[path];
+                    info = m_mustAssetDic[key];
                     info.AddAssetInfo(onLoadOver, parameter);
                 }
                 // isSceneAsset true adds the path to m_sceneAssetList, so ClearMustAssetDic
