@@ -710,6 +710,15 @@ namespace MelroLix.ARpg.Engine
 		    {
 		        source = ActorsManager.Instance.CachAudioListen.gameObject.GetComponent<AudioSource>();
 		        source.Stop();
+		        List<string> keys = new List<string>(m_mapSound.Keys);
+		        for (int i = 0; i < keys.Count; i++)
+		        {
+		            if (m_mapSound[keys[i]].source == source)
+		            {
+		                m_mapSound[keys[i]].UnLoadAsset();
+		                m_mapSound.Remove(keys[i]);
+		            }
+		        }
 		    }
 		    source.volume = 1;
 		    info = new SoundAssetInfo(path, source, LoadMusic);
