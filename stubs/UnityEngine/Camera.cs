@@ -76,6 +76,11 @@ namespace UnityEngine
 			return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
 		}
 
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			return ScreenToWorldPoint(ViewportToScreenPoint(position));
+		}
+
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			if (orthographic)

@@ -162,7 +162,7 @@ namespace MelroLix.ARpg.Engine
 
         public Vector3 GetFront(Vector3 _curpos)
         {           
-            Vector3 _vWorldPos = m_iCamera.ViewportToScreenPoint(new Vector3(0.0f, 0.0f, m_iCamera.farClipPlane));
+            Vector3 _vWorldPos = m_iCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, m_iCamera.farClipPlane));
 
             // y is zeroed before normalizing, so the result lies in the XZ plane; it is zero when
             // both points coincide horizontally.
@@ -381,14 +381,15 @@ namespace MelroLix.ARpg.Engine
 
             if (null != transform)
             {
-                transform.LookAt(transform.TransformDirection(slerpV));
+                Vector3 worldDir = transform.TransformDirection(slerpV);
+                transform.LookAt(transform.position + worldDir);
              
                 for (int i = 0; i < transform.childCount; i++)
                 {
                     Transform curChildTf = transform.GetChild(i);
                     if (null != curChildTf)
                     {
-                        curChildTf.LookAt(slerpV);
+                        curChildTf.LookAt(curChildTf.position + worldDir);
                     }
                 }
             }
