@@ -28,6 +28,8 @@ namespace MelroLix.ARpg.Engine
             }
         }
         DelayList<DelayInfo> delayList = new DelayList<DelayInfo>();
+        private DelayInfo firingInfo = null;
+        private bool firingRestarted = false;
         public TDelayInvok()
         { }
         /// <summary>
@@ -44,6 +46,10 @@ namespace MelroLix.ARpg.Engine
                 delayInfo.callBack = callBack;
                 delayInfo.timer.Start(delayTime);
                 delayInfo.obj = obj;
+                if (delayInfo == firingInfo)
+                {
+                    firingRestarted = true;
+                }
             }
             else
             {
@@ -113,9 +119,15 @@ namespace MelroLix.ARpg.Engine
             // next one.
             for (int i = delayList.Count - 1; i >= 0; i--)
             {
+                if (i >= delayList.Count)
+                {
+                    continue;
+                }
                 DelayInfo delayInfo = delayList[i] as DelayInfo;
                 if (delayInfo.timer.IsOK())
                 {
+                    firingInfo = delayInfo;
+                    firingRestarted = false;
                     if (delayInfo.callBack != null)
                     {
                         try
@@ -134,12 +146,13 @@ namespace MelroLix.ARpg.Engine
                             delayInfo.repeatingTime = 0;
                         }
                     }                    
+                    firingInfo = null;
                     // A repeat restarts the timer from the moment it fired.
                     if (delayInfo.repeatingTime > 0)
                     {
                         delayInfo.timer.Start(delayInfo.repeatingTime);
                     }
-                    else
+                    else if (!firingRestarted)
                     {
                         delayList.Remove(delayInfo);
                     }
