@@ -724,6 +724,34 @@ namespace MelroLix.ARpg.Engine
                 go.transform.parent = null;
             }
 
+            // A positive destroy time removes the instance once that time has passed.
+            if (obj1.fDestroyTime > 0)
+            {
+                int nIndex = obj1.nIndex;
+                Tick.AddDelayCallback(obj1.fDestroyTime, delegate()
+                {
+                    if (go == null)
+                    {
+                        return;
+                    }
+                    GameObject tracked;
+                    if (m_mapEffectObject.TryGetValue(nIndex, out tracked) && tracked == go)
+                    {
+                        m_mapEffectObject.Remove(nIndex);
+                    }
+                    if (isPoolRes)
+                    {
+                        ObjectPoolManager.GetInst().Despawn(go.transform);
+                    }
+                    else
+                    {
+                        go.transform.parent = null;
+                        Object.Destroy(go);
+                        ResourceLoad.UnLoadAssetBundle(path, PlayEffectLoadOver, false);
+                    }
+                });
+            }
+
             // An index of -1 means untracked. For other indexes, only the first instance is stored
             // and later ones are ignored.
             if (obj1.nIndex != -1)
