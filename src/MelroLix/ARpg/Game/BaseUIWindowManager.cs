@@ -323,7 +323,7 @@ namespace MelroLix.ARpg.Game
             {
                 return;
             }
-            this.CloseWindow(true);
+            this.CloseWindow(this.operation);
             this.operation = true;
         }
 
@@ -331,6 +331,7 @@ namespace MelroLix.ARpg.Game
         {
             this.operation = operation;
             this.Close();
+            this.operation = true;
         }
 
         public virtual void Clean()
