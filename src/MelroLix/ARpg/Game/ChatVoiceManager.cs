@@ -819,8 +819,10 @@ namespace MelroLix.ARpg.Game
         {
             // Sends without waiting for recognition, using whatever txt the voice already has.
             info.voice.isSended = true;
+            ChatTextRecognizeInfo active = m_cTextRecognize;
             m_cTextRecognize = new ChatTextRecognizeInfo(info, cii);
             OnSendTextRecognize();
+            m_cTextRecognize = active;
         }
 
         /// <summary>
@@ -908,7 +910,7 @@ namespace MelroLix.ARpg.Game
         {
             // Counts one per tick. Once the timeout flag is set, late recognition callbacks are
             // ignored. A timed-out voice is not sent; only its text is replaced.
-            if (m_iCurrTextRecognizeTime >= m_iMaxTextRecognizeTime)
+            if (m_iCurrTextRecognizeTime + 1 >= m_iMaxTextRecognizeTime)
             {
                 m_bIsTextRecognizeTimeOut = true;
                 if (m_cTextRecognize != null)
