@@ -62,6 +62,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APrivateLineWithTextBeforeTheNameGoesToTheNamedFriend()
+		{
+			using (JobRun run = new JobRun(Rival + Friends))
+			{
+				run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 type chatContent Hi @Rival Hello there\n1 click bottom_6sendChatBtnObj\n", 540);
+				Assert.DoesNotContain("Exception", run.Errors);
+				// 12006 goes to "Rival", the name after '@', not to "R".
+				Assert.Contains("tcp: recv 12006 [00 05 52 69 76 61 6C ", run.Log);
+			}
+		}
+
+		[Fact]
 		public void AReportedChatLineGoesOutWithItsOwnSenderAndText()
 		{
 			using (JobRun run = new JobRun(Rival + Friends + Line("12004", 1, "Welcome")))

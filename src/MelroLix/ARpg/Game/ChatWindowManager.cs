@@ -503,19 +503,19 @@ namespace MelroLix.ARpg.Game
 
 
 
-            // Needs "@name " at the very start: "@Bob hi" gives start 0, end 4, name Substring(1,
-            // 3) = "Bob" and text "hi". The length end - 1 fits only when '@' is at index 0, and
-            // the name ends at the first space.
+            // Needs "@name ": "@Bob hi" gives start 0, end 4, name Substring(1,
+            // 3) = "Bob" and text "hi". The name runs from the first '@' to the first space
+            // after it.
             if (currentSpeakChannel == ChatChannelType.Private)
             {
                 int start = content.IndexOf("@");
-                int end = content.IndexOf(" ");
+                int end = start == -1 ? -1 : content.IndexOf(" ", start);
                 if (start == -1 || end == -1)
                 {
                     SystemMessageManager.GetInst().Msg(StringUtil.GetText("请输入私聊对象名称，格式：@角色名字+空格"), false, false);
                     return;
                 }
-                SetPrivateChatInfo(content.Substring(start + 1, end - 1), -1);
+                SetPrivateChatInfo(content.Substring(start + 1, end - start - 1), -1);
                 content = content.Substring(end + 1);
 
                 Send_12006(PrivateChatCurrName, content);
