@@ -104,7 +104,7 @@ namespace MelroLix.ARpg.Game
 				PlayerGameInfo.GetInst().Data.ShowChengHao.Add(curWearChengHaoID);
 				HealthWindowManager.GetInst().GetWindow().SetPlayerCorpsName(PlayerGameInfo.GetInst().Data.IndexID, string.Empty);	
 			}else if(PlayerGameInfo.GetInst().Data!=null && curWearChengHaoID ==0 && curWearChengHaoID!=PlayerGameInfo.GetInst().Data.ShowChengHao[0]){
-				if(!achieveChengHaoList[curWearChengHaoID].isActivity){
+				if(achieveChengHaoList == null || !achieveChengHaoList.ContainsKey(PlayerGameInfo.GetInst().Data.ShowChengHao[0]) || !achieveChengHaoList[PlayerGameInfo.GetInst().Data.ShowChengHao[0]].isActivity){
 					PlayerGameInfo.GetInst().Data.ShowChengHao.Clear();
 				}else{
 					PlayerGameInfo.GetInst().Data.ShowChengHao.Clear();
