@@ -389,7 +389,9 @@ namespace MelroLix.ARpg.Game
             if (fightNum != null)
             {
                 isShowOtherFightNum = true;
-                m_aDiKuangWindowCom.windowData.fightNumLabel.SetCombatPowerStr((int)PlayerGameInfo.GetInst().Data.ManZhanLi);
+                int otherFight;
+                int.TryParse(fightNum, out otherFight);
+                m_aDiKuangWindowCom.windowData.fightNumLabel.SetCombatPowerStr(otherFight);
             }
             else
             {
