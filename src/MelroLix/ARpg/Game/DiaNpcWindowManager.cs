@@ -33,6 +33,7 @@ namespace MelroLix.ARpg.Game
         private string fontEffPath;
 
         private System.Action OnDestoryFontEffect = null;
+        private bool m_bInputLocked = false;
 
 		public DiaNpcWindowManager()
 		{
@@ -78,21 +79,26 @@ namespace MelroLix.ARpg.Game
             base.Open(openCallBack, parameter, info);
             MainWindowManager.GetInstance().JoystickActive = false;
             LockSceneWindowManager.GetInstance().OpenLockScreen(0.01f, null, null, 100, false);
+            m_bInputLocked = true;
         }
 
         public override void Close()
         {
             base.Close();
 
-            // Cleanup runs only once the window object exists, because the joystick and lock
-            // screen are restored inside this block.
+            // The joystick and lock screen are restored whenever Open blocked them, even if the
+            // window object was never created.
+            if (m_bInputLocked)
+            {
+                m_bInputLocked = false;
+                MainWindowManager.GetInstance().JoystickActive = true;
+                LockSceneWindowManager.GetInstance().CloseLockScreen();
+            }
             if (this.m_aDiaNpcWindow != null)
             {
                 this.m_aDiaNpcWindow.RemoveAutoDoTaskAction();
                 ItemTipsWindowManager.GetInstance.CloseAllTips();
-                MainWindowManager.GetInstance().JoystickActive = true;
                 RemoveWindowFromList(m_aDiaNpcWindow);
-                LockSceneWindowManager.GetInstance().CloseLockScreen();
                 this.m_aDiaNpcWindow.Clean();
                 this.m_aDiaNpcWindow = null;
                 this.data = null;
