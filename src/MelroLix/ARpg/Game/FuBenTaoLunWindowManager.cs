@@ -373,7 +373,7 @@ namespace MelroLix.ARpg.Game
                 // y=22; otherwise it sits at y=9.
                 if (_w > 440)
                 {
-                    string content = info.content.Insert(24, "\n");
+                    string content = info.content.Length >= 24 ? info.content.Insert(24, "\n") : info.content;
                     infoData.contentLbl.text = content;
                     Vector3 para = infoData.contentLbl.transform.localPosition;
                     float width = infoData.contentLbl.GetComponent<UIWidget>().width;
