@@ -350,7 +350,7 @@ namespace MelroLix.ARpg.Game
             {
                 // Two empty names would compare equal, so the icon also needs both names to be
                 // non-empty.
-                if (bar.sprite.Data.Gangname.Equals(ActorsManager.Instance.SelfPawn.Data.Gangname) && (!string.IsNullOrEmpty(bar.sprite.Data.Gangname) && !string.IsNullOrEmpty(ActorsManager.Instance.SelfPawn.Data.Gangname)))
+                if (string.Equals(bar.sprite.Data.Gangname, ActorsManager.Instance.SelfPawn.Data.Gangname) && (!string.IsNullOrEmpty(bar.sprite.Data.Gangname) && !string.IsNullOrEmpty(ActorsManager.Instance.SelfPawn.Data.Gangname)))
                 {
                     bar.jiaZuSpr.gameObject.SetActive(true);
                     bar.jiaZuSpr.spriteName = "场景图标-家族";
