@@ -268,6 +268,24 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ASkillOnABlockedCellSendsTheHerosCellAsTheMove()
+        {
+            // The first skill use moves the hero (11007, the same map) onto tile (22, 28), a
+            // blocked cell of 1001_Block.txt; the next use sends a line move (11105) there instead.
+            using (Rig rig = World("17006 11007 byte:0 int:5001 short:22 short:28 short:1001\n"))
+            {
+                HumanPawn hero = ActorsManager.Instance.SelfPawn;
+                MainWindowManager.GetInstance().OnClickSkillButton(101);
+                rig.Until(() => (int)hero.Postion.z == 28);
+                rig.Frames(90);
+                MainWindowManager.GetInstance().OnClickSkillButton(101);
+                rig.Until(() => rig.Requests(11105).Exists(r => r.StartsWith("02 ")));
+                // Line move (2) from (22, 28) to (22, 28).
+                Assert.StartsWith("02 00 16 00 1C 00 16 00 1C ", rig.Requests(11105).Find(r => r.StartsWith("02 ")));
+            }
+        }
+
         private static GameObject Child(GameObject window, string name)
         {
             return window.transform.FindChild(name).gameObject;

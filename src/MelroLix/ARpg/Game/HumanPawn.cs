@@ -802,8 +802,8 @@ namespace MelroLix.ARpg.Game
         {
             Send_MovePath cmd = (Send_MovePath)TEngineFactory.CreateCommand(CommandType.eCmdType_SendMoveTo);                // 发送行走消息
             cmd.moveType = ENUM_SPRITE_MOVETYPE.MOVETYPE_MOVE;
-            cmd.vStart = new Vector2(pos.x, pos.y);
-            cmd.vEnd = pos;
+            cmd.vStart = new Vector2(pos.x, pos.z);
+            cmd.vEnd = new Vector2(pos.x, pos.z);
             CommandManager.GetIns().VQueueCommand(cmd);
         }
 
