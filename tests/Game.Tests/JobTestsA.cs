@@ -500,8 +500,8 @@ namespace Game.Tests
         public void FamilyStateNoticeRules()
         {
             // The player made chief of family 9 asks for the family's info (32010) instead of
-            // being welcomed; another role leaving shows the family window but leaves the player's
-            // data alone; the player leaving (32004) drops the family.
+            // being welcomed; another role leaving neither opens the family window nor touches the
+            // player's data; the player leaving (32004) drops the family.
             SpiritInfo me = Player();
             JiaZuWelcomeWindowManager.GetInstance().Close();
             JiaZuWindowManager.GetInstance().Close();
@@ -512,7 +512,7 @@ namespace Game.Tests
             {
                 Assert.Equal("00 00 00 09", rig.Request(32010));
                 Assert.False(JiaZuWelcomeWindowManager.GetInstance().IsOpen);
-                Assert.True(Rig.Pump(() => JiaZuWindowManager.GetInstance().IsOpen));
+                Assert.False(Rig.Pump(() => JiaZuWindowManager.GetInstance().IsOpen));
                 Assert.Equal(9, me.GangID);
 
                 // As the family window's leave confirmation queues it.

@@ -494,20 +494,23 @@ namespace MelroLix.ARpg.Game
                         return;
                     }
 
-                    ChatVoiceManager.GetInst().RemoveVoiceChannel(ChatChannelType.Family);
                     if (roleId == PlayerGameInfo.GetInst().Data.IndexID)
                     {
+                        ChatVoiceManager.GetInst().RemoveVoiceChannel(ChatChannelType.Family);
                         PlayerGameInfo.GetInst().Data.GangID = -1;
                         PlayerGameInfo.GetInst().Data.Gangname = null;
                     }
                     HealthWindowManager.GetInst().HideJiaZuName(roleId);
-                    if (DiKuangWindowManager.GetInstance().IsOpen)
+                    if (roleId == PlayerGameInfo.GetInst().Data.IndexID)
                     {
-                        DiKuangWindowManager.GetInstance().OnClickClose(true);
+                        if (DiKuangWindowManager.GetInstance().IsOpen)
+                        {
+                            DiKuangWindowManager.GetInstance().OnClickClose(true);
+                        }
+                        // For the local player GangID is now -1, so reopening leads to the family
+                        // list.
+                        GetInstance().Open();
                     }
-                    // For the local player GangID is now -1, so reopening leads to the family
-                    // list.
-                    GetInstance().Open();
                 }    
             }
         }
@@ -2281,6 +2284,10 @@ namespace MelroLix.ARpg.Game
                     childObj = windowData.jiaZuListParentsTable.transform.GetChild(index).gameObject;
                     if(childObj.name.Equals("-1"))
                     {
+                        if(firstChildObj != null)
+                        {
+                            GameObject.Destroy(firstChildObj);
+                        }
                         firstChildObj = childObj;
                     }
                     else
@@ -2494,11 +2501,16 @@ namespace MelroLix.ARpg.Game
             int childCount = windowData.jiaZuListParentsTable.transform.childCount;
             GameObject firstJiaZuInfoObj = null;
             GameObject childObj = null;
-            for(int i = 0; i < childCount; ++i)
+            for(int i = childCount - 1; i >= 0; --i)
             {
                 childObj = windowData.jiaZuListParentsTable.transform.GetChild(i).gameObject;
                 if(childObj.name.Equals("-1"))
                 {
+                    if(firstJiaZuInfoObj != null)
+                    {
+                        firstJiaZuInfoObj.transform.parent = null;
+                        UnityEngine.Object.Destroy(firstJiaZuInfoObj);
+                    }
                     firstJiaZuInfoObj = childObj;
                 }
                 childObj.SetActive(true);
@@ -2787,7 +2799,7 @@ namespace MelroLix.ARpg.Game
 
 					// Only duty 1 or 2 can edit QQ, YY and the announcement. Other duties lose the
 					// input colliders.
-					if (jiaZuInfo.duty == 1 || jiaZuInfo.duty == 2)
+					if (jiaZuInfo != null && (jiaZuInfo.duty == 1 || jiaZuInfo.duty == 2))
 					{
 						windowData.jiaZuInfoUI.QQInput.gameObject.GetComponent<BoxCollider>().enabled = true;
 						windowData.jiaZuInfoUI.YYInput.gameObject.GetComponent<BoxCollider>().enabled = true;
@@ -2801,7 +2813,7 @@ namespace MelroLix.ARpg.Game
 					}
 					// The shaikh gets invite, upgrade and disband. Everyone else gets quit on the
 					// same button.
-					if (jiaZuInfo.IsShaikh())
+					if (jiaZuInfo != null && jiaZuInfo.IsShaikh())
 					{
 						windowData.jiaZuInfoUI.inviteBtnNameLbl.text = StringUtil.GetText("发布招募");
 						UIEventListener.Get(windowData.jiaZuInfoUI.sendInviteBtnObj).onClick = this.OnClickSendInviteEvent;
@@ -3158,7 +3170,7 @@ namespace MelroLix.ARpg.Game
             string[] splitStr = obj.name.Split('_');
             int index = int.Parse(splitStr[0]);
             int roleId = int.Parse(splitStr[1]);
-            string roleName = splitStr[2];
+            string roleName = obj.name.Substring(splitStr[0].Length + splitStr[1].Length + 2);
             switch ((JiaZuBntType)index)
             {
                 case JiaZuBntType.Chat:
