@@ -111,7 +111,7 @@ namespace MelroLix.ARpg.Game
             relationMapList.Clear();
             // Related maps are consumed from the front of this list, one per completed load, by
             // setRelatMapBk.
-            relationMapList = TableManager.GetMapConfigInfo(mapId).RelatedMapsList;
+            relationMapList.AddRange(TableManager.GetMapConfigInfo(mapId).RelatedMapsList);
 
             LoadMapJump();
             LoadMapBlock(mapId);
