@@ -284,9 +284,9 @@ namespace MelroLix.ARpg.Game
             {
                 // Each direction is taken relative to the previous node, not to the start. That is
                 // why lastx and lasty advance after every step.
-                byte d1 = GetDir((short)(list_pathnode[j].x * 0.1f), (short)(list_pathnode[j].y * 0.1f), lastx, lasty);
-                lastx = (short)(list_pathnode[j].x * 0.1f);
-                lasty = (short)(list_pathnode[j].y * 0.1f);
+                byte d1 = GetDir((short)(list_pathnode[j].x * 0.1f / PathFindingHelp.GetInst().GrdWid), (short)(list_pathnode[j].y * 0.1f / PathFindingHelp.GetInst().GrdWid), lastx, lasty);
+                lastx = (short)(list_pathnode[j].x * 0.1f / PathFindingHelp.GetInst().GrdWid);
+                lasty = (short)(list_pathnode[j].y * 0.1f / PathFindingHelp.GetInst().GrdWid);
                 j++;
 
                 // When the step count is odd, the last byte carries 0 in its low nibble. The count
@@ -294,9 +294,9 @@ namespace MelroLix.ARpg.Game
                 byte d2 = 0;
                 if (j < list_pathnode.Count)
                 {
-                    d2 = GetDir((short)(list_pathnode[j].x * 0.1f), (short)(list_pathnode[j].y * 0.1f), lastx, lasty);
-                    lastx = (short)(list_pathnode[j].x * 0.1f);
-                    lasty = (short)(list_pathnode[j].y * 0.1f);
+                    d2 = GetDir((short)(list_pathnode[j].x * 0.1f / PathFindingHelp.GetInst().GrdWid), (short)(list_pathnode[j].y * 0.1f / PathFindingHelp.GetInst().GrdWid), lastx, lasty);
+                    lastx = (short)(list_pathnode[j].x * 0.1f / PathFindingHelp.GetInst().GrdWid);
+                    lasty = (short)(list_pathnode[j].y * 0.1f / PathFindingHelp.GetInst().GrdWid);
                     j++;
                 }
 
