@@ -21,7 +21,7 @@ namespace MelroLix.ARpg.Game
 
         public override void Create(int layer = (int)LayerKind.MonsterUnit)
         {
-            base.Create((int)LayerKind.NpcUnit);
+            base.Create((int)LayerKind.MonsterUnit);
         }
 
         protected override void ChangeAvater()
