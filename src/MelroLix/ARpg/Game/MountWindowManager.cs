@@ -309,7 +309,10 @@ namespace MelroLix.ARpg.Game
                         {
                             player.PawnModule.SetMountState(zuoqiId);
                         }
-                        PlayerRidMount = true;
+                        if (player is HumanPawn)
+                        {
+                            PlayerRidMount = true;
+                        }
                     }
                     else
                     {
@@ -354,8 +357,8 @@ namespace MelroLix.ARpg.Game
 
         /// <summary>
         /// obj is a mount id, or -1 for dismount. The repeat is cancelled on the first tick where
-        /// PawnModule exists. The model changes only if the avatar is shown, but PlayerRidMount is
-        /// always updated.
+        /// PawnModule exists. The model changes only if the avatar is shown; PlayerRidMount changes
+        /// only for the HumanPawn.
         /// </summary>
         void SetZuoqiOverEvent(object obj, ref Boolean callback)
         {
@@ -374,7 +377,7 @@ namespace MelroLix.ARpg.Game
                     {
                         PlayerRidMount = false;
                     }
-                    else if (_zuoqiId != -1)
+                    else if (_zuoqiId != -1 && (pawn is HumanPawn))
                     {
                         PlayerRidMount = true;
                     }
