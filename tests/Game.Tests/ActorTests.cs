@@ -211,5 +211,24 @@ namespace Game.Tests
                 Assert.Equal(6, Mathf.FloorToInt(player.Postion.x));
             }
         }
+
+        [Fact]
+        public void SelectedPawnLeavingTheViewDropsTheHerosTarget()
+        {
+            using (World world = new World())
+            {
+                // The hero has another player selected, who leaves the view (ViewNetLogic.SpriteLeave)
+                // and goes back to the pool: the hero's target and ring go with him.
+                HumanPawn hero = world.SpawnHero(new Vector3(2.5f, 0f, 2.5f));
+                SpiritInfo data = new SpiritInfo();
+                data.IndexID = 2048;
+                data.Type = (int)ActorType.PLAYER;
+                hero.SeleteActor = TBaseClass.WorldPtr.SpawnActor(typeof(PlayerPawn), data, new Vector3(2.5f, 0f, 5.5f), Quaternion.identity);
+                ActorsManager.Instance.DelActor(data.Type, data.IndexID, true);
+                // This world has no main window for the target panel's refresh.
+                CommandManager.GetIns().VAbortCommand((int)CommandType.eCmdType_RefreshTargetMonsterInfo, true);
+                Assert.Null(hero.SeleteActor);
+            }
+        }
     }
 }

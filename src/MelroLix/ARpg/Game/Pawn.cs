@@ -369,7 +369,7 @@ namespace MelroLix.ARpg.Game
             HumanPawn self = ActorsManager.Instance.SelfPawn;
             if (self != null && self.SeleteActor != null && self.SeleteActor.ActorId == this.ActorId)
             {
-                CleanSelect();
+                self.SeleteActor = null;
             }
 
             ClearShaderComp();
