@@ -201,6 +201,8 @@ namespace MelroLix.ARpg.Game
             {
                 return;
             }
+            SystemTipMessage msg = new SystemTipMessage(tip, index, 0, 0, string.Empty);
+            qiYuTanBao.Add(msg);
             if (!IsOpen)
             {
                 Open(SetOpenCallBack, tip);
