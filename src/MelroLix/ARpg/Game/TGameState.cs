@@ -395,6 +395,10 @@ namespace MelroLix.ARpg.Game
              CanSendHeardBeat = false;
              ReconnectServer = false;
              socketNotConnectTime = null;
+             if (m_iReconnectTime != null)
+             {
+                 m_iReconnectTime.Stop();
+             }
              ResetGameLoginModel();
              DisConnect();
              // The message is shown once and the flag is then cleared.
@@ -422,8 +426,7 @@ namespace MelroLix.ARpg.Game
             CanSendHeardBeat = false;
             ReconnectServer = false;
             socketNotConnectTime = null;
-            // Unlike ReconnectFailure, this also resets the attempt count and stops the retry
-            // timer.
+            // Unlike ReconnectFailure, this also resets the attempt count.
             ClearReconnect();
             DisConnect();
             ResetGameLoginModel();
