@@ -222,9 +222,9 @@ namespace MelroLix.ARpg.Game
 
             MainWindowManager.GetInstance().ShowAndHide(true);
             haveMonster = false;
-            // Only a remaining time of 1 is reset to -1. Any other value is still set on the next
-            // load, and delayCountDown then skips the 10-count.
-            if (surplusTime == 1)
+            // Any remaining time is reset to -1, so the next load starts without a server time
+            // and delayCountDown can start the 10-count.
+            if (surplusTime != -1)
             {
                 surplusTime = -1;
             }
