@@ -62,6 +62,10 @@ namespace MelroLix.ARpg.Game
         protected override void VRemoveListenerToICommandManagerPtr()
         {
             base.VRemoveListenerToICommandManagerPtr();
+            CommandManager.GetIns().VRemoveListener(new IEngineCommandManager.CommandListenerDeleagate(this.TaskGiveUpResp), 0x43);
+            CommandManager.GetIns().VRemoveListener(new IEngineCommandManager.CommandListenerDeleagate(this.TaskDeliverResp), 0x44);
+            CommandManager.GetIns().VRemoveListener(new IEngineCommandManager.CommandListenerDeleagate(this.AcceptQuestResp), 0x45);
+            CommandManager.GetIns().VRemoveListener(new IEngineCommandManager.CommandListenerDeleagate(this.NpcDialogueQuestResp), 70);
         }
         public override void VRelease()
         {
