@@ -838,7 +838,7 @@ namespace MelroLix.ARpg.GameInfo.Table
 		/// </summary>
 		public static List<blockInfo> GetMapBlockInfo(string key)
 		{
-			lock (key)
+			lock (mapBlockList)
 			{
 				List<blockInfo> ret = null;
 				mapBlockList.TryGetValue(key, out ret);
@@ -946,7 +946,7 @@ namespace MelroLix.ARpg.GameInfo.Table
 		/// </summary>
 		public static void AddMapBlockList(blockInfo info, string key)
 		{
-			lock ("AddMapBlockList")
+			lock (mapBlockList)
 			{
 				if (!mapBlockList.ContainsKey(key))
 				{
@@ -962,7 +962,7 @@ namespace MelroLix.ARpg.GameInfo.Table
 		/// </summary>
 		public static void ClearMapBlockList(string key)
 		{
-			lock ("ClearMapBlockList")
+			lock (mapBlockList)
 			{
 				if (string.IsNullOrEmpty(key))
 				{
