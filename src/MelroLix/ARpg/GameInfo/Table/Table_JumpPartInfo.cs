@@ -28,7 +28,7 @@ namespace MelroLix.ARpg.GameInfo.Table
             _keysList.Add("eper", "eper");
             // The column "aspeed" fills fAddJumpSpeed.
             _keysList.Add("aspeed", "fAddJumpSpeed");
-            _keysList.Add("fJumpSpeed", "speed");
+            _keysList.Add("speed", "fJumpSpeed");
             
             
         }
