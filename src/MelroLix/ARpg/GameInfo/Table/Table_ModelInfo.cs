@@ -187,13 +187,14 @@ namespace MelroLix.ARpg.GameInfo.Table
                     // Entries are split by '|', and each has the form
                     // "ani:delay:soundid:repeat:onlyme". For example, "run:0.5:12:2:1" gives ani
                     // "run", fdelay 0.5, soundid 12, frepeat 2 and onlyme 1. An entry with fewer
-                    // than five parts throws IndexOutOfRangeException, and so does the empty entry
-                    // a trailing '|' leaves.
+                    // than five parts is skipped, and so is the empty entry a trailing '|' leaves.
                     string[] strs = val.soundconf.Split('|');
                     foreach (string item in strs)
                     {
                         SoundConfig soundconfig = new SoundConfig();
                         string[] value = item.Split(':');
+                        if (value.Length < 5)
+                            continue;
                         soundconfig.ani = value[0];
                         soundconfig.fdelay = TTools.GetFloatFromString(value[1]);
                         soundconfig.soundid = TTools.GetIntFromString(value[2]);
