@@ -97,6 +97,7 @@ namespace MelroLix.ARpg.GameInfo.Table
                 return;
             }
             Table_StoryContent node = new Table_StoryContent();
+            ReadValues(node, _valuesList, _keysList, valuesList);
             TableManager.AddStory(node.chapterId, node);
 
         }
