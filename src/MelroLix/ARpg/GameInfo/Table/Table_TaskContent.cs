@@ -342,7 +342,7 @@ namespace MelroLix.ARpg.GameInfo.Table
 				}
 				break;
 			case (int)MissionType.MT_COLLECT:
-				for (int k=0; k < questTrack.Length; k++) {
+				for (int k=0; questTrack != null && k < questTrack.Length; k++) {
 					trackDisplay.trackInfo.Append(questTrack[k]);
 				}
 									
@@ -545,7 +545,7 @@ namespace MelroLix.ARpg.GameInfo.Table
 				}
 				break;
 			case (int)MissionType.MT_QUESTION:
-				if (this.questTrack.Length < acceptNpcList.Count) {
+				if (this.questTrack == null || this.questTrack.Length < acceptNpcList.Count) {
 					return;
 				}
 				for (int ii = 0; ii < acceptNpcList.Count; ii++) {
