@@ -35,7 +35,7 @@ namespace MelroLix.ARpg.GameInfo.Table
 			_keysList.Add("giftcost", "giftCost");
 			_keysList.Add("salegiftid", "salegiftid");
 			_keysList.Add("privilegeids", "privilegeidsTemp");
-			_keysList.Add("gamblingTime", "gamblingTime");
+			_keysList.Add("gamblingTime", "gambling_time");
             _keysList.Add("gamblingCriticalRate", "id"); //填表的时候没对齐
             _keysList.Add("mountSoulSummonTime","mountSoulSummonTime");
             _keysList.Add("moveMountCursorTime","moveMountCursorTime");
