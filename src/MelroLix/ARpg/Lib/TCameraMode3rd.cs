@@ -104,8 +104,12 @@ namespace MelroLix.ARpg.Lib
 
         public override void VFixToPawnRotation(float deltaTime)
         {
-            float _pouTime = (RotateAngle / PRE_ANGLE_FOR_3RDCAMERA_ROT);
-            RotateAngle = Lerp(RotateAngle, 0, deltaTime / _pouTime);
+            float _pouTime = Mathf.Abs(RotateAngle / PRE_ANGLE_FOR_3RDCAMERA_ROT);
+            if (_pouTime <= 0.0f)
+            {
+                return;
+            }
+            RotateAngle = Lerp(0, RotateAngle, Mathf.Clamp01(deltaTime / _pouTime));
         }
 
         /// <summary>
