@@ -175,11 +175,11 @@ namespace MelroLix.ARpg.Lib
 
         private void UpdateCamearDir()
         {
-            Vector3 cd = new Vector3(mainCamera.rotation.x, mainCamera.rotation.y, mainCamera.rotation.z);
+            Vector3 cd = mainCamera.rotation.eulerAngles;
             if (cd != dir)
             {
                 if (Vector3.Distance(cd, dir) > 0.1f)
-                    mainCamera.rotation.SetFromToRotation(cd, camearDir);
+                    mainCamera.rotation = Quaternion.Euler(camearDir);
                 else
                     mainCamera.rotation = Quaternion.Euler(dir);
             }
@@ -189,7 +189,7 @@ namespace MelroLix.ARpg.Lib
         {
             // Clearing taget switches VTick to the direction-only path.
             taget = null;
-            Vector3 cd = new Vector3(mainCamera.rotation.x, mainCamera.rotation.y, mainCamera.rotation.z);
+            Vector3 cd = mainCamera.rotation.eulerAngles;
             dir = dirs;
             // Vector3.Lerp clamps t to 0..1, so when zoomRate is 1 or more camearDir equals dirs.
             camearDir = Vector3.Lerp(cd, dirs, zoomRate);
@@ -199,14 +199,14 @@ namespace MelroLix.ARpg.Lib
         {
             base.VTick(deltaTime);
 
+            if (mainCamera == null)
+                return;
+
             if (taget == null)
             {
                 UpdateCamearDir();
                 return;
             }
-
-            if (mainCamera == null)
-                return;
 
             if (bZoomIn == false)
             {
