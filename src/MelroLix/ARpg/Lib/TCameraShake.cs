@@ -118,7 +118,7 @@ namespace MelroLix.ARpg.Lib
                     clampNum = (float)Math.Cos(t / tiemShake);
                     // With a 0.3 peak, any |cos| above about 0.048 already hits the clamp, so most
                     // of each swing sits at the full peak.
-                    zhenFuY = Mathf.Clamp(Mathf.Abs(clampNum) * 6.28f, 0, fmaxShake1);
+                    zhenFuY = Mathf.Clamp(Mathf.Abs(clampNum) * 6.28f, 0, fmaxShake1) * direction;
                     if (clampNum < 0)
                     {
                         zhenFuY = -zhenFuY;
@@ -148,7 +148,7 @@ namespace MelroLix.ARpg.Lib
                             t = t - tiemShake;
                             // The peak drops by fMaxShake / fShakeNum * shuaijianxishu per swing.
                             // For example, 0.3 / 60 * 2 = 0.01.
-                            fmaxShake1 -= fMaxShake / fShakeNum * shuaijianxishu;
+                            fmaxShake1 = Mathf.Max(0f, fmaxShake1 - fMaxShake / fShakeNum * shuaijianxishu);
                         }
                     }
                 }
