@@ -14,11 +14,11 @@ namespace MelroLix.ARpg.Lib
         public static void Log(params object[] logs)
         {
             string str = String.Empty;
-            // The text is concatenated before the switch is checked, so a null element throws even
-            // when logging is off.
+            // The text is concatenated before the switch is checked; a null element adds nothing
+            // to it.
             for (int i = 0; i < logs.Length; i++)
             {
-                str += logs[i].ToString();
+                str += logs[i];
             }
 
             if (ENABLE_TDebug_LOG == false)
