@@ -71,6 +71,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APlayersOutfitChangeWithoutAWingIsApplied()
+		{
+			// Rival in view puts on an outfit of the wooden sword (10002) and no wing (14007, type 1)
+			// while the hero walks.
+			using (JobRun run = new JobRun(Hero + Player(7001, "Rival", 18, 30)
+				+ "11105 14007 byte:1 int:7001 int:0 byte:0 str:10002 str:\"\"\n"))
+			{
+				string dump = run.Play("500 joystick Joystick(Clone) 1 0 10\n530 dump Sprite/Sprite_Player : 7001\n", 540);
+				Assert.DoesNotContain("Exception", run.Errors);
+				Assert.Contains("Sprite_Player : 7001", dump);
+			}
+		}
+
+		[Fact]
 		public void TheJoystickWalksTheHeroAndItsReleaseStopsHim()
 		{
 			// The hero's move has Passer walk two tiles north (11106); his stop has Passer leave (11220).

@@ -128,11 +128,12 @@ namespace MelroLix.ARpg.Net
 						}
 						else
 						{
-							// Each comma-separated entry must be an integer item id; int.Parse
-							// throws on an empty or non-numeric entry. Ids not found in the table
+							// Each comma-separated entry must be an integer item id; empty entries
+							// (an empty avatarEqwuip when only chiBangID is set) are skipped, and
+							// int.Parse throws on a non-numeric one. Ids not found in the table
 							// are skipped. Positions 1 to 4 set the outfit, headwear, dress and
 							// pants overrides, and other positions are ignored.
-							string[] avatarArray=avatarEqwuip.Split(',');
+							string[] avatarArray=avatarEqwuip.Split(new char[]{','},StringSplitOptions.RemoveEmptyEntries);
 							for(int i=0;i<avatarArray.Length;i++)
 							{
 								Table_ItemContent item= TableManager.GetItemContent(int.Parse(avatarArray[i]));
@@ -159,9 +160,9 @@ namespace MelroLix.ARpg.Net
 							}
 							equitPawn.ChangeAvatarAndWeapon(equitPawn.Data.HeadWearId,equitPawn.Data.DressId,equitPawn.Data.PantsId,equitPawn.Data.OutfitAvatarId, false, false);
 							
-							// In this branch chiBangID must hold an integer. int.Parse throws on
-							// an empty string, which reaches here when only avatarEqwuip is set.
-							equitPawn.Data.DouYiMustID=int.Parse(chiBangID);
+							// In this branch chiBangID holds an integer, or is empty when only
+							// avatarEqwuip is set, which sets DouYiMustID to 0.
+							equitPawn.Data.DouYiMustID=string.IsNullOrEmpty(chiBangID)?0:int.Parse(chiBangID);
 							if (equitPawn.AvatarAndEffectShow &&  equitPawn.PawnModule != null)
 							{
 								equitPawn.PawnModule.ChangeWing(equitPawn.Data.DouYiMustID);
