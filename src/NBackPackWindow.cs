@@ -647,7 +647,7 @@ public class NBackPackWindow : UIWindow
     /// <param name="isp"></param>
     private void ShowSelect(itemSprite isp)
     {
-        if (itemDic == null || isp == null)
+        if (itemDic == null)
         {
             return;
         }

@@ -52,6 +52,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnEmptyCellClickedAfterAnItemClearsTheItemsSelection()
+		{
+			// The pill in cell 101 is picked (its single-selection frame shows), then the empty cell 102.
+			using (JobRun run = new JobRun(Bag + "10011 16001 int:1 str:u1 int:16002 short:101 int:2 bool:0 int:0 int:0 int:0\n"))
+			{
+				string dumps = run.Play(OpenBackPack + "600 tapon itemTable/101\n601 click drag\n610 dump itemTable\n"
+					+ "620 tapon itemTable/102\n621 click drag\n630 dump itemTable\n", 640);
+				int second = dumps.LastIndexOf("itemTable\n", StringComparison.Ordinal);
+				Assert.Contains("101\n          itemIcon\n          itemNum [2]\n          isOpenActive\n          selected2\n", dumps.Substring(0, second));
+				Assert.Contains("101\n          itemIcon\n          itemNum [2]\n          isOpenActive\n        102\n", dumps.Substring(second));
+			}
+		}
+
+		[Fact]
 		public void BatchUseStaysWithinTheCountHeld()
 		{
 			using (JobRun run = new JobRun(Bag + "10011 16001 int:1 str:u3 int:16000 short:101 int:5 bool:1 int:0 int:0 int:0\n"))
