@@ -164,6 +164,11 @@ public class PhotoTaskWindow : UIWindow
             {
                 photoRuObjs[i].SetActive(true);
             }
+
+            if (photoTingObjs != null)
+            {
+                photoTingObjs[i].SetActive(false);
+            }
         }
 
     }
