@@ -156,19 +156,19 @@ public class PlayEffectWindow : UIWindow
     }
 
     /// <summary>
-    /// Ids already in effInfo are not requested again, and their callback then does not run. An id
+    /// Ids already in effInfo are requested again but not recorded twice. An id
     /// missing from the model table is skipped without being recorded.
     /// </summary>
     void LoadEffects(int effId, AssetNode.OnLoadOver OnLoadEffOver = null, object parameter = null)
     {
+        Table_ModelInfo tb = TableManager.GetModelInfo(effId);
+        if (tb == null)
+        { return; }
         if (!PlayEffectManager.GetInstance().effInfo.ContainsKey(effId))
         {
-            Table_ModelInfo tb = TableManager.GetModelInfo(effId);
-            if (tb == null)
-            { return; }
             PlayEffectManager.GetInstance().effInfo.Add(effId, tb.strFileName);
-            ResourceLoad.Load(tb.strFileName, OnLoadEffOver, null, parameter, ResourceLoad.LoadResEnum.ASSETBUNDLE, false, int.MaxValue, true);
         }
+        ResourceLoad.Load(tb.strFileName, OnLoadEffOver, null, parameter, ResourceLoad.LoadResEnum.ASSETBUNDLE, false, int.MaxValue, true);
 
     }
 
@@ -180,6 +180,8 @@ public class PlayEffectWindow : UIWindow
         {
             // The effect is placed at the holder's origin with unit scale, then the holder stays
             // hidden until OpenEffect shows it.
+            if (winEff != null)
+                GameObject.Destroy(winEff);
             winEff = UnityEngine.Object.Instantiate(obj) as GameObject;
 
             EngineExpand.SetParent(winEff, windowData.effect3V3SuccesObj);
@@ -200,6 +202,8 @@ public class PlayEffectWindow : UIWindow
             return;
         if (windowData.effect3V3FailedObj != null)
         {
+            if (loseEff != null)
+                GameObject.Destroy(loseEff);
             loseEff = UnityEngine.Object.Instantiate(obj) as GameObject;
 
             EngineExpand.SetParent(loseEff, windowData.effect3V3FailedObj);
@@ -241,6 +245,8 @@ public class PlayEffectWindow : UIWindow
             return;
         if (windowData.levelUpEffObj != null)
         {
+            if (levelUpEff != null)
+                GameObject.Destroy(levelUpEff);
             levelUpEff = UnityEngine.Object.Instantiate(obj) as GameObject;
 
             EngineExpand.SetParent(levelUpEff, windowData.levelUpEffObj);
