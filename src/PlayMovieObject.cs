@@ -53,7 +53,10 @@ public class PlayMovieObject : MonoBehaviour
         AnimationEvent ae = new AnimationEvent();
         ae.functionName = "PlayEnd";
         ae.time = ator.clip.length;
-        ator.clip.AddEvent(ae);
+        if (System.Array.Find(ator.clip.events, e => e.functionName == "PlayEnd") == null)
+        {
+            ator.clip.AddEvent(ae);
+        }
         ator.Play();
 
         uiCameraList = new List<Camera>();
@@ -635,6 +638,7 @@ public class PlayMovieObject : MonoBehaviour
             if ((perfabsList[j] != null) && (perfabsList[j].name == changeZhuangBeiIndex[0]))
             {
                 BindPlayerBody = this.GetPlayerBodyCtrl(perfabsList[j].transform, "bodyctrl");
+                parentTrm = BindPlayerBody;
                 break;
             }
         }
@@ -648,7 +652,7 @@ public class PlayMovieObject : MonoBehaviour
             currEquipInfoStr = "armor_" + (int.Parse(changeZhuangBeiIndex[2]) * 10) + "|face_00|hair_" + (int.Parse(changeZhuangBeiIndex[2]) * 10) + "|leg_" + (int.Parse(changeZhuangBeiIndex[2]) * 10);
         }
 
-        folderName = changeZhuangBeiIndex[2];
+        folderName = changeZhuangBeiIndex[1];
         this.DoChange(currEquipInfoStr);
 
         // Toggling active off and on resets the Animation before "stand" is played.
@@ -676,6 +680,7 @@ public class PlayMovieObject : MonoBehaviour
             if ((perfabsList[j] != null) && (perfabsList[j].name == changeWeaponInfo[0]))
             {
                 BindPlayerBody = this.GetPlayerBodyCtrl(perfabsList[j].transform, "bodyctrl");
+                parentTrm = BindPlayerBody;
                 break;
             }
         }

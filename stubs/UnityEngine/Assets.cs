@@ -84,9 +84,16 @@ namespace UnityEngine
 	{
 		public float length { get; set; }
 		public WrapMode wrapMode { get; set; }
+		private readonly System.Collections.Generic.List<AnimationEvent> added = new System.Collections.Generic.List<AnimationEvent>();
+
+		public AnimationEvent[] events
+		{
+			get { return added.ToArray(); }
+		}
 
 		public void AddEvent(AnimationEvent evt)
 		{
+			added.Add(evt);
 		}
 	}
 
