@@ -66,7 +66,10 @@ public class PlayMovieObject1 : MonoBehaviour
 		AnimationEvent item = new AnimationEvent();
 		item.functionName = "PlayEnd";
 		item.time = this.an.clip.length;
-		this.an.clip.AddEvent(item);
+		if (System.Array.Find(this.an.clip.events, e => e.functionName == "PlayEnd") == null)
+		{
+			this.an.clip.AddEvent(item);
+		}
 		this.uiCameraList = new List<Camera>();
 		this.root = NGUITools.FindInParents<UIRoot>((UICamera.mainCamera as Component).gameObject);
 		this.isPlay = true;
@@ -213,15 +216,15 @@ public class PlayMovieObject1 : MonoBehaviour
 				bodyCtrlTm.animation.wrapMode = WrapMode.Loop;
 			}
 		}
+		this.loadCount --;
 		CheckLoadObjCount();
 	}
 	#endregion
 
 	private void CheckLoadObjCount( )
 	{
-		// Every call lowers loadCount by one, whatever triggered it. Playback starts only when
+		// Callers lower loadCount or BgSoundCount before calling. Playback starts only when
 		// both loadCount and BgSoundCount are zero or below.
-		loadCount --;
 
 
 		if (loadCount <= 0 && BgSoundCount <= 0 )
@@ -993,7 +996,7 @@ public class PlayMovieObject1 : MonoBehaviour
 		
 		string weaponPath = ConstantConfig.PathSuff + "ArtRes/SkeletonMesh/Public/Prefab/wuqi/" +  changeWeaponStr[1] + "/" + index + "/" + changeWeaponStr[1] + "_weapon_" + index;
 		this.loadPathLists.Add(weaponPath);
-		ResourceLoad.Load(weaponPath, OnLoadOK, null, null, ResourceLoad.LoadResEnum.ASSETBUNDLE, false, int.MaxValue, true);
+		ResourceLoad.Load(weaponPath, OnLoadOK, null, BindPlayerBody, ResourceLoad.LoadResEnum.ASSETBUNDLE, false, int.MaxValue, true);
 	}
 	
 	public void ChangePlayerMount(string changeMount)
@@ -1475,7 +1478,9 @@ public class PlayMovieObject1 : MonoBehaviour
 	}
 	private void OnLoadOK(string path,UnityEngine.Object obj,object parameter,bool isPoolRes)
 	{
-		// parentTrm is the body set by the last armour change, not BindPlayerBody.
+		// The body passed with the load is used when present; otherwise parentTrm, the body set
+		// by the last armour change.
+		Transform parentTrm = (parameter as Transform) ?? this.parentTrm;
 		if(obj == null|| parentTrm == null ||parentTrm.parent == null)
 		{
 			return;
