@@ -657,7 +657,7 @@ public class QiYuBook
                 }
             }
 
-            bookData.chapLeftParObj.Reposition();
+            bookData.bioLeftParObj.Reposition();
         }
     }
 
