@@ -114,7 +114,7 @@ public class QiYuTaLuo
             winData.msg[0].SetActive(true);
         }
 
-        if (dataList[0].count == 0)
+        else if (dataList[0].count == 0)
         {
             isFanPai = false;
             tempData = null;
