@@ -772,5 +772,6 @@ public class RoleInfoWindow : UIWindow
         RoleInfoData = null;
         // Stops the pending red-dot and guide refresh from running against a closed window.
         Tick.RemoveCallback(DelayAction);
+        TDelayInvok.Instance.CancelInvoke("TickAngle");
     }
 }
