@@ -12,6 +12,7 @@ public class ScrollMessageWindow : UIWindow
     private ScrollMessageWindowData scrollMessageData;
     private int rowInterval;    //行间距
     private int countNum;    //区分每一条消息
+    private int flyMsgSeq;
     readonly List<GameObject> tempObjs = new List<GameObject>();
 
     public override void Init(Window data)
@@ -36,8 +37,10 @@ public class ScrollMessageWindow : UIWindow
         scrollMessageData.flyMsgLabel.text = color + msg;
         scrollMessageData.flyMsgLabel.transform.localScale = new Vector3(1.5f, 0.2f, 1);
         TweenScale.Begin(scrollMessageData.flyMsgLabel.gameObject, 0.2f, Vector3.one);
+        var seq = ++flyMsgSeq;
         Tick.AddDelayCallback(() =>
         {
+            if (seq != flyMsgSeq) return;
             scrollMessageData.flyMsgLabel.gameObject.SetActive(false);
         }, 2.2f); 
     }
