@@ -73,6 +73,7 @@ public class SurroundTask : MonoBehaviour
                 curPos1.x = xwidth;
 
                 transform.localPosition = curPos1;
+                curPos = curPos1;
                 break;
             case DirEnum.right:
                 curPos1 = transform.localPosition;
@@ -81,6 +82,7 @@ public class SurroundTask : MonoBehaviour
                 curPos1.y = -height;
 
                 transform.localPosition = curPos1;
+                curPos = curPos1;
                 break;
         }
     }
