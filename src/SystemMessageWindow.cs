@@ -102,6 +102,7 @@ public class SystemMessageWindow : UIWindow
                 this.startCountDownNumFlag = false;
                 this.countDownNumObj.transform.parent = null;
                 this.LastProc(this.countDownNumObj, CacheMsgEnum.CountDown);
+                this.countDownNumObj = null;
             }
             else
             {
@@ -373,7 +374,7 @@ public class SystemMessageWindow : UIWindow
     {
         if (showedTime < (areaInfo.showTime + areaInfo.alphaTime))
         {
-            float num = showedTime - areaInfo.showTime;
+            float num = Mathf.Max(0f, showedTime - areaInfo.showTime);
             if (bShowBg)
             {
                 if (bAlpha)
@@ -626,10 +627,6 @@ public class SystemMessageWindow : UIWindow
                     }
                     else
                     {
-                        if (showedTime < areaInfo.showTime)
-                        {
-                            index++;
-                        }
                         switch (areaInfo.pos)
                         {
                             case 2:
