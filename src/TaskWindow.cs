@@ -442,11 +442,13 @@ public class TaskWindow : UIWindow
             // Experience rewards are recomputed from the base amount, Monster_count and
             // CurrentPercenExp. The result is written into theItem.ItemNum before SetItemInfo
             // reads it.
+            var baseItemNum = theItem.ItemNum;
             if (theItem.ItemType == (int)DropItemType.ITEMTPHE_EXP)
             {
                 theItem.ItemNum = TableManager.GetTaskRewardExpCount(theItem.ItemNum, theItem.Monster_count, theItem.CurrentPercenExp);
             }
             _itemSprite.SetItemInfo(theItem);
+            theItem.ItemNum = baseItemNum;
         }
 
        /// <summary>
