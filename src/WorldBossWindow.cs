@@ -504,16 +504,16 @@ public class WorldBossWindow : UIWindow
     }
 
     /// <summary>
-    /// This changes the names inside the passed list itself. Names longer than three characters are
-    /// cut to three plus "...", so "abcdef" becomes "abc...", and names of three or fewer stay as
-    /// they are.
+    /// This changes the names inside the passed list itself. Names longer than three characters,
+    /// other than the player's own, are cut to three plus "...", so "abcdef" becomes "abc...", and
+    /// names of three or fewer stay as they are.
     /// </summary>
     private void UpdatePlayerHurtRankingList(List<RoleTotalAttackInfo> value)
     {
         for (int i = 0; i < value.Count; i++)
         {
             var data = value[i];
-            if (data.roleName.Length <= 3)
+            if (data.roleName.Length <= 3 || data.roleName == PlayerGameInfo.GetInst().Data.Name)
             {
                 continue;
             }

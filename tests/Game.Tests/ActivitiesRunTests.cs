@@ -300,6 +300,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WorldBossNearRanksMarkTheHerosOwnRow()
+		{
+			// The near ranks (100207) hold the hero, whose name is longer than three characters.
+			string script = Hero + "10007 100200 sbyte:1 long:600000 byte:2 bool:1 bool:0\n"
+				+ "100201 10010 byte:0 int:46 short:20 short:30\n100201 100200 sbyte:2 long:0 byte:2 bool:1 bool:0\n"
+				+ "100206 100207 sbyte:2 str:Moon long:300 str:Hero long:200\n";
+			using (JobRun run = new JobRun(script))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_WORLDBOSS\n525 click openWorldBossButton\n"
+					+ "645 click playerDataOrRankListSwitchComponent\n655 dump\n", 660);
+				Assert.Contains("playerNameLabel [[3cadd2]Moo...]", dump);
+				Assert.Contains("playerNameLabel [[b0f5ff]Hero]", dump);
+			}
+		}
+
+		[Fact]
 		public void QiumoPassOffersItsBoxWhichOpensOnceAndRefusesThePriceAboveTheDiamonds()
 		{
 			// In the QiuMoXuJing instance (map 51) the hero's move clears the pass: the box costs 100
