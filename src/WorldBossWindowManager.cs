@@ -278,6 +278,7 @@ public class WorldBossWindowManager : BaseUIWindowManager
                 // Timers share the name "CloseEventRewardCountDown". Cancelling first means
                 // reopening the panel never leaves two timers running.
                 m_cInvok.CancelInvoke("CloseEventRewardCountDown");
+                _closeEventRewardCountDownTimeSecond = 30;
                 // Ticks start with no delay and repeat every second. With the counter at 30, the
                 // leave request goes out on the 31st tick.
                 m_cInvok.InvokeRepeating("CloseEventRewardCountDown", new DelayInfo.CallBack(OnCloseEventRewardCountDown), 0.0f, 1.0f, null);
