@@ -16,6 +16,7 @@ public class XuanJiWindow:UIWindow {
     XuanJiWindowData.InstShowInXuanJi tempInstXunaJi;
     int InstID;
     bool refreshShop = false;
+    List<XuanJiShop> shownShopItems;
     /// <summary>
     /// windowData must be assigned before InitInstShow runs, because InitInstShow reads it. The
     /// shared back button is routed to BackOnClick.
@@ -341,13 +342,14 @@ public class XuanJiWindow:UIWindow {
         if (items == null || items.Count <= 0 || refreshShop || !windowData.shopPanel.activeInHierarchy) { return; }
         windowData.shopTable.DestroyChildren();
         refreshShop = true;
+        shownShopItems = new List<XuanJiShop>(items);
         windowData.shopMoney.text = WanFaNum();
         for (int i = 0; i < items.Count;i++ )
         {
             XuanJiShop shopItem = items[i];
             GameObject obj = windowData.shopTable.AddItemToTable(string.Format("{0}", i));
             XuanJiItemData itemData = obj.GetComponent<XuanJiItemData>();
-            // The button name is the index into xuanJiShopData that redeenBtnOnClick and
+            // The button name is the index into shownShopItems that redeenBtnOnClick and
             // ConfirmBuyItem parse back.
             itemData.redeemBtnObj.name = i.ToString();
             UIEventListener.Get(itemData.redeemBtnObj).onClick = redeenBtnOnClick;
@@ -374,7 +376,7 @@ public class XuanJiWindow:UIWindow {
     /// </summary>
     void redeenBtnOnClick(GameObject go) {
         int index = int.Parse(go.name);
-        XuanJiShop toBuy = XuanJiWindowManager.GetInstance().xuanJiShopData[index];
+        XuanJiShop toBuy = shownShopItems[index];
         if (toBuy == null) {
             return;
         }
@@ -383,12 +385,12 @@ public class XuanJiWindow:UIWindow {
         ConfirmWindowManager.GetInstance.Show(StringUtil.GetText("确认购买"), StringUtil.GetText("是否花费[ffdc73]{0}个万法符[-]购买{1}个{2}?", consumeNum, toBuy.itemNum, itemName), ConfirmBuyItem,null,go.name);
     }
     /// <summary>
-    /// The entry is looked up again by index in the list as it stands when the player confirms.
+    /// The entry is looked up again by index in the list the shop was built from.
     /// </summary>
     void ConfirmBuyItem(bool state, object data) {
         if (state) {
             string index = (string)data;
-            XuanJiShop toBuy = XuanJiWindowManager.GetInstance().xuanJiShopData[int.Parse(index)];
+            XuanJiShop toBuy = shownShopItems[int.Parse(index)];
             XuanJiWindowManager.GetInstance().SendShopBuyCommand(toBuy.itemID, toBuy.itemNum);
         }
     }

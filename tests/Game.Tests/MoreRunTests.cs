@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -204,6 +205,21 @@ namespace Game.Tests
 				Assert.DoesNotContain("tcp: recv 24000", run.Log);
 				Assert.Contains("tcp: recv 69149 [00]", run.Log);
 				Assert.Contains("tcp: recv 69151 [00 00 3E 80 00 00 00 05]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void XuanJiShopBuysTheShownGoodsAfterTheServerSendsANewList()
+		{
+			// After the purchase the server sends another shop (小回灵丹 in place of 小还丹); the
+			// shop shown is not rebuilt, so its button buys 小还丹 again.
+			using (JobRun run = new JobRun(XuanJi + "69151 69148 int:1 int:16001 int:5 int:20\n"))
+			{
+				run.Play("300 click mainUIFunctionButtons/BTN_HUODONG\n330 click rightArrowObjs\n331 click rightArrowObjs\n"
+					+ "332 click in_106\n353 click exchangeBtn\n354 click shopTable/0/0\n355 click okBtn\n"
+					+ "370 click shopTable/0/0\n371 click okBtn\n", 390);
+				Assert.Equal(2, Regex.Matches(run.Log, "tcp: recv 69151 \\[00 00 3E 80 00 00 00 05\\]").Count);
+				Assert.DoesNotContain("tcp: recv 69151 [00 00 3E 81", run.Log);
 			}
 		}
 
