@@ -282,8 +282,9 @@ public class YinDaoWindowManager : BaseUIWindowManager
 	{
 		// The record is sent first because CloseYinDao resets _currentGuideType to NULL_GUIDE.
 		GuideRecord.GetInstance().SendGuideRescord(_currentGuideType, isSkip: true);
-		CloseYinDao(getCurrentGuideType());
-		if (getCurrentGuideType() == GUIDE_TYPE.Open_Daily && LockSceneWindowManager.GetInstance().IsOpen)
+		GUIDE_TYPE skippedType = getCurrentGuideType();
+		CloseYinDao(skippedType);
+		if (skippedType == GUIDE_TYPE.Open_Daily && LockSceneWindowManager.GetInstance().IsOpen)
 		{
 			LockSceneWindowManager.GetInstance().CloseLockScreen();
 		}
