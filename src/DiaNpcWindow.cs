@@ -477,6 +477,7 @@ public class DiaNpcWindow : UIWindow
                 return;
             }
 
+            var baseItemNum = theItem.ItemNum;
             if (theItem.ItemType == 1)
             {
                 // For ItemType 1, the amount is recalculated from the monster count and experience
@@ -485,6 +486,7 @@ public class DiaNpcWindow : UIWindow
             }
 
             gs.SetItemInfo(theItem, true);
+            theItem.ItemNum = baseItemNum;
         }
     }
 
