@@ -1151,6 +1151,7 @@ namespace MelroLix.ARpg.Game
                     switch(taskItemInfo.ModelID)
                     {
                         case (int)ItemType.ExpTask:
+							var baseItemNum = taskItemInfo.ItemNum;
 							taskItemInfo.ItemNum = TableManager.GetTaskRewardExpCount(taskItemInfo.ItemNum, taskItemInfo.Monster_count, taskItemInfo.CurrentPercenExp);
 
                             if (taskItemInfo.ItemNum > 0)
@@ -1176,6 +1177,7 @@ namespace MelroLix.ARpg.Game
                             {
                                 windowData.taskUI.taskDetailUI.expCountLbl.transform.parent.gameObject.SetActive(false);
                             }
+                            taskItemInfo.ItemNum = baseItemNum;
                             break;
 
                         case (int)ItemType.Honor:
