@@ -52,6 +52,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnEmptyCellClickedAfterAnItemClearsTheItemsSelection()
+		{
+			// The pill in cell 101 is picked (its single-selection frame shows), then the empty cell 102.
+			using (JobRun run = new JobRun(Bag + "10011 16001 int:1 str:u1 int:16002 short:101 int:2 bool:0 int:0 int:0 int:0\n"))
+			{
+				string dumps = run.Play(OpenBackPack + "600 tapon itemTable/101\n601 click drag\n610 dump itemTable\n"
+					+ "620 tapon itemTable/102\n621 click drag\n630 dump itemTable\n", 640);
+				int second = dumps.LastIndexOf("itemTable\n", StringComparison.Ordinal);
+				Assert.Contains("101\n          itemIcon\n          itemNum [2]\n          isOpenActive\n          selected2\n", dumps.Substring(0, second));
+				Assert.Contains("101\n          itemIcon\n          itemNum [2]\n          isOpenActive\n        102\n", dumps.Substring(second));
+			}
+		}
+
+		[Fact]
 		public void BatchUseStaysWithinTheCountHeld()
 		{
 			using (JobRun run = new JobRun(Bag + "10011 16001 int:1 str:u3 int:16000 short:101 int:5 bool:1 int:0 int:0 int:0\n"))
@@ -186,6 +200,18 @@ namespace Game.Tests
 				Assert.Contains("Model\n          playerPhoto\n            player(Clone)", dumps);
 				Assert.Contains("turned (-0, 180, 0)\nModel/playerPhoto at (-160000, -32000, 50) turned (-0, 120, 0)", dumps);
 				Assert.DoesNotContain("Exception", run.Errors);
+			}
+		}
+
+		[Fact]
+		public void RoleWindowShowsTheModelOfAHeroInArmourWhosePartFailsToLoad()
+		{
+			// The hero wears dress 5, whose part (主角_armor_05) is not among the resources.
+			using (JobRun run = new JobRun("10007 10022 int:1001 byte:1 str:Hero short:10 short:5 byte:1 int:0 str:\"\" int:0 byte:0 short:0"
+				+ " str:0,5,0 int:0 int:0 int:0 int:0 byte:0 byte:0\n"))
+			{
+				string dumps = run.Play("500 click mainUIFunctionButtons/BTN_ROLE\n540 dump\n", 560);
+				Assert.Contains("Model\n          playerPhoto\n            player(Clone)", dumps);
 			}
 		}
 

@@ -51,6 +51,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PrivateVoiceButtonNamesTheTargetAfterTheAtSign()
+		{
+			using (JobRun run = new JobRun(Rival + Friends))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 type chatContent hi @Rival\n1 click bottom_5openAudioBtnObj\n560 dump voiceSpeakBtnLbl\n", 570);
+				Assert.Contains("voiceSpeakBtnLbl [按下说话@Rival]", dump);
+			}
+		}
+
+		[Fact]
+		public void APrivateLineWithTextBeforeTheNameGoesToTheNamedFriend()
+		{
+			using (JobRun run = new JobRun(Rival + Friends))
+			{
+				run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n1 click 0_7001/展开/功能按钮/私聊\n"
+					+ "1 type chatContent Hi @Rival Hello there\n1 click bottom_6sendChatBtnObj\n", 540);
+				Assert.DoesNotContain("Exception", run.Errors);
+				// 12006 goes to "Rival", the name after '@', not to "R".
+				Assert.Contains("tcp: recv 12006 [00 05 52 69 76 61 6C ", run.Log);
+			}
+		}
+
+		[Fact]
 		public void AReportedChatLineGoesOutWithItsOwnSenderAndText()
 		{
 			using (JobRun run = new JobRun(Rival + Friends + Line("12004", 1, "Welcome")))
@@ -124,6 +148,18 @@ namespace Game.Tests
 				Assert.Contains("tcp: recv 21006 [00 00 00 1B 5A]", run.Log);
 				Assert.Contains("tcp: recv 21011 [00 00 00]", run.Log);
 				Assert.Contains("tcp: recv 21024 [00 00 00 1B 5C]", run.Log);
+			}
+		}
+
+		[Fact]
+		public void AFriendRemovedByTheServerLeavesTheList()
+		{
+			// Lily's removal (21007) comes with the list: her row goes.
+			using (JobRun run = new JobRun(Friends + "21036 21007 byte:0 int:7002\n"))
+			{
+				string dump = run.Play("500 click mainUIFunctionButtons/BTN_FRIEND\n530 dump\n", 540);
+				Assert.Contains("玩家名 [Rival]", dump);
+				Assert.DoesNotContain("玩家名 [Lily]", dump);
 			}
 		}
 
