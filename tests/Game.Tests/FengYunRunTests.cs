@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The ranking fight's result (issues 20 and 21), as stubs/Player/shops.input plays it from frame
+	/// The ranking fight's result, as stubs/Player/shops.input plays it from frame
 	/// 3600: a lost fight's defeat window and the way back, a won fight's win sequence.
 	/// </summary>
 	public class FengYunRunTests

@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The growth jobs (issue 18) played from the start: the role window (BTN_ROLE) picks a system
+	/// The growth jobs played from the start: the role window (BTN_ROLE) picks a system
 	/// icon by the ray its ring casts through the pointer, and the system's window opens from the
 	/// server's replies; the ring opens from the main window's ring button.
 	/// </summary>

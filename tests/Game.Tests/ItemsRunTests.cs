@@ -1,4 +1,4 @@
-// The items jobs (issue 17) run from the start through their windows: the backpack with the item
+// The items jobs run from the start through their windows: the backpack with the item
 // tip, equipment, the role and the skills, each played as stubs/Player/items.input plays it,
 // against the world replies and the test's own script.
 using System;

@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The "more" family (issue 22) from the start, as stubs/Player/more.input plays it: bounties,
+	/// The "more" family from the start, as stubs/Player/more.input plays it: bounties,
 	/// the escort, adventures, titles, XuanJi, the maps and the other windows; then the rules they
 	/// rest on.
 	/// </summary>

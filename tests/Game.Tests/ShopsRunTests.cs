@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The shops family (issue 21) from the start, as stubs/Player/shops.input plays it: the ranking
+	/// The shops family from the start, as stubs/Player/shops.input plays it: the ranking
 	/// window, the top-up and VIP windows; then the rules they rest on.
 	/// </summary>
 	public class ShopsRunTests

@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The stall (issue 21, part "Stall") from the start, as stubs/Player/shops.input plays it: the
+	/// The stall from the start, as stubs/Player/shops.input plays it: the
 	/// stall list by pages, another player's stall and buying from it, the own stall with a good put
 	/// up (once refused) and selling started; then the rules they rest on.
 	/// </summary>

@@ -1,4 +1,4 @@
-// The tasks family (issue 16) run from the start: the task list and the tracker, NPC dialogs with
+// The tasks family run from the start: the task list and the tracker, NPC dialogs with
 // gathering, the photo task and the task talk, the loop task's rounds, and the prompts and guides
 // tasks lead to; each through the player's input, the views and the server's replies.
 using System.Text.RegularExpressions;

@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The world family (issue 15) played from the start as stubs/Player/world.input plays it: what
+	/// The world family played from the start as stubs/Player/world.input plays it: what
 	/// the server puts in view, the joystick, the map window's walk round a wall and a tap on the
 	/// ground, picking and killing a target with a skill, and the battle mode that gets the hero
 	/// killed; then the rules these rest on.
