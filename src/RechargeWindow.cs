@@ -463,7 +463,7 @@ public class RechargeWindow : UIWindow
         if (modelInfo != null)
         {
             ResourceLoad.Load(modelInfo._filename, OnLoadOver, null, null, ResourceLoad.LoadResEnum.ASSETBUNDLE,
-               false, 2147483647, true);
+               false, int.MaxValue, true);
         }
 
     }

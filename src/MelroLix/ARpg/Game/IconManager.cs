@@ -51,36 +51,36 @@ namespace MelroLix.ARpg.Game
                 // icolor is hex RGB and "ff" is appended as alpha. An empty value gives
                 // "ffffffff", which parses to -1 and means opaque white. "ff0000" becomes opaque
                 // red.
-                string text = string.Format("{0}ff", string.IsNullOrEmpty(iconInfoById.icolor) ? "ffffff" : iconInfoById.icolor);
-                int num = int.Parse(text, NumberStyles.HexNumber);
-                icon.color = NGUIMath.IntToColor(num);
+                string colorText = string.Format("{0}ff", string.IsNullOrEmpty(iconInfoById.icolor) ? "ffffff" : iconInfoById.icolor);
+                int rgba = int.Parse(colorText, NumberStyles.HexNumber);
+                icon.color = NGUIMath.IntToColor(rgba);
             }
             // The url must contain backslashes. For "a\b\atlasX\spr.png", the bundle path is
             // "a\b\atlasX", the sprite name is "spr" and the atlas name compared is "atlasX".
             // Without a backslash, an error is logged and the icon is left as it was.
-            int num2 = spritePath.LastIndexOf('\\');
-            if (num2 == -1)
+            int index = spritePath.LastIndexOf('\\');
+            if (index == -1)
             {
                 Debug.LogError("设置图片错误-->SetSprite is invoked error.params type:" + type + "   iconID:" + iconId);
                 return;
             }
-            string path = spritePath.Substring(0, num2);
-            string text2 = spritePath.Substring(num2 + 1);
-            num2 = text2.LastIndexOf('.');
-            text2 = text2.Substring(0, num2);
-            string text3 = path.Substring(path.LastIndexOf('\\') + 1);
+            string path = spritePath.Substring(0, index);
+            string spriteName = spritePath.Substring(index + 1);
+            index = spriteName.LastIndexOf('.');
+            spriteName = spriteName.Substring(0, index);
+            string atlasName = path.Substring(path.LastIndexOf('\\') + 1);
             // A load is started even when the sprite already shows this name in this atlas. In
             // that case OnAtlasLoadOver returns early, but the reference is still counted.
-            if (CheckNeedLoadAtals(icon, text3, text2, setOriginal))
+            if (CheckNeedLoadAtals(icon, atlasName, spriteName, setOriginal))
             {
                 ResourcesInfo info = new ResourcesInfo();
                 info.sprite = icon;
-                info.iconName = text2;
+                info.iconName = spriteName;
                 info.setOriginal = setOriginal;
                 // Counted once per Load call, so UnLoadResources releases the bundle that many
                 // times.
                 AddResourceReferenceCount(type, path);
-                ResourceLoad.Load(path, OnAtlasLoadOver, null, info, ResourceLoad.LoadResEnum.ASSETBUNDLE, false, 0x7fffffff, true);
+                ResourceLoad.Load(path, OnAtlasLoadOver, null, info, ResourceLoad.LoadResEnum.ASSETBUNDLE, false, int.MaxValue, true);
             }
             else if (setOriginal)
             {
