@@ -126,20 +126,20 @@ namespace MelroLix.ARpg.Game
                 // Runs for action 2 whether or not the server reported success.
                 ActorsManager.Instance.SelfPawn.ShowNpcDialogueWindow(true, true);
             }
-            bool flag2 = false;
+            bool autoNavigate = false;
             // Auto-navigation happens only for action 1, when the task is still in the list and
             // its questMark is 1.
             if ((back.action == 1) && ((PlayerGameInfo.GetInst().THeroTaskList != null) && PlayerGameInfo.GetInst().THeroTaskList.ContainsKey(back.taskId)))
             {
-                Table_TaskContent content2 = PlayerGameInfo.GetInst().THeroTaskList[back.taskId];
-                if (content2.questMark == 1)
+                Table_TaskContent task = PlayerGameInfo.GetInst().THeroTaskList[back.taskId];
+                if (task.questMark == 1)
                 {
-                    flag2 = true;
+                    autoNavigate = true;
                 }
             }
-            if ((PlayerGameInfo.GetInst().THeroTaskList != null) && flag2)
+            if ((PlayerGameInfo.GetInst().THeroTaskList != null) && autoNavigate)
             {
-                // The indexer cannot miss here, because flag2 is set only after ContainsKey
+                // The indexer cannot miss here, because autoNavigate is set only after ContainsKey
                 // succeeded.
                 Table_TaskContent theTask = PlayerGameInfo.GetInst().THeroTaskList[back.taskId];
                 if (theTask.scriptName.Length > 0)
