@@ -112,11 +112,11 @@ public class LevelAwardWindowManager : BaseUIWindowManager
     }
 
     /// <summary>
-    /// The lock screen is closed and the badge refreshed before base.Close.
+    /// The lock screen is closed, giving the joystick back, and the badge refreshed before base.Close.
     /// </summary>
     public override void Close()
     {
-        LockSceneWindowManager.GetInstance().Close();
+        LockSceneWindowManager.GetInstance().CloseLockScreen();
         
         MainWindowManager.GetInstance().showRewardNum();
         

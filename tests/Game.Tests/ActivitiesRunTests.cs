@@ -68,6 +68,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LevelGiftClosedByATapOnTheLockScreenGivesTheJoystickBack()
+		{
+			// The level gift window opens a lock screen behind it, whose tap closes the window; the
+			// joystick then walks the hero again (11105).
+			string script = Hero + "10011 66003 int:1 int:30 byte:0 byte:1 byte:1 int:16000 int:5 bool:0\n";
+			using (JobRun run = new JobRun(script))
+			{
+				run.Play("500 click mainUIFunctionButtons/BTN_JIANGLI\n510 click LevelPack/selfObjs\n"
+					+ "530 click lockSceneObject\n540 joystick Joystick(Clone) 1 0 10\n", 570);
+				Assert.Contains("tcp: recv 11105", run.Log);
+			}
+		}
+
+		[Fact]
 		public void OnlineGiftOpensTheItemsWindowWhoseOkTakesIt()
 		{
 			// The online gift (66001) can be received after a second: the hub's online gift sends
