@@ -70,6 +70,7 @@ public class BatchUseWindowManager : BaseUIWindowManager
     public override void Close()
     {
         base.Close();
+        RemoveWindowFromList(_window);
         if (_window != null)
         {
             _window.Clean();
@@ -77,7 +78,6 @@ public class BatchUseWindowManager : BaseUIWindowManager
         }
         data = null;
         // The lock screen is only closed when its beTipsWindowClose flag is set.
-        RemoveWindowFromList(_window);
         if(LockSceneWindowManager.GetInstance().beTipsWindowClose)
         {
             LockSceneWindowManager.GetInstance().CloseLockScreen();

@@ -2,6 +2,12 @@
 // tip, equipment, the role and the skills, each played as stubs/Player/items.input plays it,
 // against the world replies and the test's own script.
 using System;
+using System.IO;
+using MelroLix.ARpg.Game;
+using MelroLix.ARpg.GameInfo.Table;
+using MelroLix.ARpg.Lib;
+using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -75,6 +81,33 @@ namespace Game.Tests
 				Assert.Contains("needCostItemCount [5/5]", dumps);
 				Assert.Contains("tcp: recv 16010 [00 65 00 00 00 04]", run.Log);
 			}
+		}
+
+		[Fact]
+		public void ClosedBatchUseAndTipWindowsLeaveTheirManagersWindowLists()
+		{
+			// In this process, as UiTests opens windows: each manager loads its view, lists the new
+			// window and, closed, takes it off again (a window left on the list is ticked on and kept).
+			UIWindowContorl.GetInstance().UnLoadAllWindow();
+			Runtime.Reset();
+			Runtime.PersistentDataPath = Path.Combine(Path.GetTempPath(), "items_" + Guid.NewGuid().ToString("N"));
+			TableManager.TableInitLocalConfig(((TextAsset)Resources.Load("resconfig", typeof(TextAsset))).text);
+			UIWindowContorl.GetInstance().Init();
+			foreach (BaseUIWindowManager manager in new BaseUIWindowManager[] { BatchUseWindowManager.GetInstance() })
+			{
+				manager.Open();
+				for (int i = 0; i < 2; i++)
+				{
+					Runtime.Frame();
+					ZLib.Tick.Update();
+					UIWindowContorl.GetInstance().VTick(Runtime.DeltaTime);
+				}
+				Assert.True(manager.LoadOver);
+				Assert.Single(manager.OpenWindowList);
+				manager.Close();
+				Assert.Empty(manager.OpenWindowList);
+			}
+			UIWindowContorl.GetInstance().UnLoadAllWindow();
 		}
 
 		[Fact]
