@@ -96,7 +96,7 @@ public class EquipTipsWindowManager : BaseUIWindowManager
         IconManager.UnLoadResources(ResourcesReferenceTypeEnum.Tips);
 
         base.Close();
-		
+        RemoveWindowFromList(_window);
 		
 		if(_window != null)
 		{
@@ -104,8 +104,6 @@ public class EquipTipsWindowManager : BaseUIWindowManager
 			_window = null;
 		}
 		data = null;
-
-        RemoveWindowFromList(_window);
     }
 	#endregion
 	

@@ -93,7 +93,8 @@ namespace Game.Tests
 			Runtime.PersistentDataPath = Path.Combine(Path.GetTempPath(), "items_" + Guid.NewGuid().ToString("N"));
 			TableManager.TableInitLocalConfig(((TextAsset)Resources.Load("resconfig", typeof(TextAsset))).text);
 			UIWindowContorl.GetInstance().Init();
-			foreach (BaseUIWindowManager manager in new BaseUIWindowManager[] { BatchUseWindowManager.GetInstance() })
+			foreach (BaseUIWindowManager manager in new BaseUIWindowManager[] { BatchUseWindowManager.GetInstance(),
+				EquipTipsWindowManager.GetInstance() })
 			{
 				manager.Open();
 				for (int i = 0; i < 2; i++)
