@@ -99,12 +99,12 @@ public class ItemTipWindowManager : BaseUIWindowManager
         IconManager.UnLoadResources(ResourcesReferenceTypeEnum.Tips);
 
         base.Close();
+        RemoveWindowFromList(_window);
         if (_window != null)
         {
             _window.Clean();
             _window = null;
         }
-        RemoveWindowFromList(_window);
 
         // [UI] 閉じる時に、ジョイスティック再度表示
         MainWindowManager.GetInstance().JoystickActive = true;

@@ -94,7 +94,7 @@ namespace Game.Tests
 			TableManager.TableInitLocalConfig(((TextAsset)Resources.Load("resconfig", typeof(TextAsset))).text);
 			UIWindowContorl.GetInstance().Init();
 			foreach (BaseUIWindowManager manager in new BaseUIWindowManager[] { BatchUseWindowManager.GetInstance(),
-				EquipTipsWindowManager.GetInstance() })
+				EquipTipsWindowManager.GetInstance(), ItemTipWindowManager.GetInstance() })
 			{
 				manager.Open();
 				for (int i = 0; i < 2; i++)
