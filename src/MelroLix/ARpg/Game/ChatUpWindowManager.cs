@@ -47,7 +47,7 @@ namespace MelroLix.ARpg.Game
         protected override void VRemoveListenerToICommandManagerPtr()
         {
             base.VRemoveListenerToICommandManagerPtr();
-            CommandManager.GetIns().VAddListener(RemoveQiPao, (int)CommandType.eCmdType_ChatPawRemove);
+            CommandManager.GetIns().VRemoveListener(RemoveQiPao, (int)CommandType.eCmdType_ChatPawRemove);
         }
 
         protected override void LoadResObjOk(string path, Object obj, object parameter, bool isPoolRes)
