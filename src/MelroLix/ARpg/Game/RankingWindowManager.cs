@@ -182,7 +182,7 @@ namespace MelroLix.ARpg.Game
         /// </summary>
         /// <param name="douHunRealm"></param>
         /// <returns></returns>
-        private string GetDouHunStarLevelName(int douHunRealm)
+        private string GetDouHunStarLevelName(int douHunRealm, bool isHero)
         {
             // 首先 要确保 斗魂等级 数据已经同步
             Table_SoulFightContent soulfightInfo = TableManager.GetSoulfightContentByNodeId(douHunRealm);
@@ -191,9 +191,9 @@ namespace MelroLix.ARpg.Game
 
             // 特殊处理：策划中斗魂珠的阶级和星级有直接的交叉 + 影响 因此 这里是这样写的
             int starLevel = soulfightInfo.GetRealmNodeByNodeId(douHunRealm).orderNum;
-            // Both star and realm move to the next node when DouHunWindowManager.ShowNextInfo() is
-            // true.
-            if (DouHunWindowManager.GetInst().ShowNextInfo())
+            // On the hero's own row, both star and realm move to the next node when
+            // DouHunWindowManager.ShowNextInfo() is true; other players' rows show their own value.
+            if (isHero && DouHunWindowManager.GetInst().ShowNextInfo())
             {
                 starLevel = DouHunWindowManager.GetInst().GetNextNodeLevelInfo().orderNum;
             }
@@ -213,7 +213,7 @@ namespace MelroLix.ARpg.Game
             }
 
             starLevel = soulfightInfo.orderNum;
-            if (DouHunWindowManager.GetInst().ShowNextInfo())
+            if (isHero && DouHunWindowManager.GetInst().ShowNextInfo())
             {
                 starLevel += 1;
             }
@@ -319,7 +319,7 @@ namespace MelroLix.ARpg.Game
                 rankingData.playerNameLbl.text = string.Format("{0}{1}", customColor, content.name);
                 if (currentChildTab == RANKING_CHILD_TAB.PLAYER_DOUHUN)
                 {
-                    rankingData.valueLbl.text = string.Format("{0}{1}", customColor, GetDouHunStarLevelName(content.value));
+                    rankingData.valueLbl.text = string.Format("{0}{1}", customColor, GetDouHunStarLevelName(content.value, content.roleId == PlayerGameInfo.GetInst().Data.IndexID));
                 }
                 else
                 {
