@@ -537,8 +537,8 @@ public class HealthWindow : UIWindow
 		else
 		{
 			healthBar.douhunTable.transform.parent.gameObject.SetActive(true);
-			healthBar.douhunStarSpr.spriteName = this.GetDouHunStarLevelSptName(healthBar.sprite.Data.DouHun);
-			healthBar.douhunRealmSpr.spriteName = this.GetDouHunRealmSptName(healthBar.sprite.Data.DouHun, healthBar.douhunBgSpr);
+			healthBar.douhunStarSpr.spriteName = this.GetDouHunStarLevelSptName(healthBar.sprite.Data.DouHun, healthBar.sprite.Data.IndexID == PlayerGameInfo.GetInst().Data.IndexID);
+			healthBar.douhunRealmSpr.spriteName = this.GetDouHunRealmSptName(healthBar.sprite.Data.DouHun, healthBar.douhunBgSpr, healthBar.sprite.Data.IndexID == PlayerGameInfo.GetInst().Data.IndexID);
 			healthBar.douhunRealmSpr.GetComponent<UIWidget>().pivot = UIWidget.Pivot.Left;
 			if (healthBar.douhunRealmSpr.spriteName == "大斗师")
 			{
@@ -634,7 +634,7 @@ public class HealthWindow : UIWindow
 		}
 	}
 
-	private string GetDouHunStarLevelSptName(int douHunRealm)
+	private string GetDouHunStarLevelSptName(int douHunRealm, bool isHero)
 	{
 		Table_SoulFightContent soulfightContentByNodeId = TableManager.GetSoulfightContentByNodeId(douHunRealm);
 		if (soulfightContentByNodeId == null)
@@ -642,11 +642,11 @@ public class HealthWindow : UIWindow
 			return string.Empty;
 		}
 		int orderNum = soulfightContentByNodeId.GetRealmNodeByNodeId(douHunRealm).orderNum;
-		if (DouHunWindowManager.GetInst().ShowNextInfo())
+		if (isHero && DouHunWindowManager.GetInst().ShowNextInfo())
 		{
-			// When ShowNextInfo is true, the star count comes from the next node instead of the
-			// current one. Only orderNum 1 to 9 map to a sprite; anything else gives an empty
-			// name.
+			// On the hero's own bar, when ShowNextInfo is true, the star count comes from the next
+			// node instead of the current one. Only orderNum 1 to 9 map to a sprite; anything else
+			// gives an empty name.
 			orderNum = DouHunWindowManager.GetInst().GetNextNodeLevelInfo().orderNum;
 		}
 		if (orderNum == 1)
@@ -688,7 +688,7 @@ public class HealthWindow : UIWindow
 		return "九星";
 	}
 
-	private string GetDouHunRealmSptName(int douHunRealm, UISprite bgSpt)
+	private string GetDouHunRealmSptName(int douHunRealm, UISprite bgSpt, bool isHero)
 	{
 		Table_SoulFightContent soulfightContentByNodeId = TableManager.GetSoulfightContentByNodeId(douHunRealm);
 		if (soulfightContentByNodeId == null)
@@ -696,13 +696,14 @@ public class HealthWindow : UIWindow
 			return string.Empty;
 		}
 		int num = soulfightContentByNodeId.orderNum;
-		if (DouHunWindowManager.GetInst().ShowNextInfo())
+		if (isHero && DouHunWindowManager.GetInst().ShowNextInfo())
 		{
 			num++;
 		}
 		bgSpt.gameObject.SetActive(true);
 		// The realm index wraps every 12. Example: 13 gives 1, and 12 gives 0, which shares the
-		// last entry. When ShowNextInfo is true, the next realm is shown instead.
+		// last entry. On the hero's own bar, when ShowNextInfo is true, the next realm is shown
+		// instead.
 		switch (num % 12)
 		{
 		case 1:
