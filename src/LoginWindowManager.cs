@@ -324,7 +324,7 @@ public class LoginWindowManager : BaseUIWindowManager
 		
 		Debug.Log("---------userid(playerName)---------:"+strLogin);
 		PlayerPrefs.SetString("playerName", strLogin);
-		PlayerPrefs.SetString("passWord", passWord);
+		PlayerPrefs.SetString("passWord", string.Empty);
 		
 		ConstantConfig.STR_PLAYER_NAME = strLogin;
 		ConstantConfig.STR_PLAYER_PASSWORD = passWord;
@@ -351,7 +351,7 @@ public class LoginWindowManager : BaseUIWindowManager
 		string p = ConstantConfig.STR_PLAYER_PASSWORD;
 		string time = ConstantConfig.STR_TIMESTAMP;
 		PlayerPrefs.SetString("playerName", ConstantConfig.STR_PLAYER_ID);
-		PlayerPrefs.SetString("passWord",p);
+		PlayerPrefs.SetString("passWord",string.Empty);
 
 		RequestCommand request = new RequestCommand();
 		request.add(114);

@@ -182,6 +182,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LoginRemembersTheAccountButNotThePassword()
+		{
+			Start(Login);
+			Enter("player1");
+			RunUntil("SelectedWindowRoleBtns/Slot2/ToggleBtn/NameAndLevel");
+
+			// The password went to the server; the device keeps only the account.
+			Assert.Contains("tcp: recv 114 [00 07 70 6C 61 79 65 72 31 00 06 73 65 63 72 65 74 ", log.ToString());
+			Assert.Equal("player1", PlayerPrefs.GetString("playerName"));
+			Assert.DoesNotContain("secret", File.ReadAllText(Path.Combine(Runtime.PersistentDataPath, "PlayerPrefs.txt")));
+		}
+
+		[Fact]
 		public void EmptyAccountIsRefusedWithTheServersTip()
 		{
 			Start(Refusal);
