@@ -41,6 +41,11 @@ namespace Game.Tests
 			+ "10009 10010 byte:1 int:1001 short:20 short:30\n"
 			+ "10011 14000 byte:1 int:1001 int:4 int:9 float:500 int:40 float:500 int:10 float:100 int:41 float:100\n";
 
+		// A new player's login: the account reply without roles (NetLoginBack.Recevie10002, Recevie10006).
+		private const string NewPlayer = "connect 6 int:1280\n"
+			+ "114 10002 byte:0 str:newbie byte:0 str:auth str:sign int:1 str:0 int:0 int:0 str:newbie double:0 str:code2 byte:0\n"
+			+ "114 10006 int:0\n";
+
 		private readonly StringWriter log = new StringWriter();
 		private GameServerHost server;
 
@@ -192,6 +197,25 @@ namespace Game.Tests
 			Assert.Contains("tcp: recv 114 [00 07 70 6C 61 79 65 72 31 00 06 73 65 63 72 65 74 ", log.ToString());
 			Assert.Equal("player1", PlayerPrefs.GetString("playerName"));
 			Assert.DoesNotContain("secret", File.ReadAllText(Path.Combine(Runtime.PersistentDataPath, "PlayerPrefs.txt")));
+		}
+
+		[Fact]
+		public void ConnectionDroppedOnTheCreateWindowLeadsBackToTheLoginWindow()
+		{
+			Start(NewPlayer + "10015 close\n");
+			Enter("newbie");
+			RunUntil("createWindow/Window/NameInputCtrl");
+			Player.Program.Run(1, "0 click CreateWindowRoleBtns/Role4/ToggleBtn\n0 type createWindow/Window/NameInputCtrl Newbie\n"
+				+ "0 click createWindow/Window/ConfirmCreateBtn", TextWriter.Null);
+			RunUntil("LoginPage/submitBtn");
+
+			// The server dropped the connection instead of answering the create request (10015).
+			Assert.Contains("tcp: recv 10015 [00 06 4E 65 77 62 69 65 04 00]\ntcp: closed by the server", log.ToString());
+			Assert.False(CreateAndSelectWindowManager.GetInstance().IsOpen);
+			Assert.True(LoginWindowManager.GetInstance().IsOpen);
+			string dump = Runtime.Dump();
+			Assert.DoesNotContain("SelectCharactersWindow", dump);
+			Assert.Contains("nameInput [newbie]", dump);
 		}
 
 		[Fact]

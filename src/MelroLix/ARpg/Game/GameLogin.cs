@@ -325,6 +325,10 @@ namespace MelroLix.ARpg.Game
 		{
 			UpdateLoginState();
             Net.VTick(2000);
+            if (m_eloginState != ELoginState.ENull && !Net.ConnectStatus)
+            {
+                NetHandleDisconnect();
+            }
 		}
 
 		public void VOnApplicationPause()
