@@ -2,12 +2,7 @@
 // tip, equipment, the role and the skills, each played as stubs/Player/items.input plays it,
 // against the world replies and the test's own script.
 using System;
-using System.IO;
 using MelroLix.ARpg.Game;
-using MelroLix.ARpg.GameInfo.Table;
-using MelroLix.ARpg.Lib;
-using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -88,21 +83,12 @@ namespace Game.Tests
 		{
 			// In this process, as UiTests opens windows: each manager loads its view, lists the new
 			// window and, closed, takes it off again (a window left on the list is ticked on and kept).
-			UIWindowContorl.GetInstance().UnLoadAllWindow();
-			Runtime.Reset();
-			Runtime.PersistentDataPath = Path.Combine(Path.GetTempPath(), "items_" + Guid.NewGuid().ToString("N"));
-			TableManager.TableInitLocalConfig(((TextAsset)Resources.Load("resconfig", typeof(TextAsset))).text);
-			UIWindowContorl.GetInstance().Init();
+			UiTests.StartUi();
 			foreach (BaseUIWindowManager manager in new BaseUIWindowManager[] { BatchUseWindowManager.GetInstance(),
 				EquipTipsWindowManager.GetInstance(), ItemTipWindowManager.GetInstance() })
 			{
 				manager.Open();
-				for (int i = 0; i < 2; i++)
-				{
-					Runtime.Frame();
-					ZLib.Tick.Update();
-					UIWindowContorl.GetInstance().VTick(Runtime.DeltaTime);
-				}
+				UiTests.Frames(2);
 				Assert.True(manager.LoadOver);
 				Assert.Single(manager.OpenWindowList);
 				manager.Close();

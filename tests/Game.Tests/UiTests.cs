@@ -21,7 +21,7 @@ namespace Game.Tests
         /// load from Resources), and no window left open by another test (nor one still waiting
         /// for the frame window's close, as a framed window whose view is missing does).
         /// </summary>
-        private static void StartUi()
+        internal static void StartUi()
         {
             UIWindowContorl.GetInstance().UnLoadAllWindow();
             DiKuangWindowManager.GetInstance().OnClickClose(true, null);
@@ -34,7 +34,7 @@ namespace Game.Tests
         /// <summary>
         /// Frames as Main and GameThread run them.
         /// </summary>
-        private static void Frames(int n)
+        internal static void Frames(int n)
         {
             for (int i = 0; i < n; i++)
             {
